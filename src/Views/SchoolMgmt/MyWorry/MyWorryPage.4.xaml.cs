@@ -1,0 +1,165 @@
+using Telerik.XamarinForms.Input;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MELVILIN.Views.SchoolMgmt.MyWorry
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MyWorryPage : ContentView
+    {
+        private static readonly Color CaptionColor = Color.FromHex("#398AFF");
+
+        /// <summary>
+        /// Builds the detail card. Rows 1 to 5 pair a bound value with a fixed caption, row 6 holds
+        /// the reply editor and row 7 the save button. Row 0 is a fixed 20-unit spacer with nothing
+        /// placed in it.
+        /// </summary>
+        private View CreateWorryDetailsView()
+        {
+            var details = new Grid { RowSpacing = 1 };
+            details.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+            details.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(250) });
+            details.RowDefinitions.Add(new RowDefinition { Height = new GridLength(20) });
+            details.RowDefinitions.Add(new RowDefinition { Height = new GridLength(50) });
+            details.RowDefinitions.Add(new RowDefinition { Height = new GridLength(50) });
+            details.RowDefinitions.Add(new RowDefinition { Height = new GridLength(50) });
+            details.RowDefinitions.Add(new RowDefinition { Height = new GridLength(50) });
+            details.RowDefinitions.Add(new RowDefinition { Height = new GridLength(50) });
+            details.RowDefinitions.Add(new RowDefinition { Height = new GridLength(100) });
+            details.RowDefinitions.Add(new RowDefinition());
+
+            // Each value cell and its caption share a row index. Adding a field means adding a row
+            // definition and keeping the pair on the same row.
+            AddValueCell(details, "Title", 1);
+            AddCaptionCell(details, "العنوان", 1);
+            AddValueCell(details, "Body", 2);
+            AddCaptionCell(details, "الأقتراح", 2);
+            AddValueCell(details, "CreatedDate", 3);
+            AddCaptionCell(details, "تاريخ الاقتراح", 3);
+            AddValueCell(details, "Answered", 4);
+            AddCaptionCell(details, "تـم الإجابـة", 4);
+            AddValueCell(details, "Answer", 5);
+            AddCaptionCell(details, " الإجابـة", 5);
+
+            var answerEditor = new Editor
+            {
+                HeightRequest = 100,
+                WidthRequest = 250,
+                BackgroundColor = Color.White,
+                VerticalOptions = LayoutOptions.End
+            };
+            // The editor is added to the grid inside a wrapper StackLayout. The wrapper's own row
+            // and column from AddCell set its position, not these.
+            Grid.SetRow(answerEditor, 5);
+            Grid.SetColumn(answerEditor, 2);
+            // The editor binds to the same Answer path as the label in row 5. Editor text binds
+            // two-way by default, so typed text is written to Answer.
+            answerEditor.SetBinding(Editor.TextProperty, "Answer");
+            AddCell(details, answerEditor, 6, 1, LayoutOptions.End);
+            AddCaptionCell(details, "ادخال الرد", 6);
+
+            var saveButton = new RadButton
+            {
+                BackgroundColor = Color.FromHex("#DC7803"),
+                HeightRequest = 40,
+                Text = "حفظ",
+                TextColor = Color.White
+            };
+            saveButton.SetValue(Button.BorderRadiusProperty, 10);
+            // The command is taken from the BindingContext of the element with this name, not from
+            // this view's own context.
+            saveButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.Goback", source: FindByName("BusyIndicator1222")));
+            saveButton.FontFamily = (string)FindResource("FontCairo");
+            saveButton.FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Button));
+            AddCell(details, saveButton, 7, 1, LayoutOptions.Start);
+
+            var content = new StackLayout { Children = { details } };
+            Grid.SetColumn(content, 0);
+
+            var card = new Grid { BackgroundColor = Color.White, RowSpacing = 0 };
+            card.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+            // This 4-unit column holds the coloured accent strip beside the content.
+            card.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(4) });
+            card.Children.Add(content);
+
+            var accent = new Grid { BackgroundColor = Color.FromHex("#FAB25D") };
+            Grid.SetColumn(accent, 1);
+            card.Children.Add(accent);
+
+            // The 1-unit padding lets this grey background show as a thin frame around the card.
+            var border = new Grid
+            {
+                Padding = new Thickness(1),
+                BackgroundColor = Color.FromHex("#E4E4E4"),
+                ColumnSpacing = 0,
+                RowSpacing = 0
+            };
+            border.Children.Add(card);
+
+            var root = new Grid
+            {
+                Padding = new Thickness(0, 0, 0, 0),
+                BackgroundColor = Color.FromHex("#F5F5F5"),
+                RowSpacing = 0
+            };
+            root.Children.Add(border);
+            return root;
+        }
+
+        /// <summary>
+        /// Binds the label to the given path on the inherited BindingContext and right-aligns it in
+        /// column 1.
+        /// </summary>
+        private static void AddValueCell(Grid grid, string path, int row)
+        {
+            var value = new Label
+            {
+                FontSize = 13,
+                HorizontalTextAlignment = TextAlignment.End,
+                VerticalTextAlignment = TextAlignment.Center
+            };
+            value.SetBinding(Label.TextProperty, path);
+            AddCell(grid, value, row, 1, LayoutOptions.End);
+        }
+
+        private static void AddCaptionCell(Grid grid, string caption, int row)
+        {
+            var label = new Label
+            {
+                FontSize = 13,
+                HorizontalTextAlignment = TextAlignment.Center,
+                Text = caption,
+                TextColor = CaptionColor,
+                VerticalTextAlignment = TextAlignment.Center
+            };
+            AddCell(grid, label, row, 2, LayoutOptions.Center);
+        }
+
+        /// <summary>
+        /// Wraps every view in a StackLayout so each cell can have its own horizontal alignment.
+        /// </summary>
+        private static void AddCell(Grid grid, View view, int row, int column, LayoutOptions horizontalOptions)
+        {
+            var cell = new StackLayout
+            {
+                Margin = new Thickness(0),
+                HorizontalOptions = horizontalOptions,
+                Children = { view }
+            };
+            Grid.SetRow(cell, row);
+            Grid.SetColumn(cell, column);
+            grid.Children.Add(cell);
+        }
+
+        /// <summary>
+        /// Looks in this view's resources first, then falls back to the application's. The fallback
+        /// indexer throws when the key exists in neither.
+        /// </summary>
+        private object FindResource(string key)
+        {
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+                return value;
+            return Application.Current.Resources[key];
+        }
+    }
+}
