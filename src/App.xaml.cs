@@ -1,5 +1,6 @@
 using System;
 using MELVILIN.Views.Login;
+using MELVILIN.ViewModels.Login;
 using Prism;
 using Prism.Ioc;
 using Prism.DryIoc;

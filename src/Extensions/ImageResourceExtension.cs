@@ -29,7 +29,7 @@ namespace MELVILIN.Extensions
             }
             else
             {
-                ImageSource imageSource = ImageSource.FromResource(Source, null);
+                ImageSource imageSource = ImageSource.FromResource(Source, (Assembly)null);
                return imageSource;
             }
         }

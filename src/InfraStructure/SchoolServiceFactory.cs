@@ -1,6 +1,5 @@
 namespace MELVILIN.InfraStructure
 {
-    using MELVILIN.Constants;
     using MELVILIN.Models;
     using MELVILIN.Services;
     using System.Net.Http;

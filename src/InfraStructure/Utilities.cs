@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using MELVILIN.Constants;
 using MELVILIN.Models;
 using MELVILIN.Services;
 using Plugin.Connectivity;
@@ -61,6 +60,20 @@ namespace MELVILIN.InfraStructure
                 file.Dispose();
                 return memoryStream.ToArray();
             }
+        }
+
+        /// <summary>
+        /// The server-address setting: when the environment variable MELVILIN_SERVER is set (for
+        /// example http://127.0.0.1:5080), a server address keeps its path and goes to that
+        /// scheme, host and port. Unset, the address stays as written.
+        /// </summary>
+        public static string ServerAddress(string address)
+        {
+            var server = Environment.GetEnvironmentVariable("MELVILIN_SERVER");
+            if (string.IsNullOrWhiteSpace(server))
+                return address;
+            var target = new Uri(server);
+            return new UriBuilder(new Uri(address.Trim())) { Scheme = target.Scheme, Host = target.Host, Port = target.Port }.Uri.AbsoluteUri;
         }
 
         public static string ToStr(object input)

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using MELVILIN.Models;
 using MELVILIN.Interfaces;
+using MELVILIN.InfraStructure;
 using Refit;
-using MELVILIN.ViewModels;
-using MELVILIN.Models.SchoolWorry;
 using System.Net.Http;
 
 namespace MELVILIN.Services
@@ -31,7 +30,7 @@ namespace MELVILIN.Services
             UserInfobj = new UserInfoData();
             // Refit builds the client against a fixed base address. Relative routes on ISchoolApi
             // resolve against it.
-            SchoolApi = RestService.For<ISchoolApi>("https://api.school-portal.example");
+            SchoolApi = RestService.For<ISchoolApi>(Utilities.ServerAddress("https://api.school-portal.example"), JsonSettings);
 
         }
 
@@ -43,8 +42,11 @@ namespace MELVILIN.Services
         public SchoolServices(HttpClient client)
         {
             UserInfobj = new UserInfoData();
-            SchoolApi = RestService.For<ISchoolApi>(client);
+            SchoolApi = RestService.For<ISchoolApi>(client, JsonSettings);
         }
+
+        // The models name their JSON keys with Newtonsoft's [JsonProperty].
+        static readonly RefitSettings JsonSettings = new RefitSettings(new NewtonsoftJsonContentSerializer());
 
 
 

@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.Login
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LoginPage : ContentPage
     {
         /// <summary>
@@ -54,11 +53,6 @@ namespace MELVILIN.Views.Login
         private ActivityIndicator Spinner1;
         private BoxView Box1;
 
-        public LoginPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the whole page in code. Names are registered in the page's name scope at the end
         /// so that ShowPasswordTriggerAction can look up "EntryPassword", "EntryText" and
@@ -84,7 +78,7 @@ namespace MELVILIN.Views.Login
             ViewModelLocator.SetAutowireViewModel(this, true);
             NavigationPage.SetHasNavigationBar(this, false);
 
-            var fontCairo = (string)Application.Current.Resources["FontCairo"];
+            var fontCairo = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"];
             var entryMediumSize = Device.GetNamedSize(NamedSize.Medium, typeof(Entry));
             var labelMicroSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label));
             var buttonMicroSize = Device.GetNamedSize(NamedSize.Micro, typeof(Button));

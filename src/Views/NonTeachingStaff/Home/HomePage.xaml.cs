@@ -111,7 +111,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
         /// Toggling must come before the size refresh so that MinistryList_QueryItemSize reads the
         /// new flag.
         /// </summary>
-        private void ListMinistry_ItemTapped(object sender, ItemTappedEventArgs e)
+        private void ListMinistry_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
             if (e.ItemData == null) return;
             var item = e.ItemData as RSSFeedItem;
@@ -188,7 +188,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
         /// This follows the same order as the ministry handler: toggle the flag, restore the scroll
         /// offset, then re-query the sizes.
         /// </summary>
-        private void SchoolList_ItemTapped(object sender, ItemTappedEventArgs e)
+        private void SchoolList_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
             if (e.ItemData == null) return;
             var item = e.ItemData as RSSFeedItem;
@@ -203,7 +203,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
         /// This follows the same order as the ministry handler, using the department list's own
         /// container and scroll owner.
         /// </summary>
-        private void DepartmentList_ItemTapped(object sender, ItemTappedEventArgs e)
+        private void DepartmentList_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
             if (e.ItemData == null) return;
             var item = e.ItemData as RSSFeedItem;
@@ -217,7 +217,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
         /// This follows the same order as the ministry handler, using the staff list's own
         /// container and scroll owner.
         /// </summary>
-        private void StaffList_ItemTapped(object sender, ItemTappedEventArgs e)
+        private void StaffList_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
             if (e.ItemData == null) return;
             var item = e.ItemData as RSSFeedItem;

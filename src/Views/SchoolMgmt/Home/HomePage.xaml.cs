@@ -93,7 +93,7 @@ namespace MELVILIN.Views.SchoolMgmt.Home
             }
         }
 
-        void ListMinistry_ItemTapped(object sender, ItemTappedEventArgs e)
+        void ListMinistry_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
             if (e.ItemData != null)
             {
@@ -175,7 +175,7 @@ namespace MELVILIN.Views.SchoolMgmt.Home
         /// <summary>
         /// Same toggle and re-measure steps as the ministry list, for the school list.
         /// </summary>
-        void SchoolList_ItemTapped(object sender, ItemTappedEventArgs e)
+        void SchoolList_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
             if (e.ItemData != null)
             {
@@ -191,7 +191,7 @@ namespace MELVILIN.Views.SchoolMgmt.Home
         /// <summary>
         /// Same toggle and re-measure steps as the ministry list, for the staff list.
         /// </summary>
-        void StaffList_ItemTapped(object sender, ItemTappedEventArgs e)
+        void StaffList_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
             if (e.ItemData != null)
             {

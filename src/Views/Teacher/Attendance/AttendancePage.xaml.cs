@@ -22,7 +22,7 @@ namespace MELVILIN.Views.Teacher.Attendance
 			vModel.RefreshSubjectsCmd.Execute();
 		}
 		
-		private void ListviewSubjects_OnItemTapped(object sender, ItemTappedEventArgs e)
+		private void ListviewSubjects_OnItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
 		{
 			try
 			{

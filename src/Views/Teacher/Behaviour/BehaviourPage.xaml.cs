@@ -24,7 +24,7 @@ namespace MELVILIN.Views.Teacher.Behaviour
         {
             ((BehaviourPageViewModel)BindingContext).RefreshSubjectsCmd.Execute();
         }
-        private void ListviewSubjects_OnItemTapped(object sender, ItemTappedEventArgs e)
+        private void ListviewSubjects_OnItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
             // Any exception from the cast or the command is swallowed, so a failed tap does
             // nothing.

@@ -1,0 +1,284 @@
+// The phone's screen, for the start program and the tests: which page shows, the page as text
+// (title, labels, entries with their x:Name, buttons, list rows numbered), and the user's
+// touches (type into an entry, tap a button or a tappable view, tap a list row, pull to
+// refresh, the back button). Everything here runs on the UI thread (wrap calls in Phone.Run).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace Headless
+{
+    public static class Screen
+    {
+        static Page shown;
+        static List<View> tappables = new List<View>();
+
+        /// <summary>The views on screen that take a tap, in screen order ("#N" in the printout).</summary>
+        public static List<View> Tappables() => Visible().OfType<View>().Where(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()).ToList();
+
+        /// <summary>The page on top: the last modal page, else the main page (a navigation page's current page).</summary>
+        public static Page Current
+        {
+            get
+            {
+                var main = Application.Current?.MainPage;
+                if (main == null) return null;
+                var modal = main.Navigation.ModalStack;
+                var page = modal.Count > 0 ? modal[modal.Count - 1] : main;
+                while (true)
+                {
+                    if (page is NavigationPage nav && nav.CurrentPage != null) page = nav.CurrentPage;
+                    else if (page is FlyoutPage flyout && flyout.Detail != null) page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
+                    else if (page is TabbedPage tabs && tabs.CurrentPage != null) page = tabs.CurrentPage;
+                    else return page;
+                }
+            }
+        }
+
+        /// <summary>Tells the page that shows now, if it changed, that it appears (and the last one that it went).</summary>
+        public static void Track()
+        {
+            var now = Current;
+            if (now == shown) return;
+            shown?.SendDisappearing();
+            shown = now;
+            now?.SendAppearing();
+        }
+
+        // ---- reading the screen ----
+
+        public static IEnumerable<Element> Visible(Element root = null)
+        {
+            root = root ?? Current;
+            if (root == null) yield break;
+            if (root is VisualElement v && !v.IsVisible) yield break;
+            yield return root;
+            foreach (var child in Children(root))
+                foreach (var e in Visible(child))
+                    yield return e;
+        }
+
+        static IEnumerable<Element> Children(Element e)
+        {
+            if (e is IRowList) return ((Element)e).LogicalChildren.Where(c => c is View);
+            if (e is ListView list) return list.TemplatedItems.OfType<ViewCell>().Select(c => c.View).Where(c => c != null);
+            if (e is ContentPage page) return page.Content == null ? new Element[0] : new Element[] { page.Content };
+            if (e is ContentView cv) return cv.Content == null ? new Element[0] : new Element[] { cv.Content };
+            if (e is ScrollView sv) return sv.Content == null ? new Element[0] : new Element[] { sv.Content };
+            if (e is Layout<View> layout) return layout.Children;
+            return e.LogicalChildren.Where(c => c is View);
+        }
+
+        /// <summary>The x:Name the element has in the nearest name scope, or null.</summary>
+        public static string NameOf(Element e)
+        {
+            for (Element scopeOwner = e; scopeOwner != null; scopeOwner = scopeOwner.Parent)
+            {
+                if (NameScope.GetNameScope(scopeOwner) is NameScope scope
+                    && typeof(NameScope).GetField("_values", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(scope) is Dictionary<object, string> values
+                    && values.TryGetValue(e, out var name))
+                    return name;
+            }
+            return string.IsNullOrEmpty(e.StyleId) || e.StyleId == e.GetType().FullName ? null : e.StyleId;
+        }
+
+        public static string TextOf(Element e)
+        {
+            switch (e)
+            {
+                case Label l: return l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text;
+                case Button b: return b.Text;
+                case Entry en: return en.Text;
+                case Editor ed: return ed.Text;
+                case Span s: return s.Text;
+                default:
+                    var text = e.GetType().GetProperty("Text", BindingFlags.Public | BindingFlags.Instance);
+                    return text?.PropertyType == typeof(string) ? (string)text.GetValue(e) : null;
+            }
+        }
+
+        /// <summary>The page as text, one line an element worth showing.</summary>
+        public static string Print()
+        {
+            var page = Current;
+            var sb = new StringBuilder();
+            if (page == null) return "(no page)\n";
+            sb.Append("== ").Append(page.GetType().Name);
+            if (!string.IsNullOrEmpty(page.Title)) sb.Append(": ").Append(page.Title);
+            sb.Append(" ==\n");
+            tappables = Tappables();
+            Print(page, sb, 0);
+            lock (Phone.Alerts)
+                foreach (var alert in Phone.Alerts)
+                    sb.Append($"[alert {alert.Title}: {alert.Message}]{(alert.Accept != null ? " [" + alert.Accept + "]" : "")}{(alert.Cancel != null ? " [" + alert.Cancel + "]" : "")}\n");
+            return sb.ToString();
+        }
+
+        static void Print(Element e, StringBuilder sb, int depth)
+        {
+            if (e is VisualElement v && !v.IsVisible) return;
+            var line = Describe(e);
+            if (line != null) sb.Append(' ', depth * 2).Append(line).Append('\n');
+            if (e is IRowList || e is ListView)
+            {
+                var rows = Children(e).ToList();
+                for (int i = 0; i < rows.Count; i++)
+                    sb.Append(' ', depth * 2 + 2).Append(i + 1).Append(". ").Append(Flatten(rows[i])).Append('\n');
+                return;
+            }
+            if (e is IRowList == false && IsPicker(e)) return;
+            foreach (var child in Children(e)) Print(child, sb, line != null ? depth + 1 : depth);
+        }
+
+        static bool IsPicker(Element e) => e is Picker || e is DatePicker;
+
+        static string Describe(Element e)
+        {
+            var name = NameOf(e);
+            string n = name != null ? name + ": " : "";
+            switch (e)
+            {
+                case Button b: return $"[button {n}{b.Text}]";
+                case Entry en: return $"[entry {n}{(string.IsNullOrEmpty(en.Text) ? "(" + en.Placeholder + ")" : en.IsPassword ? new string('*', en.Text.Length) : en.Text)}]";
+                case Editor ed: return $"[editor {n}{(string.IsNullOrEmpty(ed.Text) ? "(" + ed.Placeholder + ")" : ed.Text)}]";
+                case Picker p: return $"[picker {n}{(p.SelectedItem != null ? p.ItemDisplayBinding == null ? p.SelectedItem.ToString() : p.Items.ElementAtOrDefault(p.SelectedIndex) : "(" + p.Title + ")")}] {p.Items.Count} choices";
+                case DatePicker d: return $"[date {n}{d.Date:yyyy-MM-dd}]";
+                case Switch s: return $"[switch {n}{(s.IsToggled ? "on" : "off")}]";
+                case Label l:
+                    var text = TextOf(l);
+                    if (string.IsNullOrWhiteSpace(text)) return null;
+                    Tappable(l, out var owner);
+                    return (owner != null ? $"[tap #{tappables.IndexOf(owner) + 1}] " : "") + n + text.Trim().Replace("\n", " ");
+                case WebView w: return $"[web {n}{(w.Source as UrlWebViewSource)?.Url}]";
+                case IRowList _: return $"list {(name ?? "(no name)")}:";
+                case ListView _: return $"list {(name ?? "(no name)")}:";
+            }
+            if (e is IRefreshable && name != null) return $"(pull to refresh {name})";
+            var source = e.GetType().GetProperty("Source");
+            if (e.GetType().Name.Contains("WebView") && source != null) return $"[web {n}{source.GetValue(e)}]";
+            if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && name != null) return $"[tap #{tappables.IndexOf(view) + 1} {name}]";
+            return null;
+        }
+
+        /// <summary>A row on one line: its texts joined.</summary>
+        public static string Flatten(Element row)
+        {
+            var texts = Visible(row).Where(x => !(x is Button)).Select(TextOf).Where(t => !string.IsNullOrWhiteSpace(t)).Select(t => t.Trim().Replace("\n", " "));
+            var buttons = Visible(row).OfType<Button>().Where(b => !string.IsNullOrWhiteSpace(b.Text)).Select(b => "[" + b.Text + "]");
+            return string.Join(" | ", texts.Concat(buttons));
+        }
+
+        // ---- finding ----
+
+        /// <summary>An element on screen by x:Name, else by the text it shows.</summary>
+        public static Element Find(string nameOrText)
+        {
+            var all = Visible().ToList();
+            if (nameOrText.StartsWith("#") && int.TryParse(nameOrText.Substring(1), out var k) && k >= 1 && Tappables() is var taps && k <= taps.Count)
+                return taps[k - 1];
+            return all.FirstOrDefault(e => NameOf(e) == nameOrText)
+                ?? all.FirstOrDefault(e => TextOf(e)?.Trim() == nameOrText)
+                ?? all.FirstOrDefault(e => TextOf(e)?.Contains(nameOrText) == true)
+                ?? throw new InvalidOperationException($"nothing named or showing \"{nameOrText}\" on {Current?.GetType().Name}");
+        }
+
+        public static Element FindList(string name)
+        {
+            var lists = Visible().Where(e => e is IRowList || e is ListView).ToList();
+            return lists.FirstOrDefault(e => NameOf(e) == name)
+                ?? (int.TryParse(name, out var k) && k >= 1 && k <= lists.Count ? lists[k - 1] : null)
+                ?? throw new InvalidOperationException($"no list \"{name}\" on {Current?.GetType().Name}");
+        }
+
+        static TapGestureRecognizer Tappable(Element e, out View owner)
+        {
+            for (var x = e; x != null; x = x.Parent)
+                if (x is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is TapGestureRecognizer tap)
+                {
+                    owner = v;
+                    return tap;
+                }
+            owner = null;
+            return null;
+        }
+
+        static TapGestureRecognizer Tappable(Element e) => Tappable(e, out _);
+
+        // ---- touching ----
+
+        public static void Type(string name, string text)
+        {
+            switch (Find(name))
+            {
+                case Entry entry: entry.Text = text; break;
+                case Editor editor: editor.Text = text; break;
+                case SearchBar bar: bar.Text = text; break;
+                case var other: throw new InvalidOperationException($"\"{name}\" is a {other.GetType().Name}, not an entry");
+            }
+        }
+
+        /// <summary>Return on the keyboard in an entry.</summary>
+        public static void Complete(string name) => ((Entry)Find(name)).SendCompleted();
+
+        public static void Tap(string nameOrText)
+        {
+            lock (Phone.Alerts)
+            {
+                var alert = Phone.Alerts.FirstOrDefault(a => a.Accept == nameOrText || a.Cancel == nameOrText);
+                if (alert != null)
+                {
+                    Phone.Alerts.Remove(alert);
+                    alert.SetResult(alert.Accept == nameOrText);
+                    return;
+                }
+            }
+            var e = Find(nameOrText);
+            if (e is Button button)
+            {
+                button.SendClicked();
+                return;
+            }
+            var tap = Tappable(e, out var owner);
+            if (tap == null) throw new InvalidOperationException($"\"{nameOrText}\" can't be tapped");
+            tap.SendTapped(owner);
+        }
+
+        public static void Row(string list, int number)
+        {
+            var e = FindList(list);
+            if (e is IRowList rows) rows.TapRow(number - 1);
+            else if (e is ListView view)
+            {
+                var cell = view.TemplatedItems.ElementAt(number - 1) as Cell;
+                view.NotifyRowTapped(number - 1, cell);
+            }
+        }
+
+        public static void Refresh(string name)
+        {
+            var all = Visible().ToList();
+            var e = all.OfType<IRefreshable>().Cast<Element>().FirstOrDefault(x => NameOf(x) == name)
+                ?? (Element)all.OfType<ListView>().FirstOrDefault(x => NameOf(x) == name)
+                ?? all.OfType<IRefreshable>().Cast<Element>().FirstOrDefault(x => Visible(x).Any(c => NameOf(c) == name))
+                ?? throw new InvalidOperationException($"nothing to pull to refresh at \"{name}\"");
+            if (e is IRefreshable r) r.Refresh();
+            else ((ListView)e).BeginRefresh();
+        }
+
+        /// <summary>The phone's back button; at the first page the phone leaves the app.</summary>
+        public static void Back()
+        {
+            var page = Current;
+            if (page == null || page.SendBackButtonPressed()) return;
+            var main = Application.Current.MainPage;
+            if (main.Navigation.ModalStack.Count > 0) main.Navigation.PopModalAsync(false);
+            else if (main is NavigationPage nav && nav.Navigation.NavigationStack.Count > 1) nav.PopAsync(false);
+            else Phone.RequestQuit();
+        }
+    }
+}

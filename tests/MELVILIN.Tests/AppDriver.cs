@@ -1,0 +1,77 @@
+using System;
+using System.Linq;
+using Headless;
+using MELVILIN.Interfaces;
+using Microsoft.AspNetCore.Builder;
+using SchoolServer;
+using Xamarin.Forms;
+using Xunit;
+
+// One phone, one UI thread and one Application.Current: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MELVILIN.Tests
+{
+    /// <summary>
+    /// Drives the real App on the phone stand-in against the school server stand-in, which
+    /// starts once, in-process, on a free loopback port that MELVILIN_SERVER points at.
+    /// </summary>
+    public static class AppDriver
+    {
+        static readonly Lazy<WebApplication> server = new Lazy<WebApplication>(() =>
+        {
+            var app = SchoolServerHost.StartAsync("http://127.0.0.1:0").GetAwaiter().GetResult();
+            Environment.SetEnvironmentVariable("MELVILIN_SERVER", app.Urls.First());
+            return app;
+        });
+
+        public static bool Closed;
+
+        class Closer : ICloseApplication
+        {
+            public void closeApplication() => Closed = true;
+        }
+
+        /// <summary>A new App on the phone, as the start program makes it; it opens PreLogin.</summary>
+        public static App Start()
+        {
+            _ = server.Value;
+            Phone.Start();
+            DependencyService.RegisterSingleton<ICloseApplication>(new Closer());
+            Closed = false;
+            lock (Phone.Alerts) Phone.Alerts.Clear();
+            var app = Phone.Launch(() => new App());
+            Settle();
+            return app;
+        }
+
+        /// <summary>Waits for the app's work and requests, then tells the page that shows that it appears.</summary>
+        public static void Settle()
+        {
+            Phone.Settle();
+            Phone.Run(Screen.Track);
+            Phone.Settle();
+        }
+
+        /// <summary>A user's action on the UI thread, then what it set going.</summary>
+        public static void Do(Action action)
+        {
+            Phone.Run(action);
+            Settle();
+        }
+
+        public static string Shown => Phone.Run(Screen.Print);
+        public static Page Current => Phone.Run(() => Screen.Current);
+
+        /// <summary>Starts the app and logs in from PreLogin as the role's button and the user given.</summary>
+        public static App LogIn(string roleButton, string user, string password)
+        {
+            var app = Start();
+            Do(() => Screen.Tap(roleButton));
+            Do(() => Screen.Type("Email", user));
+            Do(() => Screen.Type("EntryText", password));
+            Do(() => Screen.Tap("LoginButton"));
+            return app;
+        }
+    }
+}
