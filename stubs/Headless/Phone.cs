@@ -90,6 +90,8 @@ namespace Headless
 
         /// <summary>Requests the app has sent and not yet had an answer to.</summary>
         internal static int RequestsInFlight;
+        /// <summary>When the last answer came (its body is read and handed on after that).</summary>
+        internal static long LastAnswerTicks;
 
         /// <summary>
         /// Starts an app as the phone does: creates it on the UI thread, becomes its platform
@@ -194,7 +196,8 @@ namespace Headless
             while (DateTime.UtcNow < end && quiet < 5)
             {
                 Thread.Sleep(20);
-                quiet = Volatile.Read(ref pending) == 0 && Volatile.Read(ref Phone.RequestsInFlight) == 0 ? quiet + 1 : 0;
+                bool answered = DateTime.UtcNow.Ticks - Interlocked.Read(ref Phone.LastAnswerTicks) > TimeSpan.TicksPerMillisecond * 300;
+                quiet = Volatile.Read(ref pending) == 0 && Volatile.Read(ref Phone.RequestsInFlight) == 0 && answered ? quiet + 1 : 0;
             }
         }
     }
@@ -211,7 +214,11 @@ namespace Headless
         public void OnNext(KeyValuePair<string, object> e)
         {
             if (e.Key == "System.Net.Http.Request") Interlocked.Increment(ref Phone.RequestsInFlight);
-            else if (e.Key == "System.Net.Http.Response") Interlocked.Decrement(ref Phone.RequestsInFlight);
+            else if (e.Key == "System.Net.Http.Response")
+            {
+                Interlocked.Exchange(ref Phone.LastAnswerTicks, DateTime.UtcNow.Ticks);
+                Interlocked.Decrement(ref Phone.RequestsInFlight);
+            }
         }
 
         public void OnCompleted() { }
@@ -261,7 +268,7 @@ namespace Headless
         public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken)
             => await http.GetStreamAsync(uri, cancellationToken);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("no isolated storage on the phone stand-in");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new AppStore();
 
         public void OpenUriAction(Uri uri) => Phone.Outside("open " + uri.OriginalString);
 
@@ -320,6 +327,24 @@ namespace Headless
         public Task PopToRootAsync(bool animated) => PopAsync();
         public Task PushAsync(Page page) => throw new NotSupportedException("no navigation page here");
         public Task PushAsync(Page page, bool animated) => PushAsync(page);
+    }
+
+    /// <summary>The app's own storage (the image cache): a folder under this machine's temp directory.</summary>
+    sealed class AppStore : IIsolatedStorageFile
+    {
+        static readonly string root = Path.Combine(Path.GetTempPath(), "melvilin-phone-" + Environment.ProcessId);
+        static string Full(string path) => Path.Combine(root, path.TrimStart('/', '\\'));
+
+        public Task CreateDirectoryAsync(string path) { Directory.CreateDirectory(Full(path)); return Task.CompletedTask; }
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult<DateTimeOffset>(File.GetLastWriteTimeUtc(Full(path)));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Full(path)));
+            return Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+        }
     }
 
     sealed class PhoneTicker : Ticker

@@ -47,7 +47,11 @@ namespace Headless
             if (now == shown) return;
             shown?.SendDisappearing();
             shown = now;
-            now?.SendAppearing();
+            if (now == null) return;
+            // Drawn on the phone: from now on its alerts show.
+            now.IsPlatformEnabled = true;
+            if (Application.Current.MainPage != null) Application.Current.MainPage.IsPlatformEnabled = true;
+            now.SendAppearing();
         }
 
         // ---- reading the screen ----
@@ -159,7 +163,7 @@ namespace Headless
                 case ListView _: return $"list {(name ?? "(no name)")}:";
             }
             if (e is IRefreshable && name != null) return $"(pull to refresh {name})";
-            var source = e.GetType().GetProperty("Source");
+            var source = e.GetType().GetProperties().FirstOrDefault(p => p.Name == "Source");
             if (e.GetType().Name.Contains("WebView") && source != null) return $"[web {n}{source.GetValue(e)}]";
             if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && name != null) return $"[tap #{tappables.IndexOf(view) + 1} {name}]";
             return null;
