@@ -9,12 +9,6 @@ namespace MELVILIN.Views.StudentV2.Master
     public class MasterPageViewModel { }
 }
 
-namespace MELVILIN.Views.Parent.ParentMaster
-{
-    public class ParentMasterPage : ContentPage { public ParentMasterPage() { Title = "ParentMasterPage"; } }
-    public class ParentMasterPageViewModel { }
-}
-
 namespace MELVILIN.Views.Teacher.TeacherMaster
 {
     public class TeacherMasterPage : ContentPage { public TeacherMasterPage() { Title = "TeacherMasterPage"; } }

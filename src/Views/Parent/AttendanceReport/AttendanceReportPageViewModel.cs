@@ -4,7 +4,6 @@ using MELVILIN.InfraStructure;
 using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
 using MELVILIN.Models.DTO;
-using MELVILIN.Resources.Lang;
 using MELVILIN.Services;
 using MELVILIN.Views.Parent.ParentMaster;
 using Prism.Commands;
@@ -101,7 +100,8 @@ namespace MELVILIN.Views.Parent.AttendanceReport
             }
         }
 
-        public ObservableCollection<StudentAttendance> AttendaceList { get; set; }
+        ObservableCollection<StudentAttendance> _AttendaceList;
+        public ObservableCollection<StudentAttendance> AttendaceList { get { return _AttendaceList; } set { SetProperty(ref _AttendaceList, value); } }
 
         public DelegateCommand AbsenseDaysCmd => _AbsenseDaysCmd ?? (_AbsenseDaysCmd = new DelegateCommand(ExecuteAbsenseDaysCmd));
 

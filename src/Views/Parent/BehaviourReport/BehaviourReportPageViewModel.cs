@@ -68,7 +68,8 @@ namespace MELVILIN.Views.Parent.BehaviourReport
             }
             await LoadData();
         }
-        public ObservableCollection<StudentBehavior> BehaviourList { get; set; }
+        ObservableCollection<StudentBehavior> _BehaviourList;
+        public ObservableCollection<StudentBehavior> BehaviourList { get { return _BehaviourList; } set { SetProperty(ref _BehaviourList, value); } }
         private async Task LoadData()
         {
             // IsBusy stops a second load from starting while one is running; it is cleared at the
@@ -89,8 +90,7 @@ namespace MELVILIN.Views.Parent.BehaviourReport
                         if (cacheItems != null)
                         {
                             // BehaviourList is replaced by a new collection rather than filled in
-                            // place; the property raises no change notice, so the replacement
-                            // depends on the view reading BehaviourList again.
+                            // place; the property's change notice has the view read it again.
                             BehaviourList = new ObservableCollection<StudentBehavior>();
                             foreach (var item in cacheItems)
                             {
@@ -189,9 +189,11 @@ namespace MELVILIN.Views.Parent.BehaviourReport
                 IsRefreshing = true;
                 if (Utilities.DoIHaveInternet())
                 {
-                    // Unlike LoadData, this passes the parent's own settings to the factory rather
-                    // than settings built for the selected child.
+                    // The parent's login with the selected child's civil ID and school, as LoadData
+                    // sends.
                     var ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
+                    ss.UserInfobj.CivilID = MasterVM.SelectedStudnet.Student_Civil_ID.ToString();
+                    ss.UserInfobj.LinkUrl = MasterVM.SelectedStudnet.student_SchoolUrl;
                     BehaviourData = await ss.GetStudentBehavior();
                     BehaviourList = new ObservableCollection<StudentBehavior>();
                     foreach (var item in BehaviourData)

@@ -1,6 +1,3 @@
-using MELVILIN.Resources;
-using MELVILIN.ViewModels.Check;
-using MELVILIN.Views.Parent.ProStudent;
 using Plugin.Share;
 using Plugin.Share.Abstractions;
 using Prism.Navigation;

@@ -6,9 +6,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using MELVILIN.InfraStructure;
 using MELVILIN.Models;
-using MELVILIN.Models.TermResult;
-using MELVILIN.Views.Global.MessageBox;
-using MELVILIN.Views.Parent.Check_Data_List;
+using static MELVILIN.Models.TermResult;
 using MELVILIN.Views.Parent.ParentMaster;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -98,7 +96,7 @@ namespace MELVILIN.Views.Parent.Certificate
                                     try
                                     {
                                         USINfo = new UserInfoData();
-                                        Uri PageUrl = new Uri("https://srvc.ellatec.edu.kw/mymoe/ellatec/results/" +
+                                        Uri PageUrl = new Uri(Utilities.ServerAddress("https://srvc.ellatec.edu.kw/mymoe/ellatec/results/") +
                                                               MasterVM.SelectedStudnet.Student_Civil_ID);
                                         HttpResponseMessage response = await http.GetAsync(PageUrl);
 
@@ -264,7 +262,7 @@ namespace MELVILIN.Views.Parent.Certificate
                                 try
                                 {
                                     USINfo = new UserInfoData();
-                                    Uri PageUrl = new Uri("https://srvc.ellatec.edu.kw/mymoe/ellatec/results/" +
+                                    Uri PageUrl = new Uri(Utilities.ServerAddress("https://srvc.ellatec.edu.kw/mymoe/ellatec/results/") +
                                                           MasterVM.SelectedStudnet.Student_Civil_ID);
                                     HttpResponseMessage response = await http.GetAsync(PageUrl);
 

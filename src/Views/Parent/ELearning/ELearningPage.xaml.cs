@@ -6,15 +6,7 @@ using FFImageLoading.Transformations;
 using Prism.Navigation;
 using Prism.Mvvm;
 
-using MELVILIN.Services.RequestProvider;
-using MELVILIN.ViewModels.Parent.ELearning;
-using MELVILIN.Models.DTOModels;
-using MELVILIN.Services.Settings;
-using MELVILIN.Common;
-using MELVILIN.Models.EntityModels;
-using MELVILIN.Models.AppModels;
 using Telerik.XamarinForms.Primitives;
-using MELVILIN.Helpers;
 
 namespace MELVILIN.Views.Parent.ELearning
 {

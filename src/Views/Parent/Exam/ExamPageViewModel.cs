@@ -72,7 +72,8 @@ namespace MELVILIN.Views.Parent.Exam
 
 
         #region ExamsList
-        public ObservableCollection<AllExamCalendar> ExamsList { get; set; }
+        ObservableCollection<AllExamCalendar> _ExamsList;
+        public ObservableCollection<AllExamCalendar> ExamsList { get { return _ExamsList; } set { SetProperty(ref _ExamsList, value); } }
         private async Task LoadData()
         {
             // The IsBusy guard makes an overlapping call, such as a template change during the

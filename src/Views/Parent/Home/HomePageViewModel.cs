@@ -350,7 +350,7 @@ namespace MELVILIN.Views.Parent.Home
                     HttpClient httpClient = new HttpClient();
                     try
                     {
-                        string feed = "http://www.alanba.com.kw/rss/education/";
+                        string feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                         string responseString = await httpClient.GetStringAsync(feed);
                         MinistryItems = await ParseFeed(responseString);
                         FeedItemsMinistry = new System.Collections.ObjectModel.ObservableCollection<RSSFeedItem>();
@@ -547,7 +547,7 @@ namespace MELVILIN.Views.Parent.Home
                         HttpClient httpClient = new HttpClient();
                         try
                         {
-                            feed = "http://www.alanba.com.kw/rss/education/";
+                            feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                             responseString = await httpClient.GetStringAsync(feed);
                             MinistryItems = await ParseFeed(responseString);
                             // items and MinistryItems point to the same list, so setting
@@ -690,7 +690,7 @@ namespace MELVILIN.Views.Parent.Home
                     // Pages by position in the full feed: with 20 shown, feed items 21 to 25 are
                     // taken, and those without an image are dropped, so fewer than 5 may be added.
                     int index = FeedItemsMinistry.Count + 0;
-                    string feed = "http://www.alanba.com.kw/rss/education/";
+                    string feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                     string responseString = await httpClient.GetStringAsync(feed);
                     MinistryItems = await ParseFeed(responseString);
 

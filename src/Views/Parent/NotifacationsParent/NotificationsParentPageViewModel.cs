@@ -78,7 +78,8 @@ namespace MELVILIN.Views.Parent.NotifacationsParent
         /// <summary>
         /// Notification items shown on the page.
         /// </summary>
-        public ObservableCollection<Notificationslist> Notificationslist { get; set; }
+        ObservableCollection<Notificationslist> _Notificationslist;
+        public ObservableCollection<Notificationslist> Notificationslist { get { return _Notificationslist; } set { SetProperty(ref _Notificationslist, value); } }
 
         /// <summary>
         /// To get items data 
@@ -105,9 +106,8 @@ namespace MELVILIN.Views.Parent.NotifacationsParent
                             SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
                             NotificationslistData = await ss.GetStudentNotification(MasterVM.SelectedStudnet);
 
-                            // A new collection is assigned rather than cleared, and the property
-                            // raises no change notification, so the view only picks it up if it
-                            // has not bound yet.
+                            // A new collection is assigned rather than cleared; the property's
+                            // change notification has the view pick it up.
                             Notificationslist = new ObservableCollection<Notificationslist>();
                             foreach (var item in NotificationslistData)
                             {
@@ -260,9 +260,8 @@ namespace MELVILIN.Views.Parent.NotifacationsParent
                 if (Utilities.DoIHaveInternet())
                 {
                     SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
-                    // This call passes no student, unlike LoadData, and the result is cached under
-                    // the selected student's key.
-                    NotificationslistData = await ss.GetStudentNotification();
+                    // The selected student's list, as in LoadData, cached under that student's key.
+                    NotificationslistData = await ss.GetStudentNotification(MasterVM.SelectedStudnet);
 
                     Notificationslist = new ObservableCollection<Notificationslist>();
                     foreach (var item in NotificationslistData)

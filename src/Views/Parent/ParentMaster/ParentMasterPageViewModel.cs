@@ -151,14 +151,14 @@ namespace MELVILIN.Views.Parent.ParentMaster
                                     UserName = studentSetting.userInfo.UserLoginName
                                 });
 
-                            // A new collection is assigned rather than the old one cleared.
-                            // ChildList raises no change notification, so a view already bound to
-                            // the old instance will not see this one.
+                            // A new collection is assigned rather than the old one cleared, so
+                            // the view bound to the old instance is told to read ChildList again.
                             ChildList = new ObservableCollection<My_Parent_Student>();
                             foreach (My_Parent_Student item in MyChilds)
                             {
                                 ChildList.Add(item);
                             }
+                            RaisePropertyChanged(nameof(ChildList));
 
 
                         }
@@ -234,6 +234,7 @@ namespace MELVILIN.Views.Parent.ParentMaster
                             {
                                 ChildList.Add(item);
                             }
+                            RaisePropertyChanged(nameof(ChildList));
                         }
                     }
                     catch (Exception x)
@@ -294,15 +295,15 @@ namespace MELVILIN.Views.Parent.ParentMaster
         public DelegateCommand TimerInitiate => _TimerInitiate ?? (_TimerInitiate = new DelegateCommand(ExecuteTimerInitiate));
 
         /// <summary>
-        /// Each run creates a new Timer without stopping the old one. Running the command twice
-        /// leaves two timers polling. Elapsed fires once a second on a thread-pool thread, not the
-        /// UI thread.
+        /// Polls on the Timer the master was handed (App's, which OnSleep and OnResume stop and
+        /// start); running the command again keeps one handler on it. Elapsed fires once a second
+        /// on a thread-pool thread, not the UI thread.
         /// </summary>
         void ExecuteTimerInitiate()
         {
-            Timer = new Timer();
             Timer.Interval = 1000;
             Timer.Enabled = true;
+            Timer.Elapsed -= Timer_elapsed;
             Timer.Elapsed += Timer_elapsed;
             Timer.Start();
         }
@@ -552,6 +553,14 @@ namespace MELVILIN.Views.Parent.ParentMaster
                 IsDrawerOpened = false;
                 PersonalInfo.PersonalInfoPage cv = new PersonalInfo.PersonalInfoPage();
                 cv.BindingContext = new PersonalInfo.PersonalInfoPageViewModel(this);
+                MainContentView.Content = cv;
+            }
+            else if (navpage.Page == "SubjectFilesDetailsPage")
+            {
+                IsDrawerOpened = false;
+                // Reads NavParam (a SubjectItem), so callers set it first.
+                TableAndSubject.SubjectFilesDetailsPage cv = new TableAndSubject.SubjectFilesDetailsPage();
+                cv.BindingContext = new TableAndSubject.SubjectFilesDetailsPageViewModel(this, NavParam);
                 MainContentView.Content = cv;
             }
         }

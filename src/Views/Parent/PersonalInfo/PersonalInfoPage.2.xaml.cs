@@ -9,14 +9,10 @@ namespace MELVILIN.Views.Parent.PersonalInfo
 {
 	public partial class PersonalInfoPage : ContentView
 	{
-		/// <summary>
-		/// Calls the code-built InitializeComponent that sets Content.
-		/// </summary>
-		public PersonalInfoPage ()
-		{
-			InitializeComponent ();
-
-		}
+		Grid mainContent;
+		Grid btnSubMenu;
+		SfPullToRefresh pullToRefresh;
+		SfListView listView;
 
 		/// <summary>
 		/// Builds the view in code; resources must be added before bindings that use the "inverter"
@@ -189,7 +185,7 @@ namespace MELVILIN.Views.Parent.PersonalInfo
 			};
 			listView.HeaderTemplate = new DataTemplate(headerLoader.LoadDataTemplate);
 
-			var itemLoader = new yx
+			var itemLoader = new PersonalInfoRowTemplate
 			{
 				root = this,
 				parentValues = new object[] { listView, pullToRefresh, listContainer, content, busyIndicator, mainContent, this }
@@ -204,6 +200,12 @@ namespace MELVILIN.Views.Parent.PersonalInfo
 			mainContent.Children.Add(busyIndicator, 0, 1);
 
 			Content = mainContent;
+
+			// The phone finds the list and its pull-to-refresh by these names.
+			Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
+			Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+			nameScope.RegisterName("listView", listView);
+			nameScope.RegisterName("pullToRefresh", pullToRefresh);
 		}
 
 	}

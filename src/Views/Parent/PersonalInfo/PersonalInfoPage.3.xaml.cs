@@ -6,6 +6,10 @@ namespace MELVILIN.Views.Parent.PersonalInfo
     {
         private sealed class PersonalInfoRowTemplate
         {
+            internal object[] parentValues;
+
+            internal PersonalInfoPage root;
+
             /// <summary>
             /// Each call builds a new view tree. A Xamarin.Forms view can have only one parent, so
             /// these instances must not be cached or shared between rows.
@@ -117,6 +121,60 @@ namespace MELVILIN.Views.Parent.PersonalInfo
                 layoutRoot.Children.Add(border1);
 
                 return layoutRoot;
+            }
+        }
+
+        /// <summary>
+        /// The list's header: the selected child's own details, one caption and value a row, above
+        /// the parents' contact rows.
+        /// </summary>
+        private sealed class yw
+        {
+            internal object[] parentValues;
+
+            internal PersonalInfoPage root;
+
+            internal object LoadDataTemplate()
+            {
+                StackLayout details = new StackLayout { Spacing = 0 };
+                details.Children.Add(CreateInfoRow("الاسم", "studentPersonalInfo.Name"));
+                details.Children.Add(CreateInfoRow("الرقم المدني", "studentPersonalInfo.CivilId"));
+                details.Children.Add(CreateInfoRow("الصف", "studentPersonalInfo.Class"));
+                details.Children.Add(CreateInfoRow("تاريخ الميلاد", "studentPersonalInfo.Dob"));
+                details.Children.Add(CreateInfoRow("الجنسية", "studentPersonalInfo.Nationality"));
+                return details;
+            }
+
+            private static View CreateInfoRow(string caption, string valuePath)
+            {
+                Label valueLabel = new Label
+                {
+                    FontSize = 13,
+                    HorizontalTextAlignment = TextAlignment.End,
+                    VerticalTextAlignment = TextAlignment.Center
+                };
+                valueLabel.SetBinding(Label.TextProperty, valuePath);
+                Grid.SetColumn(valueLabel, 0);
+                Label captionLabel = new Label
+                {
+                    FontSize = 13,
+                    HorizontalTextAlignment = TextAlignment.End,
+                    Text = caption,
+                    VerticalTextAlignment = TextAlignment.Center
+                };
+                Grid.SetColumn(captionLabel, 1);
+                return new Grid
+                {
+                    Padding = new Thickness(8, 0, 8, 0),
+                    BackgroundColor = Color.White,
+                    HeightRequest = 40,
+                    ColumnDefinitions =
+                    {
+                        new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) },
+                        new ColumnDefinition { Width = new GridLength(110) },
+                    },
+                    Children = { valueLabel, captionLabel }
+                };
             }
         }
     }

@@ -1,8 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MELVILIN.Helpers.Services;
-using MELVILIN.Helpers.Constants;
 using Prism.Navigation;
 using Telerik.XamarinForms.Input;
 

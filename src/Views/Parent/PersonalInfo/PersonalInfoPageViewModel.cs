@@ -89,7 +89,8 @@ namespace MELVILIN.Views.Parent.PersonalInfo
 
 
         public ObservableCollection<StudentInformation> PersonalInfoList { get; set; }
-        public ObservableCollection<StudentParentInformation> ParentInfoList { get; set; }
+        ObservableCollection<StudentParentInformation> _ParentInfoList;
+        public ObservableCollection<StudentParentInformation> ParentInfoList { get { return _ParentInfoList; } set { SetProperty(ref _ParentInfoList, value); } }
 
 
         #region Properties

@@ -1,7 +1,6 @@
 using MELVILIN.Models;
 using MELVILIN.Services;
 using MELVILIN.ViewModels;
-using MELVILIN.ViewModels.Parent;
 using Plugin.FilePicker;
 using Plugin.FilePicker.Abstractions;
 using Plugin.Share;
@@ -47,6 +46,52 @@ namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
             };
 
 
+        }
+
+        /// <summary>
+        /// Each tab header selects its own tab: TabTaped1 to TabTaped4 give indexes 0 to 3.
+        /// </summary>
+        void TabTaped1(object sender, System.EventArgs e)
+        {
+            tab.SelectedIndex = 0;
+        }
+
+        void TabTaped2(object sender, System.EventArgs e)
+        {
+            tab.SelectedIndex = 1;
+        }
+
+        void TabTaped3(object sender, System.EventArgs e)
+        {
+            tab.SelectedIndex = 2;
+        }
+
+        void TabTaped4(object sender, System.EventArgs e)
+        {
+            tab.SelectedIndex = 3;
+        }
+
+        /// <summary>
+        /// Each pull runs its own tab's refresh command on the view model.
+        /// </summary>
+        async void pullToRefreshMoral_Refreshing(object sender, System.EventArgs args)
+        {
+            ((SchoolWallInfoFilesMoralPageViewModel)BindingContext).RefreshMoralCmd.Execute();
+        }
+
+        async void pullToRefreshFiles_Refreshing(object sender, System.EventArgs args)
+        {
+            ((SchoolWallInfoFilesMoralPageViewModel)BindingContext).RefreshFilesCmd.Execute();
+        }
+
+        async void pullToRefreshWall_Refreshing(object sender, System.EventArgs args)
+        {
+            ((SchoolWallInfoFilesMoralPageViewModel)BindingContext).RefreshWallCmd.Execute();
+        }
+
+        async void pullToRefreshInfo_Refreshing(object sender, System.EventArgs args)
+        {
+            ((SchoolWallInfoFilesMoralPageViewModel)BindingContext).RefreshInfoCmd.Execute();
         }
     }
 }

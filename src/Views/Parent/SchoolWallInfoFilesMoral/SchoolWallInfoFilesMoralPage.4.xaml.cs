@@ -7,11 +7,6 @@ namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral {
     [XamlFilePath("Views\\Parent\\SchoolWallInfoFilesMoral\\SchoolWallInfoFilesMoralPage.xaml")]
     public partial class SchoolWallInfoFilesMoralPage : ContentView
     {
-        public SchoolWallInfoFilesMoralPage()
-        {
-            InitializeComponent ();
-        }
-        
         /// <summary>
         /// Row template for a list cell; its shape matches ItemTemplateScopeTwo.
         /// </summary>

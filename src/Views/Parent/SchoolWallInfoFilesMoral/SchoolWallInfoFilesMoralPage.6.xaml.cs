@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SchoolWallInfoFilesMoralPage : ContentView
     {
-        public SchoolWallInfoFilesMoralPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// The factory runs for each row the list creates, so every row gets its own cell and Grid
         /// rather than sharing one view.

@@ -12,11 +12,14 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
 {
-    [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class SchoolWallInfoFilesMoralPage : ContentView
     {
         private sealed partial class RowTemplateFactory
         {
+            internal object[] parentValues;
+
+            internal SchoolWallInfoFilesMoralPage root;
+
             /// <summary>
             /// Builds a new view tree on every call, so each row gets its own controls. The
             /// bindings resolve against whatever binding context the list gives the row.

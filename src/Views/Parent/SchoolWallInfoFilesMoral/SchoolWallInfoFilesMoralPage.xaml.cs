@@ -5,13 +5,22 @@ using Syncfusion.XForms.TabView;
 using Telerik.XamarinForms.DataControls;
 using Telerik.XamarinForms.DataControls.ListView;
 using Telerik.XamarinForms.Primitives;
+using MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using iOSPage = Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 
 namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
 {
     public partial class SchoolWallInfoFilesMoralPage : ContentView
     {
+        Grid mainContent;
+        SfTabView tab;
+        RadBusyIndicator BusyIndicator1, BusyIndicator2, BusyIndicator3, BusyIndicator4;
+        SfPullToRefresh pullToRefreshMoral, pullToRefreshFiles, pullToRefreshWall, pullToRefreshInfo;
+        RadListView listView1, listView2;
+        Syncfusion.ListView.XForms.SfListView listView3;
+
         /// <summary>
         /// Builds the four-tab tree in code; each tab shows either its list or a no-data label,
         /// toggled by one flag through the inverter.
@@ -102,21 +111,21 @@ namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
 
             var moralSelector = new CustomSchoolMoralTemplateSelector();
             var moralTemplate1 = new DataTemplate();
-            ((Xamarin.Forms.Internals.IDataTemplate)moralTemplate1).LoadTemplate = new MoralTemplate1Loader
+            ((Xamarin.Forms.Internals.IDataTemplate)moralTemplate1).LoadTemplate = new DataTemplateLoader
             {
                 root = this,
                 parentValues = new object[] { moralTemplate1, moralSelector, listView1, pullToRefreshMoral, moralList, moralContent, BusyIndicator1, moralTab, tab, mainContent, this }
             }.LoadDataTemplate;
             moralSelector.Template1 = moralTemplate1;
             var moralTemplate2 = new DataTemplate();
-            ((Xamarin.Forms.Internals.IDataTemplate)moralTemplate2).LoadTemplate = new MoralTemplate2Loader
+            ((Xamarin.Forms.Internals.IDataTemplate)moralTemplate2).LoadTemplate = new DataTemplateLoader
             {
                 root = this,
                 parentValues = new object[] { moralTemplate2, moralSelector, listView1, pullToRefreshMoral, moralList, moralContent, BusyIndicator1, moralTab, tab, mainContent, this }
             }.LoadDataTemplate;
             moralSelector.Template2 = moralTemplate2;
             var moralTemplate3 = new DataTemplate();
-            ((Xamarin.Forms.Internals.IDataTemplate)moralTemplate3).LoadTemplate = new MoralTemplate3Loader
+            ((Xamarin.Forms.Internals.IDataTemplate)moralTemplate3).LoadTemplate = new DataTemplateLoader
             {
                 root = this,
                 parentValues = new object[] { moralTemplate3, moralSelector, listView1, pullToRefreshMoral, moralList, moralContent, BusyIndicator1, moralTab, tab, mainContent, this }
@@ -189,21 +198,21 @@ namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
 
             var filesSelector = new CustomSchoolFilesTemplateSelector();
             var filesTemplate1 = new DataTemplate();
-            ((Xamarin.Forms.Internals.IDataTemplate)filesTemplate1).LoadTemplate = new FilesTemplate1Loader
+            ((Xamarin.Forms.Internals.IDataTemplate)filesTemplate1).LoadTemplate = new DataTemplateLoader
             {
                 root = this,
                 parentValues = new object[] { filesTemplate1, filesSelector, listView2, pullToRefreshFiles, filesList, filesContent, BusyIndicator2, filesTab, tab, mainContent, this }
             }.LoadDataTemplate;
             filesSelector.Template1 = filesTemplate1;
             var filesTemplate2 = new DataTemplate();
-            ((Xamarin.Forms.Internals.IDataTemplate)filesTemplate2).LoadTemplate = new FilesTemplate2Loader
+            ((Xamarin.Forms.Internals.IDataTemplate)filesTemplate2).LoadTemplate = new DataTemplateLoader
             {
                 root = this,
                 parentValues = new object[] { filesTemplate2, filesSelector, listView2, pullToRefreshFiles, filesList, filesContent, BusyIndicator2, filesTab, tab, mainContent, this }
             }.LoadDataTemplate;
             filesSelector.Template2 = filesTemplate2;
             var filesTemplate3 = new DataTemplate();
-            ((Xamarin.Forms.Internals.IDataTemplate)filesTemplate3).LoadTemplate = new FilesTemplate3Loader
+            ((Xamarin.Forms.Internals.IDataTemplate)filesTemplate3).LoadTemplate = new DataTemplateLoader
             {
                 root = this,
                 parentValues = new object[] { filesTemplate3, filesSelector, listView2, pullToRefreshFiles, filesList, filesContent, BusyIndicator2, filesTab, tab, mainContent, this }
@@ -269,7 +278,7 @@ namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
             listView3.SetValue(Syncfusion.ListView.XForms.SfListView.ItemSizeProperty, 100d);
             listView3.SetBinding(Syncfusion.ListView.XForms.SfListView.ItemsSourceProperty, "SchoolWallList");
             var wallTemplate = new DataTemplate();
-            ((Xamarin.Forms.Internals.IDataTemplate)wallTemplate).LoadTemplate = new WallTemplateLoader
+            ((Xamarin.Forms.Internals.IDataTemplate)wallTemplate).LoadTemplate = new RowTemplateFactory
             {
                 root = this,
                 parentValues = new object[] { wallTemplate, listView3, pullToRefreshWall, wallList, wallContent, BusyIndicator3, wallTab, tab, mainContent, this }
@@ -366,6 +375,19 @@ namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
 
             mainContent.Children.Add(tab);
             Content = mainContent;
+
+            // The row loaders find mainContent by name, and the phone names these elements.
+            INameScope nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("mainContent", mainContent);
+            nameScope.RegisterName("tab", tab);
+            nameScope.RegisterName("listView1", listView1);
+            nameScope.RegisterName("listView2", listView2);
+            nameScope.RegisterName("listView3", listView3);
+            nameScope.RegisterName("pullToRefreshMoral", pullToRefreshMoral);
+            nameScope.RegisterName("pullToRefreshFiles", pullToRefreshFiles);
+            nameScope.RegisterName("pullToRefreshWall", pullToRefreshWall);
+            nameScope.RegisterName("pullToRefreshInfo", pullToRefreshInfo);
         }
     }
 }

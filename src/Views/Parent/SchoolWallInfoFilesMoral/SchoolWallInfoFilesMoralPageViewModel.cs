@@ -22,6 +22,11 @@ namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
         #region Properties
         public ObservableCollection<PageDto> Pages { get; set; }
 
+        /// <summary>
+        /// Set by the page: switches its tabs on (true) or off (false).
+        /// </summary>
+        public Action<bool> displaTabofMoralNews { get; set; }
+
         private PageDto _SelectedPage;
         public PageDto SelectedPage
         {
@@ -92,8 +97,7 @@ namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
                     try
                     {
                         #region AppData
-                        // This fetch uses the selected student's civil ID, while LoadAllData uses
-                        // the parent's own civil ID.
+                        // This fetch uses the selected student's civil ID, as LoadAllData does.
                         StudentSetting parentSettings = new StudentSetting();
                         parentSettings.userInfo = new UserInfoData();
                         parentSettings.userInfo.CivilID = MasterVM.SelectedStudnet.Student_Civil_ID.ToString();
@@ -328,7 +332,7 @@ namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
                             #region AppData
                             StudentSetting parentSettings = new StudentSetting();
                             parentSettings.userInfo = new UserInfoData();
-                            parentSettings.userInfo.CivilID = MasterVM.studentSetting.userInfo.CivilID;
+                            parentSettings.userInfo.CivilID = MasterVM.SelectedStudnet.Student_Civil_ID.ToString();
                             parentSettings.userInfo.ClassName = "";
                             parentSettings.userInfo.LinkUrl = MasterVM.SelectedStudnet.student_SchoolUrl;
                             parentSettings.userInfo.SiteUrl = "https://school-api.example";

@@ -1,13 +1,8 @@
-using MELVILIN.Views.Common;
-using MELVILIN.Models.Common;
 using MELVILIN.Models.Parent;
-using MELVILIN.Services.Common;
-using MELVILIN.Models.Common.ENums;
 
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using MELVILIN.Services.Endpoints;
 using Telerik.XamarinForms.DataControls;
 
 namespace MELVILIN.Views.Parent.TableAndSubject

@@ -67,9 +67,9 @@ namespace MELVILIN.Views.Parent.TableAndSubject
             try
             {
                 SchoolServices ss = new SchoolServices();
-                ss.UserInfobj.CivilID = MasterVM.studentSetting.userInfo.CivilID;
+                ss.UserInfobj.CivilID = MasterVM.SelectedStudnet.Student_Civil_ID.ToString();
                 ss.UserInfobj.ClassName = MasterVM.studentSetting.userInfo.ClassName;
-                ss.UserInfobj.LinkUrl = MasterVM.studentSetting.userInfo.LinkUrl;
+                ss.UserInfobj.LinkUrl = MasterVM.SelectedStudnet.student_SchoolUrl;
                 ss.UserInfobj.SiteUrl = MasterVM.studentSetting.userInfo.SiteUrl;
                 ss.UserInfobj.UserLoginName = MasterVM.studentSetting.userInfo.UserLoginName;
                 ss.UserInfobj.UserPassword = MasterVM.studentSetting.userInfo.UserPassword;

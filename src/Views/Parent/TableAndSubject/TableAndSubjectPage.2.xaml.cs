@@ -12,10 +12,13 @@ namespace MELVILIN.Views.Parent.TableAndSubject
 {
     public partial class TableAndSubjectPage : ContentView
     {
-        public TableAndSubjectPage()
-        {
-            InitializeComponent();
-        }
+        SfTabView tab;
+        Grid GridTeachers, GridSubjects, GridTable, detailsContent, btnSubMenu;
+        RadBusyIndicator BusyIndicator, BusyIndicator1, BusyIndicator2, BusyIndicator3;
+        SfPullToRefresh pullToRefreshSubjects;
+        SfListView listView6;
+        RadListView listView;
+        Frame dayThursday, dayWednsday, dayTudeday, dayMonday, daySunday;
 
         /// <summary>
         /// Builds the whole visual tree in code. The "inverter" resource is added before any view
@@ -58,7 +61,7 @@ namespace MELVILIN.Views.Parent.TableAndSubject
             teachersListGrid.SetBinding(VisualElement.IsVisibleProperty, "IsThereDataForTeachers");
             var teachersList = new SfListView { AutoFitMode = AutoFitMode.Height, BackgroundColor = lightGray };
             teachersList.SetBinding(SfListView.ItemsSourceProperty, "MyTeacherList");
-            teachersList.ItemTemplate = new DataTemplate(new xg { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
+            teachersList.ItemTemplate = new DataTemplate(new SubjectCardTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
             teachersListGrid.Children.Add(teachersList);
             teachersContent.Children.Add(teachersListGrid);
             BusyIndicator1.Content = teachersContent;
@@ -132,7 +135,7 @@ namespace MELVILIN.Views.Parent.TableAndSubject
             tableListGrid.SetBinding(VisualElement.IsVisibleProperty, "IsThereDataForTable");
             var tableList = new SfListView { AutoFitMode = AutoFitMode.Height, BackgroundColor = lightGray, ItemSize = 80 };
             tableList.SetBinding(SfListView.ItemsSourceProperty, "TimeTableList");
-            tableList.ItemTemplate = new DataTemplate(new xk { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
+            tableList.ItemTemplate = new DataTemplate(new SubjectItemTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
             tableListGrid.Children.Add(tableList);
             tableContent.Children.Add(tableListGrid);
             BusyIndicator3.Content = tableContent;
@@ -247,7 +250,7 @@ namespace MELVILIN.Views.Parent.TableAndSubject
                 }
             };
             listView.SetBinding(RadListView.ItemsSourceProperty, "FilesList");
-            listView.ItemTemplate = new DataTemplate(new xl { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
+            listView.ItemTemplate = new DataTemplate(new RowTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
             filesListGrid.Children.Add(listView);
             filesContent.Children.Add(filesListGrid);
             BusyIndicator.Content = filesContent;
@@ -256,6 +259,16 @@ namespace MELVILIN.Views.Parent.TableAndSubject
             rootGrid.Children.Add(detailsContent);
 
             Content = rootGrid;
+
+            // The row loaders find tab and detailsContent by name, and the phone names these
+            // elements.
+            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("tab", tab);
+            nameScope.RegisterName("detailsContent", detailsContent);
+            nameScope.RegisterName("listView6", listView6);
+            nameScope.RegisterName("listView", listView);
+            nameScope.RegisterName("pullToRefreshSubjects", pullToRefreshSubjects);
         }
 
         /// <summary>

@@ -8,13 +8,17 @@ namespace MELVILIN.Views.Parent.TableAndSubject
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TableAndSubjectPage : ContentView
 	{
-		public TableAndSubjectPage ()
+		/// <summary>
+		/// The subjects list's group header: the group's Key over a thin white line.
+		/// </summary>
+		private sealed class xh
 		{
-			InitializeComponent ();
+			internal object[] parentValues;
 
-            #region Handle DataTemplateSelector
-            DataTemplate cityDataTemplate = new DataTemplate(() =>
-            {
+			internal TableAndSubjectPage root;
+
+			internal object LoadDataTemplate()
+			{
                 Grid grid = new Grid();
                 grid.BackgroundColor = Color.FromRgb(228, 228, 228);
                 // The header row is fixed at 30 units tall, and a 1-unit row below it holds the
@@ -48,9 +52,8 @@ namespace MELVILIN.Views.Parent.TableAndSubject
                 grid.Children.Add(boxView);
                 return new ViewCell { View = grid };
 
-            });
-            #endregion
-        }
+			}
+		}
 
         protected override void OnPropertyChanged(string propertyName = null)
         {

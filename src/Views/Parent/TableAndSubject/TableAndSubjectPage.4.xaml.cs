@@ -9,6 +9,10 @@ namespace MELVILIN.Views.Parent.TableAndSubject
 	{
 		private sealed partial class xi
 		{
+			internal object[] parentValues;
+
+			internal TableAndSubjectPage root;
+
 			internal object LoadDataTemplate ()
 			{
 				View subjectImageLbl = new Label {
@@ -101,6 +105,9 @@ namespace MELVILIN.Views.Parent.TableAndSubject
 			public xj ()
 			{
 			}
+
+			// The selected subject row: the page-title row on a lighter card.
+			internal object LoadDataTemplate () => CreatePageTitleTemplate ().CreateContent ();
 		}
 	}
 }

@@ -6,11 +6,6 @@ namespace MELVILIN.Views.Parent.TableAndSubject
     [DesignTimeVisible (false)]
     public partial class TableAndSubjectPage : ContentView
     {
-        public TableAndSubjectPage ()
-        {
-            InitializeComponent ();
-        }
-
         private static DataTemplate CreatePageTitleTemplate ()
         {
             // The factory runs once for each cell it creates, so every row gets its own view

@@ -5,6 +5,10 @@ namespace MELVILIN.Views.Parent.TableAndSubject{
 		[XamlFilePath("Views\\Parent\\TableAndSubject\\TableAndSubjectPage.xaml")]
 	public partial class TableAndSubjectPage : ContentView{
 		private sealed partial class SubjectItemTemplate {
+			internal object[] parentValues;
+
+			internal TableAndSubjectPage root;
+
 		/// <summary>
 		/// Builds one subject row as a 3-column grid: details on the left, a fixed 20-unit timeline
 		/// column in the middle, the session on the right. A new tree is returned on each call, so

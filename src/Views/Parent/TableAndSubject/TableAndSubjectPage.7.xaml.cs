@@ -10,6 +10,10 @@ namespace MELVILIN.Views.Parent.TableAndSubject
     {
         private sealed partial class RowTemplate
         {
+            internal object[] parentValues;
+
+            internal TableAndSubjectPage root;
+
             #region mod3_page_an_page_updates
 
             /// <summary>

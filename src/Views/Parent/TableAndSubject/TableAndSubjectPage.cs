@@ -7,6 +7,10 @@ namespace MELVILIN.Views.Parent.TableAndSubject
 	{
 		private sealed partial class SubjectCardTemplate
 		{
+			internal object[] parentValues;
+
+			internal TableAndSubjectPage root;
+
 			internal object LoadDataTemplate()
 			{
 				var emailIcon = new Label

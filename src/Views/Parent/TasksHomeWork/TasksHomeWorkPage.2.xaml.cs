@@ -1,5 +1,3 @@
-using MELVILIN.CommonHelper;
-using MELVILIN.ViewModels.Parent.TasksHomeWork;
 using Prism.Navigation;
 using Syncfusion.SfNavigationDrawer.XForms;
 using Syncfusion.XForms.TabView;
@@ -9,7 +7,6 @@ using Plugin.Share;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MELVILIN.CommonMethod;
 using MELVILIN.Converters;
 using Prism.Mvvm;
 using Syncfusion.ListView.XForms;
@@ -22,8 +19,6 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TasksHomeWorkPage : ContentView
     {
-        ParentTasksHomeWorkPageViewModel vm;
-
         private Grid mainContent;
         private SfTabView tab;
         private RadBusyIndicator BusyIndicator;
@@ -34,41 +29,6 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
         private DataTemplate ItemTemplate;
         private SfPullToRefresh pullToRefreshHomeWork;
         private SfListView listView1;
-
-        public TasksHomeWorkPage()
-        {
-            InitializeComponent();
-        }
-       
-        /// <summary>
-        /// Passing true skips building the visual tree, leaving every control field null.
-        /// </summary>
-        public TasksHomeWorkPage(bool isData=false)
-        {
-            if (!isData)
-            {
-                InitializeComponent();
-            }
-        }
-
-        public new Element Parent
-        { 
-            get { return base.Parent; }
-            set
-            {
-                base.Parent = value;
-                // The view model is resolved from the container only once, when the page is first
-                // attached; any parent change after that keeps the existing view model and its
-                // navigation service.
-                if (!(BindingContext is ParentTasksHomeWorkPageViewModel))
-                {
-                    BindingContext = App.container.Resolve<ParentTasksHomeWorkPageViewModel>();
-                    vm = (ParentTasksHomeWorkPageViewModel)(BindingContext);
-                    if (vm!=null)
-                        vm.INavigationService = ((Page)value).Navigation;
-                }
-            }
-        }
 
         private void InitializeComponent()
         {
@@ -135,7 +95,7 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
                 BackgroundColor = Color.FromHex("#DC7803"),
                 BorderRadius = 10,
                 CommandParameter = "AddToDoListPage",
-                FontFamily = (string)Application.Current.Resources["FontCairo"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"],
                 FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Button)),
                 HeightRequest = 30,
                 Text = "اضافة",
@@ -291,7 +251,7 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
             {
                 AutoFitMode = AutoFitMode.Height,
                 ItemSize = 100,
-                ItemTemplate = new DataTemplate(new HomeWorkItemTemplate { root = this }.LoadDataTemplate)
+                ItemTemplate = new DataTemplate(new HomeworkRowTemplate { root = this }.LoadDataTemplate)
             };
             listView1.SetBinding(SfListView.ItemsSourceProperty, "MyHomeWorkListList");
 
@@ -304,27 +264,14 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
 
             mainContent.Children.Add(tab);
             Content = mainContent;
-        }
 
-        private void TabTaped1(object sender, System.EventArgs e)
-        {
-            // The tap handlers use vm, which is only set once Parent has been assigned, so a tap
-            // before that throws.
-            vm.tabTaskCommand.Execute();
-        }
-
-        private void TabTaped2(object sender, System.EventArgs e)
-        {
-            vm.tabHomeworkCommand.Execute();
-        }
-        private void pullToRefreshTasks_Refreshing(object sender, RefreshingEventArgs e)
-        {
-            vm.PullToRefreshTasksCmd.Execute(null);
-        }
-
-        private void pullToRefreshHomeWork_Refreshing(object sender, RefreshingEventArgs e)
-        {
-            vm.PullToRefreshHomeWorkCmd.Execute();
+            // The phone finds the lists and their pull-to-refresh by these names.
+            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("listView", listView);
+            nameScope.RegisterName("listView1", listView1);
+            nameScope.RegisterName("pullToRefreshTasks", pullToRefreshTasks);
+            nameScope.RegisterName("pullToRefreshHomeWork", pullToRefreshHomeWork);
         }
 
     }

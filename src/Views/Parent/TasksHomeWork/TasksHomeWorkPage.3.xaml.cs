@@ -1,60 +1,12 @@
-using MELVILIN.Helpers;
 using MELVILIN.Services;
-using MELVILIN.ViewModels.Parent;
-using MELVILIN.ViewModels.Parent.TasksHomeWork;
 using Telerik.XamarinForms.DataControls.ListView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.Parent.TasksHomeWork
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TasksHomeWorkPage : ContentView
     {
-        /// <summary>
-        /// Builds the view from its compiled XAML. The selection handler depends on the
-        /// BindingContext being set afterwards.
-        /// </summary>
-        public TasksHomeWorkPage()
-        {
-            // InitializeComponent loads the XAML layout, so it must run before any named element
-            // or handler is used.
-            InitializeComponent();
-            
-        }
-        /// <summary>
-        /// When an entry is selected in the list, this gathers the logged-in user, the selected
-        /// task and the current child, then opens the details page for that task.
-        /// </summary>
-        void SfListView_SelectionChanged(object sender, Syncfusion.ListView.XForms.ItemSelectionChangedEventArgs e)
-        {
-            // The child comes from the shared DataManager under the "MyChild" key. Its ID is only
-            // read inside the showbtn branch, so a missing child only fails once navigation is
-            // allowed.
-            ParentService.Student myChild = DataManager<ParentService.Student>.Manager().GetData("MyChild");
-            // The "Auth" entry in Application.Current.Properties is read through dynamic, so a
-            // missing ID member only fails at run time. Its ID is turned into text and parsed
-            // back, which throws if that text is not a whole number.
-            int userid = int.Parse(((dynamic)(Application.Current.Properties["Auth"])).ID.ToString());
-            // The BindingContext is cast directly, so this view must be bound to a
-            // TasksHomeWorkViewModel or the cast throws on the first selection.
-            MELVILIN.ViewModels.Parent.TasksHomeWork.TasksHomeWorkViewModel k = (MELVILIN.ViewModels.Parent.TasksHomeWork.TasksHomeWorkViewModel)BindingContext;
-
-            // Only the first newly added item is read, so this handler expects a single selection
-            // per event. When the selection is cleared, AddedItems can be empty and indexing it
-            // throws, so a deselect reaching this handler fails before the showbtn check.
-            ParentService.TaskJobs task = (ParentService.TaskJobs)e.AddedItems[0];
-            int taskid = task.ID;
-            // The view model's showbtn flag decides whether tapping an entry opens its details.
-            // When it is false the selection still happens, but nothing is pushed.
-            if (k.showbtn)
-            {
-                // PushAsync is not awaited, so the handler returns before the details page is
-                // shown. The details page takes the user, the task and the child in that order.
-                Navigation.PushAsync(new TasksHomeWorkDetailsPage(userid, taskid, myChild.ID));
-            }
-        }
-
         /// <summary>
         /// Sets a binding on any bindable object and returns that same object, so a binding can be
         /// attached inside a collection or object initializer. Calls can be nested to add several
@@ -75,6 +27,13 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
             target.SetDynamicResource(property, key);
             return target;
         }
+
+        /// <summary>
+        /// The tasks list's row.
+        /// </summary>
+        private sealed class TasksItemTemplate
+        {
+        internal TasksHomeWorkPage root;
 
         /// <summary>
         /// Builds the same list-entry layout in code. The title takes the upper row, and the date
@@ -262,6 +221,7 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
                             }
                 }
             };
+        }
         }
     }
 }

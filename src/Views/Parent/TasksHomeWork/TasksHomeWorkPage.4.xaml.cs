@@ -7,9 +7,18 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
 	public partial class TasksHomeWorkPage : ContentView
 	{
         /// <summary>
+        /// The tasks list's swipe content: delete and edit buttons for the row's task.
+        /// </summary>
+        private sealed class TasksSwipeTemplate
+        {
+        internal TasksHomeWorkPage root;
+
+        Grid mainContent => root.mainContent;
+
+        /// <summary>
         /// Builds the view for one task row in the list.
         /// </summary>
-        object LoadDataTemplate()
+        internal object LoadDataTemplate()
         {
             var deleteIcon = new Label
             {
@@ -34,6 +43,18 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
                 TextColor=Color.White
             };
             editIcon.SetDynamicResource(Label.FontFamilyProperty, "FontAwesome");
+
+            // The command is looked up on the page's binding context through mainContent rather
+            // than on the row, because each row's binding context is its task item; the task's ID
+            // is passed as the parameter.
+            var deleteTap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
+            deleteTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.DeleteCMD", source: mainContent));
+            deleteTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("ID"));
+            // Same pattern as delete: EditTaskCMD comes from mainContent's binding context and
+            // receives the row's task ID.
+            var editTap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
+            editTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.EditTaskCMD", source: mainContent));
+            editTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("ID"));
 
             // The outer grid reserves 120 units on the left for the buttons and gives the rest to
             // the star column; only the button block is placed here, in column 0.
@@ -66,16 +87,7 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
                                 VerticalOptions=LayoutOptions.Fill,
                                 GestureRecognizers=
                                 {
-                                    new TapGestureRecognizer
-                                    {
-                                        // The command is looked up on the page's binding context
-                                        // through mainContent rather than on the row, because each
-                                        // row's binding context is its task item; the task's ID is
-                                        // passed as the parameter.
-                                        Command=new Binding("BindingContext.DeleteCMD",source: mainContent),
-                                        CommandParameter=new Binding("ID"),
-                                        NumberOfTapsRequired=1
-                                    }
+                                    deleteTap
                                 },
                                 Children={
                                     new Grid
@@ -99,15 +111,7 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
                                 VerticalOptions=LayoutOptions.Fill,
                                 GestureRecognizers=
                                 {
-                                    new TapGestureRecognizer
-                                    {
-                                        // Same pattern as delete: EditTaskCMD comes from
-                                        // mainContent's binding context and receives the row's
-                                        // task ID.
-                                        Command=new Binding("BindingContext.EditTaskCMD",source: mainContent),
-                                        CommandParameter=new Binding("ID"),
-                                        NumberOfTapsRequired=1
-                                    }
+                                    editTap
                                 },
                                 Children={
                                     new Grid
@@ -126,6 +130,7 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
                     }
                 }
             };
+        }
         }
     }
 }

@@ -5,6 +5,8 @@ namespace MELVILIN.Views.Parent.TasksHomeWork {
 
         private sealed class HomeworkRowTemplate {
 
+            internal TasksHomeWorkPage root;
+
             internal object LoadDataTemplate() {
                 StackLayout details = new StackLayout {
                     HorizontalOptions = LayoutOptions.StartAndExpand,
@@ -105,6 +107,43 @@ namespace MELVILIN.Views.Parent.TasksHomeWork {
                     HeightRequest = 1d,
                     HorizontalOptions = LayoutOptions.FillAndExpand
                 };
+            }
+        }
+
+        /// <summary>
+        /// The subjects bar's row: the subject's Arabic name.
+        /// </summary>
+        private sealed class SubjectItemTemplate {
+
+            internal TasksHomeWorkPage root;
+
+            internal object LoadDataTemplate() {
+                Label subject = new Label {
+                    FontSize = 10d,
+                    HorizontalTextAlignment = TextAlignment.Center,
+                    TextColor = Color.Black,
+                    VerticalTextAlignment = TextAlignment.Center
+                };
+                subject.SetBinding(Label.TextProperty, "SubjectAr");
+                return new Grid {
+                    Padding = new Thickness(2),
+                    BackgroundColor = Color.Transparent,
+                    Children = { subject }
+                };
+            }
+        }
+
+        /// <summary>
+        /// The selected subject in the subjects bar: the same row on a light background.
+        /// </summary>
+        private sealed class SelectedSubjectItemTemplate {
+
+            internal TasksHomeWorkPage root;
+
+            internal object LoadDataTemplate() {
+                Grid row = (Grid)new SubjectItemTemplate { root = root }.LoadDataTemplate();
+                row.BackgroundColor = Color.FromRgb(245, 245, 245);
+                return row;
             }
         }
     }

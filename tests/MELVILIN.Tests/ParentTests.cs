@@ -1,0 +1,347 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using Headless;
+using MELVILIN.Models.DTO;
+using MELVILIN.Views.Login;
+using MELVILIN.Views.Parent.ParentMaster;
+using Xamarin.Forms;
+using Xunit;
+
+namespace MELVILIN.Tests
+{
+    /// <summary>
+    /// The parent: parent1 has two children (student1, student2), parent2 one (student3). Every
+    /// screen shows the selected child's data from the server stand-in.
+    /// </summary>
+    public class ParentTests : IDisposable
+    {
+        const string Ahmad = "أحمد خالد محمد الصالح", Yousef = "يوسف خالد محمد الصالح";
+        App app;
+
+        // The polling timer is App's; it stops with the test.
+        public void Dispose() => app?.Timer.Stop();
+
+        /// <summary>Logs a parent in and, when <paramref name="child"/> is given, picks that row of the children list.</summary>
+        void LogIn(string user, string password, int child = 0)
+        {
+            app = AppDriver.LogIn("ParentButton", user, password);
+            Until(() => AppDriver.Current is ParentMasterPage);
+            if (child > 0) AppDriver.Do(() => Screen.Row("listViewChilds", child));
+        }
+
+        static void Until(Func<bool> done) { for (int i = 0; i < 50 && !Phone.Run(done); i++) AppDriver.Settle(); }
+        static void Shows(string text) { Until(() => Screen.Print().Contains(text)); Assert.Contains(text, AppDriver.Shown); }
+        static void Tap(string nameOrText) => AppDriver.Do(() => Screen.Tap(nameOrText));
+        static void Menu(string page) => Tap("Menu" + page);
+        static void Refresh(string name) => AppDriver.Do(() => Screen.Refresh(name));
+        static ParentMasterPageViewModel Master => (ParentMasterPageViewModel)AppDriver.Current.BindingContext;
+        static T Shown<T>() => (T)Phone.Run(() => Master.MainContentView.Content.BindingContext);
+        static bool WentOutside(string what) { lock (Phone.OutsideLog) return Phone.OutsideLog.Any(x => x.Contains(what)); }
+        // The phone stand-in never marks a page as drawn, so DisplayAlert would wait for ever.
+        static void AlertsOn() => AppDriver.Do(() => AppDriver.Current.IsPlatformEnabled = true);
+
+        [Fact]
+        public void The_children_list_shows_both_children_and_picking_one_opens_its_home()
+        {
+            LogIn("parent1", "p1-pass");
+            Shows(Ahmad);
+            Assert.Contains(Yousef, AppDriver.Shown);
+
+            AppDriver.Do(() => Screen.Row("listViewChilds", 2));
+            Shows("انطلاق الفصل الدراسي الثاني في جميع المدارس");
+            Assert.Contains("[button SelectChildButton: " + Yousef + "]", AppDriver.Shown);
+            Assert.DoesNotContain("listViewChilds", AppDriver.Shown);
+
+            Tap("SelectChildButton");
+            Assert.Contains("list listViewChilds:", AppDriver.Shown);
+            Tap("CloseSelectChildButton");
+            Assert.DoesNotContain("listViewChilds", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void A_parent_with_one_child_goes_straight_to_that_childs_home()
+        {
+            LogIn("parent2", "p2-pass");
+            Shows("انطلاق الفصل الدراسي الثاني في جميع المدارس");
+            Assert.Contains("[button SelectChildButton: فهد ناصر فهد العتيبي]", AppDriver.Shown);
+            Assert.DoesNotContain("listViewChilds", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void Finding_a_child_by_id_keeps_only_that_child_and_an_empty_id_is_refused()
+        {
+            LogIn("parent1", "p1-pass");
+            AlertsOn();
+            Tap("FindChildButton");
+            Assert.Contains("يرجى كتابة اسم المستخدم", AppDriver.Shown);
+            Tap("OK");
+
+            AppDriver.Do(() => Screen.Type("ChildID", "309020200022"));
+            Tap("FindChildButton");
+            Shows("[button SelectChildButton: " + Yousef + "]");
+            Assert.Single(Master.ChildList);
+        }
+
+        [Fact]
+        public void The_unread_count_polls_on_Apps_timer_so_sleep_and_resume_stop_and_start_it()
+        {
+            LogIn("parent1", "p1-pass", child: 1);
+            Shows("NotificationCount: 2");
+            Assert.Same(app.Timer, Master.Timer);
+
+            AppDriver.Do(() => app.SendSleep());
+            Assert.False(app.Timer.Enabled);
+            AppDriver.Do(() => app.SendResume());
+            Assert.True(app.Timer.Enabled);
+        }
+
+        [Fact]
+        public void Home_shows_ministry_news_opens_a_card_and_refreshes_the_school_news()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Shows("مسابقة وطنية للعلوم والتكنولوجيا");
+            AppDriver.Do(() => Screen.Row("listView3", 1));
+            Assert.Contains("انطلق الفصل الدراسي الثاني وفق الخطة.", AppDriver.Shown);
+
+            Tap("إعلانات المدرسة");
+            Shows("بدء الاختبارات القصيرة للفترة الثانية");
+            Refresh("pullToRefreshSchool");
+            Assert.Contains("يوم الأنشطة المفتوح", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void Attendance_lists_the_childs_absence_days_in_the_range_and_refuses_a_reversed_range()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Menu("AttendanceReportPage");
+            var vm = Shown<MELVILIN.Views.Parent.AttendanceReport.AttendanceReportPageViewModel>();
+            Phone.Run(() => vm.StartDate = DateTime.Today.AddDays(-30));
+            Tap("SearchBtn");
+            Shows(DateTime.Today.AddDays(-7).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
+            Assert.Contains(DateTime.Today.AddDays(-25).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), AppDriver.Shown);
+
+            AlertsOn();
+            Phone.Run(() => vm.StartDate = DateTime.Today.AddDays(1));
+            Tap("SearchBtn");
+            Assert.Contains("التاريخ من - لابد ان يكون اقل من التاريخ الى", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void Behaviour_shows_the_selected_childs_report_also_after_a_refresh()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Menu("BehaviourReportPage");
+            Shows("الالتزام بمواعيد الحضور | العلوم");
+
+            Refresh("pullToRefresh");
+            Assert.Contains("| العلوم", AppDriver.Shown);
+            Assert.DoesNotContain("الرياضيات", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void The_certificate_shows_the_childs_results_and_follows_a_change_of_child()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Menu("CertificatePage");
+            Shows("82% | النسبة المئوية");
+            Refresh("pullToRefresh");
+            Shows("123 | المجموع");
+
+            Tap("SelectChildButton");
+            AppDriver.Do(() => Screen.Row("listViewChilds", 1));
+            Menu("CertificatePage");
+            Shows("89.41% | النسبة المئوية");
+        }
+
+        [Fact]
+        public void E_learning_opens_the_page_of_the_childs_grade_and_the_browser()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Menu("ELearningPage");
+            Assert.Contains("[web WebContent: http://www.seraj.org.kw/portal/default.aspx?tp=14]", AppDriver.Shown);
+            Tap("btnSubMenu");
+            Assert.True(WentOutside("open http://seraj.org.kw/Seraj/default.aspx"));
+        }
+
+        [Fact]
+        public void Exams_list_the_calendar_of_the_childs_class()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Menu("ExamPage");
+            Shows("اختبار التفاضل");
+            Refresh("pullToRefresh");
+            Assert.Contains("اختبار عملي في المختبر", AppDriver.Shown);
+            Assert.DoesNotContain("اختبار الإملاء", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void Notifications_show_the_selected_childs_list_also_after_a_refresh()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Menu("NotificationsParentPage");
+            Shows("تقييم سلوكي جديد في العلوم");
+
+            Refresh("pullToRefresh");
+            Assert.Contains("تقييم سلوكي جديد في العلوم", AppDriver.Shown);
+            Assert.DoesNotContain("صدرت نتيجة الفترة الأولى", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void Opening_a_notification_marks_it_read_and_opens_its_page()
+        {
+            LogIn("parent2", "p2-pass");
+            Menu("NotificationsParentPage");
+            Shows("تقييم سلوكي جديد في الرياضيات");
+            var rows = Shown<MELVILIN.Views.Parent.NotifacationsParent.NotificationsParentPageViewModel>().Notificationslist.ToList();
+
+            AppDriver.Do(() => Screen.Row("listView", rows.FindIndex(n => n.NotificationType == "1") + 1));
+            Shows("التقييم السلوكي");
+            Assert.Equal("1", Master.studentSetting.NotificationCount);
+
+            Menu("NotificationsParentPage");
+            Shows("صدرت نتيجة الفترة الأولى");
+            AppDriver.Do(() => Screen.Row("listView", rows.FindIndex(n => n.NotificationType == "3") + 1));
+            Shows("النسبة المئوية");
+            Assert.Equal("0", Master.studentSetting.NotificationCount);
+        }
+
+        [Fact]
+        public void Personal_info_shows_the_child_and_the_parents_contacts()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Menu("PersonalInfoPage");
+            Shows("خالد محمد الصالح | : | 96550000101");
+            var vm = Shown<MELVILIN.Views.Parent.PersonalInfo.PersonalInfoPageViewModel>();
+            Assert.Equal(Yousef, vm.studentPersonalInfo.Name);
+
+            Refresh("pullToRefresh");
+            Assert.False(vm.IsRefreshing);
+            Assert.Contains("96550000101", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void The_school_page_shows_values_files_wall_and_about_and_opens_a_file()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Menu("SchoolWallInfoFilesMoralPage");
+            Shows("قيمة الأمانة");
+            Refresh("pullToRefreshMoral");
+            Assert.Contains("قيمة احترام الآخرين", AppDriver.Shown);
+
+            Tap("الملفات");
+            Tap("لائحة الانضباط المدرسي");
+            Assert.True(WentOutside("/files/school/discipline-rules.pdf"));
+
+            Tap("الحائط");
+            Refresh("pullToRefreshWall");
+            Shows("نرحب بالطلبة في الفترة الثانية. | عبدالرحمن يوسف البدر");
+
+            Tap("عن المدرسة");
+            Assert.Contains("مدرسة ثانوية تأسست عام 1998", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void Timetable_teachers_and_subject_files_of_the_child()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Menu("TableAndSubjectPage");
+            Shows("1. العلوم | عمر سالم الهاجري");
+            Tap("الاثنين");
+            Assert.Contains("1. الرياضيات | محمد عبدالله الرشيد", AppDriver.Shown);
+
+            Tap("المعلمين");
+            Assert.Contains("الرياضيات | محمد عبدالله الرشيد", AppDriver.Shown);
+            var mail = Phone.Run(() => Screen.Tappables().First(v => v.BindingContext is MELVILIN.Models.MyTeacher t && t.SubjectEn == "Math"));
+            AppDriver.Do(() => mail.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(mail));
+            Assert.True(WentOutside("open mailto:m.rashed@school.example"));
+
+            Tap("المواد الدراسية");
+            Refresh("pullToRefreshSubjects");
+            var math = Phone.Run(() => Shown<MELVILIN.Views.Parent.TableAndSubject.TableAndSubjectPageViewModel>().StudentSubjectsList
+                .ToList().FindIndex(s => s.SubjectEn == "Math" && s.PageTitleEn == "files"));
+            AppDriver.Do(() => Screen.Row("listView6", math + 1));
+            Shows("الرياضيات - ملفات المادة");
+            Assert.Contains("تمارين التفاضل", AppDriver.Shown);
+            Tap("تمارين التفاضل");
+            Assert.True(WentOutside("/files/subject/math-11s-calculus.docx"));
+
+            Tap("\uF00D");
+            Assert.DoesNotContain("الرياضيات - ملفات المادة", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void The_subject_files_page_lists_the_files_of_the_childs_grade_and_goes_back()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Phone.Run(() =>
+            {
+                Master.NavParam = new SubjectItem { SubjectAr = "الرياضيات", SubjectEn = "Math", PageTitleAr = "ملفات المادة", PageTitleEn = "files" };
+                Master.NavigateCmd.Execute("SubjectFilesDetailsPage");
+            });
+            Shows("تمارين التفاضل");
+            Assert.Contains("الرياضيات - ملفات المادة", AppDriver.Shown);
+            Assert.DoesNotContain("ملخص الوحدة الثالثة", AppDriver.Shown);
+
+            Tap("\uF00D");
+            Shows("الجدول الدراسي");
+        }
+
+        [Fact]
+        public void Tasks_and_homework_show_the_childs_items()
+        {
+            LogIn("parent1", "p1-pass", child: 2);
+            Menu("TasksHomeWorkPage");
+            Shows("حل تمارين التفاضل");
+            Refresh("pullToRefreshTasks");
+            Assert.Contains("حل تمارين التفاضل", AppDriver.Shown);
+
+            Tap("الواجبات");
+            Shows("تقرير تجربة الكثافة");
+            Assert.Contains("8/10", AppDriver.Shown);
+            Refresh("pullToRefreshHomeWork");
+            Assert.Contains("أحسنت، أضف الاستنتاج", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void Deleting_a_to_do_removes_it_from_the_childs_list()
+        {
+            LogIn("parent2", "p2-pass");
+            Menu("TasksHomeWorkPage");
+            Shows("حفظ قصيدة اللغة العربية");
+            var vm = Shown<MELVILIN.Views.Parent.TasksHomeWork.TasksHomeWorkPageViewModel>();
+            var id = Phone.Run(() => vm.MyWorkListList.Single(t => t.Title == "حفظ قصيدة اللغة العربية").ID);
+
+            AppDriver.Do(() => vm.DeleteCMD.Execute(id));
+            Refresh("pullToRefreshTasks");
+            Assert.DoesNotContain("حفظ قصيدة اللغة العربية", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void Back_returns_to_the_previous_page_and_on_home_asks_before_closing_the_app()
+        {
+            LogIn("parent2", "p2-pass");
+            Menu("ExamPage");
+            Shows("اختبار قصير - الكسور والمعادلات");
+            AppDriver.Do(Screen.Back);
+            Shows("إعلانات الوزارة");
+
+            AlertsOn();
+            AppDriver.Do(Screen.Back);
+            Assert.Contains("هل انت متاكد من الخروج?", AppDriver.Shown);
+            Tap("Yes");
+            Assert.True(AppDriver.Closed);
+        }
+
+        [Fact]
+        public void E_mail_opens_the_mail_app_and_log_out_returns_to_login()
+        {
+            LogIn("parent2", "p2-pass");
+            Tap("EmailButton");
+            Assert.True(WentOutside("open mailto:contact@mail.example"));
+
+            Tap("LogOutButton");
+            Assert.IsType<LoginPage>(AppDriver.Current);
+        }
+    }
+}
