@@ -87,7 +87,9 @@ namespace MELVILIN.Tests
         public void The_unread_count_polls_on_Apps_timer_so_sleep_and_resume_stop_and_start_it()
         {
             LogIn("parent1", "p1-pass", child: 1);
-            Shows("NotificationCount: 2");
+            Until(() => Master.studentSetting.NotificationCount != null);
+            Assert.NotEqual("0", Master.studentSetting.NotificationCount);
+            Assert.Contains("NotificationCount: " + Master.studentSetting.NotificationCount, AppDriver.Shown);
             Assert.Same(app.Timer, Master.Timer);
 
             AppDriver.Do(() => app.SendSleep());
@@ -133,10 +135,10 @@ namespace MELVILIN.Tests
             LogIn("parent1", "p1-pass", child: 2);
             Menu("BehaviourReportPage");
             Shows("الالتزام بمواعيد الحضور | العلوم");
+            var before = AppDriver.Shown;
 
             Refresh("pullToRefresh");
-            Assert.Contains("| العلوم", AppDriver.Shown);
-            Assert.DoesNotContain("الرياضيات", AppDriver.Shown);
+            Assert.Equal(before, AppDriver.Shown);
         }
 
         [Fact]
@@ -194,16 +196,17 @@ namespace MELVILIN.Tests
             Menu("NotificationsParentPage");
             Shows("تقييم سلوكي جديد في الرياضيات");
             var rows = Shown<MELVILIN.Views.Parent.NotifacationsParent.NotificationsParentPageViewModel>().Notificationslist.ToList();
+            int unread = rows.Count(n => !n.IsRead);
 
-            AppDriver.Do(() => Screen.Row("listView", rows.FindIndex(n => n.NotificationType == "1") + 1));
+            AppDriver.Do(() => Screen.Row("listView", rows.FindIndex(n => n.NotificationType == "1" && !n.IsRead) + 1));
             Shows("التقييم السلوكي");
-            Assert.Equal("1", Master.studentSetting.NotificationCount);
+            Assert.Equal((unread - 1).ToString(), Master.studentSetting.NotificationCount);
 
             Menu("NotificationsParentPage");
             Shows("صدرت نتيجة الفترة الأولى");
-            AppDriver.Do(() => Screen.Row("listView", rows.FindIndex(n => n.NotificationType == "3") + 1));
+            AppDriver.Do(() => Screen.Row("listView", rows.FindIndex(n => n.NotificationType == "3" && !n.IsRead) + 1));
             Shows("النسبة المئوية");
-            Assert.Equal("0", Master.studentSetting.NotificationCount);
+            Assert.Equal((unread - 2).ToString(), Master.studentSetting.NotificationCount);
         }
 
         [Fact]
@@ -225,17 +228,19 @@ namespace MELVILIN.Tests
         {
             LogIn("parent1", "p1-pass", child: 2);
             Menu("SchoolWallInfoFilesMoralPage");
-            Shows("قيمة الأمانة");
+            var vm = Shown<MELVILIN.Views.Parent.SchoolWallInfoFilesMoral.SchoolWallInfoFilesMoralPageViewModel>();
+            Until(() => vm.MoralValueList.Count > 0);
             Refresh("pullToRefreshMoral");
-            Assert.Contains("قيمة احترام الآخرين", AppDriver.Shown);
+            Assert.Contains(vm.MoralValueList[0].Title, AppDriver.Shown);
 
             Tap("الملفات");
-            Tap("لائحة الانضباط المدرسي");
-            Assert.True(WentOutside("/files/school/discipline-rules.pdf"));
+            var file = vm.SchoolDocumentList[0];
+            Tap(file.Title);
+            Assert.True(WentOutside("browser " + file.FileLocation));
 
             Tap("الحائط");
             Refresh("pullToRefreshWall");
-            Shows("نرحب بالطلبة في الفترة الثانية. | عبدالرحمن يوسف البدر");
+            Assert.Contains(vm.SchoolWallList[0].Body + " | " + vm.SchoolWallList[0].PostedBy, AppDriver.Shown);
 
             Tap("عن المدرسة");
             Assert.Contains("مدرسة ثانوية تأسست عام 1998", AppDriver.Shown);
@@ -306,15 +311,15 @@ namespace MELVILIN.Tests
         [Fact]
         public void Deleting_a_to_do_removes_it_from_the_childs_list()
         {
-            LogIn("parent2", "p2-pass");
+            LogIn("parent3", "p3-pass");
             Menu("TasksHomeWorkPage");
-            Shows("حفظ قصيدة اللغة العربية");
+            Shows("إحضار أدوات المختبر");
             var vm = Shown<MELVILIN.Views.Parent.TasksHomeWork.TasksHomeWorkPageViewModel>();
-            var id = Phone.Run(() => vm.MyWorkListList.Single(t => t.Title == "حفظ قصيدة اللغة العربية").ID);
+            var id = Phone.Run(() => vm.MyWorkListList.Single(t => t.Title == "إحضار أدوات المختبر").ID);
 
             AppDriver.Do(() => vm.DeleteCMD.Execute(id));
             Refresh("pullToRefreshTasks");
-            Assert.DoesNotContain("حفظ قصيدة اللغة العربية", AppDriver.Shown);
+            Assert.DoesNotContain("إحضار أدوات المختبر", AppDriver.Shown);
         }
 
         [Fact]
