@@ -3,12 +3,6 @@
 // the file goes when the last one does.
 using Xamarin.Forms;
 
-namespace MELVILIN.Views.StudentV2.Master
-{
-    public class MasterPage : ContentPage { public MasterPage() { Title = "MasterPage"; } }
-    public class MasterPageViewModel { }
-}
-
 namespace MELVILIN.Views.Parent.ParentMaster
 {
     public class ParentMasterPage : ContentPage { public ParentMasterPage() { Title = "ParentMasterPage"; } }

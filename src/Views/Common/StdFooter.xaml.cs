@@ -16,13 +16,20 @@ namespace MELVILIN.Views.Common
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Raised by the log-out entry; the hosting master page attaches its LogOut handler.
+        /// </summary>
+        public event EventHandler LoggingOut;
+
+        private void LogOut_Clicked(object sender, EventArgs e) => LoggingOut?.Invoke(this, e);
+
         private void Help_Clicked(object sender, EventArgs e)
         {
         }
 
         /// <summary>
-        /// Handles the discussion entry's Tapped event; the other two entries use NavigateCmd
-        /// instead.
+        /// Handles the discussion entry's Tapped event; the suggestions entry uses NavigateCmd and
+        /// the log-out entry raises LoggingOut.
         /// </summary>
         private void Discussion_Clicked(object sender, EventArgs e)
         {

@@ -114,10 +114,10 @@ namespace MELVILIN.Views.Common
       menuGrid.Children.Add(CreateMenuItem(0, 2, "MainPage", "\uF1EA", "إعلانات"));
       menuGrid.Children.Add(CreateHorizontalSeparator(1));
       menuGrid.Children.Add(CreateMenuItem(2, 0, "ExamPage", "\uF073", "الاختبارات"));
-      menuGrid.Children.Add(CreateMenuItem(2, 2, "MyWorkPage", "\uF0AE", "واجباتي المدرسية"));
+      menuGrid.Children.Add(CreateMenuItem(2, 2, "TasksHomeWorkPage", "\uF0AE", "واجباتي المدرسية"));
       menuGrid.Children.Add(CreateHorizontalSeparator(3));
-      menuGrid.Children.Add(CreateMenuItem(4, 0, "SchoolInfoPage", "\uF015", "صفحة المدرسة"));
-      menuGrid.Children.Add(CreateMenuItem(4, 2, "ClassesTablePage", "\uF0CE", "الجدول والمواد"));
+      menuGrid.Children.Add(CreateMenuItem(4, 0, "SchoolWallInfoFilesMoralPage", "\uF015", "صفحة المدرسة"));
+      menuGrid.Children.Add(CreateMenuItem(4, 2, "TableAndSubjectPage", "\uF0CE", "الجدول والمواد"));
       content.Children.Add(menuGrid);
 
       content.Children.Add(CreateSectionLabel(new Thickness(10, 25, 10, 0), "تصميم الصفحات"));
@@ -150,7 +150,7 @@ namespace MELVILIN.Views.Common
         Padding = new Thickness(0),
         BackgroundColor = Color.FromHex("#DC7803"),
         CommandParameter = page,
-        FontFamily = (string)Application.Current.Resources["FontCairo"],
+        FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"],
         FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Button)),
         HeightRequest = 30,
         Text = text,

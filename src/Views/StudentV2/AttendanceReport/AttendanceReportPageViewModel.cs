@@ -3,7 +3,6 @@ using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
 using MELVILIN.Models.DTO;
 using MELVILIN.Services;
-using MELVILIN.ViewModels.Base;
 using Plugin.Connectivity;
 using Prism.Commands;
 using Prism.Mvvm;

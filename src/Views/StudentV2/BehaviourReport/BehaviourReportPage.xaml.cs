@@ -1,12 +1,9 @@
-using MELVILIN.Enums;
 using MELVILIN.Models;
 using MELVILIN.Services;
-using MELVILIN.Utilities;
 using MELVILIN.ViewModels;
 using System;
 using Telerik.XamarinForms.DataControls.ListView;
 using Xamarin.Forms;
-using static MELVILIN.Utilities.Helpers;
 
 namespace MELVILIN.Views.StudentV2.BehaviourReport
 {

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Threading.Tasks;
 using MELVILIN.InfraStructure;
-using MELVILIN.Models.TermResult;
+using static MELVILIN.Models.TermResult;
 using MELVILIN.Views.StudentV2.Master;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -99,7 +99,7 @@ namespace MELVILIN.Views.StudentV2.Certificate
                             {
                                 USINfo = new UserInfoData();
 
-                                var uri = "https://results.example/api/results/" + MasterVM.studentSetting.userInfo.CivilID;
+                                var uri = Utilities.ServerAddress("https://results.example/api/results/") + MasterVM.studentSetting.userInfo.CivilID;
 
                                 var response = await httpClient.GetAsync(uri);
                                 JObject Term2Result = null;
@@ -266,7 +266,7 @@ namespace MELVILIN.Views.StudentV2.Certificate
                         {
                             USINfo = new UserInfoData();
 
-                            var uri = "https://results.example/api/results/" + MasterVM.studentSetting.userInfo.CivilID;
+                            var uri = Utilities.ServerAddress("https://results.example/api/results/") + MasterVM.studentSetting.userInfo.CivilID;
 
                             var response = await httpClient.GetAsync(uri);
                             JObject Term2Result = null;

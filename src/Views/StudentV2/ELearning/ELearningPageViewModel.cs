@@ -1,18 +1,12 @@
 using Akavache;
 using System;
 using MELVILIN.InfraStructure;
-using MELVILIN.InfraStructure.MVVM;
-using MELVILIN.InfraStructure.Repos;
 using MELVILIN.Models;
 using Prism.Commands;
 using Prism.Navigation;
 using Xamarin.Forms;
-using MELVILIN.InfraStructure.CustomControls.PopUp;
 using MELVILIN.InfraStructure.V2;
 using MELVILIN.Views.StudentV2.Master;
-using MELVILIN.Repositories.ApiManagers;
-using MELVILIN.InfraStructure.Models.Student;
-using MELVILIN.InfraStructure.Models.Student.Planner;
 
 namespace MELVILIN.Views.StudentV2.ELearning
 {

@@ -1,5 +1,4 @@
 using System;
-using MELVILIN.ViewModels.StudentV2.Exam;
 using Xamarin.Forms;
 using MELVILIN.Views.StudentV2;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using FFImageLoading.Forms;
-using MELVILIN.Helpers;
 using MELVILIN.Models;
 using Newtonsoft.Json;
 using Xamarin.Forms;
@@ -11,8 +10,6 @@ using Xamarin.Forms.Xaml;
 
 using Syncfusion.ListView.XForms;
 using MELVILIN.Services;
-using MELVILIN.Services.API;
-using MELVILIN.Services.Connectivity;
 using MELVILIN.Views.StudentV2.Master;
 using Telerik.XamarinForms.Primitives;
 namespace MELVILIN.Views.StudentV2.Home

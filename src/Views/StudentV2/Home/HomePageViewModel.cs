@@ -1,5 +1,4 @@
 using MELVILIN.InfraStructure;
-using MELVILIN.InfraStructure.Constants;
 using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
 using MELVILIN.Services;
@@ -370,7 +369,7 @@ namespace MELVILIN.Views.StudentV2.Home
                     var httpClient = new HttpClient();
                     try
                     {
-                        string feed = "http://www.alanba.com.kw/rss/education/";
+                        string feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                         string responseString = await httpClient.GetStringAsync(feed);
                         MinistryItems = await ParseFeed(responseString);
 
@@ -587,7 +586,7 @@ namespace MELVILIN.Views.StudentV2.Home
                         var httpClient = new HttpClient();
                         try
                         {
-                            feed = "http://www.alanba.com.kw/rss/education/";
+                            feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                             responseString = await httpClient.GetStringAsync(feed);
                             MinistryItems = await ParseFeed(responseString);
 
@@ -747,7 +746,7 @@ namespace MELVILIN.Views.StudentV2.Home
                     // Next page is the 5 feed positions after the current count. With 20 shown,
                     // positions 21–25 are added if they have images.
                     int index = FeedItemsMinistry.Count;
-                    string feed = "http://www.alanba.com.kw/rss/education/";
+                    string feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                     string responseString = await httpClient.GetStringAsync(feed);
                     MinistryItems = await ParseFeed(responseString);
 

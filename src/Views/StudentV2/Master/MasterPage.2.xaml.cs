@@ -9,7 +9,6 @@ using MELVILIN.Models;
 using MELVILIN.Models.DTO;
 using System.Threading.Tasks;
 using MELVILIN.Interfaces;
-using MELVILIN.Resources;
 using Syncfusion.SfGauge.XForms;
 using MELVILIN.Views.StudentV2.Home;
 using MELVILIN.Views.StudentV2.Certificate;

@@ -1,12 +1,8 @@
 using System;
 using MELVILIN.Models;
-using MELVILIN.Utils;
 using Newtonsoft.Json;
-using MELVILIN.DAO;
 using Xamarin.Forms;
-using MELVILIN.ApplicationResources;
 using MELVILIN.Models.DTO;
-using MELVILIN.Views.StudentV2.ClassMonitoring;
 using Prism.Navigation;
 using MELVILIN.Views.Login;
 using MELVILIN.Views.StudentV2.Home;

@@ -1,4 +1,3 @@
-using MELVILIN.Controls;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using MELVILIN.Models;
-using MELVILIN.Helpers;
 
 namespace MELVILIN.Views.StudentV2.MyWorry
 {

@@ -3,14 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.StudentV2.PersonalInfo
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PersonalInfoPage : ContentView
     {
-        public PersonalInfoPage()
-        {
-            InitializeComponent();
-        }
-
         private static DataTemplate CreateContactTemplate()
         {
             // The factory runs once for each item, so every row gets its own views. Views must not

@@ -1,6 +1,5 @@
 using System;
 using System.Net.Http;
-using MELVILIN.Infra.StudentV2.BL;
 using MELVILIN.Views.StudentV2.Master;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -51,7 +50,7 @@ namespace MELVILIN.Views.StudentV2.PersonalInfo
                     form.Add(new StringContent(masterVM.studentSetting.userInfo.CivilID), "CivilID");
                     var fileArray = InfraStructure.Utilities.GetBytesFromMediaFile(photo);
                     form.Add(new ByteArrayContent(fileArray, 0, fileArray.Length), "profile_pic", DateTime.Now.ToString("yyMMddhhmmss") + ".jpg");
-                    var response = await httpClient.PostAsync("https://mobapp.example/api/SchoolDetail/UpdateProfilePicture", form);
+                    var response = await httpClient.PostAsync(InfraStructure.Utilities.ServerAddress("https://mobapp.example/api/SchoolDetail/UpdateProfilePicture"), form);
                     response.EnsureSuccessStatusCode();
                     httpClient.Dispose();
                     var sd = response.Content.ReadAsStringAsync().Result;

@@ -10,6 +10,13 @@ namespace MELVILIN.Views.StudentV2.PersonalInfo
 {
     public partial class PersonalInfoPage : ContentView
     {
+        Grid mainContent;
+        Grid btnSubMenu;
+        RadBusyIndicator LoadingImageBusyIndicator;
+        Label LoadingImageLabel;
+        SfPullToRefresh pullToRefresh;
+        SfListView listView;
+
         /// <summary>
         /// Builds the page in code; no-data and list hosts bind IsThereData inversely, so exactly
         /// one shows.
@@ -157,7 +164,7 @@ namespace MELVILIN.Views.StudentV2.PersonalInfo
             changeImageButton.BackgroundColor = Color.FromHex("#DC7803");
             changeImageButton.SetValue(Button.BorderRadiusProperty, 10);
             changeImageButton.Clicked += ChangeImage_Click;
-            changeImageButton.FontFamily = (string)Application.Current.Resources["FontCairo"];
+            changeImageButton.FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"];
             changeImageButton.FontSize = Device.GetNamedSize(NamedSize.Micro, changeImageButton);
             changeImageButton.HeightRequest = 30;
             changeImageButton.Text = "تغير الصورة";
@@ -245,6 +252,51 @@ namespace MELVILIN.Views.StudentV2.PersonalInfo
             mainContent.Children.Add(mainBusyIndicator);
 
             Content = mainContent;
+
+            // The names the fields stand for, as the page's XAML registered them.
+            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("mainContent", mainContent);
+            nameScope.RegisterName("btnSubMenu", btnSubMenu);
+            nameScope.RegisterName("LoadingImageBusyIndicator", LoadingImageBusyIndicator);
+            nameScope.RegisterName("LoadingImageLabel", LoadingImageLabel);
+            nameScope.RegisterName("pullToRefresh", pullToRefresh);
+            nameScope.RegisterName("listView", listView);
+        }
+
+        /// <summary>
+        /// The list's header: the student's own details (studentPersonalInfo, the first record)
+        /// above the parents' contacts.
+        /// </summary>
+        private sealed class mc
+        {
+            internal object[] parentValues;
+            internal PersonalInfoPage root;
+
+            internal object LoadDataTemplate()
+            {
+                var header = new StackLayout { Padding = new Thickness(8), Spacing = 4 };
+                header.Children.Add(new Label { HorizontalOptions = LayoutOptions.End, Text = "المعلومات الشخصية" });
+                foreach (var (caption, path) in new[] { ("الاسم", "Name"), ("الرقم المدني", "CivilId"), ("الصف", "Class"), ("الجنسية", "Nationality"), ("تاريخ الميلاد", "Dob") })
+                {
+                    var value = new Label { HorizontalTextAlignment = TextAlignment.End };
+                    value.SetBinding(Label.TextProperty, new Binding("studentPersonalInfo." + path, stringFormat: caption + " : {0}"));
+                    header.Children.Add(value);
+                }
+                var parentsCaption = new Label { HorizontalOptions = LayoutOptions.End, Text = "ولي الامر" };
+                parentsCaption.SetBinding(IsVisibleProperty, "IsThereParentData");
+                header.Children.Add(parentsCaption);
+                return header;
+            }
+        }
+
+        /// <summary>One parent's contact row (Name : Mobile), the row CreateContactTemplate builds.</summary>
+        private sealed class md
+        {
+            internal object[] parentValues;
+            internal PersonalInfoPage root;
+
+            internal object LoadDataTemplate() => CreateContactTemplate().CreateContent();
         }
     }
 }

@@ -7,11 +7,6 @@ namespace MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SchoolWallInfoFilesMoralPage : ContentView
 	{
-		public SchoolWallInfoFilesMoralPage ()
-		{
-			InitializeComponent ();
-		}
-
 		private static DataTemplate CreateFirstItemTemplate ()
 		{
 			return new DataTemplate (() => CreateTemplateCell ());

@@ -4,16 +4,13 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SchoolWallInfoFilesMoralPage : ContentView
 	{
-		public SchoolWallInfoFilesMoralPage ()
-		{
-			InitializeComponent ();
-		}
-
 		private sealed partial class FileRowTemplate
 		{
+			internal object[] parentValues;
+			internal SchoolWallInfoFilesMoralPage root;
+
 			internal object LoadDataTemplate ()
 			{
 				// The 4-unit padding on the left, top and right, with none at the bottom, leaves a

@@ -5,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SchoolWallInfoFilesMoralPage : ContentView
     {
-        public SchoolWallInfoFilesMoralPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Each property calls the factory separately and holds its own template instance.
         /// </summary>

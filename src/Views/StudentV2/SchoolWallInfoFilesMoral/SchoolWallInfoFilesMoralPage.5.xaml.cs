@@ -7,6 +7,9 @@ namespace MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral
 	{
 		private sealed partial class PostRowTemplate
 		{
+			internal object[] parentValues;
+			internal SchoolWallInfoFilesMoralPage root;
+
 			/// <summary>
 			/// Builds a new view tree on every call, so rows never share view instances.
 			/// </summary>

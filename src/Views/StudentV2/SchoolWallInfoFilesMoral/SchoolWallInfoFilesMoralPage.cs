@@ -1,6 +1,3 @@
-using MELVILIN.Resources;
-using MELVILIN.Styles;
-using MELVILIN.Views.ParentV2.DashBoard;
 using Prism.Navigation;
 using System;
 using Syncfusion.XForms.TabView;
@@ -10,7 +7,6 @@ using Xamarin.Forms;
 using MELVILIN.Models;
 using Com.OneSignal.Abstractions;
 using Com.OneSignal;
-using MELVILIN.Controls;
 
 namespace MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral {
     public partial class SchoolWallInfoFilesMoralPage : ContentView {

@@ -11,6 +11,20 @@ namespace MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral
 {
     public partial class SchoolWallInfoFilesMoralPage : ContentView
     {
+        Grid mainContent;
+        SfTabView tab;
+        RadBusyIndicator BusyIndicator1;
+        RadBusyIndicator BusyIndicator2;
+        RadBusyIndicator BusyIndicator3;
+        RadBusyIndicator BusyIndicator4;
+        SfPullToRefresh pullToRefreshMoral;
+        SfPullToRefresh pullToRefreshFiles;
+        SfPullToRefresh pullToRefreshWall;
+        SfPullToRefresh pullToRefreshInfo;
+        RadListView listView1;
+        RadListView listView2;
+        Syncfusion.ListView.XForms.SfListView listView3;
+
         private void InitializeComponent()
         {
             var inverter = new NegateBooleanConverter();
@@ -108,17 +122,17 @@ namespace MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral
 
             var moralSelector = new CustomSchoolMoralTemplateSelector();
 
-            var moralLoader1 = new MoralTemplateLoader1 { root = this };
+            var moralLoader1 = new FileRowTemplate { root = this };
             var moralTemplate1 = new DataTemplate(moralLoader1.LoadDataTemplate);
             moralLoader1.parentValues = new object[] { moralTemplate1, moralSelector, listView1, pullToRefreshMoral, moralListGrid, moralContent, BusyIndicator1, moralTabItem, tab, mainContent, this };
             moralSelector.Template1 = moralTemplate1;
 
-            var moralLoader2 = new MoralTemplateLoader2 { root = this };
+            var moralLoader2 = new FileRowTemplate { root = this };
             var moralTemplate2 = new DataTemplate(moralLoader2.LoadDataTemplate);
             moralLoader2.parentValues = new object[] { moralTemplate2, moralSelector, listView1, pullToRefreshMoral, moralListGrid, moralContent, BusyIndicator1, moralTabItem, tab, mainContent, this };
             moralSelector.Template2 = moralTemplate2;
 
-            var moralLoader3 = new MoralTemplateLoader3 { root = this };
+            var moralLoader3 = new FileRowTemplate { root = this };
             var moralTemplate3 = new DataTemplate(moralLoader3.LoadDataTemplate);
             moralLoader3.parentValues = new object[] { moralTemplate3, moralSelector, listView1, pullToRefreshMoral, moralListGrid, moralContent, BusyIndicator1, moralTabItem, tab, mainContent, this };
             moralSelector.Template3 = moralTemplate3;
@@ -196,17 +210,17 @@ namespace MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral
 
             var filesSelector = new CustomSchoolFilesTemplateSelector();
 
-            var filesLoader1 = new FilesTemplateLoader1 { root = this };
+            var filesLoader1 = new FileRowTemplate { root = this };
             var filesTemplate1 = new DataTemplate(filesLoader1.LoadDataTemplate);
             filesLoader1.parentValues = new object[] { filesTemplate1, filesSelector, listView2, pullToRefreshFiles, filesListGrid, filesContent, BusyIndicator2, filesTabItem, tab, mainContent, this };
             filesSelector.Template1 = filesTemplate1;
 
-            var filesLoader2 = new FilesTemplateLoader2 { root = this };
+            var filesLoader2 = new FileRowTemplate { root = this };
             var filesTemplate2 = new DataTemplate(filesLoader2.LoadDataTemplate);
             filesLoader2.parentValues = new object[] { filesTemplate2, filesSelector, listView2, pullToRefreshFiles, filesListGrid, filesContent, BusyIndicator2, filesTabItem, tab, mainContent, this };
             filesSelector.Template2 = filesTemplate2;
 
-            var filesLoader3 = new FilesTemplateLoader3 { root = this };
+            var filesLoader3 = new FileRowTemplate { root = this };
             var filesTemplate3 = new DataTemplate(filesLoader3.LoadDataTemplate);
             filesLoader3.parentValues = new object[] { filesTemplate3, filesSelector, listView2, pullToRefreshFiles, filesListGrid, filesContent, BusyIndicator2, filesTabItem, tab, mainContent, this };
             filesSelector.Template3 = filesTemplate3;
@@ -276,7 +290,7 @@ namespace MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral
             };
             listView3.SetBinding(Syncfusion.ListView.XForms.SfListView.ItemsSourceProperty, "SchoolWallList");
 
-            var wallLoader = new WallTemplateLoader { root = this };
+            var wallLoader = new PostRowTemplate { root = this };
             var wallTemplate = new DataTemplate(wallLoader.LoadDataTemplate);
             wallLoader.parentValues = new object[] { wallTemplate, listView3, pullToRefreshWall, wallListGrid, wallContent, BusyIndicator3, wallTabItem, tab, mainContent, this };
             listView3.ItemTemplate = wallTemplate;
@@ -376,6 +390,20 @@ namespace MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral
 
             mainContent.Children.Add(tab);
             Content = mainContent;
+
+            // The names the fields stand for, as the page's XAML registered them; the file rows
+            // find mainContent's view model by name.
+            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("mainContent", mainContent);
+            nameScope.RegisterName("tab", tab);
+            nameScope.RegisterName("pullToRefreshMoral", pullToRefreshMoral);
+            nameScope.RegisterName("pullToRefreshFiles", pullToRefreshFiles);
+            nameScope.RegisterName("pullToRefreshWall", pullToRefreshWall);
+            nameScope.RegisterName("pullToRefreshInfo", pullToRefreshInfo);
+            nameScope.RegisterName("listView1", listView1);
+            nameScope.RegisterName("listView2", listView2);
+            nameScope.RegisterName("listView3", listView3);
         }
     }
 }

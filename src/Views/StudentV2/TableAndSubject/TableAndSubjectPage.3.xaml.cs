@@ -2,12 +2,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.StudentV2.TableAndSubject{
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class TableAndSubjectPage : ContentView{
-		public TableAndSubjectPage(){
-			InitializeComponent ();
-		}
-
 		private static DataTemplate CreateGroupHeaderTemplate(){
 			// The factory runs once per header, so every group gets its own Grid, Label and
 			// BoxView instead of sharing views.

@@ -1,6 +1,4 @@
-using MELVILIN.Helpers;
 using MELVILIN.Models;
-using MELVILIN.Views.StudentV2.TeacherProfile;
 using Prism.AppModel;
 using Prism.Commands;
 using Prism.Common;
@@ -10,14 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.StudentV2.TableAndSubject
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TableAndSubjectPage : ContentView
 	{
-		public TableAndSubjectPage ()
-		{
-			InitializeComponent ();
-		}
-
 		/// <summary>
 		/// Builds the row template for the page list. The factory runs once per realized cell, so
 		/// every row gets its own views.

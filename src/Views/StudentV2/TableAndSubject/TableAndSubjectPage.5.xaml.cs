@@ -1,12 +1,10 @@
 using MELVILIN.Models;
-using MELVILIN.Models.V2;
 using Syncfusion.XForms.TabView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.StudentV2.TableAndSubject
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TableAndSubjectPage : ContentView
     {
         /// <summary>

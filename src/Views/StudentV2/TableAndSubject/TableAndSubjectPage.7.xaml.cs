@@ -6,13 +6,10 @@ namespace MELVILIN.Views.StudentV2.TableAndSubject
 {
 	public partial class TableAndSubjectPage : ContentView
 	{
-		public TableAndSubjectPage()
-		{
-			InitializeComponent();
-		}
-
 		private sealed partial class RowTemplateFactory
 		{
+			internal object[] parentValues;
+
 			internal object LoadDataTemplate()
 			{
 				var page = parentValues?.OfType<TableAndSubjectPage>().FirstOrDefault();

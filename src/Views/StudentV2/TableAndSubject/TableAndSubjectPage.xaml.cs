@@ -24,6 +24,13 @@ namespace MELVILIN.Views.StudentV2.TableAndSubject
             InitializeComponent();
             // Index 2 is the third tab, so the page opens on the timetable.
             tab.SelectedIndex = 2;
+            // The row templates the other pieces build, handed to the lists whose items they bind.
+            listViewTeachers.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            listView6.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            listView6.ItemTemplate = CreatePageTitleTemplate();
+            listView6.SelectedItemTemplate = new DataTemplate(CreateTitleCell);
+            listViewTable.ItemTemplate = new DataTemplate(new kp().LoadDataTemplate);
+            listViewFiles.ItemTemplate = new DataTemplate(new RowTemplateFactory { parentValues = new object[] { this } }.LoadDataTemplate);
 
            listView6.Loaded += ListView_Loaded;
            // SfListView exposes no public VisualContainer, so it is read by reflection; First

@@ -5,11 +5,6 @@ namespace MELVILIN.Views.StudentV2.TasksHomeWork
 {
     public partial class TasksHomeWorkPage : ContentView
     {
-        public TasksHomeWorkPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds one task card for a Telerik list: a 120-unit tall card with a 1-unit grey border
         /// around a white body, text content on the left and a 4-unit orange strip at the far

@@ -6,11 +6,6 @@ namespace MELVILIN.Views.StudentV2.TasksHomeWork
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TasksHomeWorkPage : ContentView
     {
-        public TasksHomeWorkPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateSwipeTemplate()
         {
             // The factory runs once per swiped row, so each row gets its own buttons and gesture

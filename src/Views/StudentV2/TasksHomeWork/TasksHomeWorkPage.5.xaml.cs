@@ -1,14 +1,6 @@
 using Com.OneSignal;
 using FFImageLoading;
-using MELVILIN.Popup;
-using MELVILIN.Store;
-using MELVILIN.Tools.Common;
-using MELVILIN.ViewModels.Common;
-using MELVILIN.ViewModels.SupervisorVm;
 using MELVILIN.Views.Common;
-using MELVILIN.Views.Common.InboxV2;
-using MELVILIN.Views.StudentV2.StudentServices;
-using MELVILIN.Views.SupervisorV2.SupervisorServices;
 using Syncfusion.SfPullToRefresh.XForms;
 using Syncfusion.XForms.TabView;
 using System.Runtime.CompilerServices;
@@ -18,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.StudentV2.TasksHomeWork
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TasksHomeWorkPage : ContentView
 	{
 		private sealed class ViewCellTemplate

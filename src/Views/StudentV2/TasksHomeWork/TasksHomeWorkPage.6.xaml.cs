@@ -3,14 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.StudentV2.TasksHomeWork
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TasksHomeWorkPage : ContentView
     {
-        public TasksHomeWorkPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the card for one assignment. The template takes its data from the item's
         /// BindingContext, so the bound object must expose AssignmentTitle, SubmittedDate,
