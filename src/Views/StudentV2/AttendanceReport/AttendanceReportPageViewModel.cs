@@ -113,7 +113,8 @@ namespace MELVILIN.Views.StudentV2.AttendanceReport
             }
         }
 
-        public ObservableCollection<StudentAttendance> AttendaceList { get; set; }
+        ObservableCollection<StudentAttendance> _AttendaceList;
+        public ObservableCollection<StudentAttendance> AttendaceList { get => _AttendaceList; set => SetProperty(ref _AttendaceList, value); }
 
         public DelegateCommand AbsenseDaysCmd => _AbsenseDaysCmd ?? (_AbsenseDaysCmd = new DelegateCommand(ExecuteAbsenseDaysCmd));
         async void ExecuteAbsenseDaysCmd()

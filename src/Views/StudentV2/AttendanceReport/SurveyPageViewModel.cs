@@ -254,7 +254,8 @@ namespace MELVILIN.Views.StudentV2.AttendanceReport
         /// fetching again.
         /// </summary>
         IEnumerable<NewSurveyItem> SurveyData { get; set; }
-        public ObservableCollection<NewSurveyItem> SurveyList { get; set; }
+        ObservableCollection<NewSurveyItem> _SurveyList;
+        public ObservableCollection<NewSurveyItem> SurveyList { get => _SurveyList; set => SetProperty(ref _SurveyList, value); }
         #endregion
         private async Task LoadData()
         {

@@ -78,7 +78,8 @@ namespace MELVILIN.Views.StudentV2.BehaviourReport
         }
         #endregion
 
-        public ObservableCollection<StudentBehavior> BehaviourList { get; set; }
+        ObservableCollection<StudentBehavior> _BehaviourList;
+        public ObservableCollection<StudentBehavior> BehaviourList { get => _BehaviourList; set => SetProperty(ref _BehaviourList, value); }
 
         private async Task LoadData()
         {

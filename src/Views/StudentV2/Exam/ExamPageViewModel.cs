@@ -69,7 +69,8 @@ namespace MELVILIN.Views.StudentV2.Exam
             await LoadData();
         }
 
-        public ObservableCollection<AllExamCalendar> ExamsList { get; set; }
+        ObservableCollection<AllExamCalendar> _ExamsList;
+        public ObservableCollection<AllExamCalendar> ExamsList { get => _ExamsList; set => SetProperty(ref _ExamsList, value); }
 
         IEnumerable<AllExamCalendar> ExamsData;
 
@@ -93,8 +94,8 @@ namespace MELVILIN.Views.StudentV2.Exam
                         ObservableCollection<AllExamCalendar> cacheItems = await cache.GetObject<ObservableCollection<AllExamCalendar>>("Exam");
                         if (cacheItems != null)
                         {
-                            // ExamsList is replaced by a new collection rather than cleared, so
-                            // ExamsList has no change notification.
+                            // ExamsList is replaced by a new collection rather than cleared; its
+                            // setter tells the list about the new instance.
                             ExamsList = new ObservableCollection<AllExamCalendar>();
                             foreach (var item in cacheItems)
                             {

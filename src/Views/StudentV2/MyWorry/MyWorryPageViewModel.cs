@@ -70,7 +70,8 @@ namespace MELVILIN.Views.StudentV2.MyWorry
         }
         #endregion        
         #region Data
-        public ObservableCollection<WorryList> WorryList { get; set; }
+        ObservableCollection<WorryList> _WorryList;
+        public ObservableCollection<WorryList> WorryList { get => _WorryList; set => SetProperty(ref _WorryList, value); }
 
         private async Task LoadData()
         {

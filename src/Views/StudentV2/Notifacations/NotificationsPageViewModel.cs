@@ -70,7 +70,8 @@ namespace MELVILIN.Views.StudentV2.Notifacations
             }
             await LoadData();
         }
-        public ObservableCollection<Notificationslist> Notificationslist { get; set; }
+        ObservableCollection<Notificationslist> _Notificationslist;
+        public ObservableCollection<Notificationslist> Notificationslist { get => _Notificationslist; set => SetProperty(ref _Notificationslist, value); }
         private async Task LoadData()
         {
             // IsBusy guards against overlapping loads: a second call while one is in flight
@@ -90,9 +91,8 @@ namespace MELVILIN.Views.StudentV2.Notifacations
                         {
                             ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
                             NotificationslistData = await ss.GetStudentNotification();
-                            // The collection is replaced rather than cleared, so anything bound to
-                            // the old instance keeps the old items unless the binding reads the
-                            // property again.
+                            // The collection is replaced rather than cleared; the property's
+                            // setter tells the list about the new instance.
                             Notificationslist = new ObservableCollection<Notificationslist>();
                             foreach (var item in NotificationslistData)
                             {

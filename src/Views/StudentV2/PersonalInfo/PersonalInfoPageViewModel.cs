@@ -90,7 +90,8 @@ namespace MELVILIN.Views.StudentV2.PersonalInfo
         }
 
         public ObservableCollection<StudentInformation> PersonalInfoList { get; set; }
-        public ObservableCollection<StudentParentInformation> ParentInfoList { get; set; }
+        ObservableCollection<StudentParentInformation> _ParentInfoList;
+        public ObservableCollection<StudentParentInformation> ParentInfoList { get => _ParentInfoList; set => SetProperty(ref _ParentInfoList, value); }
 
         public StudentInformation studentPersonalInfo
         {

@@ -231,6 +231,8 @@ namespace MELVILIN.Views.StudentV2.TableAndSubject
         private async void ExecuteSelectSubjectCmd(SubjectItem parameter)
         {
             FilesTitle = parameter.SubjectAr + " - " + parameter.PageTitleAr;
+            // SubjectFilesDetailsPage reads the chosen subject page from NavParam.
+            MasterVM.NavParam = parameter;
             IsDetailsVisible = true;
             await LoadDetailsData(parameter);
         }

@@ -12,6 +12,11 @@ namespace MELVILIN.Views.StudentV2.TasksHomeWork
         public TasksHomeWorkPage(MasterPageViewModel masterVm)
         {
             InitializeComponent();
+            // The rows the other pieces build for the to-do and homework items (the XAML's own
+            // templates bind fields and commands these items and view models do not have).
+            listView.ItemTemplate = new DataTemplate(CreateTaskItemCell);
+            listView.ItemSwipeContentTemplate = CreateSwipeTemplate();
+            listView1.ItemTemplate = CreateAssignmentDetailsTemplate();
             BindingContext = new TasksHomeWorkPageViewModel(masterVm);
         }
 

@@ -72,7 +72,8 @@ namespace MELVILIN.Views.StudentV2.TasksHomeWork
         public ObservableCollection<MyToDoList> MyWorkListList { get; set; }
         IEnumerable<MyToDoList> MyWorkListData;
 
-        public ObservableCollection<HomeWorkItemsList> MyHomeWorkListList { get; set; }
+        ObservableCollection<HomeWorkItemsList> _MyHomeWorkListList;
+        public ObservableCollection<HomeWorkItemsList> MyHomeWorkListList { get => _MyHomeWorkListList; set => SetProperty(ref _MyHomeWorkListList, value); }
         IEnumerable<StudentHomeWork> MyHomeWorkData;//Home work object response received from API and used to show items in the list
         ObservableCollection<SubjectItem> _SubjectList;
         public ObservableCollection<SubjectItem> SubjectList
@@ -102,9 +103,8 @@ namespace MELVILIN.Views.StudentV2.TasksHomeWork
         private void LoadHomeWorkData()
         {//this function rearranges the data inside MyHomeWorkData variable and put the items belongs to the selected subject all within same list of HomeWorkItemsList used for UI binding
             IsThereDataForMyHomeWork = true;
-            // Replaces the bound collection instead of clearing it. MyHomeWorkListList has no
-            // change notification of its own, so bindings only see the new instance after a
-            // property-changed event for it.
+            // Replaces the bound collection instead of clearing it; the property's setter tells
+            // the list about the new instance.
             MyHomeWorkListList = new ObservableCollection<HomeWorkItemsList>();
             foreach (var subjectHomeWork in MyHomeWorkData)
             {
@@ -263,8 +263,7 @@ namespace MELVILIN.Views.StudentV2.TasksHomeWork
                 IsThereDataForMyHomeWork = false;
             }
             RaisePropertyChanged("SubjectList");
-            // Both events are needed because SubjectList and MyHomeWorkListList were replaced
-            // wholesale above.
+            // SubjectList and MyHomeWorkListList were replaced wholesale above.
             RaisePropertyChanged("MyHomeWorkListList");
             #endregion
         }
