@@ -238,7 +238,13 @@ namespace MELVILIN.Tests
             Student();
             Menu("MenuPersonalInfoPage");
             Assert.Contains("خالد محمد الصالح | : | 96550000101", AppDriver.Shown);
-            Assert.Equal(Master.studentSetting.stdDetails.Name, Vm<PersonalInfoPageViewModel>().studentPersonalInfo.Name);
+            var header = Phone.Run(() =>
+            {
+                var view = (View)((Syncfusion.ListView.XForms.SfListView)Content.FindByName("listView")).HeaderTemplate.CreateContent();
+                view.BindingContext = Content.BindingContext; // the stand-in list keeps its header undrawn
+                return Screen.Flatten(view);
+            });
+            Assert.Contains("الاسم : " + Master.studentSetting.stdDetails.Name + " | الرقم المدني : 310010100011", header);
             AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
             Assert.Single(Vm<PersonalInfoPageViewModel>().ParentInfoList);
 
