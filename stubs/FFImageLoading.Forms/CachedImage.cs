@@ -26,7 +26,7 @@ namespace FFImageLoading.Forms
             nameof(TransparencyEnabled), typeof(bool), typeof(CachedImage), true);
 
         // FFImageLoading's own Source (not Image's): nothing is loaded, so a bound address is kept as given
-        // rather than made into a UriImageSource (whose cache store the phone stand-in does not have).
+        // rather than made into a UriImageSource.
         public static new readonly BindableProperty SourceProperty = BindableProperty.Create(
             nameof(Source), typeof(object), typeof(CachedImage), null);
 
