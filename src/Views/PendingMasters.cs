@@ -6,7 +6,8 @@ using Xamarin.Forms;
 namespace MELVILIN.Views.StudentV2.Master
 {
     public class MasterPage : ContentPage { public MasterPage() { Title = "MasterPage"; } }
-    public class MasterPageViewModel { }
+    // NavigateCmd: StudentViewModelBase calls it; the school management master builds the student e-mail page on that base.
+    public class MasterPageViewModel { public Prism.Commands.DelegateCommand<string> NavigateCmd { get; } }
 }
 
 namespace MELVILIN.Views.Parent.ParentMaster
@@ -18,12 +19,6 @@ namespace MELVILIN.Views.Parent.ParentMaster
 namespace MELVILIN.Views.Teacher.TeacherMaster
 {
     public class TeacherMasterPage : ContentPage { public TeacherMasterPage() { Title = "TeacherMasterPage"; } }
-    public class TeacherMasterPageViewModel { }
-}
-
-namespace MELVILIN.Views.SchoolMgmt.TeacherMaster
-{
-    public class TeacherMasterPage : ContentPage { public TeacherMasterPage() { Title = "SchoolMgmtMasterPage"; } }
     public class TeacherMasterPageViewModel { }
 }
 

@@ -2,7 +2,6 @@ using System;
 using Prism.Navigation;
 using Xamarin.Forms;
 using MELVILIN.Converters;
-using Constants = MELVILIN.Helpers.Constants;
 
 namespace MELVILIN.Views.SchoolMgmt.Attendance
 {
@@ -21,11 +20,6 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
         private Grid btnSubMenu;
         private Telerik.XamarinForms.Primitives.RadBusyIndicator BusyIndicator;
         private Telerik.XamarinForms.DataControls.RadListView listView;
-
-        public AttendancePage()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {
@@ -195,9 +189,9 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
             var subjectsDataSource = new Syncfusion.DataSource.DataSource();
             subjectsDataSource.GroupDescriptors.Add(new Syncfusion.DataSource.GroupDescriptor { PropertyName = "ClassName" });
             listView6.SetValue(Syncfusion.ListView.XForms.SfListView.DataSourceProperty, subjectsDataSource);
-            listView6.GroupHeaderTemplate = new DataTemplate(LoadGroupHeaderTemplate);
-            listView6.ItemTemplate = new DataTemplate(LoadSubjectTemplate);
-            listView6.SelectedItemTemplate = new DataTemplate(LoadSelectedSubjectTemplate);
+            listView6.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            listView6.ItemTemplate = new DataTemplate(CreatePageNameCell);
+            listView6.SelectedItemTemplate = CreatePageNameItemTemplate();
 
             pullToRefreshSubjects.PullableContent = listView6;
             subjectsListContainer.Children.Add(pullToRefreshSubjects);
@@ -362,7 +356,7 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
             filesItemStyle.SetValue(Telerik.XamarinForms.DataControls.ListView.ListViewItemStyle.BorderLocationProperty, Telerik.XamarinForms.Common.Location.None);
             filesItemStyle.SetValue(Telerik.XamarinForms.DataControls.ListView.ListViewItemStyle.BorderWidthProperty, 0d);
             listView.SetValue(Telerik.XamarinForms.DataControls.FormsListViewControlBase.ItemStyleProperty, filesItemStyle);
-            listView.SetValue(Telerik.XamarinForms.DataControls.FormsListViewControlBase.ItemTemplateProperty, new DataTemplate(LoadFileTemplate));
+            listView.SetValue(Telerik.XamarinForms.DataControls.FormsListViewControlBase.ItemTemplateProperty, LoadDataTemplate());
 
             filesListContainer.Children.Add(listView);
             filesContent.Children.Add(filesListContainer);
@@ -374,38 +368,6 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
             rootGrid.Children.Add(detailsContent);
 
             Content = rootGrid;
-        }
-
-        private async void Picker_OnSelectedIndexChanged(object sender, EventArgs e)
-        {
-            // Any picker change with a real selection navigates to the attendance page; an index
-            // below zero means nothing is selected and is ignored.
-            var selectedItem = sender as Picker;
-            if (selectedItem == null || selectedItem.SelectedIndex < 0) return;
-
-            await App.NavigationService.Navigate(Constants.AttendancePageUri);
-        }
-
-        /// <summary>
-        /// Does nothing when the binding context is not an AttendanceViewModel.
-        /// </summary>
-        private void pullToRefreshSubjects_Refreshing(object sender, EventArgs e)
-        {
-            (this.BindingContext as AttendanceViewModel)?.PullToRefreshCommand.Execute(null);
-        }
-
-        /// <summary>
-        /// Remembers the last tapped class row so a second tap on the same row clears the list
-        /// selection; it is never reset, so after a clear the next tap on that row clears again.
-        /// </summary>
-        private object selectedItem;
-
-        private void ListviewSubjects_OnItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
-        {
-            if (selectedItem == e.ItemData)
-                listView6.SelectedItem = null;
-            else
-                selectedItem = e.ItemData;
         }
     }
 }

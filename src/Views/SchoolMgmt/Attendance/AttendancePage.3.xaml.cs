@@ -4,11 +4,6 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
 {
 	public partial class AttendancePage : ContentView
 	{
-		public AttendancePage ()
-		{
-			BindingContext = new AttendanceViewModel(Navigation);
-		}
-
 		/// <summary>
 		/// Builds the header cell for grouped lists: a 30-unit row showing the group's Key, then a
 		/// 1-unit row holding a white divider inset 20 units from each side.

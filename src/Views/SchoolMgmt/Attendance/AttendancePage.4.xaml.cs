@@ -1,4 +1,3 @@
-using MELVILIN.Controls;
 using Prism.Navigation;
 using Telerik.XamarinForms.DataControls.ListView;
 using Xamarin.Forms;
@@ -9,11 +8,6 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AttendancePage : ContentView
     {
-        public AttendancePage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the header row: a 50-high light grey bar with a 1-unit grey frame around a white
         /// three-column grid holding icon, title and accent strip.

@@ -7,18 +7,13 @@ using Xamarin.Forms.Xaml;
 using Syncfusion.SfPullToRefresh.XForms;
 using MELVILIN.Converters;
 using Syncfusion.SfListView.XForms;
-using MELVILIN.ViewModels.School_Mgmt;
 using MELVILIN.Models;
-using MELVILIN.Views.SchoolMgmt.Attendance.SubViews;
 using Telerik.XamarinForms.DataControls;
 using Telerik.XamarinForms;
 using Telerik.XamarinForms.DataControls.ListView;
-using MELVILIN.Helper;
-using MELVILIN.Views.Common;
 
 namespace MELVILIN.Views.SchoolMgmt.Attendance
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AttendancePage : ContentView
     {
         private static DataTemplate CreatePageNameItemTemplate()

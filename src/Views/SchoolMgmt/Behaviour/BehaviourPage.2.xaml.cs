@@ -2,14 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MELVILIN.Converters;
-using MELVILIN.Helpers;
-using MELVILIN.ViewModels.SchoolMgmt.Applications;
-using MELVILIN.ViewModels.SchoolMgmt.Behaviours;
-using MELVILIN.Views.SchoolMgmt.Applications;
-using MELVILIN.ViewModels;
-using MELVILIN.MELVILIN;
-using MELVILIN.ViewModels.SchoolMgmt.Academic.Subject;
-using MELVILIN.Views.SchoolMgmt.Pages.Academic.Subjects;
 
 namespace MELVILIN.Views.SchoolMgmt.Behaviour
 {
@@ -23,11 +15,6 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
         private Grid btnSubMenu;
         private Telerik.XamarinForms.Primitives.RadBusyIndicator BusyIndicator;
         private Telerik.XamarinForms.DataControls.RadListView listView;
-
-        public BehaviourPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds the whole view in code. The root grid stacks two layers in one cell: the class
@@ -93,9 +80,9 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
             var subjectsDataSource = new Syncfusion.DataSource.DataSource();
             subjectsDataSource.GroupDescriptors.Add(new Syncfusion.DataSource.GroupDescriptor { PropertyName = "ClassName" });
             listView6.DataSource = subjectsDataSource;
-            listView6.GroupHeaderTemplate = new DataTemplate(new GroupHeaderTemplateLoader { root = this }.LoadDataTemplate);
-            listView6.ItemTemplate = new DataTemplate(new SubjectItemTemplateLoader { root = this }.LoadDataTemplate);
-            listView6.SelectedItemTemplate = new DataTemplate(new SelectedSubjectItemTemplateLoader { root = this }.LoadDataTemplate);
+            listView6.GroupHeaderTemplate = LoadDataTemplate();
+            listView6.ItemTemplate = new DataTemplate(new PageTemplateFactory().LoadDataTemplate);
+            listView6.SelectedItemTemplate = new DataTemplate(new PageTemplateFactory().LoadDataTemplate);
 
             pullToRefreshSubjects = new Syncfusion.SfPullToRefresh.XForms.SfPullToRefresh
             {
@@ -188,7 +175,7 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
                     BorderLocation = Telerik.XamarinForms.Common.Location.None,
                     BorderWidth = 0
                 },
-                ItemTemplate = new DataTemplate(new BehaviourItemTemplateLoader { root = this }.LoadDataTemplate)
+                ItemTemplate = new DataTemplate(new BehaviourRowTemplate().LoadDataTemplate)
             };
             listView.SetBinding(Telerik.XamarinForms.DataControls.RadListView.ItemsSourceProperty, "BehaviorList");
 
@@ -346,68 +333,6 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
             indicator.SetBinding(Telerik.XamarinForms.Primitives.RadBusyIndicator.AnimationContentColorProperty, "MasterVM.studentSetting.PrimaryColor");
             indicator.SetBinding(Telerik.XamarinForms.Primitives.RadBusyIndicator.IsBusyProperty, isBusyPath);
             return indicator;
-        }
-
-
-
-
-
-        private void Picker_OnSelectedIndexChanged(object sender, EventArgs e)
-        {
-
-            // BindingContext can still be null when the picker fires during setup, before the view
-            // model is wired.
-            if (BindingContext != null)
-                ((BehaviourPageViewModel)BindingContext).ClassSelectedCmd.Execute(sender);
-        }
-
-
-
-
-        /// <summary>
-        /// The reload reads GlobalSetting.Instance.SelectedClass, so that setting must already hold
-        /// a class before the user pulls to refresh.
-        /// </summary>
-        private void pullToRefreshSubjects_Refreshing(object sender, EventArgs e)
-        {
-            pullToRefreshSubjects.IsRefreshing = true;
-
-            // Inform ViewModel to get new Data.
-            if (BindingContext != null)
-                ((BehaviourPageViewModel)BindingContext).LoadBehaviourList(GlobalSetting.Instance.SelectedClass.ClassName);
-
-            // Stop Refreshing
-            pullToRefreshSubjects.IsRefreshing = false;
-
-        }
-
-
-
-
-        private void ListviewSubjects_OnItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
-        {
-            try
-            {
-                // Clears the selection so that no row stays highlighted after a tap.
-                listView6.SelectedItem = null;
-
-                // Inform ViewModel About Panel Selection.
-                BehaviourViewModel viewModel = (BehaviourViewModel)BindingContext;
-
-                if (viewModel != null)
-                {
-                    if (e.ItemData == null)
-                        return;
-
-                    // Update ViewModel
-                    viewModel.SelectSubjectCmd.Execute(e.ItemData);
-                }
-            }
-            catch (Exception exc)
-            {
-                // Exceptions are logged here instead of being thrown out of the UI event handler.
-                Logger.Instance.SendCrash("BehaviourPage - " + exc.Message);
-            }
         }
     }
 }

@@ -1,19 +1,9 @@
-using MELVILIN.ShareClasses;
-using MELVILIN.Views.FacultyMgmt.AgentRemarks;
-using MELVILIN.Views.FacultyMgmt.AgentRemarks.AddRemarks;
-using MELVILIN.Views.FacultyMgmt.TecherRemark;
-using MELVILIN.Views.FacultyMgmt.TecherRemark.AddTecherRemark;
-using MELVILIN.Views.SchoolMgmt.Behaviour.BehaviourDetails;
-using MELVILIN.Views.SchoolMgmt.Behaviour.EvaluationRemark;
-using MELVILIN.Views.StudentMonitoring.SubjectComponent.Projects;
-using MELVILIN.Views.StudentMonitoring.SubjectComponent.Projects.SubmitProject;
 using System.Reactive.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.SchoolMgmt.Behaviour
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BehaviourPage : ContentView
     {
         public BehaviourPage()

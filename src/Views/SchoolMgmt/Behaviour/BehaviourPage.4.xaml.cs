@@ -2,11 +2,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.Data.Extensions;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using MELVILIN.Infrastructure.Static;
 using Xamarin.Forms.PlatformConfiguration;
-using MELVILIN.ViewModels;
-using MELVILIN.Domain.Model;
-using MELVILIN.Helpers;
 
 namespace MELVILIN.Views.SchoolMgmt.Behaviour
 {

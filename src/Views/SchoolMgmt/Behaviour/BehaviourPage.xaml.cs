@@ -2,7 +2,6 @@ using System;
 using Syncfusion.ListView.XForms;
 using Syncfusion.DataSource;
 using MELVILIN.Views.SchoolMgmt.Classes;
-using MELVILIN.Views.SchoolMgmt.Parents;
 using MELVILIN.Views.SchoolMgmt.Subject;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -13,12 +12,6 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BehaviourPage : ContentView
     {
-        public BehaviourPage ()
-        {
-            InitializeComponent ();
-            
-        }
-       
         /// <summary>
         /// Refreshing runs the view model's refresh command; the page assumes its BindingContext is
         /// a BehaviourPageViewModel.

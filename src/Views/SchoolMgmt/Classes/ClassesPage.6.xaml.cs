@@ -1,7 +1,5 @@
 using FFImageLoading.Forms;
 using MELVILIN.Models;
-using MELVILIN.ViewModels;
-using MELVILIN.ViewModels.Details.SchoolManagement;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Syncfusion.DataSource;

@@ -5,9 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Prism.Navigation;
 using MELVILIN.Services;
-using MELVILIN.SeedWorks;
-using MELVILIN.Views.SchoolMgmt.Menu;
-using MELVILIN.ViewModels;
 using System.Net.Http;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
@@ -21,6 +18,10 @@ namespace MELVILIN.Views.SchoolMgmt.Classes
 		public ClassesPage()
 		{
 			InitializeComponent();
+			// The subject rows, the selected subject's row and the file rows are the page's own builders.
+			listView6.ItemTemplate = new DataTemplate(CreateItemCell);
+			listView6.SelectedItemTemplate = new DataTemplate(LoadPageItemTemplate);
+			listView.ItemTemplate = new DataTemplate(CreateDocumentCell);
 		}
 
 		/// <summary>
@@ -54,11 +55,11 @@ namespace MELVILIN.Views.SchoolMgmt.Classes
 			// stays empty and the later PostAsync throws, which the catch swallows.
 			if (lblTitle.Text.Contains("ملفات"))
             {
-                serviceURL = "https://mobapp.schoolportal.example/api/SchoolDetail/UploadClassDocument";
+                serviceURL = MELVILIN.InfraStructure.Utilities.ServerAddress("https://mobapp.schoolportal.example/api/SchoolDetail/UploadClassDocument");
 			}
             else if (lblTitle.Text.Contains("الخطط"))
             {
-                serviceURL = "https://mobapp.schoolportal.example/api/SchoolDetail/UploadClassStudyPlan";
+                serviceURL = MELVILIN.InfraStructure.Utilities.ServerAddress("https://mobapp.schoolportal.example/api/SchoolDetail/UploadClassStudyPlan");
 			}
             LoadingImageLabel.Text = "";
             try

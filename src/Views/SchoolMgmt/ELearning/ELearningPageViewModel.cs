@@ -2,7 +2,6 @@ using System;
 using Prism.Commands;
 using System.Threading.Tasks;
 using MELVILIN.InfraStructure.V2;
-using MELVILIN.Models.V2.Response.Dashboard;
 using MELVILIN.Views.SchoolMgmt.TeacherMaster;
 using Xamarin.Forms;
 

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 using MELVILIN.Models;
 using Telerik.XamarinForms.DataControls.ListView;
 using Telerik.XamarinForms.Input;
-using MELVILIN.Controls;
 
 namespace MELVILIN.Views.SchoolMgmt.Exams
 {

@@ -3,7 +3,6 @@ namespace MELVILIN.Views.SchoolMgmt.Exams {
     using global::System;
     using global::System.Runtime.CompilerServices;
 
-    [global::Xamarin.Forms.Xaml.XamlFilePath("SchoolMgmt\\Exams\\ExamsPage.xaml")]
     public partial class ExamsPage : global::Xamarin.Forms.ContentView {
         
         /// <summary>
@@ -45,7 +44,7 @@ namespace MELVILIN.Views.SchoolMgmt.Exams {
                 global::Xamarin.Forms.Grid.SetRow(keyLabel, 0);
                 // Binds to the group's Key, so the header text is whatever value the items were
                 // grouped by.
-                keyLabel.SetBinding(global::Xamarin.Forms.Label.TextProperty, "Key");
+                keyLabel.SetBinding(global::Xamarin.Forms.Label.TextProperty, new global::Xamarin.Forms.Binding("Key"));
                 headerGrid.Children.Add(keyLabel);
                 
                 var divider = new global::Xamarin.Forms.BoxView {

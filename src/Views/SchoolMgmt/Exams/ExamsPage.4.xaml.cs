@@ -3,13 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.SchoolMgmt.Exams
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ExamsPage : ContentView
 	{
-		public ExamsPage()
-		{
-		}
-
 		private static ViewCell CreatePageHeaderCell()
 		{
 			var iconLabel = new Label

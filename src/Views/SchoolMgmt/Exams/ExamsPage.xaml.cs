@@ -1,18 +1,13 @@
-using MELVILIN.Helpers.Commands;
 using MELVILIN.Models;
 using System;
 using Syncfusion.SfPullToRefresh.XForms;
 using Xamarin.Forms;
 using Telerik.XamarinForms.DataControls;
-using MELVILIN.Models.Exams;
 using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.Primitives;
-using MELVILIN.Models.CheckList;
 using MELVILIN.Views.SchoolMgmt.Classes;
-using MELVILIN.Helpers;
 using Syncfusion.ListView.XForms;
 using Syncfusion.ListView.XForms.Control.Helpers;
-using MELVILIN.Models.Comments;
 
 namespace MELVILIN.Views.SchoolMgmt.Exams
 {
@@ -21,6 +16,11 @@ namespace MELVILIN.Views.SchoolMgmt.Exams
         public ExamsPage()
         {
             InitializeComponent();
+            // The group header, the class rows, the selected class's row and the exam rows are the page's own builders.
+            listView6.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            listView6.ItemTemplate = new DataTemplate(new DataTemplateLoader().LoadDataTemplate);
+            listView6.SelectedItemTemplate = new DataTemplate(CreatePageHeaderCell);
+            listView.ItemTemplate = new DataTemplate(new ExamRowTemplate().LoadDataTemplate);
         }
         private async void pullToRefreshSubjects_Refreshing(object sender, EventArgs args)
 		{

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.SchoolMgmt.Exams
 {
-	[Xamarin.Forms.Xaml.XamlFilePathAttribute("C:\\Users\\Admin\\Desktop\\MELVILIN\\backup\\backup 2-28-2019\\KEPv2\\MELVILIN\\MELVILIN\\Views\\SchoolMgmt\\Exams\\ExamsPage.xaml")]
 	public partial class ExamsPage : ContentView
 	{
 		private sealed class DataTemplateLoader

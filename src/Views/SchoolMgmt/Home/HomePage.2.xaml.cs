@@ -5,10 +5,7 @@ using FFImageLoading;
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
 using MELVILIN.Models;
-using MELVILIN.NetworkServices;
 using MELVILIN.Services;
-using MELVILIN.ViewModels.SchoolMgmt;
-using MELVILIN.ViewModels.SchoolMgmt.Home;
 using Newtonsoft.Json;
 using Prism.Mvvm;
 using Syncfusion.ListView.XForms;
@@ -24,48 +21,6 @@ namespace MELVILIN.Views.SchoolMgmt.Home
     public partial class HomePage : ContentView
     {
 
-        #region constructor
-        public HomePage()
-        {
-            InitializeComponent();
-
-            // Bindings are set up right after the view tree exists. The vm casts below rely on vm
-            // being a SchoolMgmtVM by the time the queued actions run.
-            CheckVM();
-
-            //Get Ministry's Announcements(ListView3) for The First tiem
-
-            if (listView3.ItemsSource == null)
-            {
-                // Queued on the main thread, so the busy flag and the fetch run after the
-                // constructor returns. The ministry list is only loaded when it has no ItemsSource
-                // yet.
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    ((SchoolMgmtVM)vm).IsBusyMinistry = true;
-                    ((SchoolMgmtVM)vm).GetMinistryannouncementsCmd.Execute(null);
-                });
-
-            }
-
-            //Get School's Announcements For The First time
-            if (listViewschool.ItemsSource == null)
-            {
-                // The staff fetch rides on the school list's null check, so both load together on
-                // first show. The staff busy flag is not set here.
-                Device.BeginInvokeOnMainThread(() =>
-               {
-                   ((SchoolMgmtVM)vm).IsBusySchool = true;                  
-                   ((SchoolMgmtVM)vm).GetSchoolannouncementsCmd.Execute(null);
-                   ((SchoolMgmtVM)vm).GetStaffannouncementsCmd.Execute(null);                   
-               });
-
-            }
-
-
-        }
-
-        #endregion
 
 
         #region layout
@@ -114,7 +69,7 @@ namespace MELVILIN.Views.SchoolMgmt.Home
             var ministryListGrid = new Grid();
             ministryListGrid.SetBinding(IsVisibleProperty, "IsThereDataMinistry");
             var pullToRefresh = CreatePullToRefresh("IsRefreshing", pullToRefresh_Refreshing);
-            listView3 = CreateListView("FeedItemsMinistry", ListMinistry_ItemTapped, MinistryList_QueryItemSize, new DataTemplate(LoadMinistryItemTemplate));
+            listView3 = CreateListView("FeedItemsMinistry", ListMinistry_ItemTapped, MinistryList_QueryItemSize, new DataTemplate(new th { parentValues = new object[] { this } }.LoadDataTemplate));
             listView3.SetBinding(SfListView.IsBusyProperty, "IsLoadingMore");
             listView3.SetBinding(SfListView.LoadMoreCommandProperty, "LoadMoreItemsCommand");
             listView3.SetBinding(SfListView.LoadMoreCommandParameterProperty, new Binding(".", source: listView3));
@@ -150,7 +105,7 @@ namespace MELVILIN.Views.SchoolMgmt.Home
             var schoolListGrid = new Grid();
             schoolListGrid.SetBinding(IsVisibleProperty, "IsThereDataSchool");
             pullToRefreshSchool = CreatePullToRefresh("IsSchoolRefreshing", pullToRefreshSchool_Refreshing);
-            listViewschool = CreateListView("FeedItemsSchool", SchoolList_ItemTapped, SchoolList_QueryItemSize, new DataTemplate(LoadSchoolItemTemplate));
+            listViewschool = CreateListView("FeedItemsSchool", SchoolList_ItemTapped, SchoolList_QueryItemSize, new DataTemplate(new AnnouncementCardTemplate { parentValues = new object[] { this } }.LoadDataTemplate));
             pullToRefreshSchool.PullableContent = listViewschool;
             schoolListGrid.Children.Add(pullToRefreshSchool);
             schoolBusyContent.Children.Add(schoolListGrid);
@@ -165,7 +120,7 @@ namespace MELVILIN.Views.SchoolMgmt.Home
             var staffListGrid = new Grid();
             staffListGrid.SetBinding(IsVisibleProperty, "IsThereDataStaff");
             pullToRefreshStaff = CreatePullToRefresh("IsStaffRefreshing", pullToRefreshStaff_Refreshing);
-            listViewstaff = CreateListView("FeedItemsStaff", StaffList_ItemTapped, StaffList_QueryItemSize, new DataTemplate(LoadStaffItemTemplate));
+            listViewstaff = CreateListView("FeedItemsStaff", StaffList_ItemTapped, StaffList_QueryItemSize, CreateNewsItemTemplate());
             pullToRefreshStaff.PullableContent = listViewstaff;
             staffListGrid.Children.Add(pullToRefreshStaff);
             staffContent.Children.Add(staffListGrid);
@@ -311,6 +266,12 @@ namespace MELVILIN.Views.SchoolMgmt.Home
             addAnnouncementOverlay.Children.Add(addAnnouncementLayout);
             root.Children.Add(addAnnouncementOverlay);
 
+            // The row templates find MainGrd and listViewschool by name, as a XAML page registers them.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            names.RegisterName("MainGrd", MainGrd);
+            names.RegisterName("listViewschool", listViewschool);
+
             Content = root;
         }
 
@@ -404,7 +365,7 @@ namespace MELVILIN.Views.SchoolMgmt.Home
             var button = new RadButton
             {
                 BackgroundColor = Color.FromHex("#DC7803"),
-                FontFamily = (string)Application.Current.Resources["FontCairo"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"],
                 FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Button)),
                 HeightRequest = 30,
                 Text = text,
@@ -455,300 +416,6 @@ namespace MELVILIN.Views.SchoolMgmt.Home
             return separator;
         }
 
-        #endregion
-
-
-        void CheckVM()
-        {
-            // Does nothing when BindingContext is null or is not a ViewModelBase.
-            if (BindingContext != null && BindingContext is ViewModelBase)
-            {
-                // When the context reports dependent view models, each one is unbound and then
-                // bound again. Otherwise the context itself is bound.
-                IEnumerable<ViewModelBase> results = ((ViewModelBase)BindingContext).RaiseDependentBinds();
-
-                if (results != null && results.Count() > 0)
-                {
-                    foreach (ViewModelBase result in results)
-                    {
-                        RemoveBinding(result);
-                        SetBinding(result);
-                    }
-                }
-                else
-                {
-                    SetBinding((ViewModelBase)BindingContext);
-                }
-            }
-        }
-  
-
-
-        #region tab buttons
-
-        private void TabTaped1(object sender, EventArgs e)
-        {
-            // Each header tap makes the main grid visible again and selects its tab by index: 0
-            // for ministry, 1 for school, 2 for staff.
-            MainGrd.IsVisible = true;
-            tab.SelectedIndex = 0;
-        }
-
-        private void TabTaped2(object sender, EventArgs e)
-        {
-            MainGrd.IsVisible = true;
-            tab.SelectedIndex = 1;
-        }
-
-        private void TabTaped3(object sender, EventArgs e)
-        {
-            MainGrd.IsVisible = true;
-            tab.SelectedIndex = 2;
-        }
-        #endregion
-
-
-        #region Announcements Section
-
-        #region ListView handel (get Ministry Announcements)
-
-        /// <summary>
-        /// MinistryList_QueryItemSize
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void MinistryList_QueryItemSize(object sender, QueryItemSizeEventArgs e)
-        {
-            // Rows get one of three fixed heights chosen by message length: over 100 characters
-            // gives 130, 51 to 100 gives 105, 50 or fewer gives 80. A 60-character message gets
-            // 105. Message must not be null, or the Length read throws.
-            if (((FeedItem)(((SfListView)sender).DataSource.DisplayItems[e.Index])).Message.Length > 100)
-            {
-
-                e.ItemSize = 130;
-            }
-            else if (((FeedItem)(((SfListView)sender).DataSource.DisplayItems[e.Index])).Message.Length > 50)
-            {
-
-                e.ItemSize = 105;
-            }
-            else
-            {
-                e.ItemSize = 80;
-            }
-
-
-        }
- 
-        /// <summary>
-        /// ListMinistry_ItemTapped
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        void ListMinistry_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
-        {
-            // Any exception from the casts or the like command is swallowed here, so a failed like
-            // leaves no trace on screen.
-            try
-            {
-                if (e != null)
-                {
-
-                    List<FeedItem> list = (((SfListView)sender).ItemsSource as List<FeedItem>);
-                    // IndexOf must be greater than zero, so a tap on the first item never sends a
-                    // like. An item not found in the list returns -1 and is skipped too. The check
-                    // only passes when ItemsSource is a List<FeedItem>; any other collection type
-                    // does nothing.
-                    if (list != null && list.Count > 0 && list.IndexOf((FeedItem)e.ItemData) > 0)
-                    {
-
-                        FeedItem itemTappedAnnouncment = (FeedItem)e.ItemData;
-
-                        ((SchoolMgmtVM)vm).SelectedListType = ListType.Ministry;
-                        ((SchoolMgmtVM)vm).AnnouncmentSelectedMinistry = itemTappedAnnouncment;
-                        ((SchoolMgmtVM)vm).AnnouncmentLikeMinistryCmd.Execute(null);
-                    }
-
-
-                }
-
-            }
-            catch (Exception )
-            {
-
-            }
-
-     
-        }
-
-        #endregion
-
-
-        #region ListView handel (get School Announcements)
-
-        /// <summary>
-        /// SchoolList_QueryItemSize
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        void SchoolList_QueryItemSize(object sender, QueryItemSizeEventArgs e)
-        {
-
-            if (((FeedItem)(((SfListView)sender).DataSource.DisplayItems[e.Index])).Message.Length > 100)
-            {
-
-                e.ItemSize = 130;
-            }
-            else if (((FeedItem)(((SfListView)sender).DataSource.DisplayItems[e.Index])).Message.Length > 50)
-            {
-
-                e.ItemSize = 105;
-            }
-            else
-            {
-                e.ItemSize = 80;
-            }
-
-
-        }
-       
-        /// <summary>
-        /// SchoolList_ItemTapped
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void SchoolList_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
-        {
-            try
-            {
-                if (e != null)
-                {
-                    List<FeedItem> list = (((SfListView)sender).ItemsSource as List<FeedItem>);
-                    // Same rule as the ministry list: the first item and items missing from a
-                    // List<FeedItem> source are ignored.
-                    if (list != null && list.Count > 0 && list.IndexOf((FeedItem)e.ItemData) > 0)
-                    {
-
-                        FeedItem itemTappedAnnouncment = (FeedItem)e.ItemData;
-
-                        ((SchoolMgmtVM)vm).SelectedListType = ListType.School;
-                        ((SchoolMgmtVM)vm).AnnouncmentSelectedSchool = itemTappedAnnouncment;
-                        ((SchoolMgmtVM)vm).AnnouncmentLikeSchoolCmd.Execute(null);
-
-                    }
-
-
-                }
-
-            }
-            catch (Exception ex)
-            {
-
-            }
-
-
-        }
-
-        #endregion
-
-
-
-        #region ListView handel (get staff Announcements)
-
-
-
-        /// <summary>
-        /// StaffList_QueryItemSize
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        void StaffList_QueryItemSize(object sender, QueryItemSizeEventArgs e)
-        {
-
-            if (((FeedItem)(((SfListView)sender).DataSource.DisplayItems[e.Index])).Message.Length > 100)
-            {
-
-                e.ItemSize = 130;
-            }
-            else if (((FeedItem)(((SfListView)sender).DataSource.DisplayItems[e.Index])).Message.Length > 50)
-            {
-
-                e.ItemSize = 105;
-            }
-            else
-            {
-                e.ItemSize = 80;
-            }
-
-
-        }
-
-
-        /// <summary>
-        /// StaffList_ItemTapped
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void StaffList_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
-        {
-            try
-            {
-                if (e != null)
-                {
-
-                    List<FeedItem> list = (((SfListView)sender).ItemsSource as List<FeedItem>);
-                   
-                    // Same rule as the other lists: the first item and items missing from a
-                    // List<FeedItem> source are ignored.
-                    if (list != null && list.Count > 0 && list.IndexOf((FeedItem)e.ItemData) > 0)
-                    {
-
-                        FeedItem itemTappedAnnouncment = (FeedItem)e.ItemData;
-
-                        ((SchoolMgmtVM)vm).SelectedListType = ListType.Staff;
-                        ((SchoolMgmtVM)vm).AnnouncmentSelectedStaff = itemTappedAnnouncment;
-                        ((SchoolMgmtVM)vm).AnnouncmentLikeStaffCmd.Execute(null);
-
-                    }
-
-
-                }
-
-            }
-            catch (Exception ex)
-            {
-
-            }
-
-
-        }
-
-        #endregion
-
-        /// <summary>
-        /// Refresh handlers cast BindingContext, while the constructor uses vm. Both must resolve
-        /// to a SchoolMgmtVM.
-        /// </summary>
-        private void pullToRefresh_Refreshing(object sender, EventArgs e)
-        {
- 
-            ((SchoolMgmtVM)BindingContext).GetMinistryannouncementsCmd.Execute(null);
- 
-        }
-
-        private void pullToRefreshSchool_Refreshing(object sender, EventArgs e)
-        {
-
-            ((SchoolMgmtVM)BindingContext).GetSchoolannouncementsCmd.Execute(null);
-           
-        }
-
-        private void pullToRefreshStaff_Refreshing(object sender, EventArgs e)
-        {
-
-            ((SchoolMgmtVM)BindingContext).GetStaffannouncementsCmd.Execute(null);
-
-        }
         #endregion
     }
 }

@@ -6,6 +6,9 @@ using Xamarin.Forms.Internals;
 namespace MELVILIN.Views.SchoolMgmt.Home {
     public partial class HomePage : ContentView {
         private sealed partial class AnnouncementCardTemplate {
+            /// <summary>The page the rows are built for, as XamlC hands it: its resources and names.</summary>
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds a new view tree on every call. All bindings are resolved against the item set
             /// as the card's binding context.

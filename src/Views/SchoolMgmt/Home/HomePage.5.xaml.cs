@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
-using MELVILIN.Views.StudentV2.UserPage;
 using Telerik.XamarinForms.DataControls.ListView;
 using Prism.Navigation;
 

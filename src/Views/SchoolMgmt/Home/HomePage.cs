@@ -9,6 +9,9 @@ namespace MELVILIN.Views.SchoolMgmt.Home
 	{
 		private sealed partial class th
 		{
+			/// <summary>The page the rows are built for, as XamlC hands it: its resources and names.</summary>
+			internal object[] parentValues;
+
 			/// <summary>
 			/// Builds one news card: a 195-high picture row with the date badge and a one-line
 			/// title bar, then a details row with the full title, description and link. The title

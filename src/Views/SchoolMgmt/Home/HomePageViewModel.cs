@@ -683,7 +683,7 @@ namespace MELVILIN.Views.SchoolMgmt.Home
                     try
                     {
                         //1. ministry
-                        string feed = "http://www.alanba.com.kw/rss/education/";
+                        string feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                         var responseString = await httpClient.GetStringAsync(feed);
 
                         MinistryItems = await ParseFeed(responseString);
@@ -990,7 +990,7 @@ namespace MELVILIN.Views.SchoolMgmt.Home
                         HttpClient httpClient = new HttpClient();
                         try
                         {
-                            feed = "http://www.alanba.com.kw/rss/education/";
+                            feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                             responseString = await httpClient.GetStringAsync(feed);
                             MinistryItems = await ParseFeed(responseString);
                             // items refers to the same list as MinistryItems, so setting the
@@ -1142,7 +1142,7 @@ namespace MELVILIN.Views.SchoolMgmt.Home
                     // any of them without an image are skipped.
                     var index = this.FeedItemsMinistry.Count;
 
-                    string feed = "http://www.alanba.com.kw/rss/education/";
+                    string feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                     var responseString = await httpClient.GetStringAsync(feed);
                     MinistryItems = await ParseFeed(responseString);
 
@@ -1388,7 +1388,7 @@ namespace MELVILIN.Views.SchoolMgmt.Home
                         HttpClient httpClient = new HttpClient();
                         try
                         {
-                            string feed = "http://www.alanba.com.kw/rss/education/";
+                            string feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                             var responseString = await httpClient.GetStringAsync(feed);
 
                             MinistryItems = await ParseFeed(responseString);

@@ -2,7 +2,6 @@ using MELVILIN.InfraStructure;
 using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
 using MELVILIN.Services;
-using MELVILIN.Views.SchoolMgmt.Common;
 using MELVILIN.Views.SchoolMgmt.TeacherMaster;
 using Prism.Commands;
 using Prism.Navigation;

@@ -21,11 +21,6 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
         private Syncfusion.SfPullToRefresh.XForms.SfPullToRefresh pullToRefresh12;
         private SfListView listView12;
 
-        public MyWorryPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds two stacked layouts in row 0 of the root grid: the list view, shown by ViewMode,
         /// and the reply view, shown by EditMode. Both are visible if both flags are true, so the
@@ -150,7 +145,7 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
             Grid.SetColumn(addButton, 0);
             addButton.SetValue(RadButton.PaddingProperty, new Thickness(0));
             addButton.SetBinding(Button.CommandProperty, new Binding("NavigateCmd"));
-            addButton.FontFamily = (string)Application.Current.Resources["FontCairo"];
+            addButton.FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"];
             addButton.FontSize = Device.GetNamedSize(NamedSize.Micro, addButton);
             toolbarGrid.Children.Add(addButton);
             bodyGrid.Children.Add(toolbarGrid);
@@ -174,9 +169,7 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
             listGrid.SetBinding(IsVisibleProperty, new Binding("IsThereData"));
             pullToRefresh = CreatePullToRefresh();
             listView = CreateListView("WorryList");
-            var worryTemplateLoader = new sv { root = this };
-            var worryTemplate = new DataTemplate(worryTemplateLoader.LoadDataTemplate);
-            worryTemplateLoader.parentValues = new object[] { worryTemplate, listView, pullToRefresh, listGrid, busyContent, BusyIndicator, bodyGrid, mainContent, rootGrid, this };
+            var worryTemplate = new DataTemplate(LoadWorryTemplate);
             listView.ItemTemplate = worryTemplate;
             pullToRefresh.PullableContent = listView;
             listGrid.Children.Add(pullToRefresh);
@@ -229,9 +222,7 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
             replyListGrid.SetBinding(IsVisibleProperty, new Binding("IsThereData"));
             pullToRefresh12 = CreatePullToRefresh();
             listView12 = CreateListView("selectedWorryList");
-            var replyTemplateLoader = new sw { root = this };
-            var replyTemplate = new DataTemplate(replyTemplateLoader.LoadDataTemplate);
-            replyTemplateLoader.parentValues = new object[] { replyTemplate, listView12, pullToRefresh12, replyListGrid, replyBusyContent, BusyIndicator1222, replyBodyGrid, mainContent12, rootGrid, this };
+            var replyTemplate = new DataTemplate(CreateWorryDetailsView);
             listView12.ItemTemplate = replyTemplate;
             pullToRefresh12.PullableContent = listView12;
             replyListGrid.Children.Add(pullToRefresh12);
@@ -241,6 +232,12 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
             replyBodyGrid.Children.Add(BusyIndicator1222);
             mainContent12.Children.Add(replyBodyGrid);
             rootGrid.Children.Add(mainContent12);
+
+            // The row templates find BusyIndicator and BusyIndicator1222 by name, as a XAML page registers them.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            names.RegisterName("BusyIndicator", BusyIndicator);
+            names.RegisterName("BusyIndicator1222", BusyIndicator1222);
 
             Content = rootGrid;
         }

@@ -1,5 +1,3 @@
-using MELVILIN.Models.SchoolMgmt;
-using MELVILIN.ViewModels.SchoolMgmt.MyWorry;
 using MELVILIN.Views.SchoolMgmt.MyWorry;
 using System;
 using Xamarin.Forms;

@@ -1,10 +1,4 @@
 using MELVILIN.Converters;
-using MELVILIN.Models.BussinessObjects;
-using MELVILIN.Models.RequestsViewModel;
-using MELVILIN.Models.ViewModel;
-using MELVILIN.Models.ViewModels;
-using MELVILIN.SubClasses;
-using MELVILIN.ViewModels;
 using Prism.Mvvm;
 using Prism.Navigation;
 using Syncfusion.SfPullToRefresh.XForms;
@@ -24,11 +18,6 @@ namespace MELVILIN.Views.SchoolMgmt.PersonalInfo
         private Label LoadingImageLabel;
         private RadBusyIndicator BusyIndicator;
         private SfPullToRefresh pullToRefresh;
-
-        public PersonalInfoPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds the whole view in code. The "inverter" resource is registered first because the
@@ -145,7 +134,7 @@ namespace MELVILIN.Views.SchoolMgmt.PersonalInfo
                 Padding = new Thickness(0),
                 BackgroundColor = Color.FromHex("#DC7803"),
                 BorderRadius = 10,
-                FontFamily = (string)Application.Current.Resources["FontCairo"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"],
                 FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Button)),
                 HeightRequest = 30,
                 Text = "تغير الصورة",

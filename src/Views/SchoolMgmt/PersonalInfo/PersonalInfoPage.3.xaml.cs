@@ -13,7 +13,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using MELVILIN.InfraStructure;
-using MELVILIN.Views.SchoolMgmt.DailyAttendance;
 
 namespace MELVILIN.Views.SchoolMgmt.PersonalInfo
 {

@@ -57,7 +57,7 @@ namespace MELVILIN.Views.SchoolMgmt.PersonalInfo
                             form.Add(new System.Net.Http.StringContent(masterVM.studentSetting.userInfo.CivilID), "CivilID");
                             var fileArray = Utilities.GetBytesFromMediaFile(photo);
                             form.Add(new System.Net.Http.ByteArrayContent(fileArray, 0, fileArray.Length), "profile_pic", DateTime.Now.ToString("yyMMddhhmmss") + ".jpg");
-                            using (var response = await httpClient.PostAsync("https://school-portal.example/api/SchoolDetail/UpdateProfilePicture", form))
+                            using (var response = await httpClient.PostAsync(Utilities.ServerAddress("https://school-portal.example/api/SchoolDetail/UpdateProfilePicture"), form))
                             {
                                 response.EnsureSuccessStatusCode();
                                 httpClient.Dispose();

@@ -10,18 +10,15 @@ namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SchoolWallInfoFilesMoralPage : ContentView
     {
-        public SchoolWallInfoFilesMoralPage()
-        {
-            InitializeComponent();
-        }
-
         private sealed partial class ListItemTemplateBuilder
         {
+            /// <summary>The page the rows are built for, as XamlC hands it: its names.</summary>
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
-                // parentValues is declared outside this class. The first
-                // SchoolWallInfoFilesMoralPage in it supplies the named elements used as binding
-                // sources below. If none is found, page is null and both command bindings get a
+                // The first SchoolWallInfoFilesMoralPage in parentValues supplies the named
+                // elements used as binding sources below. If none is found, page is null and both command bindings get a
                 // null source.
                 var page = parentValues.OfType<SchoolWallInfoFilesMoralPage>().FirstOrDefault();
 

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral {
 	// Learn more about making custom code visible in the Xamarin.Forms previewer
 	// by visiting https://aka.ms/xamarinforms-previewer
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SchoolWallInfoFilesMoralPage : ContentView {
 		private static DataTemplate CreateGridCellTemplate() {
 			// The factory runs for each cell the list creates, so every row gets its own empty

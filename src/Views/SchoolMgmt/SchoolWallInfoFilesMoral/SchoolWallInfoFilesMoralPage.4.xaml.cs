@@ -4,16 +4,13 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SchoolWallInfoFilesMoralPage : ContentView
 	{
-		public SchoolWallInfoFilesMoralPage ()
-		{
-			InitializeComponent ();
-		}
-
 		private sealed partial class ListItemTemplateFactory
 		{
+			/// <summary>The page the rows are built for, as XamlC hands it: its names.</summary>
+			internal object[] parentValues;
+
 			internal object LoadDataTemplate()
 			{
 				var contentGrid = new Grid

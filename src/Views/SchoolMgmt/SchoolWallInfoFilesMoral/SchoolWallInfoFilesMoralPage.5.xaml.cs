@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SchoolWallInfoFilesMoralPage : ContentView
 	{
 		/// <summary>

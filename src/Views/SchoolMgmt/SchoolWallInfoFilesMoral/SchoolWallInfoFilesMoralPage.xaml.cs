@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
-using MELVILIN.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Media;
@@ -13,7 +12,6 @@ using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
 using Telerik.XamarinForms.Primitives;
 using MELVILIN.Extensions;
-using MELVILIN.Behaviors;
 using Com.OneSignal;
 using Com.OneSignal.Abstractions;
 using MELVILIN.Views.SchoolMgmt.TeacherMaster;
@@ -27,6 +25,9 @@ namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
         public SchoolWallInfoFilesMoralPage()
         {
             InitializeComponent();
+            // The moral-values and school-file rows are the page's own row templates.
+            listView1.ItemTemplate = new DataTemplate(new ListItemTemplateBuilder { parentValues = new object[] { this } }.LoadDataTemplate);
+            listView2.ItemTemplate = new DataTemplate(new ListItemTemplateFactory { parentValues = new object[] { this } }.LoadDataTemplate);
 
             // Open on the fourth tab, index 3, the school info tab.
             tab.SelectedIndex = 3;
@@ -140,7 +141,7 @@ namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
                                 // name; the endpoint reads it by that field name.
                                 form.Add(new ByteArrayContent(data, 0, data.Length), "profile_pic", name);
 
-                                var response = await httpClient.PostAsync("https://api.schoolportal.example/api/SchoolDetail/UploadSchoolDocument", form);
+                                var response = await httpClient.PostAsync(MELVILIN.InfraStructure.Utilities.ServerAddress("https://api.schoolportal.example/api/SchoolDetail/UploadSchoolDocument"), form);
                                 // A non-success status throws here, so the list reload and the
                                 // "تم" label are reached only after the server accepted the file;
                                 // the message appears through the catch below.
@@ -238,7 +239,7 @@ namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
                                 
                                     // This HttpClient is never disposed, unlike the one in the
                                     // school document upload.
-                                    var response = await httpClient.PostAsync("https://api.schoolportal.example/api/SchoolDetail/UploadSchoolMoralValues", form);
+                                    var response = await httpClient.PostAsync(MELVILIN.InfraStructure.Utilities.ServerAddress("https://api.schoolportal.example/api/SchoolDetail/UploadSchoolMoralValues"), form);
                                     response.EnsureSuccessStatusCode();
                                 LoadingImageBusyIndicator121.IsBusy = false;
 

@@ -1,12 +1,4 @@
 using MELVILIN.Models;
-using MELVILIN.Models.Misc;
-using MELVILIN.Models.SchoolMgmt;
-using MELVILIN.Repository.Gateway;
-using MELVILIN.Repository.Repository;
-using MELVILIN.ViewModels;
-using MELVILIN.ViewModels.Shared;
-using MELVILIN.Views.SchoolMgmt.Post;
-using MELVILIN.Views.SchoolMgmt.ShowFile;
 using Plugin.FilePicker;
 using Plugin.FilePicker.Abstractions;
 using Plugin.Media;
@@ -19,7 +11,6 @@ using Telerik.XamarinForms.DataControls.ListView;
 using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.Primitives;
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 using Syncfusion.DataSource.Extensions;
 using Syncfusion.SfPullToRefresh.XForms;
@@ -27,7 +18,6 @@ using System;
 
 namespace MELVILIN.Views.SchoolMgmt.Subject
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SubjectPage : ContentView
 	{
         private Grid mainContent;
@@ -41,26 +31,6 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
         private Label LoadingImageLabel;
         private RadBusyIndicator BusyIndicator;
         private RadListView listView;
-
-		public SubjectPage ()
-		{
-			InitializeComponent ();
-            Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.SetUseSafeArea(this, true);
-
-            // InitializeComponent already wires the pull-to-refresh to listView6 with SlideOnTop,
-            // so this reassigns the content and overrides the transition with Push after
-            // construction.
-            pullToRefreshSubjects.PullableContent = listView6;
-            pullToRefreshSubjects.TransitionMode = TransitionType.Push;
-
-
-            // The label is created with empty text and only gets the loading icon and its font
-            // here, once InitializeComponent has built it.
-            LoadingImageLabel.FontFamily = FontSystemIcons.FontAwesome;
-            LoadingImageLabel.Text = FontSystemIcons.Loading;
-
-
-        }
 
         /// <summary>
         /// Builds the whole tree in code. The details pane is added to the same root cell after the
@@ -134,9 +104,9 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
             var subjectsDataSource = new Syncfusion.DataSource.DataSource();
             subjectsDataSource.GroupDescriptors.Add(new Syncfusion.DataSource.GroupDescriptor { PropertyName = "ClassName" });
             listView6.SetValue(Syncfusion.ListView.XForms.SfListView.DataSourceProperty, subjectsDataSource);
-            listView6.GroupHeaderTemplate = new DataTemplate(LoadSubjectsGroupHeaderTemplate);
-            listView6.ItemTemplate = new DataTemplate(LoadSubjectItemTemplate);
-            listView6.SelectedItemTemplate = new DataTemplate(LoadSelectedSubjectItemTemplate);
+            listView6.GroupHeaderTemplate = CreateSubjectGroupHeaderTemplate();
+            listView6.ItemTemplate = CreateSubjectItemTemplate();
+            listView6.SelectedItemTemplate = CreateSubjectItemTemplate();
 
             pullToRefreshSubjects = new SfPullToRefresh
             {
@@ -210,7 +180,7 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
             var addButton = new RadButton
             {
                 BackgroundColor = Color.FromHex("#DC7803"),
-                FontFamily = (string)Application.Current.Resources["FontCairo"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"],
                 FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Button)),
                 HeightRequest = 30,
                 Text = "اضافة",
@@ -266,7 +236,7 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
                     BorderLocation = Telerik.XamarinForms.Common.Location.None,
                     BorderWidth = 0
                 },
-                ItemTemplate = new DataTemplate(LoadFileItemTemplate)
+                ItemTemplate = new DataTemplate(new FileItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate)
             };
             listView.SetBinding(RadListView.ItemsSourceProperty, "FilesList");
 
@@ -279,6 +249,11 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
 
             detailsContent.Children.Add(detailsGrid);
             rootGrid.Children.Add(detailsContent);
+
+            // The file rows find detailsContent by name, as a XAML page registers it.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            names.RegisterName("detailsContent", detailsContent);
 
             Content = rootGrid;
         }
@@ -378,29 +353,6 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
                 VerticalTextAlignment = TextAlignment.Center
             });
             return holder;
-        }
-
-        private void ListviewSubjects_OnItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
-        {
-            // This needs the BindingContext to be a SubjectsVM. With any other context, the as
-            // cast yields null and the next call throws.
-            var vm = BindingContext as SubjectsVM;
-            vm.ShowFilesInfo(e);
-        }
-
-        private async void addDoc_Click(object sender, EventArgs e)
-        {
-            // This has the same SubjectsVM requirement as the tap handler.
-            var vm = BindingContext as SubjectsVM;
-            await vm.AddDocument();
-        }
-        private void pullToRefreshSubjects_Refreshing(object sender, Syncfusion.SfPullToRefresh.XForms.RefreshingEventArgs e)
-        {
-            // The view model is expected to reload on this message and clear IsSubjectsRefreshing,
-            // which stops the spinner through the binding.
-            MessagingCenter.Send<object, int>(this, "RefreshSubjects", 1);
-            // Leaving Cancel false lets the pull gesture go on into the refreshing state.
-            e.Cancel = false;
         }
 
     }

@@ -6,11 +6,6 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
 {
     public partial class SubjectPage : ContentView
     {
-        public SubjectPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateSubjectGroupHeaderTemplate()
         {
             return new DataTemplate(() =>

@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using Telerik.XamarinForms.DataControls.ListView;
 
-using MELVILIN.Views.Common;
-using MELVILIN.Helpers;
 using Telerik.XamarinForms.DataControls.ListView.Commands;
 
 using MELVILIN.Models;

@@ -6,13 +6,11 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
 {
     public partial class SubjectPage : ContentView
     {
-        public SubjectPage()
-        {
-            InitializeComponent();
-        }
-
         private sealed partial class FileItemTemplate
         {
+            /// <summary>The page the rows are built for, as XamlC hands it: its names.</summary>
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one row cell for the files list. Each call returns a new tree, so no view
             /// instance is shared between rows.

@@ -1,5 +1,4 @@
 using FFImageLoading.Forms;
-using MELVILIN.Views.Account;
 using MELVILIN.Views.SchoolMgmt.Classes;
 using MELVILIN.Views.SchoolMgmt.TeacherMaster;
 using Plugin.FilePicker;
@@ -47,7 +46,7 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
         async void addDoc_Click(object sender, EventArgs args)
         {
             string serviceURL = "";
-            serviceURL = "https://mobapp.school-portal.example/api/SchoolDetail/UploadSubjectDocument";
+            serviceURL = MELVILIN.InfraStructure.Utilities.ServerAddress("https://mobapp.school-portal.example/api/SchoolDetail/UploadSubjectDocument");
             LoadingImageLabel.Text = "";
             try
             {

@@ -25,8 +25,6 @@ namespace MELVILIN.Views.SchoolMgmt.TasksAndFiles
 		private RadBusyIndicator BusyIndicator21;
 		private RadListView listView2;
 
-		public TasksAndFilesPage () { InitializeComponent (); }
-
 		/// <summary>
 		/// Builds the two-tab view in code.
 		/// </summary>
@@ -41,7 +39,7 @@ namespace MELVILIN.Views.SchoolMgmt.TasksAndFiles
 
 			var pageBackground = Color.FromHex("#F5F5F5");
 			var addButtonColor = Color.FromHex("#DC7803");
-			var fontCairo = (string)Application.Current.Resources["FontCairo"];
+			var fontCairo = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"];
 
 			mainContent = new Grid
 			{
@@ -146,8 +144,8 @@ namespace MELVILIN.Views.SchoolMgmt.TasksAndFiles
 					BorderLocation = Location.None,
 					BorderWidth = 0
 				},
-				ItemTemplate = new DataTemplate(new TasksItemTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate),
-				ItemSwipeContentTemplate = new DataTemplate(new TasksSwipeTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate)
+				ItemTemplate = new DataTemplate(new TaskCellTemplate().LoadDataTemplate),
+				ItemSwipeContentTemplate = CreateTaskActionsTemplate()
 			};
 			listView.SetBinding(RadListView.ItemsSourceProperty, "MyWorkListList");
 			tasksListGrid.Children.Add(listView);
@@ -267,7 +265,7 @@ namespace MELVILIN.Views.SchoolMgmt.TasksAndFiles
 					BorderLocation = Location.None,
 					BorderWidth = 0
 				},
-				ItemTemplate = new DataTemplate(new FilesItemTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate)
+				ItemTemplate = new DataTemplate(LoadDataTemplate)
 			};
 			listView2.SetBinding(RadListView.ItemsSourceProperty, "FilesList");
 			filesListGrid.Children.Add(listView2);

@@ -4,11 +4,6 @@ namespace MELVILIN.Views.SchoolMgmt.TasksAndFiles
 {
     public partial class TasksAndFilesPage : ContentView
     {
-        public TasksAndFilesPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds each row's action strip: a 120-wide column holding two 50-wide buttons, with the
         /// remaining width left to the star column.

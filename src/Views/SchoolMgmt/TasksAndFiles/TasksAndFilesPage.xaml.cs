@@ -76,7 +76,7 @@ namespace MELVILIN.Views.SchoolMgmt.TasksAndFiles
                             // The file is sent under the form field "profile_pic" with its
                             // original name.
                             form.Add(new ByteArrayContent(data, 0, data.Length), "profile_pic", name);
-                            HttpResponseMessage response = await httpClient.PostAsync("https://api.school-portal.example/api/SchoolDetail/UploadMyDocument", form);
+                            HttpResponseMessage response = await httpClient.PostAsync(MELVILIN.InfraStructure.Utilities.ServerAddress("https://api.school-portal.example/api/SchoolDetail/UploadMyDocument"), form);
                             // A status outside the success range throws here. The catch below then
                             // shows the message, and the list is not reloaded.
                             response.EnsureSuccessStatusCode();

@@ -10,7 +10,6 @@ using Prism.Navigation;
 using MELVILIN.Views.SchoolMgmt.Home;
 using MELVILIN.Views.SchoolMgmt.ELearning;
 using MELVILIN.Interfaces;
-using MELVILIN.Infrastructure;
 using System.Threading.Tasks;
 using MELVILIN.Views.StudentV2.Email;
 using MELVILIN.Views.SchoolMgmt.Classes;
@@ -21,22 +20,12 @@ using MELVILIN.Views.SchoolMgmt.Exams;
 using MELVILIN.Views.SchoolMgmt.TimeTable;
 using MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral;
 using MELVILIN.Views.SchoolMgmt.MyWorry;
-using MELVILIN.Models.ChatApp;
-using MELVILIN.Views.ChatApp.Chat;
-using MELVILIN.ProxyRepository;
 using MELVILIN.Views.SchoolMgmt.Behaviour;
 using MELVILIN.Views.SchoolMgmt.Attendance;
 using MELVILIN.Views.SchoolMgmt.Subject;
 
 namespace MELVILIN.Views.SchoolMgmt.TeacherMaster
 {
-    public partial class TeacherMasterPage : ContentPage
-    {
-        public TeacherMasterPage()
-        {
-            InitializeComponent();
-        }
-    }
     /// <summary>
     /// View model for the teacher shell. It owns the hosted content area, the back stack, the
     /// drawer state and the shared settings that child screens receive through "this".
