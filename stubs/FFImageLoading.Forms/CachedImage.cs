@@ -1,7 +1,8 @@
-// Stand-in for FFImageLoading's CachedImage: a Xamarin.Forms Image (Source, Aspect, layout, gestures
-// are Image's own) with FFImageLoading's loading options kept as set. Nothing is downloaded or
-// decoded: with no phone to draw on, an image (present or missing) loads as nothing. Transformations
-// are kept, and those that are bindable get the image's BindingContext.
+// Stand-in for FFImageLoading's CachedImage: a Xamarin.Forms Image (Aspect, layout, gestures are
+// Image's own; SourceProperty is its own and keeps what is given) with FFImageLoading's loading
+// options kept as set. Nothing is downloaded or decoded: with no phone to draw on, an image
+// (present or missing) loads as nothing. Transformations are kept, and those that are bindable get
+// the image's BindingContext.
 using System.Collections.Generic;
 using FFImageLoading.Work;
 using Xamarin.Forms;
@@ -24,6 +25,11 @@ namespace FFImageLoading.Forms
 
         public static readonly BindableProperty TransparencyEnabledProperty = BindableProperty.Create(
             nameof(TransparencyEnabled), typeof(bool), typeof(CachedImage), true);
+
+        // FFImageLoading's own source (not Image's): nothing is loaded, so a bound address is kept as given
+        // rather than made into a UriImageSource (whose cache store the phone stand-in does not have).
+        public static new readonly BindableProperty SourceProperty = BindableProperty.Create(
+            "Source", typeof(object), typeof(CachedImage), null);
 
         public bool DownsampleToViewSize { get => (bool)GetValue(DownsampleToViewSizeProperty); set => SetValue(DownsampleToViewSizeProperty, value); }
         public double DownsampleHeight { get => (double)GetValue(DownsampleHeightProperty); set => SetValue(DownsampleHeightProperty, value); }

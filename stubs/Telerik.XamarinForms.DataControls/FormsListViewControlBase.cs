@@ -48,8 +48,11 @@ namespace Telerik.XamarinForms.DataControls
             return list[index];
         }
 
+        /// <summary>What a row shows under the item (RadListView's swipe content); none here.</summary>
+        protected virtual DataTemplate SwipeTemplate => null;
+
         // A fresh selector makes BindableLayout build every row again with the current templates.
-        void RebuildRows() =>
-            BindableLayout.SetItemTemplateSelector(this, new RowTemplateSelector(() => ItemTemplate, () => ItemTemplateSelector));
+        protected void RebuildRows() =>
+            BindableLayout.SetItemTemplateSelector(this, new RowTemplateSelector(() => ItemTemplate, () => ItemTemplateSelector, () => SwipeTemplate));
     }
 }

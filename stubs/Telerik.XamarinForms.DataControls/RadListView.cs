@@ -2,8 +2,9 @@
 // item template (see FormsListViewControlBase). The phone stand-in taps a row through
 // Headless.IRowList (ItemTapped, ItemTapCommand and, unless SelectionMode is None, the selection:
 // SelectedItem, SelectionChanged, ItemSelected, SelectedItemChangedCommand) and pulls it to refresh
-// through Headless.IRefreshable (IsPullToRefreshActive set, PullToRefreshCommand run). Swipe content,
-// group headers, the header and the layout definition are kept as set but not drawn.
+// through Headless.IRefreshable (IsPullToRefreshActive set, PullToRefreshCommand run). With swipe
+// enabled, each row shows its swipe content under the item, as if swiped open. Group headers, the
+// header and the layout definition are kept as set but not drawn.
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;
@@ -57,10 +58,12 @@ namespace Telerik.XamarinForms.DataControls
             nameof(ItemSize), typeof(double), typeof(RadListView), -1d);
 
         public static readonly BindableProperty IsItemSwipeEnabledProperty = BindableProperty.Create(
-            nameof(IsItemSwipeEnabled), typeof(bool), typeof(RadListView), false);
+            nameof(IsItemSwipeEnabled), typeof(bool), typeof(RadListView), false,
+            propertyChanged: (b, o, n) => ((RadListView)b).RebuildRows());
 
         public static readonly BindableProperty ItemSwipeContentTemplateProperty = BindableProperty.Create(
-            nameof(ItemSwipeContentTemplate), typeof(DataTemplate), typeof(RadListView), null);
+            nameof(ItemSwipeContentTemplate), typeof(DataTemplate), typeof(RadListView), null,
+            propertyChanged: (b, o, n) => ((RadListView)b).RebuildRows());
 
         public static readonly BindableProperty SwipeOffsetProperty = BindableProperty.Create(
             nameof(SwipeOffset), typeof(Thickness), typeof(RadListView), default(Thickness));
@@ -102,6 +105,9 @@ namespace Telerik.XamarinForms.DataControls
         public object Header { get => GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
         public ListViewLayoutBase LayoutDefinition { get => (ListViewLayoutBase)GetValue(LayoutDefinitionProperty); set => SetValue(LayoutDefinitionProperty, value); }
         public ObservableCollection<PropertyGroupDescriptor> GroupDescriptors { get; }
+
+        /// <summary>With swipe enabled, each row shows the swipe content under the item (swiped open).</summary>
+        protected override DataTemplate SwipeTemplate => IsItemSwipeEnabled ? ItemSwipeContentTemplate : null;
 
         public event EventHandler<ItemTapEventArgs> ItemTapped;
         public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;

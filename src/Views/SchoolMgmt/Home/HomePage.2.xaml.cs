@@ -266,11 +266,14 @@ namespace MELVILIN.Views.SchoolMgmt.Home
             addAnnouncementOverlay.Children.Add(addAnnouncementLayout);
             root.Children.Add(addAnnouncementOverlay);
 
-            // The row templates find MainGrd and listViewschool by name, as a XAML page registers them.
+            // The row templates find MainGrd and listViewschool by name, as a XAML page registers
+            // them; the add panel's entry and editor are named so they can be typed into.
             Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
             Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
             names.RegisterName("MainGrd", MainGrd);
             names.RegisterName("listViewschool", listViewschool);
+            names.RegisterName("AddAnnouncementTitle", titleEntry);
+            names.RegisterName("AddAnnouncementBody", bodyEditor);
 
             Content = root;
         }

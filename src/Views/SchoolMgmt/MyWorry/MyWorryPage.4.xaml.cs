@@ -102,6 +102,10 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
                 RowSpacing = 0
             };
             root.Children.Add(border);
+            // The reply editor is named in the row's own name scope, as a XAML template names it.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(root, names);
+            names.RegisterName("Answer", answerEditor);
             return root;
         }
 

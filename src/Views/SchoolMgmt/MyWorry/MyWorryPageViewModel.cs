@@ -89,8 +89,8 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
                         // Network or service failures land in the empty catch below, leaving
                         // whatever list was there and falling through to reset IsBusy.
                         WorryListData = await ss.GetWorryList();
-                        // A new collection replaces the old one; WorryList raises no change
-                        // notification, so a bound view may keep showing the previous collection.
+                        // A new collection replaces the old one; WorryList raises the change, so the
+                        // bound list shows it.
                         WorryList = new ObservableCollection<WorryList>();
                         foreach (WorryList item in WorryListData)
                         {
@@ -171,7 +171,8 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
         private bool _ViewMode;
 
 
-        public ObservableCollection<WorryList> WorryList { get; set; }
+        ObservableCollection<WorryList> _WorryList;
+        public ObservableCollection<WorryList> WorryList { get { return _WorryList; } set { SetProperty(ref _WorryList, value); } }
 
 
         #endregion

@@ -332,6 +332,7 @@ namespace MELVILIN.Views.SchoolMgmt.TimeTable
             // IsThereDataForTable reflects only the selected day. A class with sessions on other
             // days still reports no data here.
             if (TimeTableList?.Count > 0) IsThereDataForTable = true; else IsThereDataForTable = false;
+            RaisePropertyChanged("TimeTableList");
         }
 
         public bool IsTableRefreshing
@@ -356,7 +357,9 @@ namespace MELVILIN.Views.SchoolMgmt.TimeTable
                 if (Utilities.DoIHaveInternet())
                 {
                     SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
-                    TimeTableData = await ss.GetTeacherTimeTable();
+                    // The selected class's timetable, as LoadDataForSelectedClass reads it.
+                    ss.UserInfobj.ClassName = SelectedClass.ClassLink;
+                    TimeTableData = await ss.GetTopMangTimeTable();
                     if (TimeTableData != null)
                     {
                         HandleMasterObject();
