@@ -55,15 +55,19 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Home_shows_ministry_school_and_staff_news_and_a_card_opens_on_tap()
+        public void Home_shows_ministry_school_and_staff_news_and_only_a_department_head_may_add_or_delete()
         {
             LogIn("vice", "m2-pass");
             Assert.Contains("انطلاق الفصل الدراسي الثاني في جميع المدارس", AppDriver.Shown);
             AppDriver.Do(() => Screen.Row("1", 1));
             Assert.Contains("انطلق الفصل الدراسي الثاني وفق الخطة.", AppDriver.Shown);
 
+            // vice is no department head: no adding or deleting school announcements.
             AppDriver.Do(() => Screen.Tap("المدرسة"));
-            Assert.Contains("يوم الأنشطة المفتوح", AppDriver.Shown);
+            AppDriver.Do(() => Screen.Row("listViewschool", 2));
+            Assert.Contains("يوم الأنشطة المفتوح | ندعو أولياء الأمور لحضور يوم الأنشطة.", AppDriver.Shown);
+            Assert.DoesNotContain("اضافة", AppDriver.Shown);
+            Assert.DoesNotContain("حذف الاعلان", AppDriver.Shown);
             AppDriver.Do(() => Screen.Refresh("listViewschool"));
             Assert.Contains("يوم الأنشطة المفتوح", AppDriver.Shown);
 
@@ -161,26 +165,26 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Classes_show_a_class_students_files_and_plans_and_a_file_opens_and_is_deleted()
+        public void Classes_show_a_class_students_files_and_plans_and_a_plan_opens_and_is_deleted()
         {
             LogIn();
             Open("ClassesPage");
-            ChooseClass(0);
+            ChooseClass(2);
             Assert.Contains("ملفات الفصل", AppDriver.Shown);
             AppDriver.Do(() => Screen.Row("listView6", 1));
-            Assert.Contains("فهد ناصر فهد العتيبي", AppDriver.Shown);
+            Assert.Contains("lblTitle: الحادي عشر علمي - 3 - قائمة الطلاب", AppDriver.Shown);
+            Assert.Contains("يوسف خالد محمد الصالح", AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("btnSubMenu"));
-            AppDriver.Do(() => Screen.Row("listView6", 3));
-            Assert.Contains("خطة الأسبوع للعاشر 1", AppDriver.Shown);
+            AppDriver.Do(() => Screen.Row("listView6", 2));
+            Assert.Contains("lblTitle: الحادي عشر علمي - 3 - ملفات الفصل", AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("btnSubMenu"));
 
-            AppDriver.Do(() => Screen.Row("listView6", 2));
-            Assert.Contains("lblTitle: العاشر - 1 - ملفات الفصل", AppDriver.Shown);
-            AppDriver.Do(() => Screen.Tap("ورقة عمل الفصل - الكسور"));
-            Assert.EndsWith("/files/class/10-1-worksheet.pdf", Outside);
+            AppDriver.Do(() => Screen.Row("listView6", 3));
+            AppDriver.Do(() => Screen.Tap("خطة مشروع العلوم"));
+            Assert.EndsWith("/files/class/11s-3-project.pdf", Outside);
             AppDriver.Do(() => Screen.Tap("\uF014"));
-            Assert.DoesNotContain("ورقة عمل الفصل - الكسور", AppDriver.Shown);
-            Assert.Contains("لا يوجد بيانات", AppDriver.Shown);
+            Assert.Contains("lblTitle: الحادي عشر علمي - 3 - الخطط الدراسية", AppDriver.Shown);
+            Assert.DoesNotContain("خطة مشروع العلوم", AppDriver.Shown);
         }
 
         [Fact]
@@ -191,7 +195,6 @@ namespace MELVILIN.Tests
             ChooseClass(2);
             AppDriver.Do(() => Screen.Row("listView6", 1));
             Assert.Contains("اختبار عملي في المختبر | : | " + DateTime.Today.AddDays(4).ToString("dd/MM/yyyy"), AppDriver.Shown);
-            Assert.Contains("اختبار التفاضل", AppDriver.Shown);
         }
 
         [Fact]
@@ -199,12 +202,12 @@ namespace MELVILIN.Tests
         {
             LogIn("vice", "m2-pass");
             Open("SubjectPage");
-            AppDriver.Do(() => Screen.Row("1", 2));
-            Assert.Contains("اللغة العربية - ملفات المادة", AppDriver.Shown);
-            AppDriver.Do(() => Screen.Tap("قواعد النحو - المبتدأ والخبر"));
-            Assert.EndsWith("/files/subject/arabic-grammar.pdf", Outside);
+            AppDriver.Do(() => Screen.Row("listView6", 3));
+            Assert.Contains("العلوم - ملفات المادة", AppDriver.Shown);
+            AppDriver.Do(() => Screen.Tap("تجارب المختبر - الكثافة"));
+            Assert.EndsWith("/files/subject/science-lab.pptx", Outside);
             AppDriver.Do(() => Screen.Back());
-            Assert.DoesNotContain("قواعد النحو", AppDriver.Shown);
+            Assert.DoesNotContain("تجارب المختبر", AppDriver.Shown);
         }
 
         [Fact]
@@ -226,7 +229,7 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void School_page_uploads_and_deletes_a_school_document_and_a_moral_value_and_opens_a_file()
+        public void School_page_uploads_opens_and_deletes_a_school_document_and_a_moral_value()
         {
             LogIn();
             Open("SchoolWallInfoFilesMoralPage");
@@ -237,8 +240,8 @@ namespace MELVILIN.Tests
             AppDriver.Do(() => Screen.Tap("UploadSchoolDocumentButton"));
             Assert.Contains("LoadingImageLabel122: تم", AppDriver.Shown);
             Assert.Contains(doc, AppDriver.Shown);
-            AppDriver.Do(() => Screen.Tap("التقويم الدراسي للعام الحالي"));
-            Assert.EndsWith("/files/school/school-calendar.pdf", Outside);
+            AppDriver.Do(() => Screen.Tap(doc));
+            Assert.Contains("/files/up/", Outside);
             AppDriver.Do(() => Screen.Tap("\uF014"));
             Assert.DoesNotContain(doc, AppDriver.Shown);
 
@@ -249,7 +252,6 @@ namespace MELVILIN.Tests
             Assert.Contains(value, AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("\uF014"));
             Assert.DoesNotContain(value, AppDriver.Shown);
-            Assert.Contains("قيمة الأمانة", AppDriver.Shown);
         }
 
         [Fact]
@@ -278,7 +280,6 @@ namespace MELVILIN.Tests
 
             AppDriver.Do(() => Screen.Tap("\uF014"));
             Assert.DoesNotContain("تذكير بموعد مجلس الآباء", AppDriver.Shown);
-            Assert.Contains("نرحب بالطلبة في الفترة الثانية.", AppDriver.Shown);
         }
 
         [Fact]

@@ -367,6 +367,13 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
             detailsContent.Children.Add(detailsLayout);
             rootGrid.Children.Add(detailsContent);
 
+            // The lists are named as a XAML page names its x:Name elements, so they can be reached by name.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            names.RegisterName("listView6", listView6);
+            names.RegisterName("listView", listView);
+            names.RegisterName("btnSubMenu", btnSubMenu);
+
             Content = rootGrid;
         }
     }

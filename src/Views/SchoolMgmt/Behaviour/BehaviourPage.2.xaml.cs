@@ -214,6 +214,13 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
             rootGrid.Children.Add(mainContent);
             rootGrid.Children.Add(detailsContainer);
 
+            // The lists are named as a XAML page names its x:Name elements, so they can be reached by name.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            names.RegisterName("listView6", listView6);
+            names.RegisterName("listView", listView);
+            names.RegisterName("btnSubMenu", btnSubMenu);
+
             Content = rootGrid;
         }
 

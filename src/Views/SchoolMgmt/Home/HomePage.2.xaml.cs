@@ -92,6 +92,8 @@ namespace MELVILIN.Views.SchoolMgmt.Home
                 RowSpacing = 0
             };
             Grid.SetRow(addPanel, 0);
+            // Shown to department heads only, as the view model decides.
+            addPanel.SetBinding(IsVisibleProperty, "IsShowDepartmentAddAnnouncementCmdVisible");
             addPanel.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(100) });
             addPanel.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
             var addButton = CreateActionButton("اضافة", "ShowDepartmentAddAnnouncementPnlCmd");
@@ -267,11 +269,13 @@ namespace MELVILIN.Views.SchoolMgmt.Home
             root.Children.Add(addAnnouncementOverlay);
 
             // The row templates find MainGrd and listViewschool by name, as a XAML page registers
-            // them; the add panel's entry and editor are named so they can be typed into.
+            // them; the lists and the add panel's entry and editor are named so they can be reached.
             Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
             Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
             names.RegisterName("MainGrd", MainGrd);
             names.RegisterName("listViewschool", listViewschool);
+            names.RegisterName("listView3", listView3);
+            names.RegisterName("listViewstaff", listViewstaff);
             names.RegisterName("AddAnnouncementTitle", titleEntry);
             names.RegisterName("AddAnnouncementBody", bodyEditor);
 

@@ -153,6 +153,9 @@ namespace MELVILIN.Views.SchoolMgmt.Home {
                     IsVisible = true
                 };
                 Grid.SetRow(deleteGrid, 3);
+                // Shown to department heads only, as the page's view model decides.
+                deleteGrid.SetBinding(VisualElement.IsVisibleProperty,
+                    new Binding("BindingContext.IsShowDepartmentAddAnnouncementCmdVisible", source: FindReference("listViewschool")));
 
                 // The recognizer sits on the grid, so the whole 40-unit strip takes the tap, not
                 // just the label text.

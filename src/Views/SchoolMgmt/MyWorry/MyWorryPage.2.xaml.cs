@@ -233,11 +233,14 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
             mainContent12.Children.Add(replyBodyGrid);
             rootGrid.Children.Add(mainContent12);
 
-            // The row templates find BusyIndicator and BusyIndicator1222 by name, as a XAML page registers them.
+            // The row templates find BusyIndicator and BusyIndicator1222 by name, as a XAML page
+            // registers them; the lists are named so they can be reached.
             Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
             Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
             names.RegisterName("BusyIndicator", BusyIndicator);
             names.RegisterName("BusyIndicator1222", BusyIndicator1222);
+            names.RegisterName("listView", listView);
+            names.RegisterName("listView12", listView12);
 
             Content = rootGrid;
         }

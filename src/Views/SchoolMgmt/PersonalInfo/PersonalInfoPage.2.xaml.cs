@@ -225,6 +225,11 @@ namespace MELVILIN.Views.SchoolMgmt.PersonalInfo
 
             mainContent.Children.Add(BusyIndicator, 0, 2);
 
+            // The lists are named as a XAML page names its x:Name elements, so they can be reached by name.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            names.RegisterName("pullToRefresh", pullToRefresh);
+
             Content = mainContent;
         }
 

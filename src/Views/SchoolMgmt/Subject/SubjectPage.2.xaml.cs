@@ -250,10 +250,14 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
             detailsContent.Children.Add(detailsGrid);
             rootGrid.Children.Add(detailsContent);
 
-            // The file rows find detailsContent by name, as a XAML page registers it.
+            // The file rows find detailsContent by name, as a XAML page registers it; the lists are
+            // named so they can be reached.
             Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
             Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
             names.RegisterName("detailsContent", detailsContent);
+            names.RegisterName("listView6", listView6);
+            names.RegisterName("listView", listView);
+            names.RegisterName("btnSubMenu", btnSubMenu);
 
             Content = rootGrid;
         }

@@ -281,6 +281,12 @@ namespace MELVILIN.Views.SchoolMgmt.TasksAndFiles
 			});
 
 			mainContent.Children.Add(tab);
+			// The lists are named as a XAML page names its x:Name elements, so they can be reached by name.
+			Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+			Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+			names.RegisterName("listView", listView);
+			names.RegisterName("listView2", listView2);
+
 			Content = mainContent;
 		}
 	}
