@@ -9,12 +9,6 @@ namespace MELVILIN.Views.Teacher.TeacherMaster
     public class TeacherMasterPageViewModel { }
 }
 
-namespace MELVILIN.Views.SchoolMgmt.TeacherMaster
-{
-    public class TeacherMasterPage : ContentPage { public TeacherMasterPage() { Title = "SchoolMgmtMasterPage"; } }
-    public class TeacherMasterPageViewModel { }
-}
-
 namespace MELVILIN.Views.NonTeachingStaff.TeacherMaster
 {
     public class TeacherMasterPage : ContentPage { public TeacherMasterPage() { Title = "SchoolNonteachingMasterPage"; } }

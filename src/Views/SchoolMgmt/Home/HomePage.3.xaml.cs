@@ -6,6 +6,9 @@ using Xamarin.Forms.Internals;
 namespace MELVILIN.Views.SchoolMgmt.Home {
     public partial class HomePage : ContentView {
         private sealed partial class AnnouncementCardTemplate {
+            /// <summary>The page the rows are built for, as XamlC hands it: its resources and names.</summary>
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds a new view tree on every call. All bindings are resolved against the item set
             /// as the card's binding context.
@@ -150,6 +153,9 @@ namespace MELVILIN.Views.SchoolMgmt.Home {
                     IsVisible = true
                 };
                 Grid.SetRow(deleteGrid, 3);
+                // Shown to department heads only, as the page's view model decides.
+                deleteGrid.SetBinding(VisualElement.IsVisibleProperty,
+                    new Binding("BindingContext.IsShowDepartmentAddAnnouncementCmdVisible", source: FindReference("listViewschool")));
 
                 // The recognizer sits on the grid, so the whole 40-unit strip takes the tap, not
                 // just the label text.
