@@ -26,9 +26,3 @@ namespace MELVILIN.Views.SchoolMgmt.TeacherMaster
     public class TeacherMasterPage : ContentPage { public TeacherMasterPage() { Title = "SchoolMgmtMasterPage"; } }
     public class TeacherMasterPageViewModel { }
 }
-
-namespace MELVILIN.Views.NonTeachingStaff.TeacherMaster
-{
-    public class TeacherMasterPage : ContentPage { public TeacherMasterPage() { Title = "SchoolNonteachingMasterPage"; } }
-    public class TeacherMasterPageViewModel { }
-}

@@ -47,6 +47,9 @@ namespace Telerik.XamarinForms.DataControls
         public static readonly BindableProperty IsPullToRefreshActiveProperty = BindableProperty.Create(
             nameof(IsPullToRefreshActive), typeof(bool), typeof(RadListView), false, BindingMode.TwoWay);
 
+        public static readonly BindableProperty IsPullToRefreshEnabledProperty = BindableProperty.Create(
+            nameof(IsPullToRefreshEnabled), typeof(bool), typeof(RadListView), false);
+
         public static readonly BindableProperty IsScrollToEndModeProperty = BindableProperty.Create(
             nameof(IsScrollToEndMode), typeof(bool), typeof(RadListView), false);
 
@@ -91,6 +94,7 @@ namespace Telerik.XamarinForms.DataControls
         public ICommand SelectedItemChangedCommand { get => (ICommand)GetValue(SelectedItemChangedCommandProperty); set => SetValue(SelectedItemChangedCommandProperty, value); }
         public ICommand PullToRefreshCommand { get => (ICommand)GetValue(PullToRefreshCommandProperty); set => SetValue(PullToRefreshCommandProperty, value); }
         public bool IsPullToRefreshActive { get => (bool)GetValue(IsPullToRefreshActiveProperty); set => SetValue(IsPullToRefreshActiveProperty, value); }
+        public bool IsPullToRefreshEnabled { get => (bool)GetValue(IsPullToRefreshEnabledProperty); set => SetValue(IsPullToRefreshEnabledProperty, value); }
         public bool IsScrollToEndMode { get => (bool)GetValue(IsScrollToEndModeProperty); set => SetValue(IsScrollToEndModeProperty, value); }
         public bool HasUnevenRows { get => (bool)GetValue(HasUnevenRowsProperty); set => SetValue(HasUnevenRowsProperty, value); }
         public double ItemSize { get => (double)GetValue(ItemSizeProperty); set => SetValue(ItemSizeProperty, value); }

@@ -7,12 +7,7 @@ using MELVILIN.Models;
 using Refit;
 using MELVILIN.Services;
 using System.Reactive.Linq;
-using MELVILIN.ViewModels.Common;
-using MELVILIN.Models.Common;
-using MELVILIN.ViewModels.StudentV2;
 using System.Windows.Input;
-using MELVILIN.Views.Common.TeacherStudentNewsFeeds;
-using MELVILIN.Views.Common;
 using MELVILIN.Converters;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfPullToRefresh.XForms;
@@ -25,16 +20,6 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomePage : ContentView
 	{
-        #region Fields
-        HomePageModelView mVM = HomePageModelView.Instance();
-
-        #endregion
-        public HomePage () : base()
-		{
-			InitializeComponent ();
-           
-        }
-
         #region Layout
 
         private Grid MainGrd;
@@ -65,7 +50,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
             var accent = Color.FromHex("#55BBD2");
 
             // Ministry tab
-            listView3 = CreateFeedList("FeedItemsMinistry", CreateMinistryItem);
+            listView3 = CreateFeedList("FeedItemsMinistry", LoadDataTemplate().CreateContent);
             listView3.LoadMoreOption = LoadMoreOption.Manual;
             listView3.SetBinding(SfListView.IsBusyProperty, "IsLoadingMore");
             listView3.SetBinding(SfListView.LoadMoreCommandProperty, "LoadMoreItemsCommand");
@@ -79,7 +64,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
             BusyIndicator1 = CreateBusyIndicator("IsBusyMinistry", CreateFeedContent("IsThereDataMinistry", pullToRefreshMinistry));
 
             // School tab
-            listViewschool = CreateFeedList("FeedItemsSchool", CreateSchoolItem);
+            listViewschool = CreateFeedList("FeedItemsSchool", new ItemTemplateLoader { parentValues = new object[] { this } }.LoadDataTemplate);
             listViewschool.ItemTapped += SchoolList_ItemTapped;
             listViewschool.QueryItemSize += SchoolList_QueryItemSize;
 
@@ -117,7 +102,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
             departmentCommandGrid.SetBinding(VisualElement.IsVisibleProperty, "IsShowDepartmentAddAnnouncementCmdVisible");
             departmentCommandGrid.Children.Add(departmentAddButton);
 
-            listViewdepartment = CreateFeedList("FeedItemsDepartment", CreateDepartmentItem);
+            listViewdepartment = CreateFeedList("FeedItemsDepartment", new AnnouncementItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             listViewdepartment.ItemTapped += DepartmentList_ItemTapped;
             listViewdepartment.QueryItemSize += DepartmentList_QueryItemSize;
 
@@ -163,6 +148,10 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
             tabContainer.Children.Add(tab);
 
             MainGrd = new Grid();
+            // The delete link on a department card finds MainGrd by name (AnnouncementItemTemplate).
+            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("MainGrd", MainGrd);
             MainGrd.Children.Add(tabContainer);
 
             // Add announcement panel header
@@ -476,7 +465,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
             var button = new RadButton
             {
                 BackgroundColor = Color.FromHex("#DC7803"),
-                FontFamily = (string)Application.Current.Resources["FontCairo"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"],
                 FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Button)),
                 HeightRequest = 30,
                 Text = text,
@@ -506,141 +495,6 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
             return separator;
         }
 
-        #endregion
-
-        #region Events 
-       
-
-        private void SchoolList_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
-        {
-
-            // A tap on a row with no data item is ignored.
-            if (e.DataItem != null)
-            {               
-                PushAsync(e.DataItem as NonTeachingStaffAnnouncementModelView);
-            }
-
-        }
-
-        private void SchoolList_QueryItemSize(object sender, QueryItemSizeEventArgs e)
-        {
-            // Keeps school rows at the same 100 height as the list's ItemSize.
-            e.ItemSize = 100;
-        }
-
-        /// <summary>
-        /// Pul To Refresh event
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private async  void pullToRefreshSchool_Refreshing(object sender, EventArgs e)
-        {
-
-            // School refresh runs through the command so the reload logic lives in one place.
-            PullToRefreshRequestedCommand.Execute(null);
-
-        }
-
-        private void TabTaped1(object sender, EventArgs e)
-        {
-            tab.SelectedIndex = 0;
-        }
-
-        private void TabTaped2(object sender, EventArgs e)
-        {
-            tab.SelectedIndex = 1;
-        }
-
-        private void TabTaped3(object sender, EventArgs e)
-        {
-            tab.SelectedIndex = 2;
-        }
-
-        private void TabTaped4(object sender, EventArgs e)
-        {
-            tab.SelectedIndex = 3;
-        }
-
-        private void ListMinistry_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
-        {
-            if(e.DataItem!=null)
-            PushAsync(e.DataItem as NonTeachingStaffAnnouncementModelView);
-        }
-
-        private void MinistryList_QueryItemSize(object sender, QueryItemSizeEventArgs e)
-        {
-            e.ItemSize = 100;
-
-        }
-
-        /// <summary>
-        /// Ministry refresh waits 2000 ms, then rebuilds the ministry feed from a fresh fetch.
-        /// </summary>
-        private async  void pullToRefresh_Refreshing(object sender, EventArgs e)
-        {
-            await Task.Delay(2000);
-            // The collection is emptied before the fetch, so the reload starts from an empty
-            // collection.
-            MasterViewModel.NTSA.MinistryCollection.Clear();
-            await MasterViewModel.NTSA.GetMinistryModels();
-
-            // A new list instance is assigned instead of changing the old one, so the property
-            // receives a different reference. It also holds a snapshot of the collection as it
-            // stands at this point.
-            MasterViewModel.NTSA.MinistryFeedItems = new List<NonTeachingStaffAnnouncementModelView>(MasterViewModel.NTSA.MinistryCollection);
-           
-        }
-
-        #endregion
-
-        #region Methodes
-        /// <summary>
-        /// Push to new Page
-        /// </summary>
-        /// <param name="Obj"></param>
-        private async void PushAsync(NonTeachingStaffAnnouncementModelView Obj)
-        {
-           
-                // The item is marked as seen before navigation, so it counts as read even if the
-                // push does not complete.
-                Obj.IsSeen = true;
-                // The pushed page's title comes from MasterViewModel.OStudent.Name, not from the
-                // announcement.
-                await Navigation.PushAsync(new NonteacherAddAnnoucmentPage(Obj)
-                {
-                    Title=MasterViewModel.OStudent.Name
-                });
-           
-        }
-        
-        #endregion
-        #region Commands
-
-        ExecuteCommand pullToRefreshRequestedCommand;
-        public ICommand PullToRefreshRequestedCommand
-        {
-            get
-            {
-                // The command is created on first access and reused afterwards.
-                return pullToRefreshRequestedCommand ?? (pullToRefreshRequestedCommand = new ExecuteCommand(ExecutePullToRefreshRequestedCommand));
-            }
-        }
-
-        /// <summary>
-        /// Same order of steps as the ministry refresh: wait 2000 ms, clear, fetch, then publish a
-        /// copied list.
-        /// </summary>
-        private async void ExecutePullToRefreshRequestedCommand(object commandParameter)
-        {
-            await Task.Delay(2000);
-            MasterViewModel.NTSA.SchoolCollection.Clear();
-            await MasterViewModel.NTSA.GetSchoolModels();
-
-            // Assigning a new list gives SchoolFeedItems a different reference from the previous
-            // value.
-            MasterViewModel.NTSA.SchoolFeedItems = new List<NonTeachingStaffAnnouncementModelView>(MasterViewModel.NTSA.SchoolCollection);
-          
-        }
         #endregion
 
     }

@@ -1,4 +1,3 @@
-using MELVILIN.Models.LearningStudio.Masterfile;
 using MELVILIN.Views.NonTeachingStaff.Home;
 using Prism.Navigation;
 using Xamarin.Forms;

@@ -10,6 +10,8 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
     {
         private sealed partial class ItemTemplateLoader
         {
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one feed card in code: a fixed 195-unit image row, then a details row that is
             /// shown only while IsMoreDetailsVisible is true. Every binding path is resolved

@@ -11,7 +11,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
 	    /// shared between items. Bindings resolve against the item's BindingContext and use the
 	    /// paths Image, PublishDate, Title, Description and IsMoreDetailsVisible.
 	    /// </summary>
-	    object LoadDataTemplate()
+	    object CreateStaffItem()
 	    {
             object inverter;
             // Looks up the converter in the page's own resources first, then the application's.

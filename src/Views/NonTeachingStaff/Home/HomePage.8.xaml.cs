@@ -9,6 +9,8 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
 	{
         private sealed partial class AnnouncementItemTemplate
         {
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one announcement card in code: a 195-high image row that is always shown, and
             /// a detail row shown only while IsMoreDetailsVisible is true.

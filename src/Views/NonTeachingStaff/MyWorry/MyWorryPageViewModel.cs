@@ -1,12 +1,7 @@
-using MELVILIN.Application_Data;
-using MELVILIN.Helper.Extensions;
 using MELVILIN.InfraStructure;
-using MELVILIN.InfraStructure.Helpers;
 using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
-using MELVILIN.Models.School;
 using MELVILIN.Services;
-using MELVILIN.Services.Interfaces;
 using MELVILIN.Views.NonTeachingStaff.TeacherMaster;
 using Plugin.Connectivity;
 using Prism.Commands;

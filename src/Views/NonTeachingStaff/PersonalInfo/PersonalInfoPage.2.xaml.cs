@@ -18,11 +18,6 @@ namespace MELVILIN.Views.NonTeachingStaff.PersonalInfo
 		private RadBusyIndicator BusyIndicator;
 		private SfPullToRefresh pullToRefresh;
 
-		public PersonalInfoPage ()
-		{
-			InitializeComponent();
-		}
-
 		/// <summary>
 		/// Builds the view tree in code. Resources must be set before the no-data binding uses the
 		/// inverter. The no-data grid and the data grid share one cell, bound to IsThereData and
@@ -230,7 +225,7 @@ namespace MELVILIN.Views.NonTeachingStaff.PersonalInfo
 			{
 				Margin = new Thickness(10, 10, 10, 0),
 				BackgroundColor = Color.FromHex("#DC7803"),
-				FontFamily = (string)Xamarin.Forms.Application.Current.Resources["FontCairo"],
+				FontFamily = (string)(OnPlatform<string>)Xamarin.Forms.Application.Current.Resources["FontCairo"],
 				FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(RadButton)),
 				HeightRequest = 30,
 				Text = "تغير الصورة",

@@ -10,7 +10,6 @@ using MELVILIN.InfraStructure;
 using Prism.Commands;
 using System.Collections.ObjectModel;
 using MELVILIN.Models;
-using MELVILIN.InfraStructure.Messages;
 using MELVILIN.Views.NonTeachingStaff.TeacherMaster;
 
 namespace MELVILIN.Views.NonTeachingStaff.PersonalInfo
@@ -18,10 +17,6 @@ namespace MELVILIN.Views.NonTeachingStaff.PersonalInfo
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PersonalInfoPage: ContentView
     {
-        public PersonalInfoPage()
-        {
-            InitializeComponent();
-        }
     }
 
     public class PersonalInfoPageViewModel: NonTeachingStaffViewModelBase

@@ -1,6 +1,4 @@
 using MELVILIN.Converters;
-using MELVILIN.ModelViews;
-using MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral;
 using Prism.Mvvm;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfPullToRefresh.XForms;
@@ -19,6 +17,22 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
 {
     public partial class SchoolWallInfoFilesMoralPage : ContentView
     {
+        private Grid mainContent;
+        private SfTabView tab;
+        private RadBusyIndicator BusyIndicator1;
+        private RadBusyIndicator BusyIndicator2;
+        private RadBusyIndicator BusyIndicator3;
+        private RadBusyIndicator BusyIndicator4;
+        private SfPullToRefresh pullToRefreshMoral;
+        private SfPullToRefresh pullToRefreshFiles;
+        private SfPullToRefresh pullToRefreshWall;
+        private SfPullToRefresh pullToRefreshInfo;
+        private RadListView listView1;
+        private RadListView listView21;
+        private SfListView listView3;
+        private Grid btnSubMenu;
+        private Label lblTitle;
+
         /// <summary>
         /// Builds the whole view tree in code: four tabs, each a busy indicator over a "no data"
         /// grid and a pull-to-refresh list, plus a wall overlay drawn last, so it covers the tabs.
@@ -68,7 +82,7 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
             var moralSelector = new CustomSchoolMoralTemplateSelector();
             object[] moralParents = { moralSelector, listView1, pullToRefreshMoral, moralListGrid, moralContentGrid, BusyIndicator1, moralTabGrid, moralTab, tab, mainContent, rootGrid, this };
             var moralTemplate1 = new DataTemplate();
-            ((IDataTemplate)moralTemplate1).LoadTemplate = new MoralTemplateLoader1 { parentValues = WithTemplate(moralTemplate1, moralParents), root = this }.LoadDataTemplate;
+            ((IDataTemplate)moralTemplate1).LoadTemplate = LoadDataTemplate().CreateContent;
             moralSelector.Template1 = moralTemplate1;
             var moralTemplate2 = new DataTemplate();
             ((IDataTemplate)moralTemplate2).LoadTemplate = new MoralTemplateLoader2 { parentValues = WithTemplate(moralTemplate2, moralParents), root = this }.LoadDataTemplate;
@@ -104,7 +118,7 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
             var filesSelector = new CustomSchoolFilesTemplateSelector();
             object[] filesParents = { filesSelector, listView21, pullToRefreshFiles, filesListGrid, filesContentGrid, BusyIndicator2, filesTabGrid, filesTab, tab, mainContent, rootGrid, this };
             var filesTemplate1 = new DataTemplate();
-            ((IDataTemplate)filesTemplate1).LoadTemplate = new FilesTemplateLoader1 { parentValues = WithTemplate(filesTemplate1, filesParents), root = this }.LoadDataTemplate;
+            ((IDataTemplate)filesTemplate1).LoadTemplate = LoadDataTemplate().CreateContent;
             filesSelector.Template1 = filesTemplate1;
             var filesTemplate2 = new DataTemplate();
             ((IDataTemplate)filesTemplate2).LoadTemplate = new FilesTemplateLoader2 { parentValues = WithTemplate(filesTemplate2, filesParents), root = this }.LoadDataTemplate;
@@ -385,7 +399,7 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
                 button.BackgroundColor = buttonColor;
                 button.SetValue(Button.BorderRadiusProperty, 10);
                 button.SetBinding(Button.CommandProperty, new Binding(commandPath));
-                button.FontFamily = (string)Application.Current.Resources["FontCairo"];
+                button.FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"];
                 button.FontSize = Device.GetNamedSize(NamedSize.Micro, button);
                 button.HeightRequest = 30;
                 button.Text = text;

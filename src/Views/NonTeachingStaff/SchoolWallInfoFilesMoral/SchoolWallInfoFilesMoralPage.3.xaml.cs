@@ -1,8 +1,3 @@
-using MELVILIN.Helpers.API;
-using MELVILIN.Helpers.API.Interface;
-using MELVILIN.Helpers.Methods;
-using MELVILIN.Models.BaseModel;
-using MELVILIN.Models.MessageBusModel;
 using Prism.Mvvm;
 using Prism.Navigation;
 using Syncfusion.ListView.XForms;
@@ -11,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SchoolWallInfoFilesMoralPage : ContentView
     {
         DataTemplate LoadDataTemplate()

@@ -3,13 +3,13 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral {
     
     public partial class SchoolWallInfoFilesMoralPage : global::Xamarin.Forms.ContentView {
 
-        private sealed class GridCellTemplateScopeOne {
+        private sealed class MoralTemplateLoader2 {
 
             internal object[] parentValues;
 
             internal SchoolWallInfoFilesMoralPage root;
 
-            public GridCellTemplateScopeOne() {
+            public MoralTemplateLoader2() {
             }
 
             /// <summary>
@@ -32,15 +32,15 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral {
         }
 
         /// <summary>
-        /// Builds the same empty-grid cell as GridCellTemplateScopeOne.
+        /// Builds the same empty-grid cell as MoralTemplateLoader2.
         /// </summary>
-        private sealed class GridCellTemplateScopeTwo {
+        private sealed class MoralTemplateLoader3 {
 
             internal object[] parentValues;
 
             internal SchoolWallInfoFilesMoralPage root;
 
-            public GridCellTemplateScopeTwo() {
+            public MoralTemplateLoader3() {
             }
 
             internal object LoadDataTemplate() {

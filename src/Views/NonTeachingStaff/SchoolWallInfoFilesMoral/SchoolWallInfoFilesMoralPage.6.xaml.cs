@@ -1,8 +1,5 @@
-using MELVILIN.Helpers;
 using MELVILIN.Interfaces;
 using MELVILIN.Models;
-using MELVILIN.ModelViews.NonTeachingStaff;
-using MELVILIN.Repository;
 using Prism.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -25,7 +22,7 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
         /// Holds the owning page and the parent values next to the loader that builds this list's
         /// cells.
         /// </summary>
-        private sealed class GridCellTemplateScope
+        private sealed class FilesTemplateLoader2
         {
             internal object[] parentValues;
             internal SchoolWallInfoFilesMoralPage root;
@@ -47,7 +44,7 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
             }
         }
 
-        private sealed class AltGridCellTemplateScope
+        private sealed class FilesTemplateLoader3
         {
             internal object[] parentValues;
             internal SchoolWallInfoFilesMoralPage root;
@@ -67,7 +64,7 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
             }
         }
 
-        private sealed partial class PostTemplateBuilder
+        private sealed partial class WallTemplateLoader
         {
             internal object[] parentValues;
             internal SchoolWallInfoFilesMoralPage root;

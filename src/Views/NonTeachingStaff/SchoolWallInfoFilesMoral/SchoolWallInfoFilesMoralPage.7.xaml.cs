@@ -7,7 +7,7 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
 {
     public partial class SchoolWallInfoFilesMoralPage : ContentView
     {
-        private sealed partial class PostTemplateBuilder
+        private sealed partial class WallTemplateLoader
         {
             /// <summary>
             /// Builds the view for one post card. Every unsourced binding here resolves against the
@@ -91,13 +91,11 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
                 };
                 Grid.SetColumn(deleteSchoolWallInfo, 0);
                 var deleteSchoolWallInfoGesture = new TapGestureRecognizer();
-                // The binding source is looked up once, when the template is built, so the main
-                // page must already contain an element named BusyIndicator3. The DeleteSchoolWall
-                // command is read from that element's BindingContext, not from the post, which
-                // lets every card call the same screen-level command.
+                // The DeleteSchoolWall command is read from the page's BusyIndicator3
+                // BindingContext, not from the post, which lets every card call the same
+                // screen-level command.
                 deleteSchoolWallInfoGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.DeleteSchoolWall",
-                      source: Xamarin.Forms.
-                      Application.Current.MainPage.FindByName("BusyIndicator3")));
+                      source: root.BusyIndicator3));
                 // The post's ID is passed as the parameter so the screen command knows which post
                 // to delete.
                 deleteSchoolWallInfoGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("ID"));

@@ -1,5 +1,4 @@
 using MELVILIN.ViewModels;
-using MELVILIN.ViewModels.NonTeachingStaff;
 using System;
 using Telerik.XamarinForms.DataControls.ListView.Commands;
 using Xamarin.Forms;

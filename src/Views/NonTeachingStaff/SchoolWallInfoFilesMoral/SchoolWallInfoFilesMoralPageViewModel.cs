@@ -1,7 +1,6 @@
 using MELVILIN.InfraStructure;
 using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
-using MELVILIN.Models.BLL;
 using MELVILIN.Models.DTO;
 using MELVILIN.Services;
 using MELVILIN.Views.NonTeachingStaff.TeacherMaster;

@@ -1,4 +1,3 @@
-using MELVILIN.Controlsx.AccordionList;
 using MELVILIN.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,5 @@
 using ImageCircle.Forms.Plugin.Abstractions;
 using MELVILIN.Converters;
-using MELVILIN.Resources.Localization;
 using Prism.Mvvm;
 using Syncfusion.XForms.TabView;
 using Telerik.XamarinForms.DataControls;
@@ -14,13 +13,14 @@ namespace MELVILIN.Views.NonTeachingStaff.TasksAndFiles
 {
     public partial class TasksAndFilesPage : ContentView
     {
-		/// <summary>
-		/// Everything is built in InitializeComponent.
-		/// </summary>
-		public TasksAndFilesPage()
-		{
-			InitializeComponent();
-		}
+		private Grid mainContent;
+		private SfTabView tab;
+		private RadBusyIndicator BusyIndicator;
+		private RadListView listView;
+		private RadBusyIndicator LoadingImageBusyIndicator;
+		private Label LoadingImageLabel;
+		private RadBusyIndicator BusyIndicator21;
+		private RadListView listView2;
 
 		/// <summary>
 		/// Builds the page in code; both tabs pair a no-data panel and a list bound to the same
@@ -38,7 +38,7 @@ namespace MELVILIN.Views.NonTeachingStaff.TasksAndFiles
 
 			var lightGray = Color.FromHex("#F5F5F5");
 			var orange = Color.FromHex("#DC7803");
-			var fontCairo = (string)Application.Current.Resources["FontCairo"];
+			var fontCairo = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"];
 			var labelMicro = Device.GetNamedSize(NamedSize.Micro, typeof(Label));
 			var buttonMicro = Device.GetNamedSize(NamedSize.Micro, typeof(Button));
 
@@ -145,10 +145,13 @@ namespace MELVILIN.Views.NonTeachingStaff.TasksAndFiles
 					BorderLocation = Telerik.XamarinForms.Common.Location.None,
 					BorderWidth = 0
 				},
-				ItemTemplate = new DataTemplate(LoadWorkItemTemplate),
-				ItemSwipeContentTemplate = new DataTemplate(LoadWorkSwipeTemplate)
+				ItemTemplate = new DataTemplate(CreateTaskItemCell),
+				ItemSwipeContentTemplate = new DataTemplate(LoadTaskActionsTemplate),
+				IsPullToRefreshEnabled = true
 			};
 			listView.SetBinding(RadListView.ItemsSourceProperty, "MyWorkListList");
+			listView.SetBinding(RadListView.PullToRefreshCommandProperty, "RefreshTasksCmd");
+			listView.SetBinding(RadListView.IsPullToRefreshActiveProperty, "IsTasksRefreshing");
 			workData.Children.Add(listView);
 			workBody.Children.Add(workData);
 

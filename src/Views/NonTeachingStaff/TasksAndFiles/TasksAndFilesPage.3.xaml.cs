@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.NonTeachingStaff.TasksAndFiles
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TasksAndFilesPage : ContentView
     {
         /// <summary>

@@ -4,14 +4,8 @@ using Telerik.XamarinForms.DataControls.ListView;
 
 namespace MELVILIN.Views.NonTeachingStaff.TasksAndFiles
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TasksAndFilesPage : ContentView
     {
-        public TasksAndFilesPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the row for one file: delete icon, title, file-type icon and a 4-wide accent
         /// strip, in columns 0 to 3. Each tap target's parameter binds against the row's item,

@@ -1,3 +1,4 @@
+using MELVILIN.InfraStructure;
 using MELVILIN.Models;
 using MELVILIN.Views.NonTeachingStaff.TeacherMaster;
 using Plugin.FilePicker;
@@ -88,7 +89,7 @@ namespace MELVILIN.Views.NonTeachingStaff.TasksAndFiles
                                     // the picked file name.
                                     form.Add(new ByteArrayContent(data, 0, data.Length), "profile_pic", name);
 
-                                    var response = await httpClient.PostAsync("https://api.school.example/api/SchoolDetail/UploadMyDocument", form);
+                                    var response = await httpClient.PostAsync(Utilities.ServerAddress("https://api.school.example/api/SchoolDetail/UploadMyDocument"), form);
                                     // A non-success status throws into the outer catch, which
                                     // shows the error text; the list is then not reloaded.
                                     response.EnsureSuccessStatusCode();

@@ -1,11 +1,8 @@
 using MELVILIN.Models;
 using MELVILIN.Models.DTO;
 using MELVILIN.InfraStructure;
-using MELVILIN.Services.v2;
 using MELVILIN.Services;
 using MELVILIN.ViewModels;
-using MELVILIN.Views.Students;
-using MELVILIN.Views.Teachers;
 using Plugin.Share;
 using Plugin.Share.Abstractions;
 using Prism.Commands;

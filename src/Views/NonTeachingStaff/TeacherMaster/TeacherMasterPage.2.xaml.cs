@@ -1,6 +1,5 @@
 using MELVILIN.Models;
 using MELVILIN.Models.DTO;
-using MELVILIN.Resources;
 using MELVILIN.Views.NonTeachingStaff.Home;
 using MELVILIN.Views.NonTeachingStaff.MyWorry;
 using MELVILIN.Views.NonTeachingStaff.PersonalInfo;

@@ -1,12 +1,6 @@
-using Akavache;
 using MELVILIN.Models;
 using MELVILIN.Models.DTO;
-using MELVILIN.Utils;
-using MELVILIN.ViewModels.NonTeachingStaff.TeacherMaster;
 using MELVILIN.Views.NonTeachingStaff.Home;
-using MELVILIN.Views.NonTeachingStaff.MyClass;
-using MELVILIN.Views.NonTeachingStaff.Profile;
-using MELVILIN.Views.NonTeachingStaff.QuickShout;
 using Prism.Navigation;
 using System;
 using System.Collections.Generic;
