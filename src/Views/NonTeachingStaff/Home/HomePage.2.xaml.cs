@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Xamarin.Forms.Internals;
 using MELVILIN.Models;
 using Refit;
 using MELVILIN.Services;
@@ -148,10 +149,6 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
             tabContainer.Children.Add(tab);
 
             MainGrd = new Grid();
-            // The delete link on a department card finds MainGrd by name (AnnouncementItemTemplate).
-            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
-            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
-            nameScope.RegisterName("MainGrd", MainGrd);
             MainGrd.Children.Add(tabContainer);
 
             // Add announcement panel header
@@ -357,6 +354,26 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
             };
             root.Children.Add(MainGrd);
             root.Children.Add(addAnnouncementPanel);
+
+            // The named elements in the page's name scope, as XAML gives them (a department card's
+            // delete link finds MainGrd by name); the form's entries too, for the start program.
+            INameScope nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("MainGrd", MainGrd);
+            nameScope.RegisterName("tab", tab);
+            nameScope.RegisterName("BusyIndicator1", BusyIndicator1);
+            nameScope.RegisterName("listView3", listView3);
+            nameScope.RegisterName("BusyIndicator2", BusyIndicator2);
+            nameScope.RegisterName("pullToRefreshSchool", pullToRefreshSchool);
+            nameScope.RegisterName("listViewschool", listViewschool);
+            nameScope.RegisterName("BusyIndicator3", BusyIndicator3);
+            nameScope.RegisterName("pullToRefreshStaff", pullToRefreshStaff);
+            nameScope.RegisterName("listViewstaff", listViewstaff);
+            nameScope.RegisterName("BusyIndicator5", BusyIndicator5);
+            nameScope.RegisterName("pullToRefreshDepartment", pullToRefreshDepartment);
+            nameScope.RegisterName("listViewdepartment", listViewdepartment);
+            nameScope.RegisterName("AddAnnouncementTitle", titleEntry);
+            nameScope.RegisterName("AddAnnouncementBody", bodyEditor);
 
             Content = root;
         }

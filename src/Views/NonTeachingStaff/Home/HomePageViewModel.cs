@@ -648,7 +648,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
                     HttpClient httpClient = new HttpClient();
                     try
                     {
-                        string feed = "http://www.alanba.com.kw/rss/education/";
+                        string feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                         string responseString = await httpClient.GetStringAsync(feed);
                         MinistryItems = await ParseFeed(responseString);
                         FeedItemsMinistry = new ObservableCollection<RSSFeedItem>();
@@ -915,7 +915,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
                         HttpClient httpClient = new HttpClient();
                         try
                         {
-                            feed = "http://www.alanba.com.kw/rss/education/";
+                            feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
 
                             responseString = await httpClient.GetStringAsync(feed);
                             MinistryItems = await ParseFeed(responseString);
@@ -1086,7 +1086,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
                     // The whole feed is fetched and parsed again. Only the positions after the
                     // current count are used.
                     int index = FeedItemsMinistry.Count;
-                    string feed = "http://www.alanba.com.kw/rss/education/";
+                    string feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
 
                     string responseString = await httpClient.GetStringAsync(feed);
                     MinistryItems = await ParseFeed(responseString);
@@ -1302,7 +1302,7 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
                         HttpClient httpClient = new HttpClient();
                         try
                         {
-                            string feed = "http://www.alanba.com.kw/rss/education/";
+                            string feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                             string responseString = await httpClient.GetStringAsync(feed);
                             MinistryItems = await ParseFeed(responseString);
                             FeedItemsMinistry = new ObservableCollection<RSSFeedItem>();

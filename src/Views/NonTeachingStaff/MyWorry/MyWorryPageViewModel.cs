@@ -102,7 +102,7 @@ namespace MELVILIN.Views.NonTeachingStaff.MyWorry
 
 
                             // WorryList has an auto-property setter with no change notification,
-                            // so a view bound to the old collection does not see this new one.
+                            // so the view is told of this new collection once it is filled.
                             WorryList = new ObservableCollection<WorryList>();
 
                             foreach (WorryList data in WorryListData)
@@ -112,6 +112,7 @@ namespace MELVILIN.Views.NonTeachingStaff.MyWorry
                                 data.ItemTemplate = ItemTemplate;
                                 WorryList.Add(data);
                             }
+                            RaisePropertyChanged("WorryList");
                         }
 
                     }
@@ -170,6 +171,7 @@ namespace MELVILIN.Views.NonTeachingStaff.MyWorry
                         data.ItemTemplate = ItemTemplate;
                         WorryList.Add(data);
                     }
+                    RaisePropertyChanged("WorryList");
                 }
 
             

@@ -1,6 +1,7 @@
 using Syncfusion.SfPullToRefresh.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Xamarin.Forms.Internals;
 using Syncfusion.SfPullToRefresh;
 using Telerik.XamarinForms.Input;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
@@ -100,6 +101,16 @@ namespace MELVILIN.Views.NonTeachingStaff.PersonalInfo
 			BusyIndicator.SetBinding(RadBusyIndicator.AnimationContentColorProperty, "MasterVM.studentSetting.PrimaryColor");
 			BusyIndicator.SetBinding(RadBusyIndicator.IsBusyProperty, "IsBusy");
 			mainContent.Children.Add(BusyIndicator, 0, 2);
+
+			// The named elements in the page's name scope, as XAML gives them.
+			INameScope nameScope = new NameScope();
+			NameScope.SetNameScope(this, nameScope);
+			nameScope.RegisterName("mainContent", mainContent);
+			nameScope.RegisterName("btnSubMenu", btnSubMenu);
+			nameScope.RegisterName("LoadingImageBusyIndicator", LoadingImageBusyIndicator);
+			nameScope.RegisterName("LoadingImageLabel", LoadingImageLabel);
+			nameScope.RegisterName("BusyIndicator", BusyIndicator);
+			nameScope.RegisterName("pullToRefresh", pullToRefresh);
 
 			Content = mainContent;
 		}

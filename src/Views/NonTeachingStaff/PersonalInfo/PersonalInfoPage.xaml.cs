@@ -60,7 +60,7 @@ namespace MELVILIN.Views.NonTeachingStaff.PersonalInfo
                     var fileArray = Utilities.GetBytesFromMediaFile(photo);
                     form.Add(new ByteArrayContent(fileArray, 0, fileArray.Length), "profile_pic", DateTime.Now.ToString("yyMMddhhmmss") + ".jpg");
 
-                    HttpResponseMessage response = await httpClient.PostAsync("https://mobapp.ministry.example/api/SchoolDetail/UpdateProfilePicture", form);
+                    HttpResponseMessage response = await httpClient.PostAsync(Utilities.ServerAddress("https://mobapp.ministry.example/api/SchoolDetail/UpdateProfilePicture"), form);
 
 
                     response.EnsureSuccessStatusCode();

@@ -325,6 +325,27 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
             addToWallPanel.Children.Add(addToWallGrid);
             rootGrid.Children.Add(addToWallPanel);
 
+            // The named elements in the page's name scope, as XAML gives them; the post editor too,
+            // for the start program.
+            INameScope nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("mainContent", mainContent);
+            nameScope.RegisterName("tab", tab);
+            nameScope.RegisterName("BusyIndicator1", BusyIndicator1);
+            nameScope.RegisterName("listView1", listView1);
+            nameScope.RegisterName("pullToRefreshMoral", pullToRefreshMoral);
+            nameScope.RegisterName("BusyIndicator2", BusyIndicator2);
+            nameScope.RegisterName("listView21", listView21);
+            nameScope.RegisterName("pullToRefreshFiles", pullToRefreshFiles);
+            nameScope.RegisterName("BusyIndicator3", BusyIndicator3);
+            nameScope.RegisterName("listView3", listView3);
+            nameScope.RegisterName("pullToRefreshWall", pullToRefreshWall);
+            nameScope.RegisterName("BusyIndicator4", BusyIndicator4);
+            nameScope.RegisterName("pullToRefreshInfo", pullToRefreshInfo);
+            nameScope.RegisterName("btnSubMenu", btnSubMenu);
+            nameScope.RegisterName("lblTitle", lblTitle);
+            nameScope.RegisterName("AddToWallText", wallEditor);
+
             Content = rootGrid;
 
             object[] WithTemplate(DataTemplate template, object[] parents) => new object[] { template }.Concat(parents).ToArray();

@@ -361,6 +361,9 @@ namespace MELVILIN.Views.NonTeachingStaff.Survey
 
                 if (SurveyList?.Count > 0) IsThereData = true;
                 else IsThereData = false;
+                // SurveyList is a plain auto-property, so the bound list learns of the new
+                // collection only through this notification.
+                RaisePropertyChanged("SurveyList");
 
                 IsBusy = false;
             }

@@ -8,6 +8,7 @@ using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.Primitives;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Xamarin.Forms.Internals;
 
 namespace MELVILIN.Views.NonTeachingStaff.TasksAndFiles
 {
@@ -285,6 +286,18 @@ namespace MELVILIN.Views.NonTeachingStaff.TasksAndFiles
 			});
 
 			mainContent.Children.Add(tab);
+
+			// The named elements in the page's name scope, as XAML gives them.
+			INameScope nameScope = new NameScope();
+			NameScope.SetNameScope(this, nameScope);
+			nameScope.RegisterName("mainContent", mainContent);
+			nameScope.RegisterName("tab", tab);
+			nameScope.RegisterName("BusyIndicator", BusyIndicator);
+			nameScope.RegisterName("listView", listView);
+			nameScope.RegisterName("LoadingImageBusyIndicator", LoadingImageBusyIndicator);
+			nameScope.RegisterName("LoadingImageLabel", LoadingImageLabel);
+			nameScope.RegisterName("BusyIndicator21", BusyIndicator21);
+			nameScope.RegisterName("listView2", listView2);
 			Content = mainContent;
 		}
 	}

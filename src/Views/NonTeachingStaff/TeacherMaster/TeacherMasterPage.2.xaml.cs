@@ -154,7 +154,7 @@ namespace MELVILIN.Views.NonTeachingStaff.TeacherMaster
                     }
 
                     else
-                    if (CurrentPage.Page == nameof(SchoolWallInfoFilesMoral))
+                    if (CurrentPage.Page == nameof(SchoolWallInfoFilesMoralPage))
                     {
                         // Same rule for the school wall: an open add-to-wall panel is closed and
                         // back stops there instead of leaving the page.
