@@ -102,6 +102,23 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task A_pull_on_a_news_tab_shows_an_announcement_added_meanwhile()
+        {
+            var master = LogIn();
+            Do("القسم");
+            Shows("list listViewdepartment:");
+            var title = Unique("تعميم القسم");
+            var ss = SchoolServiceFactory.GetSchoolService(master.studentSetting);
+            ss.UserInfobj.ClassName = title;
+            ss.UserInfobj.userSID = "نص التعميم";
+            await ss.AddDeparmtmentAnnouncemnet();
+            Assert.DoesNotContain(title, AppDriver.Shown);
+
+            AppDriver.Do(() => Screen.Refresh("pullToRefreshDepartment"));
+            Assert.Contains(title, AppDriver.Shown);
+        }
+
+        [Fact]
         public void An_announcement_needs_a_title_and_only_a_department_head_may_add_or_delete()
         {
             LogIn();
@@ -297,7 +314,7 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Email_page_opens_webmail_and_the_menu_mails_the_school_and_logs_out()
+        public void Email_page_opens_webmail_and_the_menu_mails_the_school_and_logs_out_to_the_login_page()
         {
             LogIn();
             Do("MenuEmailPage");
@@ -309,6 +326,10 @@ namespace MELVILIN.Tests
 
             Do("LogOutButton");
             Assert.IsType<LoginPage>(AppDriver.Current);
+            Type("Email", "staff2");
+            Type("EntryText", "n2-pass");
+            Do("LoginButton");
+            Assert.IsType<TeacherMasterPage>(AppDriver.Current);
         }
 
         // The phone stand-in has no app storage, which Xamarin.Forms' UriImageSource needs to be built

@@ -400,8 +400,8 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
         }
 
         /// <summary>
-        /// Rows use a fixed height of 100 with no auto-fit. The QueryItemSize handlers also return
-        /// 100, so a height change must be made in both places.
+        /// Rows start at a fixed height of 100 with no auto-fit; the QueryItemSize handlers then
+        /// give each row its collapsed or expanded height.
         /// </summary>
         private SfListView CreateFeedList(string itemsSourcePath, Func<object> loadItemTemplate)
         {
