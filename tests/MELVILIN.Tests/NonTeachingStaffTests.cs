@@ -56,9 +56,9 @@ namespace MELVILIN.Tests
         {
             LogIn();
             Shows("الوزارة");
-            foreach (var (menu, shows) in new[] { ("SchoolWallInfoFilesMoralPage", "عن المدرسة"), ("TasksAndFilesPage", "الاعمال"), ("AddToDoListPage", "إضافة عمل"),
-                ("MyWorryPage", "الاقتراحات والشكاوى"), ("AddWorryPage", "إضافة إقتراح"), ("SurveyPage", "الاستطلاع والمناقشة"), ("PersonalInfoPage", "المعلومات الشخصية"),
-                ("EmailPage", "البريد الالكتروني"), ("MainPage", "الوزارة") })
+            foreach (var (menu, shows) in new[] { ("SchoolWallInfoFilesMoralPage", "عن المدرسة"), ("TasksAndFilesPage", "list listView:"), ("AddToDoListPage", "[entry TaskTitle:"),
+                ("MyWorryPage", "(pull to refresh pullToRefresh)"), ("AddWorryPage", "[entry WorryTitle:"), ("SurveyPage", "[غير موافق]"), ("PersonalInfoPage", "المعلومات الشخصية"),
+                ("EmailPage", "[web WebContent:"), ("MainPage", "الوزارة") })
             {
                 Do("Menu" + menu);
                 Shows(shows);
