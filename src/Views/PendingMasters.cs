@@ -8,9 +8,3 @@ namespace MELVILIN.Views.Teacher.TeacherMaster
     public class TeacherMasterPage : ContentPage { public TeacherMasterPage() { Title = "TeacherMasterPage"; } }
     public class TeacherMasterPageViewModel { }
 }
-
-namespace MELVILIN.Views.NonTeachingStaff.TeacherMaster
-{
-    public class TeacherMasterPage : ContentPage { public TeacherMasterPage() { Title = "SchoolNonteachingMasterPage"; } }
-    public class TeacherMasterPageViewModel { }
-}

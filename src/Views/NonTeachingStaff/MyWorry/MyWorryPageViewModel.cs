@@ -1,12 +1,7 @@
-using MELVILIN.Application_Data;
-using MELVILIN.Helper.Extensions;
 using MELVILIN.InfraStructure;
-using MELVILIN.InfraStructure.Helpers;
 using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
-using MELVILIN.Models.School;
 using MELVILIN.Services;
-using MELVILIN.Services.Interfaces;
 using MELVILIN.Views.NonTeachingStaff.TeacherMaster;
 using Plugin.Connectivity;
 using Prism.Commands;
@@ -107,7 +102,7 @@ namespace MELVILIN.Views.NonTeachingStaff.MyWorry
 
 
                             // WorryList has an auto-property setter with no change notification,
-                            // so a view bound to the old collection does not see this new one.
+                            // so the view is told of this new collection once it is filled.
                             WorryList = new ObservableCollection<WorryList>();
 
                             foreach (WorryList data in WorryListData)
@@ -117,6 +112,7 @@ namespace MELVILIN.Views.NonTeachingStaff.MyWorry
                                 data.ItemTemplate = ItemTemplate;
                                 WorryList.Add(data);
                             }
+                            RaisePropertyChanged("WorryList");
                         }
 
                     }
@@ -175,6 +171,7 @@ namespace MELVILIN.Views.NonTeachingStaff.MyWorry
                         data.ItemTemplate = ItemTemplate;
                         WorryList.Add(data);
                     }
+                    RaisePropertyChanged("WorryList");
                 }
 
             

@@ -1,6 +1,7 @@
 using Syncfusion.SfPullToRefresh.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Xamarin.Forms.Internals;
 using Syncfusion.SfPullToRefresh;
 using Telerik.XamarinForms.Input;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
@@ -17,11 +18,6 @@ namespace MELVILIN.Views.NonTeachingStaff.PersonalInfo
 		private Label LoadingImageLabel;
 		private RadBusyIndicator BusyIndicator;
 		private SfPullToRefresh pullToRefresh;
-
-		public PersonalInfoPage ()
-		{
-			InitializeComponent();
-		}
 
 		/// <summary>
 		/// Builds the view tree in code. Resources must be set before the no-data binding uses the
@@ -105,6 +101,16 @@ namespace MELVILIN.Views.NonTeachingStaff.PersonalInfo
 			BusyIndicator.SetBinding(RadBusyIndicator.AnimationContentColorProperty, "MasterVM.studentSetting.PrimaryColor");
 			BusyIndicator.SetBinding(RadBusyIndicator.IsBusyProperty, "IsBusy");
 			mainContent.Children.Add(BusyIndicator, 0, 2);
+
+			// The named elements in the page's name scope, as XAML gives them.
+			INameScope nameScope = new NameScope();
+			NameScope.SetNameScope(this, nameScope);
+			nameScope.RegisterName("mainContent", mainContent);
+			nameScope.RegisterName("btnSubMenu", btnSubMenu);
+			nameScope.RegisterName("LoadingImageBusyIndicator", LoadingImageBusyIndicator);
+			nameScope.RegisterName("LoadingImageLabel", LoadingImageLabel);
+			nameScope.RegisterName("BusyIndicator", BusyIndicator);
+			nameScope.RegisterName("pullToRefresh", pullToRefresh);
 
 			Content = mainContent;
 		}
@@ -230,7 +236,7 @@ namespace MELVILIN.Views.NonTeachingStaff.PersonalInfo
 			{
 				Margin = new Thickness(10, 10, 10, 0),
 				BackgroundColor = Color.FromHex("#DC7803"),
-				FontFamily = (string)Xamarin.Forms.Application.Current.Resources["FontCairo"],
+				FontFamily = (string)(OnPlatform<string>)Xamarin.Forms.Application.Current.Resources["FontCairo"],
 				FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(RadButton)),
 				HeightRequest = 30,
 				Text = "تغير الصورة",

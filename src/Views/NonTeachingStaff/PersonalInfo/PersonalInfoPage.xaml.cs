@@ -8,13 +8,8 @@ using TabView = Syncfusion.SfTabView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Telerik.XamarinForms.Primitives;
-using MELVILIN.Models.General;
 using MELVILIN.Views.NonTeachingStaff.TeacherMaster;
 using Plugin.Media.Abstractions;
-using MELVILIN.Domain.Services.Teachers;
-using MELVILIN.Services.Rest.Teacher;
-using MELVILIN.Common;
-using MELVILIN.InfraStructure.Constants;
 using Plugin.Media;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -65,7 +60,7 @@ namespace MELVILIN.Views.NonTeachingStaff.PersonalInfo
                     var fileArray = Utilities.GetBytesFromMediaFile(photo);
                     form.Add(new ByteArrayContent(fileArray, 0, fileArray.Length), "profile_pic", DateTime.Now.ToString("yyMMddhhmmss") + ".jpg");
 
-                    HttpResponseMessage response = await httpClient.PostAsync("https://mobapp.ministry.example/api/SchoolDetail/UpdateProfilePicture", form);
+                    HttpResponseMessage response = await httpClient.PostAsync(Utilities.ServerAddress("https://mobapp.ministry.example/api/SchoolDetail/UpdateProfilePicture"), form);
 
 
                     response.EnsureSuccessStatusCode();
