@@ -23,10 +23,7 @@ namespace MELVILIN.Tests
     {
         static TeacherMasterPageViewModel LogIn(string user = "staff1", string password = "n1-pass")
         {
-            Storage.Install();
             AppDriver.LogIn("NonTeachingStaffButton", user, password);
-            // The phone stand-in never marks a page as on the platform, so its alerts would wait.
-            Phone.Run(() => typeof(VisualElement).GetProperty("IsPlatformEnabled", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Application.Current.MainPage, true));
             return (TeacherMasterPageViewModel)AppDriver.Current.BindingContext;
         }
 
@@ -330,17 +327,6 @@ namespace MELVILIN.Tests
             Type("EntryText", "n2-pass");
             Do("LoginButton");
             Assert.IsType<TeacherMasterPage>(AppDriver.Current);
-        }
-
-        // The phone stand-in has no app storage, which Xamarin.Forms' UriImageSource needs to be built
-        // (every image bound to an address); until it has, these tests lend it an empty one.
-        class Storage : System.Reflection.DispatchProxy
-        {
-            object inner;
-            public static void Install() => Phone.Run(() => { if (!(Device.PlatformServices is Storage)) { var p = Create<IPlatformServices, Storage>(); ((Storage)(object)p).inner = Device.PlatformServices; Device.PlatformServices = p; } });
-            protected override object Invoke(System.Reflection.MethodInfo m, object[] a) =>
-                m.Name == nameof(IPlatformServices.GetUserStoreForApplication) ? Create<IIsolatedStorageFile, Storage>()
-                : inner != null ? m.Invoke(inner, a) : m.ReturnType == typeof(System.Threading.Tasks.Task<bool>) ? System.Threading.Tasks.Task.FromResult(true) : System.Threading.Tasks.Task.CompletedTask;
         }
     }
 }

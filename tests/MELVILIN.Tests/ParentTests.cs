@@ -39,7 +39,6 @@ namespace MELVILIN.Tests
         static T Shown<T>() => (T)Phone.Run(() => Master.MainContentView.Content.BindingContext);
         static bool WentOutside(string what) { lock (Phone.OutsideLog) return Phone.OutsideLog.Any(x => x.Contains(what)); }
         // The phone stand-in never marks a page as drawn, so DisplayAlert would wait for ever.
-        static void AlertsOn() => AppDriver.Do(() => AppDriver.Current.IsPlatformEnabled = true);
 
         [Fact]
         public void The_children_list_shows_both_children_and_picking_one_opens_its_home()
@@ -72,7 +71,6 @@ namespace MELVILIN.Tests
         public void Finding_a_child_by_id_keeps_only_that_child_and_an_empty_id_is_refused()
         {
             LogIn("parent1", "p1-pass");
-            AlertsOn();
             Tap("FindChildButton");
             Assert.Contains("يرجى كتابة اسم المستخدم", AppDriver.Shown);
             Tap("OK");
@@ -123,7 +121,6 @@ namespace MELVILIN.Tests
             Shows(DateTime.Today.AddDays(-7).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
             Assert.Contains(DateTime.Today.AddDays(-25).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), AppDriver.Shown);
 
-            AlertsOn();
             Phone.Run(() => vm.StartDate = DateTime.Today.AddDays(1));
             Tap("SearchBtn");
             Assert.Contains("التاريخ من - لابد ان يكون اقل من التاريخ الى", AppDriver.Shown);
@@ -331,7 +328,6 @@ namespace MELVILIN.Tests
             AppDriver.Do(Screen.Back);
             Shows("إعلانات الوزارة");
 
-            AlertsOn();
             AppDriver.Do(Screen.Back);
             Assert.Contains("هل انت متاكد من الخروج?", AppDriver.Shown);
             Tap("Yes");

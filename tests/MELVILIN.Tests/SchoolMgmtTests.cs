@@ -13,12 +13,7 @@ namespace MELVILIN.Tests
     /// <summary>School management: the master's menu and every management screen, logged in as principal or vice.</summary>
     public class SchoolMgmtTests
     {
-        // The phone stand-in marks no page as drawn, so DisplayAlert would wait for ever; the master page is marked drawn.
-        static void LogIn(string user = "principal", string password = "m1-pass")
-        {
-            AppDriver.LogIn("SchoolMgmtButton", user, password);
-            AppDriver.Do(() => AppDriver.Current.IsPlatformEnabled = true);
-        }
+        static void LogIn(string user = "principal", string password = "m1-pass") => AppDriver.LogIn("SchoolMgmtButton", user, password);
         static void Open(string page)
         {
             AppDriver.Do(() => Screen.Tap("DrawerButton"));

@@ -28,8 +28,6 @@ namespace MELVILIN.Tests
         static View Content => Phone.Run(() => ((ContentView)AppDriver.Current.FindByName("MainContentView")).Content);
         static T Vm<T>() => (T)Phone.Run(() => Content.BindingContext);
         static MasterPageViewModel Master => (MasterPageViewModel)Phone.Run(() => AppDriver.Current.BindingContext);
-        // The phone stand-in shows DisplayAlert only for a page the platform has taken up (see the report).
-        static void ShowAlerts() => Phone.Run(() => typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetSetMethod(true).Invoke(Application.Current.MainPage, new object[] { true }));
         static string Outside() { lock (Phone.OutsideLog) return string.Join("\n", Phone.OutsideLog); }
         static void TapIcon(Func<object, bool> row, string icon) => AppDriver.Do(() =>
         {
@@ -74,7 +72,6 @@ namespace MELVILIN.Tests
         public void Attendance_lists_the_absent_days_of_a_range_and_refuses_a_wrong_range()
         {
             Student();
-            ShowAlerts();
             Menu("الغياب");
             AppDriver.Do(() => Screen.Tap("SearchBtn"));
             Assert.NotEmpty(Vm<AttendanceReportPageViewModel>().AttendaceList);
@@ -150,7 +147,6 @@ namespace MELVILIN.Tests
         public void A_todo_is_added_listed_in_red_edited_and_deleted()
         {
             Student("student2");
-            ShowAlerts();
             Menu("واجباتي المدرسية");
             AppDriver.Do(() => Screen.Tap("اضافة"));
             Assert.IsType<AddToDoListPage>(Content);
@@ -199,7 +195,6 @@ namespace MELVILIN.Tests
         public void A_worry_is_sent_and_listed_an_empty_one_is_refused()
         {
             Student("student2");
-            ShowAlerts();
             AppDriver.Do(() => Screen.Tap("الاقتراحات والشكاوى"));
             AppDriver.Do(() => Screen.Tap("اضافة"));
             AppDriver.Do(() => Screen.Tap("ارسال الاقتراح"));
@@ -343,7 +338,6 @@ namespace MELVILIN.Tests
         public void Back_on_the_home_page_asks_and_closes_the_app()
         {
             Student();
-            ShowAlerts();
             AppDriver.Do(() => Screen.Back());
             Assert.Contains("هل انت متاكد من الخروج?", AppDriver.Shown);
             Assert.False(AppDriver.Closed);
