@@ -16,7 +16,7 @@ namespace MELVILIN.Example
 
     static class Program
     {
-        const string Help = "actions: type NAME TEXT | tap NAME-or-text | enter NAME | row LIST N | refresh LIST | back | pick PATH | sleep | resume | link URL | show | quit";
+        const string Help = "actions: type NAME TEXT | tap NAME-or-text | enter NAME | choose PICKER N | date PICKER yyyy-MM-dd | toggle SWITCH | row LIST N | refresh LIST | back | pick PATH | sleep | resume | link URL | show | quit";
 
         static int Main()
         {
@@ -49,6 +49,15 @@ namespace MELVILIN.Example
                             break;
                         case "tap": Phone.Run(() => Screen.Tap(rest)); break;
                         case "enter": Phone.Run(() => Screen.Complete(rest)); break;
+                        case "choose":
+                            var chosen = rest.LastIndexOf(' ');
+                            Phone.Run(() => Screen.Choose(rest.Substring(0, chosen), int.Parse(rest.Substring(chosen + 1))));
+                            break;
+                        case "date":
+                            var dated = rest.LastIndexOf(' ');
+                            Phone.Run(() => Screen.Date(rest.Substring(0, dated), DateTime.Parse(rest.Substring(dated + 1), System.Globalization.CultureInfo.InvariantCulture)));
+                            break;
+                        case "toggle": Phone.Run(() => Screen.Toggle(rest)); break;
                         case "row":
                             var cut = rest.LastIndexOf(' ');
                             Phone.Run(() => Screen.Row(rest.Substring(0, cut), int.Parse(rest.Substring(cut + 1))));

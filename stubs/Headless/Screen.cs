@@ -99,6 +99,7 @@ namespace Headless
                 case Button b: return b.Text;
                 case Entry en: return en.Text;
                 case Editor ed: return ed.Text;
+                case Picker p: return p.Title;
                 case Span s: return s.Text;
                 default:
                     var text = e.GetType().GetProperty("Text", BindingFlags.Public | BindingFlags.Instance);
@@ -150,7 +151,7 @@ namespace Headless
                 case Button b: return $"[button {n}{b.Text}]";
                 case Entry en: return $"[entry {n}{(string.IsNullOrEmpty(en.Text) ? "(" + en.Placeholder + ")" : en.IsPassword ? new string('*', en.Text.Length) : en.Text)}]";
                 case Editor ed: return $"[editor {n}{(string.IsNullOrEmpty(ed.Text) ? "(" + ed.Placeholder + ")" : ed.Text)}]";
-                case Picker p: return $"[picker {n}{(p.SelectedItem != null ? p.ItemDisplayBinding == null ? p.SelectedItem.ToString() : p.Items.ElementAtOrDefault(p.SelectedIndex) : "(" + p.Title + ")")}] {p.Items.Count} choices";
+                case Picker p: return $"[picker {n}{(p.SelectedIndex >= 0 ? p.Items.ElementAtOrDefault(p.SelectedIndex) ?? p.SelectedItem?.ToString() : "(" + p.Title + ")")}] choices: {string.Join(" / ", p.Items.Select((c, i) => i + 1 + ". " + c))}";
                 case DatePicker d: return $"[date {n}{d.Date:yyyy-MM-dd}]";
                 case Switch s: return $"[switch {n}{(s.IsToggled ? "on" : "off")}]";
                 case Label l:
@@ -224,6 +225,27 @@ namespace Headless
                 case SearchBar bar: bar.Text = text; break;
                 case var other: throw new InvalidOperationException($"\"{name}\" is a {other.GetType().Name}, not an entry");
             }
+        }
+
+        /// <summary>Picks the N-th choice (from 1) of a picker.</summary>
+        public static void Choose(string name, int number)
+        {
+            if (!(Find(name) is Picker picker)) throw new InvalidOperationException($"\"{name}\" is not a picker");
+            picker.SelectedIndex = number - 1;
+        }
+
+        /// <summary>Sets a date picker's date.</summary>
+        public static void Date(string name, DateTime date)
+        {
+            if (!(Find(name) is DatePicker picker)) throw new InvalidOperationException($"\"{name}\" is not a date picker");
+            picker.Date = date;
+        }
+
+        /// <summary>Turns a switch over.</summary>
+        public static void Toggle(string name)
+        {
+            if (!(Find(name) is Switch toggle)) throw new InvalidOperationException($"\"{name}\" is not a switch");
+            toggle.IsToggled = !toggle.IsToggled;
         }
 
         /// <summary>Return on the keyboard in an entry.</summary>
