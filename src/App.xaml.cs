@@ -131,7 +131,8 @@ namespace MELVILIN
                         Xamarin.Forms.Application.Current.Properties.Add("deeplink", "certificate");
 
                     await Xamarin.Forms.Application.Current.SavePropertiesAsync();
-
+                    // A student already logged in gets the page now.
+                    (MainPage as MasterPage)?.OpenDeepLink();
                 }
             }
             catch(Exception exxxx)

@@ -367,6 +367,23 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
+        public void The_certificate_link_opens_the_certificate_while_the_student_is_logged_in()
+        {
+            var app = Student();
+            try
+            {
+                AppDriver.Do(() => app.SendOnAppLinkRequestReceived(new Uri("https://deeplink.school.example/items/Other/page.html")));
+                Assert.IsType<HomePage>(Content);
+                AppDriver.Do(() => app.SendOnAppLinkRequestReceived(new Uri("https://deeplink.school.example/items/One/index.html")));
+                Assert.IsType<CertificatePage>(Content);
+            }
+            finally
+            {
+                AppDriver.Do(() => app.SendSleep());
+            }
+        }
+
+        [Fact]
         public void Log_out_from_the_footer_or_the_menu_returns_to_the_login_page()
         {
             Student();

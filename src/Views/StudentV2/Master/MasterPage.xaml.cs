@@ -56,7 +56,15 @@ namespace MELVILIN.Views.StudentV2.Master
             HomePage homePage = new HomePage(vm);
             MainContentView.Content = homePage;
 
+            OpenDeepLink();
+        }
 
+        /// <summary>
+        /// Opens the page a deep link asked for (App keeps it in Properties["deeplink"]): when the
+        /// master is built, and when a link arrives while it shows.
+        /// </summary>
+        public void OpenDeepLink()
+        {
             try
             {
                 // A missing "deeplink" key throws here and is swallowed, so the home view simply
@@ -65,7 +73,7 @@ namespace MELVILIN.Views.StudentV2.Master
                 if (detail.Trim() == "certificate")
                 {
 
-                    vm.ExecuteNavigateCmd("CertificatePage");
+                    ((MasterPageViewModel)BindingContext).ExecuteNavigateCmd("CertificatePage");
 
                 }
             }
