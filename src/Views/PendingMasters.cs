@@ -15,10 +15,12 @@ namespace MELVILIN.Views.Parent.ParentMaster
     public class ParentMasterPageViewModel { }
 }
 
-namespace MELVILIN.Views.Teacher.TeacherMaster
+// TEMPORARY, for the Teacher master's "EmailPage" branch only: the StudentV2 e-mail page and its
+// view model join the build with the Student role; delete this block when they do.
+namespace MELVILIN.Views.StudentV2.Email
 {
-    public class TeacherMasterPage : ContentPage { public TeacherMasterPage() { Title = "TeacherMasterPage"; } }
-    public class TeacherMasterPageViewModel { }
+    public class EmailPage : ContentView { }
+    public class EmailPageViewModel { public EmailPageViewModel(object masterVM) { } }
 }
 
 namespace MELVILIN.Views.SchoolMgmt.TeacherMaster

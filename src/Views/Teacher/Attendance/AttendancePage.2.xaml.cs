@@ -1,18 +1,12 @@
-using MELVILIN.Models.SchoolEvaluation;
-using MELVILIN.ViewModels.Teacher.Attendance;
 using Prism.Mvvm;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfPullToRefresh.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MELVILIN.Services.SchoolEvaluation;
 using MELVILIN.Models;
-using MELVILIN.Models.Account.Teacher;
 using Telerik.XamarinForms.DataControls;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
-using MELVILIN.Models.SchoolEvaluation.Teacher;
-using MELVILIN.Views.Teacher.SchoolEvaluation.Details.ViewData;
 using MELVILIN.Converters;
 using Syncfusion.DataSource;
 using Telerik.XamarinForms.Common;
@@ -22,14 +16,20 @@ namespace MELVILIN.Views.Teacher.Attendance
 {
     public partial class AttendancePage : ContentView
 	{
-		public AttendancePage ()
-		{
-            //API لادارة الطالب
-            SchoolEvaluationService = new SchoolEvaluationService();
-            // The service is assigned before the layout is built. Bindings resolve later, against
-            // the view model that Prism autowires.
-            InitializeComponent();
-		}
+        Grid mainContent;
+        SfListView listView6;
+        SfPullToRefresh pullToRefreshSubjects;
+        RadBusyIndicator BusyIndicator2;
+        Grid GridSubjects;
+        Grid btnSubMenu;
+        RadListView listView;
+        RadBusyIndicator BusyIndicator;
+        Grid detailsContent;
+
+        private sealed partial class AttendanceRowTemplate
+        {
+            internal object[] parentValues;
+        }
 
         /// <summary>
         /// Builds the whole view in code. The root grid stacks the classes screen and the details
@@ -81,9 +81,9 @@ namespace MELVILIN.Views.Teacher.Attendance
             var classesSource = new Syncfusion.DataSource.DataSource();
             classesSource.GroupDescriptors.Add(new GroupDescriptor { PropertyName = "ClassName" });
             listView6.DataSource = classesSource;
-            listView6.GroupHeaderTemplate = new DataTemplate(CreateClassGroupHeader);
-            listView6.ItemTemplate = new DataTemplate(CreateClassItem);
-            listView6.SelectedItemTemplate = new DataTemplate(CreateSelectedClassItem);
+            listView6.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            listView6.ItemTemplate = RowTemplate;
+            listView6.SelectedItemTemplate = RowTemplate;
 
             pullToRefreshSubjects = new SfPullToRefresh
             {
@@ -169,7 +169,7 @@ namespace MELVILIN.Views.Teacher.Attendance
                     BorderLocation = Location.None,
                     BorderWidth = 0
                 },
-                ItemTemplate = new DataTemplate(CreateFileItem)
+                ItemTemplate = new DataTemplate(new AttendanceRowTemplate { parentValues = new object[] { this } }.LoadDataTemplate)
             };
             listView.SetBinding(RadListView.ItemsSourceProperty, "FilesList");
 
@@ -197,6 +197,12 @@ namespace MELVILIN.Views.Teacher.Attendance
             };
             root.Children.Add(mainContent);
             root.Children.Add(detailsContent);
+
+            // The named elements, as the XAML compiler registers them: the absence rows find detailsContent by name.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            foreach (var (name, element) in new (string, object)[] { ("mainContent", mainContent), ("listView6", listView6), ("pullToRefreshSubjects", pullToRefreshSubjects), ("BusyIndicator2", BusyIndicator2), ("GridSubjects", GridSubjects), ("btnSubMenu", btnSubMenu), ("listView", listView), ("BusyIndicator", BusyIndicator), ("detailsContent", detailsContent) })
+                names.RegisterName(name, element);
 
             Content = root;
         }

@@ -13,11 +13,6 @@ namespace MELVILIN.Views.Teacher.Attendance
 {
     public partial class AttendancePage : ContentView
     {
-        public AttendancePage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the header cell shown above each record group. Its binding context is the group,
         /// so the label reads the group's "Key" for the name.

@@ -1,14 +1,8 @@
-using MELVILIN.ViewModels.Common.Attendance;
-using MELVILIN.ViewModels.Common.JournalEntry;
-using MELVILIN.ViewModels.Teacher.MyVue;
-using MELVILIN.Views.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Constant = MELVILIN.Helpers.Constant;
 
 namespace MELVILIN.Views.Teacher.Attendance
 {
-    [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class AttendancePage : ContentView
     {
         /// <summary>
@@ -17,11 +11,6 @@ namespace MELVILIN.Views.Teacher.Attendance
         /// uses it.
         /// </summary>
         private static readonly DataTemplate RowTemplate = new DataTemplate (CreateAttendanceRowCell);
-
-        public AttendancePage ()
-        {
-            InitializeComponent ();
-        }
 
         private static ViewCell CreateAttendanceRowCell ()
         {

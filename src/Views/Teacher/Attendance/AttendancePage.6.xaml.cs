@@ -1,4 +1,3 @@
-using MELVILIN.ViewModels.Teacher.Attendance;
 using System.Linq;
 using Telerik.XamarinForms.DataControls.ListView;
 using Xamarin.Forms;
@@ -6,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.Teacher.Attendance
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class AttendancePage : ContentView
 	{
-		public AttendancePage()
-		{
-			InitializeComponent();
-			BindingContext = AppContainer.Resolve<AttendancePageVM>();
-		}
 
 		private sealed partial class AttendanceRowTemplate
 		{

@@ -3,7 +3,6 @@ using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
 using MELVILIN.Models.DTO;
 using MELVILIN.Services;
-using MELVILIN.Views.Messages;
 using MELVILIN.Views.Teacher.Classes;
 using MELVILIN.Views.Teacher.TeacherMaster;
 using Newtonsoft.Json;

@@ -1,20 +1,12 @@
 using MELVILIN.ViewModels;
-using MELVILIN.Views.Teacher.Assignments;
 using Syncfusion.SfPullToRefresh.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.Teacher.Behaviour
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BehaviourPage : ContentView
     {
-        public BehaviourPage()
-        {
-
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the group header: a 30-unit row for the group key and a 1-unit row for the
         /// divider, about 31 units tall in all. The factory lambda runs once per header created, so

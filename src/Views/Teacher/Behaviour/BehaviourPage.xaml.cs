@@ -1,4 +1,3 @@
-using MELVILIN.Views.Teacher.Announcement;
 using MELVILIN.Views.Teacher.Classes;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfPullToRefresh.XForms;

@@ -1,12 +1,10 @@
 using MELVILIN.InfraStructure;
-using MELVILIN.InfraStructure.ModelsTraffic;
 using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
 using MELVILIN.Models.Teacher;
 using MELVILIN.Services;
 using MELVILIN.Views.Teacher.Subject;
 using MELVILIN.Views.Teacher.TeacherMaster;
-using MELVILIN.Views.Teacher.TeacherMasterr;
 using Prism.Commands;
 using Prism.DryIoc;
 using Prism.Navigation;

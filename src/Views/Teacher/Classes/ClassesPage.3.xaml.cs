@@ -1,5 +1,4 @@
 using MELVILIN.Models;
-using MELVILIN.Repository;
 using Newtonsoft.Json;
 using Prism.Common;
 using Prism.Navigation;
@@ -16,7 +15,6 @@ using System.Linq.Expressions;
 using System.Reactive.Linq;
 using System.Runtime.CompilerServices;
 using MELVILIN.Models;
-using MELVILIN.Repository;
 using Com.OneSignal;
 using Plugin.FilePicker;
 using Plugin.Share;
@@ -27,14 +25,8 @@ using Plugin.Share.Abstractions;
 
 namespace MELVILIN.Views.Teacher.Classes
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ClassesPage : ContentView
     {
-        public ClassesPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the header for each group: the group key in a 30-unit row above a 1-unit row
         /// holding a white divider line on a light grey background.

@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using SupeMethodsLibrary;
 
-using MELVILIN.Views.Common;
 using MELVILIN.Models;
 
 using Telerik.XamarinForms.DataControls.ListView;
@@ -12,7 +10,6 @@ using Telerik.XamarinForms.DataControls;
 using Telerik.XamarinForms.Primitives;
 namespace MELVILIN.Views.Teacher.Classes
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ClassesPage : ContentView
     {
         /// <summary>

@@ -1,4 +1,4 @@
-using MELVILIN.Utils;
+using MELVILIN.InfraStructure;
 using MELVILIN.Views.Teacher.TeacherMaster;
 using System;
 using System.Linq;
@@ -17,6 +17,9 @@ namespace MELVILIN.Views.Teacher.Classes
 		public ClassesPage ()
 		{
 			InitializeComponent ();
+			listView6.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+			listView6.ItemTemplate = CreatePageItemTemplate();
+			listView6.SelectedItemTemplate = new DataTemplate(CreatePageItemCell);
 		}
 
         /// <summary>
@@ -49,11 +52,11 @@ namespace MELVILIN.Views.Teacher.Classes
             // silently.
             if (lblTitle.Text.Contains("ملفات"))
             {
-                serviceURL = " https://mobapp.school-portal.example/api/SchoolDetail/UploadClassDocument";
+                serviceURL = Utilities.ServerAddress(" https://mobapp.school-portal.example/api/SchoolDetail/UploadClassDocument");
             }
             else if (lblTitle.Text.Contains("الخطط"))
             {
-                serviceURL = "https://mobapp.school-portal.example/api/SchoolDetail/UploadClassStudyPlan";
+                serviceURL = Utilities.ServerAddress("https://mobapp.school-portal.example/api/SchoolDetail/UploadClassStudyPlan");
             }
 
             LoadingImageLabel.Text = "";

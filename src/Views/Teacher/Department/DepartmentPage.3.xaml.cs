@@ -1,15 +1,9 @@
-using MELVILIN.Views.Room;
 using Xamarin.Forms;
 
 namespace MELVILIN.Views.Teacher.Department
 {
     public partial class DepartmentPage : ContentView
     {
-        public DepartmentPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the header shown above each group: a 30-unit grey row holding the group name,
         /// then a 1-unit row for the white divider, so each header is 31 units tall.

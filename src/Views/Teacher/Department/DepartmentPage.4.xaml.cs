@@ -1,4 +1,3 @@
-using MELVILIN.Views.Common;
 using Syncfusion.DataSource;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
@@ -7,11 +6,6 @@ namespace MELVILIN.Views.Teacher.Department
 {
     public partial class DepartmentPage : ContentView
     {
-        public DepartmentPage()
-        {
-            InitializeComponent();
-        }
-
         private static DataTemplate CreatePageItemTemplate()
         {
             // The factory runs per created cell, so every row gets its own view tree.

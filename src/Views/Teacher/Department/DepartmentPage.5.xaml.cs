@@ -3,15 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.Teacher.Department
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-
     public partial class DepartmentPage : ContentView
     {
-        public DepartmentPage()
-        {
-            this.InitializeComponent();
-        }
-
         /// <summary>
         /// Builds one list row card; a new cell is returned on every call.
         /// </summary>

@@ -18,6 +18,10 @@ namespace MELVILIN.Views.Teacher.Department
         public DepartmentPage(TeacherMasterPageViewModel masterVm)
         {
             InitializeComponent();
+            listView6.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            listView6.ItemTemplate = CreatePageItemTemplate();
+            listView6.SelectedItemTemplate = new DataTemplate(CreatePageItemCell);
+            listView3.ItemTemplate = new DataTemplate(LoadDataTemplate);
             // The department view model is built around the master page's view model passed in
             // here.
             BindingContext = new DepartmentPageViewModel(masterVm);

@@ -3,10 +3,7 @@ using Xamarin.Forms;
 
 
 using Xamarin.Forms.Xaml;
-using MELVILIN.ViewModels.Teacher.Exams;
 using ImageCircle.Forms.Plugin.Abstractions;
-using MELVILIN.ViewModels.Teacher;
-using MELVILIN.ViewModels.VideoCall;
 using Syncfusion.ListView.XForms;
 using Xam.Plugin.WebView.Abstractions;
 using Syncfusion.ListView.XForms.Control.Helpers;
@@ -16,18 +13,8 @@ using Telerik.XamarinForms.Common;
 
 namespace MELVILIN.Views.Teacher.Exams
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExamsPage : ContentView
     {
-        public ExamsPage()
-        {
-            try { }
-            catch (Exception e)
-            {
-                var x = e.Message;
-            }
-        }
-
         /// <summary>
         /// Builds the header row for grouped list entries; the returned template creates a new
         /// grid, label and separator for each header it inflates.

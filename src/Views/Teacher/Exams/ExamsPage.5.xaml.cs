@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.Teacher.Exams
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExamsPage : ContentView
     {
-        public ExamsPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds each exam row in code: delete icon, calendar icon, title and modified date, then
         /// a thin accent bar, wrapped in a grey border and an outer padded grid.

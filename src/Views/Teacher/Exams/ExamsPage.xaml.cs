@@ -10,6 +10,7 @@ namespace MELVILIN.Views.Teacher.Exams
         public ExamsPage()
         {
             InitializeComponent();
+            listView.ItemTemplate = CreateExamItemTemplate();
         }
 
         private async void pullToRefreshSubjects_Refreshing(object sender, EventArgs args)

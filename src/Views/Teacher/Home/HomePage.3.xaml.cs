@@ -9,6 +9,8 @@ namespace MELVILIN.Views.Teacher.Home
     {
         private sealed partial class HomeItemTemplate
         {
+            internal object[] parentValues;
+
             /// <summary>
             /// Each call builds a separate view tree whose bindings resolve against that item's
             /// BindingContext.

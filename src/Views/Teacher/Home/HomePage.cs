@@ -24,6 +24,7 @@ namespace MELVILIN.Views.Teacher.Home
         public HomePage(TeacherMasterPageViewModel masterVm)
         {
             InitializeComponent();
+            listViewdepartment.ItemTemplate = CreateAnnouncementTemplate();
             // The view model must be set before any refresh handler runs, since each handler casts
             // BindingContext to HomePageViewModel.
             BindingContext = new HomePageViewModel(masterVm);

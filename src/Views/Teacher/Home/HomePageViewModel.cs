@@ -616,7 +616,7 @@ namespace MELVILIN.Views.Teacher.Home
                     try
                     {
                         string feed;
-                        feed = "http://www.alanba.com.kw/rss/education/";
+                        feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
 
                         var responseString = await httpClient.GetStringAsync(feed);
                         MinistryItems = await ParseFeed(responseString);
@@ -877,7 +877,7 @@ namespace MELVILIN.Views.Teacher.Home
                         var httpClient = new HttpClient();
                         try
                         {
-                            feed = "http://www.alanba.com.kw/rss/education/";
+                            feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
 
                             responseString = await httpClient.GetStringAsync(feed);
                             MinistryItems = await ParseFeed(responseString);
@@ -1037,7 +1037,7 @@ namespace MELVILIN.Views.Teacher.Home
                     // The current count marks where the next batch starts. The feed is downloaded
                     // and parsed again in full, and positions are counted against that fresh list.
                     int index = FeedItemsMinistry.Count;
-                    string feed = "http://www.alanba.com.kw/rss/education/";
+                    string feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
                     var responseString = await httpClient.GetStringAsync(feed);
                     MinistryItems = await ParseFeed(responseString);
                     int i = 0;
@@ -1250,7 +1250,7 @@ namespace MELVILIN.Views.Teacher.Home
                         try
                         {
                             string feed;
-                            feed = "http://www.alanba.com.kw/rss/education/";
+                            feed = Utilities.ServerAddress("http://www.alanba.com.kw/rss/education/");
 
                             var responseString = await httpClient.GetStringAsync(feed);
                             MinistryItems = await ParseFeed(responseString);

@@ -1,5 +1,4 @@
 using MELVILIN.Converters;
-using MELVILIN.Views.Common;
 using Prism.Mvvm;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfPullToRefresh.XForms;
@@ -13,19 +12,17 @@ namespace MELVILIN.Views.Teacher.HomeWork
 {
     public partial class HomeWorkPage : ContentView
     {
-        public HomeWorkPage()
-        {
-            InitializeComponent();
-        }
-        private void pullToRefreshSubjects_Refreshing(object sender, RefreshingEventArgs e)
-        {
-        }
-        private void ListviewSubjects_OnItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
-        {
-        }
-        private void addDoc_Click(object sender, System.EventArgs e)
-        {
-        }
+        Grid mainContent;
+        Grid GridSubjects;
+        RadBusyIndicator BusyIndicator2;
+        SfPullToRefresh pullToRefreshSubjects;
+        SfListView listView6;
+        Grid detailsContent;
+        RadBusyIndicator LoadingImageBusyIndicator;
+        Label LoadingImageLabel;
+        Grid btnSubMenu;
+        RadBusyIndicator BusyIndicator;
+        RadListView listView;
 
         /// <summary>
         /// Builds the whole view in code. The details panel is added to pageGrid after mainContent,
@@ -196,7 +193,7 @@ namespace MELVILIN.Views.Teacher.HomeWork
             addButton.SetValue(RadButton.PaddingProperty, new Thickness(0));
             addButton.SetValue(Button.BorderRadiusProperty, 10);
             addButton.Clicked += addDoc_Click;
-            addButton.SetValue(Button.FontFamilyProperty, (string)Application.Current.Resources["FontCairo"]);
+            addButton.SetValue(Button.FontFamilyProperty, (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"]);
             addButton.SetValue(Button.FontSizeProperty, Device.GetNamedSize(NamedSize.Micro, typeof(Button)));
             toolbarGrid.Children.Add(addButton);
 
@@ -291,6 +288,12 @@ namespace MELVILIN.Views.Teacher.HomeWork
             detailsContent.Children.Add(detailsGrid);
             pageGrid.Children.Add(detailsContent);
 
+            // The named elements, as the XAML compiler registers them.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            foreach (var (name, element) in new (string, object)[] { ("mainContent", mainContent), ("GridSubjects", GridSubjects), ("BusyIndicator2", BusyIndicator2), ("pullToRefreshSubjects", pullToRefreshSubjects), ("listView6", listView6), ("detailsContent", detailsContent), ("LoadingImageBusyIndicator", LoadingImageBusyIndicator), ("LoadingImageLabel", LoadingImageLabel), ("btnSubMenu", btnSubMenu), ("BusyIndicator", BusyIndicator), ("listView", listView) })
+                names.RegisterName(name, element);
+
             Content = pageGrid;
         }
 
@@ -299,6 +302,36 @@ namespace MELVILIN.Views.Teacher.HomeWork
         /// the parents in the given order, innermost control first and the page last. For three
         /// parents the result has four slots.
         /// </summary>
+        // The row-template loaders the lists above are built with: each hands its list a row
+        // from one of the page's template builders.
+        private sealed class SubjectGroupHeaderTemplate
+        {
+            internal object[] parentValues;
+            internal HomeWorkPage root;
+            internal object LoadDataTemplate() => root.CreateGroupHeaderTemplate().CreateContent();
+        }
+
+        private sealed class SubjectItemTemplate
+        {
+            internal object[] parentValues;
+            internal HomeWorkPage root;
+            internal object LoadDataTemplate() => root.CreatePageItemTemplate().CreateContent();
+        }
+
+        private sealed class SubjectSelectedItemTemplate
+        {
+            internal object[] parentValues;
+            internal HomeWorkPage root;
+            internal object LoadDataTemplate() => CreatePageItemCell();
+        }
+
+        private sealed class FileItemTemplate
+        {
+            internal object[] parentValues;
+            internal HomeWorkPage root;
+            internal object LoadDataTemplate() => HomeWorkPage.LoadDataTemplate();
+        }
+
         private static object[] TemplateParents(DataTemplate template, object[] parents)
         {
             var values = new object[parents.Length + 1];

@@ -1,6 +1,5 @@
 using MELVILIN.Models;
 using MELVILIN.Services;
-using MELVILIN.Views.StudentV2.ELearning;
 using Prism.Navigation;
 using Telerik.XamarinForms.Input;
 using Xamarin.Forms;
@@ -10,7 +9,7 @@ namespace MELVILIN.Views.Teacher.HomeWork
     public partial class HomeWorkPage : ContentView
     {
 
-        private DataTemplate LoadDataTemplate()
+        private DataTemplate CreateGroupHeaderTemplate()
         {
             // Each call to the factory builds fresh views, so rows never share a label or
             // separator.
@@ -21,10 +20,8 @@ namespace MELVILIN.Views.Teacher.HomeWork
                     HorizontalOptions= LayoutOptions.Center,
                     VerticalOptions = LayoutOptions.Center
                 };
-                // The binding path is taken with nameof on TeacherSubjectMarkEntry.Key, so
-                // renaming that property keeps this template in step; the bound context must still
-                // expose Key.
-                keyLabel.SetBinding(Label.TextProperty, nameof(MELVILIN.Models.TeacherSubjectMarkEntry.Key));
+                // The bound context (the group) must expose Key.
+                keyLabel.SetBinding(Label.TextProperty, "Key");
 
                 var separator = new BoxView{
                     Margin = new Thickness(20,0,20,0),

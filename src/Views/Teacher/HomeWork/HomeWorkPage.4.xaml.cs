@@ -1,22 +1,11 @@
 using Plugin.Connectivity;
-using MELVILIN.Data.StudentDB;
-using MELVILIN.Interfaces.StudentV2;
-using MELVILIN.Models.StudentV2.ELearning;
-using MELVILIN.Utilities;
-using MELVILIN.ViewModels.StudentV2.ELearning;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.Teacher.HomeWork
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomeWorkPage : ContentView
     {
-
-        public HomeWorkPage()
-        {
-            InitializeComponent();
-        }
 
         private static ViewCell CreatePageItemCell()
         {

@@ -4,8 +4,6 @@ namespace MELVILIN.Views.Teacher.HomeWork
     using FFImageLoading.Svg.Forms;
 
     using MELVILIN.Models;
-    using MELVILIN.ViewModels.Teacher.HomeWork;
-    using MELVILIN.Views.StudentV2.ELearning;
 
     using Syncfusion.ListView.XForms;
     using Syncfusion.SfPullToRefresh.XForms;
@@ -19,7 +17,6 @@ namespace MELVILIN.Views.Teacher.HomeWork
     using Telerik.XamarinForms.Input;
 
     using MELVILIN.ViewModels;
-    using MELVILIN.Models.Teacher.HomeWork;
 
     public partial class HomeWorkPage
     {

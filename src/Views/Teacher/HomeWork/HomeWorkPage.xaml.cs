@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net.Http;
+using MELVILIN.InfraStructure;
 using MELVILIN.Views.Teacher.Classes;
 using Plugin.FilePicker;
 using Plugin.Media;
@@ -93,7 +94,7 @@ namespace MELVILIN.Views.Teacher.HomeWork
                                 // the picked file's original name.
                                 form.Add(new ByteArrayContent(data, 0, data.Length), "profile_pic", name);
                                 string ss = form.ToString();
-                                var response = await httpClient.PostAsync("https://mobapp.school-portal.example/api/SchoolDetail/UploadAssignmentDocument", form);
+                                var response = await httpClient.PostAsync(Utilities.ServerAddress("https://mobapp.school-portal.example/api/SchoolDetail/UploadAssignmentDocument"), form);
                                 // Any status outside 2xx throws here, which skips the reload and
                                 // jumps to the alert in the catch.
                                 response.EnsureSuccessStatusCode();
@@ -101,7 +102,7 @@ namespace MELVILIN.Views.Teacher.HomeWork
                                 LoadingImageBusyIndicator.IsBusy = false;
                                 // The data is reloaded only after a successful upload, so the new
                                 // document appears in the list.
-                                await ((HomeWorkPageViewModel)BindingContext).LoadAllData();
+                                await ((HomeWorkPageViewModel)BindingContext).LoadDetailsData(((HomeWorkPageViewModel)BindingContext).SelectedSubItem);
                                 LoadingImageLabel.Text = "تم" ;
 
                                 LoadingImageBusyIndicator.IsBusy = false;

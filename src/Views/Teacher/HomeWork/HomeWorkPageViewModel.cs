@@ -253,7 +253,7 @@ namespace MELVILIN.Views.Teacher.HomeWork
         }
         #endregion
         #region LoadDetailsData
-        private async Task LoadDetailsData(ClassItem subItem)
+        public async Task LoadDetailsData(ClassItem subItem)
         {
             // A selection made while details are loading is ignored, though FilesTitle was already
             // changed by the caller.

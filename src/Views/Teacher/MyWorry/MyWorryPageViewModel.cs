@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using MELVILIN.Services;
 using MELVILIN.Views.Teacher.TeacherMaster;
 using MELVILIN.InfraStructure;
-using MELVILIN.Views.Dialog;
 
 namespace MELVILIN.Views.Teacher.MyWorry
 {

@@ -9,6 +9,13 @@ namespace MELVILIN.Views.Teacher.PersonalInfo
 {
     public partial class PersonalInfoPage : ContentView
     {
+        Grid mainContent;
+        Grid btnSubMenu;
+        SfPullToRefresh pullToRefresh;
+        RadBusyIndicator BusyIndicator;
+        RadBusyIndicator LoadingImageBusyIndicator;
+        Label LoadingImageLabel;
+
         /// <summary>
         /// Builds the whole view in code. The three-row layout is a 48-unit header, an auto-height
         /// photo row, and a content row that takes the rest. The content row's busy indicator wraps
@@ -115,7 +122,7 @@ namespace MELVILIN.Views.Teacher.PersonalInfo
             changeImageButton.SetValue(RadButton.PaddingProperty, new Thickness(0));
             changeImageButton.SetValue(Button.BorderRadiusProperty, 10);
             changeImageButton.Clicked += ChangeImage_Click;
-            changeImageButton.FontFamily = (string)Application.Current.Resources["FontCairo"];
+            changeImageButton.FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"];
             changeImageButton.FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Button));
             changeImageButton.HeightRequest = 30;
             changeImageButton.Text = "تغير الصورة";
@@ -205,6 +212,12 @@ namespace MELVILIN.Views.Teacher.PersonalInfo
 
             mainContent.Children.Add(BusyIndicator, 0, 2);
             #endregion
+
+            // The named elements, as the XAML compiler registers them.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            foreach (var (name, element) in new (string, object)[] { ("mainContent", mainContent), ("btnSubMenu", btnSubMenu), ("pullToRefresh", pullToRefresh), ("BusyIndicator", BusyIndicator), ("LoadingImageBusyIndicator", LoadingImageBusyIndicator), ("LoadingImageLabel", LoadingImageLabel) })
+                names.RegisterName(name, element);
 
             Content = mainContent;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using MELVILIN.InfraStructure;
 using MELVILIN.Views.Teacher.TeacherMaster;
-using MELVILIN.Views.Teacher.WelcomeDetails;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Plugin.Media;
@@ -15,11 +14,6 @@ namespace MELVILIN.Views.Teacher.PersonalInfo
 {
     public partial class PersonalInfoPage : ContentView
     {
-        public PersonalInfoPage()
-		{
-			InitializeComponent ();
-		}
-
 		private async void pullToRefresh_Refreshing(object sender, EventArgs args)
         {
             ((PersonalInfoPageViewModel)this.BindingContext).RefreshCmd.Execute();
@@ -57,7 +51,7 @@ namespace MELVILIN.Views.Teacher.PersonalInfo
                     form.Add(new ByteArrayContent(fileArray, 0, fileArray.Length), "profile_pic",
                       (DateTime.Now).ToString("yyMMddhhmmss") + ".jpg");
 
-                    HttpResponseMessage response = await httpClient.PostAsync("https://api.schoolportal.example/api/SchoolDetail/UpdateProfilePicture", form);
+                    HttpResponseMessage response = await httpClient.PostAsync(Utilities.ServerAddress("https://api.schoolportal.example/api/SchoolDetail/UpdateProfilePicture"), form);
                     response.EnsureSuccessStatusCode();
                     httpClient.Dispose();
                     var sd = response.Content.ReadAsStringAsync().Result;

@@ -2,7 +2,6 @@ using MELVILIN.InfraStructure;
 using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
 using MELVILIN.Services;
-using MELVILIN.Views.Student.StudentMaster;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Navigation;

@@ -3,8 +3,6 @@ using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
 using FFImageLoading.Transformations;
 using MELVILIN.Converters;
-using MELVILIN.Views.Common;
-using MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral;
 using Prism.Mvvm;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfPullToRefresh.XForms;
@@ -41,14 +39,9 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
         private Grid btnSubMenu;
         private Label lblTitle;
 
-        /// <summary>
-        /// The view model is not auto-wired, so every binding here resolves only once a
-        /// BindingContext is assigned from outside; until then lists stay empty and indicators
-        /// idle.
-        /// </summary>
-        public SchoolWallInfoFilesMoralPage()
+        private sealed partial class TemplateContext
         {
-            InitializeComponent();
+            internal object[] parentValues;
         }
 
         /// <summary>
@@ -103,9 +96,9 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
             pullToRefreshMoral.Refreshing += pullToRefreshMoral_Refreshing;
             listView1 = CreateRadListView("MoralValueList", new CustomSchoolMoralTemplateSelector
             {
-                Template1 = new DataTemplate(new MoralTemplate1 { root = this }.LoadDataTemplate),
-                Template2 = new DataTemplate(new MoralTemplate2 { root = this }.LoadDataTemplate),
-                Template3 = new DataTemplate(new MoralTemplate3 { root = this }.LoadDataTemplate)
+                Template1 = new DataTemplate(LoadDataTemplate),
+                Template2 = new DataTemplate(LoadDataTemplate),
+                Template3 = new DataTemplate(LoadDataTemplate)
             });
             pullToRefreshMoral.PullableContent = listView1;
             var moralListGrid = new Grid();
@@ -131,9 +124,9 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
             pullToRefreshFiles.Refreshing += pullToRefreshFiles_Refreshing;
             listView21 = CreateRadListView("SchoolDocumentList", new CustomSchoolFilesTemplateSelector
             {
-                Template1 = new DataTemplate(new FilesTemplate1 { root = this }.LoadDataTemplate),
-                Template2 = new DataTemplate(new FilesTemplate2 { root = this }.LoadDataTemplate),
-                Template3 = new DataTemplate(new FilesTemplate3 { root = this }.LoadDataTemplate)
+                Template1 = new DataTemplate(LoadDataTemplate),
+                Template2 = new DataTemplate(LoadDataTemplate),
+                Template3 = new DataTemplate(LoadDataTemplate)
             });
             pullToRefreshFiles.PullableContent = listView21;
             var filesListGrid = new Grid();
@@ -178,7 +171,7 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
             {
                 AutoFitMode = Syncfusion.ListView.XForms.AutoFitMode.Height,
                 ItemSize = 100,
-                ItemTemplate = new DataTemplate(new WallItemTemplate { root = this }.LoadDataTemplate)
+                ItemTemplate = new DataTemplate(new TemplateContext { parentValues = new object[] { this } }.LoadDataTemplate)
             };
             listView3.SetBinding(SfListView.ItemsSourceProperty, "SchoolWallList");
             pullToRefreshWall.PullableContent = listView3;
@@ -400,6 +393,12 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
             addToWallOverlay.Children.Add(addToWallPanel);
             rootGrid.Children.Add(addToWallOverlay);
 
+            // The named elements, as the XAML compiler registers them: the wall rows find BusyIndicator3 by name.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            foreach (var (name, element) in new (string, object)[] { ("mainContent", mainContent), ("tab", tab), ("BusyIndicator1", BusyIndicator1), ("pullToRefreshMoral", pullToRefreshMoral), ("listView1", listView1), ("BusyIndicator2", BusyIndicator2), ("pullToRefreshFiles", pullToRefreshFiles), ("listView21", listView21), ("BusyIndicator3", BusyIndicator3), ("pullToRefreshWall", pullToRefreshWall), ("listView3", listView3), ("BusyIndicator4", BusyIndicator4), ("pullToRefreshInfo", pullToRefreshInfo), ("btnSubMenu", btnSubMenu), ("lblTitle", lblTitle) })
+                names.RegisterName(name, element);
+
             Content = rootGrid;
         }
 
@@ -503,7 +502,7 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
             var button = new RadButton
             {
                 BackgroundColor = Color.FromHex("#DC7803"),
-                FontFamily = (string)Application.Current.Resources["FontCairo"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"],
                 FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Button)),
                 HeightRequest = 30,
                 Text = text,

@@ -22,11 +22,10 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
             var deleteTap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
             // The delete command is resolved through BusyIndicator1's BindingContext instead of
             // mainContent's, so both elements must carry the view model that exposes
-            // DeleteSchoolWall.
-            deleteTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.DeleteSchoolWall", source: BusyIndicator1));
-            // The command receives only the item's ID, not the whole item, so the handler must
-            // look the notice up by that key.
-            deleteTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("ID"));
+            // DeleteSchoolDucoment.
+            deleteTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.DeleteSchoolDucoment", source: BusyIndicator1));
+            // The command receives only the item's Title, which the delete sends as the document.
+            deleteTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("Title"));
 
             var deleteIconLabel = new Label
             {

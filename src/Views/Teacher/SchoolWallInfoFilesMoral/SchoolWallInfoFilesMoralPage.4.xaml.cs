@@ -9,9 +9,6 @@ using Syncfusion.SfListView.XForms;
 using Syncfusion.SfPullToRefresh.XForms;
 
 using MELVILIN.Models;
-using MELVILIN.Statics;
-using MELVILIN.Enums;
-using MELVILIN.Globals;
 
 namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
 {

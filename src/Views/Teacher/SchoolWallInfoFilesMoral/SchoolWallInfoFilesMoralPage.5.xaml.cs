@@ -1,6 +1,4 @@
 using Xamarin.Forms;
-using MELVILIN.ViewModels.StudentV2;
-using MELVILIN.ViewModels.Teacher;
 using Telerik.XamarinForms.DataControls.ListView;
 
 using Xamarin.Forms.Xaml;
@@ -10,11 +8,6 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SchoolWallInfoFilesMoralPage : ContentView
 	{
-		public SchoolWallInfoFilesMoralPage()
-		{
-			InitializeComponent();
-		}
-
 		private sealed partial class ItemTemplateFactory
 		{
 			internal object LoadDataTemplate()

@@ -7,20 +7,12 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
     {
 		#region loadDataTemplate
 		/// <summary>
-		/// Each read creates a new DataTemplate; both properties yield identical cells with an
-		/// empty Grid.
+		/// Each read creates a new DataTemplate; both properties yield the file row of
+		/// LoadDataTemplate.
 		/// </summary>
 		private DataTemplate FileRowTemplate => new DataTemplate(LoadDataTemplate);
 
 		private DataTemplate FileListTemplate => new DataTemplate(LoadDataTemplate);
-
-		private static object LoadDataTemplate()
-		{
-			return new ListViewTemplateCell
-			{
-				View = new Grid()
-			};
-		}
 		#endregion
     }
 }

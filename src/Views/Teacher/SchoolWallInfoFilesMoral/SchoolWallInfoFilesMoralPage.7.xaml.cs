@@ -5,7 +5,6 @@ using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SchoolWallInfoFilesMoralPage : ContentView
     {
         private sealed partial class TemplateContext

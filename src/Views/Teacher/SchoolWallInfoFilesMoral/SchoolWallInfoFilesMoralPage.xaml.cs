@@ -1,4 +1,3 @@
-using MELVILIN.ViewModel;
 using System;
 using Xamarin.Forms;
 

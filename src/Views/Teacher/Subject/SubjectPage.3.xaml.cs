@@ -5,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.Teacher.Subject
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SubjectPage : ContentView
     {
-        public SubjectPage()
-        {
-            InitializeComponent();
-        }
-
         public void OnToScheduleTapped(object sender, System.EventArgs e)
         {
             // The tap handler relies on the button's BindingContext being a KeyValuePair<int,

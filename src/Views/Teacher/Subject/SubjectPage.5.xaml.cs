@@ -7,17 +7,8 @@ namespace MELVILIN.Views.Teacher.Subject
     /// <summary>
     /// Subject Page class.
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SubjectPage : ContentView
     {
-        /// <summary>
-        /// SubjectPage constructor.
-        /// </summary>
-        public SubjectPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Load the data template.
         /// </summary>

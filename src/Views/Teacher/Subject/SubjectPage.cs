@@ -11,6 +11,48 @@ namespace MELVILIN.Views.Teacher.Subject
 {
     public partial class SubjectPage : ContentView
     {
+        Grid mainContent;
+        Grid GridSubjects;
+        RadBusyIndicator BusyIndicator2;
+        SfPullToRefresh pullToRefreshSubjects;
+        SfListView listView6;
+        Grid detailsContent;
+        Grid btnSubMenu;
+        RadBusyIndicator LoadingImageBusyIndicator;
+        Label LoadingImageLabel;
+        RadBusyIndicator BusyIndicator;
+        RadListView listView;
+
+        // The row-template loaders the lists below are built with: each hands its list a row
+        // from one of the page's template builders.
+        private sealed class cw
+        {
+            internal object[] parentValues;
+            internal SubjectPage root;
+            internal object LoadDataTemplate() => root.CreateGroupHeaderCell();
+        }
+
+        private sealed class cx
+        {
+            internal object[] parentValues;
+            internal SubjectPage root;
+            internal object LoadDataTemplate() => CreatePageCell();
+        }
+
+        private sealed class cy
+        {
+            internal object[] parentValues;
+            internal SubjectPage root;
+            internal object LoadDataTemplate() => CreatePageCell();
+        }
+
+        private sealed class cz
+        {
+            internal object[] parentValues;
+            internal SubjectPage root;
+            internal object LoadDataTemplate() => root.LoadDataTemplate();
+        }
+
         /// <summary>
         /// Builds the list view and the details view in one root grid; detailsContent is added
         /// last, so when visible it covers the list.
@@ -331,7 +373,7 @@ namespace MELVILIN.Views.Teacher.Subject
             var addDoc = new RadButton
             {
                 BackgroundColor = Color.FromRgb(220, 120, 3),
-                FontFamily = (string)Application.Current.Resources["FontCairo"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"],
                 FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(RadButton)),
                 HeightRequest = 30d,
                 Text = "اضافة",
@@ -420,6 +462,12 @@ namespace MELVILIN.Views.Teacher.Subject
             detailsSceen.Children.Add(BusyIndicator);
             detailsContent.Children.Add(detailsSceen);
             rootGrid.Children.Add(detailsContent);
+
+            // The named elements, as the XAML compiler registers them.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            foreach (var (name, element) in new (string, object)[] { ("mainContent", mainContent), ("GridSubjects", GridSubjects), ("BusyIndicator2", BusyIndicator2), ("pullToRefreshSubjects", pullToRefreshSubjects), ("listView6", listView6), ("detailsContent", detailsContent), ("btnSubMenu", btnSubMenu), ("LoadingImageBusyIndicator", LoadingImageBusyIndicator), ("LoadingImageLabel", LoadingImageLabel), ("BusyIndicator", BusyIndicator), ("listView", listView) })
+                names.RegisterName(name, element);
 
             Content = rootGrid;
         }

@@ -2,6 +2,7 @@ using System;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using MELVILIN.InfraStructure;
 using MELVILIN.Views.Teacher.Classes;
 using Plugin.FilePicker;
 using Plugin.FilePicker.Abstractions;
@@ -43,7 +44,7 @@ namespace MELVILIN.Views.Teacher.Subject
         async void addDoc_Click(System.Object sender, System.EventArgs args)
         {
             String serviceURL = "";
-            serviceURL = "https://mobapp.school.example/api/SchoolDetail/UploadSubjectDocument";
+            serviceURL = Utilities.ServerAddress("https://mobapp.school.example/api/SchoolDetail/UploadSubjectDocument");
             LoadingImageLabel.Text = "";
             try
             {

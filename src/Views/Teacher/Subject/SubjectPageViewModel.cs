@@ -46,8 +46,8 @@ namespace MELVILIN.Views.Teacher.Subject
             DocumentsData = new List<ClassDocument>();
             FilesList = new ObservableCollection<FileDetail>();
             // Only the "departmenthead" user type, compared without regard to case, sees the add
-            // command; a null UserType would throw here.
-            IsAddCommandVisible = MasterVM.studentSetting.userInfo.UserType.ToLower() == "departmenthead";
+            // command; a null UserType hides it.
+            IsAddCommandVisible = MasterVM.studentSetting.userInfo.UserType?.ToLower() == "departmenthead";
             await LoadAllData();
 
         }

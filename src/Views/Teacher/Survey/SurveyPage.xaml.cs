@@ -1,6 +1,3 @@
-using MELVILIN.ViewModels.Teacher.Survey;
-using MELVILIN.Views.StudentV2.MainPageTab;
-using MELVILIN.Views.StudentV2.Survey;
 using Prism;
 using Prism.Mvvm;
 using Syncfusion.ListView.XForms;

@@ -3,7 +3,6 @@ using System;
 using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
 using MELVILIN.InfraStructure;
-using MELVILIN.Elements;
 using MELVILIN.Services;
 using Xamarin.Forms;
 using MELVILIN.Views.Teacher.TeacherMaster;

@@ -1,6 +1,5 @@
 using MELVILIN.InfraStructure;
 using MELVILIN.Models;
-using MELVILIN.OfflineSystem;
 using MELVILIN.Services;
 using Prism.Commands;
 using Prism.Navigation;

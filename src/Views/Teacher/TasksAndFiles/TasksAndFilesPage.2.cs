@@ -52,12 +52,12 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles{
 
 				// Bottom padding is zero, so the 4-unit top padding of the next row alone
 				// separates stacked rows.
-				outerGrid.SetValue (Layout.PaddingProperty, new Thickness (4, 4, 4, 0));
+				outerGrid.SetValue (Xamarin.Forms.Layout.PaddingProperty, new Thickness (4, 4, 4, 0));
 				outerGrid.SetValue (VisualElement.BackgroundColorProperty, Color.FromRgb (245, 245, 245));
 				outerGrid.SetValue (VisualElement.HeightRequestProperty, 50d);
 				outerGrid.SetValue (Grid.RowSpacingProperty, 0d);
 
-				borderGrid.SetValue (Layout.PaddingProperty, new Thickness (1));
+				borderGrid.SetValue (Xamarin.Forms.Layout.PaddingProperty, new Thickness (1));
 				borderGrid.SetValue (VisualElement.BackgroundColorProperty, Color.FromRgb (228, 228, 228));
 				borderGrid.SetValue (Grid.ColumnSpacingProperty, 0d);
 				borderGrid.SetValue (Grid.RowSpacingProperty, 0d);
@@ -161,7 +161,6 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles{
 				Array.Copy (parentValues, 0, parents, ancestors.Length, parentValues.Length);
 				XamlServiceProvider serviceProvider = new XamlServiceProvider ();
 				serviceProvider.Add (typeof(IProvideValueTarget), new SimpleValueTargetProvider (parents, null));
-				serviceProvider.Add (typeof(INameScopeProvider), new NameScopeProvider ());
 				return new ReferenceExtension { Name = name }.ProvideValue (serviceProvider);
 			}
 

@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MELVILIN.Views.Teacher.TasksAndFiles
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TasksAndFilesPage : ContentView
     {
         /* Tasks */

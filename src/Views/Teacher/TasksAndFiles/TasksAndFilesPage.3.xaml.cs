@@ -24,7 +24,7 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles
 
             // Layout of cells
             var stackLayout = new Grid();
-            stackLayout.SetValue(Layout.PaddingProperty, new Thickness(4, 4, 4, 0));
+            stackLayout.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(4, 4, 4, 0));
             stackLayout.SetValue(VisualElement.BackgroundColorProperty, Color.FromRgb(0.9607843160629272, 0.9607843160629272, 0.9607843160629272));
             // The fixed 120 height includes the 4 top padding and no bottom padding. The grey
             // background shows as a 4-unit gap above each card.
@@ -39,7 +39,7 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles
             var colorBox = new Grid();
             // A 1-unit padding over the light grey background leaves a 1-unit grey border around
             // the white mainFrame placed inside.
-            colorBox.SetValue(Layout.PaddingProperty, new Thickness(1));
+            colorBox.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(1));
             colorBox.SetValue(VisualElement.BackgroundColorProperty, Color.FromRgb(0.8941176533699036, 0.8941176533699036, 0.8941176533699036));
             colorBox.SetValue(Grid.ColumnSpacingProperty, 0d);
             colorBox.SetValue(Grid.RowSpacingProperty, 0d);

@@ -1,5 +1,4 @@
-using MELVILIN.Helpers;
-using MELVILIN.Views.Parent.TeacherParentMaster;
+using MELVILIN.InfraStructure;
 using MELVILIN.Views.Teacher.TeacherMaster;
 using Plugin.FilePicker;
 using Plugin.FilePicker.Abstractions;
@@ -19,18 +18,6 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles
             // The master view model is kept so uploads can read the logged-in user's details.
             BindingContext = new TasksAndFilesPageViewModel(masterVm);
         }
-
-        #region Tab Method
-        private void TabTaped1(object sender, EventArgs e)
-        {
-            // Index 0 is the tasks tab and index 1 the files tab.
-            tab.SelectedIndex = 0;
-        }
-        private void TabTaped2(object sender, EventArgs e)
-        {
-            tab.SelectedIndex = 1;
-        }
-        #endregion
 
         #region Add My Doc
         async void addDoc_Click(object sender, EventArgs args)
@@ -80,7 +67,7 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles
                             // The file travels as one multipart part named "profile_pic", carrying
                             // the picked file's own name.
                             form.Add(new ByteArrayContent(resultData, 0, resultData.Length), "profile_pic", resultName);
-                            HttpResponseMessage response = await httpClient.PostAsync("https://mobapp.school.example/api/SchoolDetail/UploadMyDocument", form);
+                            HttpResponseMessage response = await httpClient.PostAsync(Utilities.ServerAddress("https://mobapp.school.example/api/SchoolDetail/UploadMyDocument"), form);
                             // A non-success status throws here, which skips the reload and the
                             // done text and shows the exception message in the catch below.
                             response.EnsureSuccessStatusCode();

@@ -1,10 +1,7 @@
 using FFImageLoading;
 using MELVILIN.Converters;
-using MELVILIN.Enums;
 using MELVILIN.Models;
-using MELVILIN.Models.UserModel;
 using MELVILIN.ViewModels;
-using MELVILIN.ViewModels.Teacher;
 using Plugin.FilePicker;
 using Plugin.Media;
 using Prism.Mvvm;
@@ -23,9 +20,23 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles
 {
     public partial class TasksAndFilesPage : ContentView
     {
-        public TasksAndFilesPage()
-		{
-            InitializeComponent();
+        Grid mainContent;
+        SfTabView tab;
+        RadListView listView;
+        RadListView listView2;
+        RadBusyIndicator BusyIndicator;
+        RadBusyIndicator BusyIndicator21;
+        RadBusyIndicator LoadingImageBusyIndicator;
+        Label LoadingImageLabel;
+
+        private sealed partial class ca
+        {
+            internal object[] parentValues;
+        }
+
+        private sealed partial class cb
+        {
+            internal object[] parentValues;
         }
 
         /// <summary>
@@ -44,7 +55,7 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles
 
             var panelColor = Color.FromHex("#F5F5F5");
             var buttonColor = Color.FromHex("#DC7803");
-            var fontCairo = (string)Application.Current.Resources["FontCairo"];
+            var fontCairo = (string)(OnPlatform<string>)Application.Current.Resources["FontCairo"];
 
             // Tasks tab header
             var tasksHeader = new Grid();
@@ -137,8 +148,8 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles
                     BorderLocation = Location.None,
                     BorderWidth = 0
                 },
-                ItemTemplate = new DataTemplate(new TaskItemTemplate { root = this }.LoadDataTemplate),
-                ItemSwipeContentTemplate = new DataTemplate(new TaskSwipeTemplate { root = this }.LoadDataTemplate)
+                ItemTemplate = new DataTemplate(LoadDataTemplate),
+                ItemSwipeContentTemplate = new DataTemplate(new ca { parentValues = new object[] { this } }.LoadDataTemplate)
             };
             listView.SetBinding(RadListView.ItemsSourceProperty, "MyWorkListList");
             tasksListGrid.Children.Add(listView);
@@ -264,7 +275,7 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles
                     BorderLocation = Location.None,
                     BorderWidth = 0
                 },
-                ItemTemplate = new DataTemplate(new FileItemTemplate { root = this }.LoadDataTemplate)
+                ItemTemplate = new DataTemplate(new cb { parentValues = new object[] { this } }.LoadDataTemplate)
             };
             listView2.SetBinding(RadListView.ItemsSourceProperty, "FilesList");
             filesListGrid.Children.Add(listView2);
@@ -302,6 +313,13 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles
             };
             mainContent.Children.Add(tab);
 
+            // The named elements, as the XAML compiler registers them: the row templates find
+            // mainContent and BusyIndicator21 by name.
+            Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
+            foreach (var (name, element) in new (string, object)[] { ("mainContent", mainContent), ("tab", tab), ("listView", listView), ("listView2", listView2), ("BusyIndicator", BusyIndicator), ("BusyIndicator21", BusyIndicator21), ("LoadingImageBusyIndicator", LoadingImageBusyIndicator), ("LoadingImageLabel", LoadingImageLabel) })
+                names.RegisterName(name, element);
+
             Content = mainContent;
         }
 
@@ -320,99 +338,5 @@ namespace MELVILIN.Views.Teacher.TasksAndFiles
         async void ImagesslideImages_PositionChanged(object sender, EventArgs e)
 {
 }
-private async void addDoc_Click(object sender, EventArgs e)
-{
-            // This binding reads the user type from this view's own context, while the others read
-            // it from the main page's context; only the teacher check uses it.
-            var binding = new Binding
-            {
-                Path = "MasterVM.UserType",
-                Source = BindingContext,
-                Mode= BindingMode.OneWay
-			};
-
-            var usertypebinding = new Binding
-            {
-                Path = "MasterVM.UserType",
-                Source = Application.Current.MainPage.BindingContext,
-                Mode = BindingMode.OneWay
-            };
-
-			var StudentClassBinding = new Binding
-			{
-				Path = "MasterVM.FetchedStudent.StudentClass",
-				Source = Application.Current.MainPage.BindingContext,
-				Mode = BindingMode.OneWay
-			};
-
-			StudentClass studentClass;
-
-			// The student's class is read only when the main page context is one of these two view
-			// models; otherwise it stays null and the class-type test is skipped.
-			if (Application.Current.MainPage.BindingContext is StudentPageViewModel || Application.Current.MainPage.BindingContext is TasksAndFilesViewModel)
-			{
-				studentClass = (StudentClass)StudentClassBinding.GetSourceValue(StudentClassBinding?.Source, StudentClassBinding?.Path);
-			}
-			else
-			{
-				studentClass = null;
-			}
-
-
-
-
-			// A student may upload in any context; a lecturer only in a lecturer-student thread;
-			// an admin only in back office. The last clause is already covered by the first, since
-			// any student passes it.
-			if ((UserType)usertypebinding.GetSourceValue(usertypebinding?.Source, usertypebinding?.Path) == UserType.Student 
-                || 
-                ((UserType)usertypebinding.GetSourceValue(usertypebinding?.Source, usertypebinding?.Path) == UserType.Lecturer 
-                && (Application.Current.MainPage.BindingContext as TasksAndFilesViewModel).taskType == TaskType.LecturerStudentThread)
-				|| 
-				((UserType)usertypebinding.GetSourceValue(usertypebinding?.Source, usertypebinding?.Path) == UserType.Admin 
-				&& (Application.Current.MainPage.BindingContext as TasksAndFilesViewModel).taskType == TaskType.BackOffice)
-                ||
-                ((UserType)usertypebinding.GetSourceValue(usertypebinding?.Source, usertypebinding?.Path) == UserType.Student
-                && studentClass!=null && studentClass.StudentClassTypeId == 2))
-            {
-                var filePickResult = await CrossFilePicker.Current.PickFile();
-                if (filePickResult != null)
-                {
-                    // Integer division floors twice, so a file is refused only at 21 MB or more:
-                    // 20.9 MB gives 20 and passes, 21 MB gives 21 and shows the alert.
-                    if (filePickResult.DataArray.Length / 1024 / 1024 > 20)
-                        await Application.Current.MainPage.DisplayAlert("", AppResources.SelectedFileSizeExceedsLimit, AppResources.OK);
-                    else
-                        (Application.Current.MainPage.BindingContext as TasksAndFilesViewModel)
-                            ?.AddTasksAndFilesCommand.Execute(filePickResult.DataArray);
-                }
-            }
-            else if ((UserType)binding.GetSourceValue(binding?.Source, binding?.Path) == UserType.Teacher)
-            {
-                var filePickResult = await CrossFilePicker.Current.PickFile();
-                if (filePickResult != null)
-                {
-                    if (filePickResult.DataArray.Length / 1024 / 1024 >20)
-                        await Application.Current.MainPage.DisplayAlert("", AppResources.SelectedFileSizeExceedsLimit, AppResources.OK);
-                    else
-                        (Application.Current.MainPage.BindingContext as TasksAndFilesViewModel)
-                            ?.AddTasksAndFilesCommand.Execute(filePickResult.DataArray);
-                }
-            }
-            else if ((UserType)usertypebinding.GetSourceValue(usertypebinding?.Source, usertypebinding?.Path) == UserType.Lecturer)
-            {
-
-                var filePickResult = await CrossFilePicker.Current.PickFile();
-                if (filePickResult != null)
-                {
-                    if (filePickResult.DataArray.Length / 1024 / 1024 > 20)
-                        await Application.Current.MainPage.DisplayAlert("", AppResources.SelectedFileSizeExceedsLimit, AppResources.OK);
-                    else
-                        (Application.Current.MainPage.BindingContext as TasksAndFilesViewModel)
-                            ?.AddTasksAndFilesCommand.Execute(filePickResult.DataArray);
-                }
-
-            }
-        }
     }
 }

@@ -1,8 +1,6 @@
 using MELVILIN.InfraStructure;
 using MELVILIN.Models;
 using MELVILIN.Models.DTO;
-using MELVILIN.Repository;
-using MELVILIN.Resources;
 using MELVILIN.Services;
 using Plugin.Share;
 using Prism.Commands;

@@ -27,10 +27,6 @@ namespace MELVILIN.Views.Teacher.TeacherMaster
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeacherMasterPage : ContentPage
     {
-        public TeacherMasterPage()
-        {
-            InitializeComponent();
-        }
     }
 
     public class TeacherMasterPageViewModel : BindableBase
