@@ -1,5 +1,7 @@
-// Stand-in for FFImageLoading's CachedImage: a Xamarin.Forms Image (Source, Aspect, layout, gestures
-// are Image's own) with FFImageLoading's loading options kept as set. Nothing is downloaded or
+// Stand-in for FFImageLoading's CachedImage: a Xamarin.Forms Image (Source's C# property, Aspect,
+// layout, gestures are Image's own; SourceProperty, which XAML and bindings set, is its own, as in
+// FFImageLoading, and keeps the picture, address or file name as given) with FFImageLoading's
+// loading options kept as set. Nothing is downloaded or
 // decoded: with no phone to draw on, an image (present or missing) loads as nothing. Transformations
 // are kept, and those that are bindable get the image's BindingContext.
 using System.Collections.Generic;
@@ -24,6 +26,9 @@ namespace FFImageLoading.Forms
 
         public static readonly BindableProperty TransparencyEnabledProperty = BindableProperty.Create(
             nameof(TransparencyEnabled), typeof(bool), typeof(CachedImage), true);
+
+        public static new readonly BindableProperty SourceProperty = BindableProperty.Create(
+            nameof(Source), typeof(object), typeof(CachedImage), null);
 
         public bool DownsampleToViewSize { get => (bool)GetValue(DownsampleToViewSizeProperty); set => SetValue(DownsampleToViewSizeProperty, value); }
         public double DownsampleHeight { get => (double)GetValue(DownsampleHeightProperty); set => SetValue(DownsampleHeightProperty, value); }

@@ -95,7 +95,9 @@ namespace MELVILIN.Views.Teacher.Attendance
             }
         }
 
-        public ObservableCollection<ClassItem> ClassesList { get; set; }
+        private ObservableCollection<ClassItem> _ClassesList;
+
+        public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         /// <summary>
         /// Fills the student list once, from the per-user cache or, if nothing is cached and the
@@ -202,8 +204,6 @@ namespace MELVILIN.Views.Teacher.Attendance
                     }
                 }
 
-                // A new collection instance is assigned, but ClassesList raises no change
-                // notification, so bindings may keep showing the old collection.
                 ClassesList = new ObservableCollection<ClassItem>();
                 foreach (var item in ClassesStudentsData)
                 {

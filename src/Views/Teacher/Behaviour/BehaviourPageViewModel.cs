@@ -335,7 +335,8 @@ namespace MELVILIN.Views.Teacher.Behaviour
         }
 
         private IEnumerable<TeacherClass> ClassesData;
-        public ObservableCollection<ClassItem> ClassesList { get; set; }
+        private ObservableCollection<ClassItem> _ClassesList;
+        public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         /// <summary>
         /// This loads the student list once, guarded by IsBusy. The network is tried only when

@@ -111,7 +111,9 @@ namespace MELVILIN.Views.Teacher.Classes
             }
         }
 
-        public ObservableCollection<ClassItem> ClassesList { get; set; }
+        private ObservableCollection<ClassItem> _ClassesList;
+
+        public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         #region Load
         /// <summary>

@@ -22,7 +22,8 @@ namespace MELVILIN.Views.Teacher.Department
     /// </summary>
     public class DepartmentPageViewModel : TeacherViewModelBase
     {
-        public ObservableCollection<SchoolWall> SchoolWallList { get; set; }
+        private ObservableCollection<SchoolWall> _SchoolWallList;
+        public ObservableCollection<SchoolWall> SchoolWallList { get { return _SchoolWallList; } set { SetProperty(ref _SchoolWallList, value); } }
 
         private bool _IsWallRefreshing;
         public bool IsWallRefreshing
@@ -160,7 +161,9 @@ namespace MELVILIN.Views.Teacher.Department
             }
         }
 
-        public ObservableCollection<DepartmentItem> ClassesList { get; set; }
+        private ObservableCollection<DepartmentItem> _ClassesList;
+
+        public ObservableCollection<DepartmentItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         /// <summary>
         /// Loads the department list only while ClassesList is empty. It tries the per-user cache

@@ -171,7 +171,9 @@ public List<Min> MinutesList { get; set; }
             }
         }
 
-        public ObservableCollection<ClassItem> ClassesList { get; set; }
+        private ObservableCollection<ClassItem> _ClassesList;
+
+        public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         /// <summary>
         /// Loads the class list once per view model and does nothing while IsBusy is set. The cache

@@ -63,7 +63,9 @@ namespace MELVILIN.Views.Teacher.HomeWork
            
         }
     
-            public ObservableCollection<ClassItem> ClassesList { get; set; }
+            private ObservableCollection<ClassItem> _ClassesList;
+    
+            public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         public async Task LoadAllData()
         {
@@ -85,9 +87,6 @@ namespace MELVILIN.Views.Teacher.HomeWork
                         IEnumerable<TeacherClass> cacheItems = await cache.GetObject<IEnumerable<TeacherClass>>("TeacherClassesList");
                         if (cacheItems != null)
                         {
-                            // A new collection instance replaces the old one, and ClassesList
-                            // raises no change notification, so a view bound before this point
-                            // does not see the new instance.
                             ClassesList = new ObservableCollection<ClassItem>();
                             foreach (var item in cacheItems)
                             {

@@ -80,7 +80,8 @@ namespace MELVILIN.Views.Teacher.MyWorry
 
 
         private IEnumerable<WorryList> WorryListData;
-        public ObservableCollection<WorryList> WorryList { get; set; }
+        private ObservableCollection<WorryList> _WorryList;
+        public ObservableCollection<WorryList> WorryList { get { return _WorryList; } set { SetProperty(ref _WorryList, value); } }
         private async Task LoadData()
         {
             if (IsBusy==false)
@@ -98,8 +99,7 @@ namespace MELVILIN.Views.Teacher.MyWorry
                             WorryListData = await ss.GetWorryList();
 
                             // The property is replaced with a new collection instead of being
-                            // cleared, and the setter raises no change notification, so a bound
-                            // view keeps showing the collection it had before.
+                            // cleared; the setter tells the bound view.
                             WorryList = new ObservableCollection<WorryList>();
                             foreach (var item in WorryListData)
                             {

@@ -396,7 +396,7 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
             // The named elements, as the XAML compiler registers them: the wall rows find BusyIndicator3 by name.
             Xamarin.Forms.Internals.INameScope names = new Xamarin.Forms.Internals.NameScope();
             Xamarin.Forms.Internals.NameScope.SetNameScope(this, names);
-            foreach (var (name, element) in new (string, object)[] { ("mainContent", mainContent), ("tab", tab), ("BusyIndicator1", BusyIndicator1), ("pullToRefreshMoral", pullToRefreshMoral), ("listView1", listView1), ("BusyIndicator2", BusyIndicator2), ("pullToRefreshFiles", pullToRefreshFiles), ("listView21", listView21), ("BusyIndicator3", BusyIndicator3), ("pullToRefreshWall", pullToRefreshWall), ("listView3", listView3), ("BusyIndicator4", BusyIndicator4), ("pullToRefreshInfo", pullToRefreshInfo), ("btnSubMenu", btnSubMenu), ("lblTitle", lblTitle) })
+            foreach (var (name, element) in new (string, object)[] { ("mainContent", mainContent), ("tab", tab), ("BusyIndicator1", BusyIndicator1), ("pullToRefreshMoral", pullToRefreshMoral), ("listView1", listView1), ("BusyIndicator2", BusyIndicator2), ("pullToRefreshFiles", pullToRefreshFiles), ("listView21", listView21), ("BusyIndicator3", BusyIndicator3), ("pullToRefreshWall", pullToRefreshWall), ("listView3", listView3), ("BusyIndicator4", BusyIndicator4), ("pullToRefreshInfo", pullToRefreshInfo), ("btnSubMenu", btnSubMenu), ("lblTitle", lblTitle), ("AddToWallText", wallEditor) })
                 names.RegisterName(name, element);
 
             Content = rootGrid;

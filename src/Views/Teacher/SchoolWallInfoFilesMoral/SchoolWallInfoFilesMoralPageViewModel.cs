@@ -158,7 +158,7 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
                 // The document title reaches the service through the ClassName field of
                 // UserInfobj.
                 ss.UserInfobj.ClassName = docTitle;
-                IEnumerable<MyDocuments> SubjectDocumentsData = await ss.DeleteMyDocument();
+                IEnumerable<SchoolDocument> SubjectDocumentsData = await ss.DeleteSchoolDocuments();
 
                 SchoolDocumentList = new ObservableCollection<SchoolDocument>();
                 if (SubjectDocumentsData != null)
@@ -458,7 +458,9 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
             set { SetProperty(ref _schoolAbout, value); }
         }
 
-        public ObservableCollection<SchoolDocument> SchoolDocumentList { get; set; }
+        private ObservableCollection<SchoolDocument> _SchoolDocumentList;
+
+        public ObservableCollection<SchoolDocument> SchoolDocumentList { get { return _SchoolDocumentList; } set { SetProperty(ref _SchoolDocumentList, value); } }
 
         public ObservableCollection<MoralValues> MoralValueList { get; set; }
 

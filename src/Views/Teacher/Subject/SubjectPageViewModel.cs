@@ -89,7 +89,11 @@ namespace MELVILIN.Views.Teacher.Subject
 
 
 
-        public ObservableCollection<ClassItem> ClassesList { get; set; }
+        private ObservableCollection<ClassItem> _ClassesList;
+
+
+
+        public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
 
 

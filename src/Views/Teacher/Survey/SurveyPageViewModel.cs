@@ -251,7 +251,10 @@ namespace MELVILIN.Views.Teacher.Survey
         }
 
 
-        public ObservableCollection<NewSurveyItem> SurveyList { get; set; }
+        private ObservableCollection<NewSurveyItem> _SurveyList;
+
+
+        public ObservableCollection<NewSurveyItem> SurveyList { get { return _SurveyList; } set { SetProperty(ref _SurveyList, value); } }
 
         async System.Threading.Tasks.Task LoadData()
         {
@@ -277,9 +280,6 @@ namespace MELVILIN.Views.Teacher.Survey
                         ss.UserInfobj.UserType = MasterVM.studentSetting.userInfo.UserRole;
 
                         SurveyData = await ss.GetNewSurvey();
-                        // SurveyList has a plain auto-property, so replacing it raises no change
-                        // notification from this class; the view sees the new list only if
-                        // something else refreshes the binding.
                         SurveyList = new ObservableCollection<NewSurveyItem>();
                         foreach (NewSurveyItem item in SurveyData)
                         {

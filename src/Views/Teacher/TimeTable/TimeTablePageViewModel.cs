@@ -150,9 +150,6 @@ namespace MELVILIN.Views.Teacher.TimeTable
 
                 if (TimeTableData != null)
                 {
-                    // A new collection is assigned because this property raises no change itself;
-                    // the RaisePropertyChanged call below is what makes the view pick up the new
-                    // list.
                     TimeTableList = new ObservableCollection<TeacherTimeTable>();
                     foreach (var tt in TimeTableData)
                     {
@@ -175,12 +172,11 @@ namespace MELVILIN.Views.Teacher.TimeTable
                 }
 
 
-                // This sets IsThereData, while the loading path sets IsThereDataForTable, so the
-                // two flags are kept apart and each changes only on its own path.
+                // The same flag the loading path sets, which the view reads for the chosen day.
                 if (TimeTableList?.Count > 0)
-                    IsThereData = true;
+                    IsThereDataForTable = true;
                 else
-                    IsThereData = false;
+                    IsThereDataForTable = false;
 
 
                 RaisePropertyChanged("TimeTableList");
@@ -194,7 +190,10 @@ namespace MELVILIN.Views.Teacher.TimeTable
         #endregion
 
 
-        public ObservableCollection<TeacherTimeTable> TimeTableList { get; set; }
+        private ObservableCollection<TeacherTimeTable> _TimeTableList;
+
+
+        public ObservableCollection<TeacherTimeTable> TimeTableList { get { return _TimeTableList; } set { SetProperty(ref _TimeTableList, value); } }
         public ObservableCollection<MyTeacher> MyTeacherList { get; set; }
         public ObservableCollection<SubjectItem> StudentSubjectsList { get; set; }
 
