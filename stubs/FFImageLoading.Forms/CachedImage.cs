@@ -1,9 +1,9 @@
 // Stand-in for FFImageLoading's CachedImage: a Xamarin.Forms Image (Source's C# property, Aspect,
 // layout, gestures are Image's own; SourceProperty, which XAML and bindings set, is its own, as in
 // FFImageLoading, and keeps the picture, address or file name as given) with FFImageLoading's
-// loading options kept as set. Nothing is downloaded or
-// decoded: with no phone to draw on, an image (present or missing) loads as nothing. Transformations
-// are kept, and those that are bindable get the image's BindingContext.
+// loading options kept as set. Nothing is downloaded or decoded: with no phone to draw on, an image
+// (present or missing) loads as nothing. Transformations are kept, and those that are bindable get
+// the image's BindingContext.
 using System.Collections.Generic;
 using FFImageLoading.Work;
 using Xamarin.Forms;

@@ -96,7 +96,6 @@ namespace MELVILIN.Views.Teacher.Attendance
         }
 
         private ObservableCollection<ClassItem> _ClassesList;
-
         public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         /// <summary>

@@ -112,7 +112,6 @@ namespace MELVILIN.Views.Teacher.Classes
         }
 
         private ObservableCollection<ClassItem> _ClassesList;
-
         public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         #region Load

@@ -162,7 +162,6 @@ namespace MELVILIN.Views.Teacher.Department
         }
 
         private ObservableCollection<DepartmentItem> _ClassesList;
-
         public ObservableCollection<DepartmentItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         /// <summary>

@@ -172,7 +172,6 @@ public List<Min> MinutesList { get; set; }
         }
 
         private ObservableCollection<ClassItem> _ClassesList;
-
         public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         /// <summary>

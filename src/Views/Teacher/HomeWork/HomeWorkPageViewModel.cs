@@ -64,7 +64,6 @@ namespace MELVILIN.Views.Teacher.HomeWork
         }
     
             private ObservableCollection<ClassItem> _ClassesList;
-    
             public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         public async Task LoadAllData()

@@ -459,7 +459,6 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
         }
 
         private ObservableCollection<SchoolDocument> _SchoolDocumentList;
-
         public ObservableCollection<SchoolDocument> SchoolDocumentList { get { return _SchoolDocumentList; } set { SetProperty(ref _SchoolDocumentList, value); } }
 
         public ObservableCollection<MoralValues> MoralValueList { get; set; }

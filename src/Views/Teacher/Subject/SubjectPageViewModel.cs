@@ -90,9 +90,6 @@ namespace MELVILIN.Views.Teacher.Subject
 
 
         private ObservableCollection<ClassItem> _ClassesList;
-
-
-
         public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
 

@@ -252,8 +252,6 @@ namespace MELVILIN.Views.Teacher.Survey
 
 
         private ObservableCollection<NewSurveyItem> _SurveyList;
-
-
         public ObservableCollection<NewSurveyItem> SurveyList { get { return _SurveyList; } set { SetProperty(ref _SurveyList, value); } }
 
         async System.Threading.Tasks.Task LoadData()

@@ -191,8 +191,6 @@ namespace MELVILIN.Views.Teacher.TimeTable
 
 
         private ObservableCollection<TeacherTimeTable> _TimeTableList;
-
-
         public ObservableCollection<TeacherTimeTable> TimeTableList { get { return _TimeTableList; } set { SetProperty(ref _TimeTableList, value); } }
         public ObservableCollection<MyTeacher> MyTeacherList { get; set; }
         public ObservableCollection<SubjectItem> StudentSubjectsList { get; set; }
