@@ -1,12 +1,10 @@
 using MELVILIN.InfraStructure;
-using MELVILIN.InfraStructure.ModelsTraffic;
 using MELVILIN.InfraStructure.V2;
 using MELVILIN.Models;
 using MELVILIN.Models.Teacher;
 using MELVILIN.Services;
 using MELVILIN.Views.Teacher.Subject;
 using MELVILIN.Views.Teacher.TeacherMaster;
-using MELVILIN.Views.Teacher.TeacherMasterr;
 using Prism.Commands;
 using Prism.DryIoc;
 using Prism.Navigation;
@@ -337,7 +335,8 @@ namespace MELVILIN.Views.Teacher.Behaviour
         }
 
         private IEnumerable<TeacherClass> ClassesData;
-        public ObservableCollection<ClassItem> ClassesList { get; set; }
+        private ObservableCollection<ClassItem> _ClassesList;
+        public ObservableCollection<ClassItem> ClassesList { get { return _ClassesList; } set { SetProperty(ref _ClassesList, value); } }
 
         /// <summary>
         /// This loads the student list once, guarded by IsBusy. The network is tried only when
