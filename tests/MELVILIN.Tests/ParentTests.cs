@@ -38,7 +38,6 @@ namespace MELVILIN.Tests
         static ParentMasterPageViewModel Master => (ParentMasterPageViewModel)AppDriver.Current.BindingContext;
         static T Shown<T>() => (T)Phone.Run(() => Master.MainContentView.Content.BindingContext);
         static bool WentOutside(string what) { lock (Phone.OutsideLog) return Phone.OutsideLog.Any(x => x.Contains(what)); }
-        // The phone stand-in never marks a page as drawn, so DisplayAlert would wait for ever.
 
         [Fact]
         public void The_children_list_shows_both_children_and_picking_one_opens_its_home()
@@ -132,10 +131,12 @@ namespace MELVILIN.Tests
             LogIn("parent1", "p1-pass", child: 2);
             Menu("BehaviourReportPage");
             Shows("الالتزام بمواعيد الحضور | العلوم");
-            var before = AppDriver.Shown;
+            // The page without the master's unread count, which the polling timer may change meanwhile.
+            static string Page() => Phone.Run(() => Screen.Flatten(Master.MainContentView));
+            var before = Page();
 
             Refresh("pullToRefresh");
-            Assert.Equal(before, AppDriver.Shown);
+            Assert.Equal(before, Page());
         }
 
         [Fact]
