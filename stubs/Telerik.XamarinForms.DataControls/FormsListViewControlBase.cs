@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Telerik.XamarinForms.DataControls.ListView;
+using Headless;
 using Xamarin.Forms;
 
 namespace Telerik.XamarinForms.DataControls
@@ -53,6 +54,6 @@ namespace Telerik.XamarinForms.DataControls
 
         // A fresh selector makes BindableLayout build every row again with the current templates.
         protected void RebuildRows() =>
-            BindableLayout.SetItemTemplateSelector(this, new RowTemplateSelector(() => ItemTemplate, () => ItemTemplateSelector, () => SwipeTemplate));
+            BindableLayout.SetItemTemplateSelector(this, new RowTemplateSelector(item => (DataTemplate)ItemTemplateSelector ?? ItemTemplate, () => SwipeTemplate));
     }
 }

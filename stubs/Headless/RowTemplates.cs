@@ -1,14 +1,15 @@
-// Stand-in helper for Syncfusion's SfListView: turns the list's ItemTemplate (or, for the selected
-// item, SelectedItemTemplate) into row views for Xamarin.Forms' BindableLayout. A template that is a
-// DataTemplateSelector picks per item; a template whose root is a ViewCell yields the cell's View; a
-// missing template shows the item's text.
+// The phone stand-in's part of the list stand-ins (RadListView, SfListView): turns a list's
+// templates into row views for Xamarin.Forms' BindableLayout. A template that is a
+// DataTemplateSelector picks per item; a template whose root is a cell (ViewCell,
+// ListViewTemplateCell) yields the cell's View; a missing template shows the item's text. A list
+// with swipe content shows it under each item's view, as if swiped open.
 using System;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 
-namespace Syncfusion.ListView.XForms
+namespace Headless
 {
-    internal sealed class RowTemplateSelector : DataTemplateSelector
+    public sealed class RowTemplateSelector : DataTemplateSelector
     {
         static readonly DataTemplate TextRow = new DataTemplate(() =>
         {
@@ -18,11 +19,13 @@ namespace Syncfusion.ListView.XForms
         });
 
         readonly Func<object, DataTemplate> template;
+        readonly Func<DataTemplate> swipe;
         readonly ConditionalWeakTable<DataTemplate, DataTemplate> rows = new ConditionalWeakTable<DataTemplate, DataTemplate>();
 
-        public RowTemplateSelector(Func<object, DataTemplate> template)
+        public RowTemplateSelector(Func<object, DataTemplate> template, Func<DataTemplate> swipe = null)
         {
             this.template = template;
+            this.swipe = swipe;
         }
 
         protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
@@ -31,10 +34,16 @@ namespace Syncfusion.ListView.XForms
             while (chosen is DataTemplateSelector inner)
                 chosen = inner.SelectTemplate(item, container);
             if (chosen == null) return TextRow;
-            return rows.GetValue(chosen, t => new DataTemplate(() => RowView(t.CreateContent())));
+            return rows.GetValue(chosen, t => new DataTemplate(() => WithSwipe(RowView(t.CreateContent()))));
         }
 
-        static View RowView(object content)
+        View WithSwipe(View row)
+        {
+            var content = swipe?.Invoke();
+            return content == null ? row : new StackLayout { Spacing = 0, Children = { row, RowView(content.CreateContent()) } };
+        }
+
+        public static View RowView(object content)
         {
             switch (content)
             {
