@@ -168,6 +168,28 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task A_school_document_is_deleted_from_its_row()
+        {
+            var title = Unique("old-timetable");
+            LogIn();
+            using (var http = new System.Net.Http.HttpClient())
+            using (var form = new System.Net.Http.MultipartFormDataContent { { new System.Net.Http.StringContent("t"), "CivilID" }, { new System.Net.Http.ByteArrayContent(new byte[] { 1 }), "profile_pic", title + ".pdf" } })
+                (await http.PostAsync(Environment.GetEnvironmentVariable("MELVILIN_SERVER") + "/api/SchoolDetail/UploadSchoolDocument", form)).EnsureSuccessStatusCode();
+            Do("MenuSchoolWallInfoFilesMoralPage", "الملفات");
+            Shows(title);
+
+            // The row's delete area: the tappable view in the row apart from its title, which opens the file.
+            AppDriver.Do(() =>
+            {
+                var row = ((IRowList)Screen.FindList("listView21")).Rows.Cast<View>().First(r => Screen.Flatten(r).Contains(title));
+                var taps = Screen.Tappables();
+                Screen.Tap("#" + (taps.IndexOf(Screen.Visible(row).OfType<View>().First(v => taps.Contains(v) && !Screen.Flatten(v).Contains(title))) + 1));
+            });
+            Assert.DoesNotContain(title, AppDriver.Shown);
+            Assert.Contains("لائحة الانضباط المدرسي", AppDriver.Shown);
+        }
+
+        [Fact]
         public void A_post_goes_on_the_school_wall_and_its_author_deletes_it_and_a_pull_reloads_the_wall()
         {
             LogIn();

@@ -80,10 +80,10 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
                 {
                     NumberOfTapsRequired = 1
                 };
-                // Tapping column 0 runs DeleteSchoolWall with the row's ID. The tap sits on this
+                // Tapping column 0 runs DeleteSchoolDucoment with the row's Title. The tap sits on this
                 // stack and not on innerGrid, so it only fires inside the first 35-unit column.
-                deleteTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.DeleteSchoolWall", source: BusyIndicator1));
-                deleteTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("ID"));
+                deleteTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.DeleteSchoolDucoment", source: BusyIndicator1));
+                deleteTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("Title"));
                 openStack.GestureRecognizers.Add(deleteTap);
 
                 //Title Section

@@ -147,10 +147,10 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
             {
                 var ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
                 // The document title reaches the service through UserInfobj.ClassName.
-                // DeleteMyDocument takes no arguments and reads the title from there, and its
+                // DeleteSchoolDocuments takes no arguments and reads the title from there, and its
                 // result is the remaining document list.
                 ss.UserInfobj.ClassName = docTitle;
-                var SubjectDocumentsData = await ss.DeleteMyDocument();
+                var SubjectDocumentsData = await ss.DeleteSchoolDocuments();
                 // On a null result the document list is left empty, and IsThereDataForFiles is not
                 // updated here.
                 SchoolDocumentList = new ObservableCollection<SchoolDocument>();
@@ -404,7 +404,8 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
             }
         }
 
-        public ObservableCollection<SchoolDocument> SchoolDocumentList { get; set; }
+        private ObservableCollection<SchoolDocument> _SchoolDocumentList;
+        public ObservableCollection<SchoolDocument> SchoolDocumentList { get { return _SchoolDocumentList; } set { SetProperty(ref _SchoolDocumentList, value); } }
 
         public ObservableCollection<MoralValues> MoralValueList { get; set; }
         public bool IsThereDataForMoral
