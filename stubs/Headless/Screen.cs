@@ -132,12 +132,32 @@ namespace Headless
             if (e is IRowList || e is ListView)
             {
                 var rows = Children(e).ToList();
+                var group = GroupProperty(e);
+                object key = null;
                 for (int i = 0; i < rows.Count; i++)
+                {
+                    // A grouped list shows each group's key above its rows.
+                    var item = rows[i].BindingContext;
+                    var next = group == null ? null : item?.GetType().GetProperty(group)?.GetValue(item);
+                    if (group != null && (i == 0 || !Equals(next, key))) sb.Append(' ', depth * 2 + 2).Append('[').Append(next).Append("]\n");
+                    key = next;
                     sb.Append(' ', depth * 2 + 2).Append(i + 1).Append(". ").Append(Flatten(rows[i])).Append('\n');
+                }
                 return;
             }
             if (e is IRowList == false && IsPicker(e)) return;
             foreach (var child in Children(e)) Print(child, sb, line != null ? depth + 1 : depth);
+        }
+
+        /// <summary>The property a list groups its items by: its own group descriptors, or its data source's.</summary>
+        static string GroupProperty(Element list)
+        {
+            object Descriptors(object owner) => owner?.GetType().GetProperty("GroupDescriptors")?.GetValue(owner);
+            var descriptors = Descriptors(list)
+                ?? Descriptors(list.GetType().GetProperty("DataSource")?.GetValue(list))
+                ?? Descriptors(list.GetType().GetProperty("ItemsSource")?.GetValue(list));
+            var first = (descriptors as IEnumerable)?.Cast<object>().FirstOrDefault();
+            return first?.GetType().GetProperty("PropertyName")?.GetValue(first) as string;
         }
 
         static bool IsPicker(Element e) => e is Picker || e is DatePicker;

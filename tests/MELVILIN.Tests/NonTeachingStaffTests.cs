@@ -176,6 +176,7 @@ namespace MELVILIN.Tests
             using (var form = new System.Net.Http.MultipartFormDataContent { { new System.Net.Http.StringContent("t"), "CivilID" }, { new System.Net.Http.ByteArrayContent(new byte[] { 1 }), "profile_pic", title + ".pdf" } })
                 (await http.PostAsync(Environment.GetEnvironmentVariable("MELVILIN_SERVER") + "/api/SchoolDetail/UploadSchoolDocument", form)).EnsureSuccessStatusCode();
             Do("MenuSchoolWallInfoFilesMoralPage", "الملفات");
+            AppDriver.Do(() => Screen.Refresh("pullToRefreshFiles")); // the page shows what it cached first
             Shows(title);
 
             // The row's delete area: the tappable view in the row apart from its title, which opens the file.
