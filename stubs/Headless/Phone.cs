@@ -59,13 +59,8 @@ namespace Headless
         }
 
         public static bool Quit { get; private set; }
-        public static event Action QuitRequested;
 
-        public static void RequestQuit()
-        {
-            Quit = true;
-            QuitRequested?.Invoke();
-        }
+        public static void RequestQuit() => Quit = true;
 
         /// <summary>Installs the platform services once; later calls do nothing.</summary>
         public static void Start()
@@ -130,8 +125,6 @@ namespace Headless
 
         /// <summary>Lets queued UI work and the app's requests run until all is quiet or the time is up.</summary>
         public static void Settle(int milliseconds = 10000) => ui?.Settle(milliseconds);
-
-        internal static UiThread Ui => ui;
     }
 
     sealed class UiThread : SynchronizationContext

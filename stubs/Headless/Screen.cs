@@ -145,7 +145,7 @@ namespace Headless
                 }
                 return;
             }
-            if (e is IRowList == false && IsPicker(e)) return;
+            if (e is Picker || e is DatePicker) return;  // their choices are on their own line
             foreach (var child in Children(e)) Print(child, sb, line != null ? depth + 1 : depth);
         }
 
@@ -159,8 +159,6 @@ namespace Headless
             var first = (descriptors as IEnumerable)?.Cast<object>().FirstOrDefault();
             return first?.GetType().GetProperty("PropertyName")?.GetValue(first) as string;
         }
-
-        static bool IsPicker(Element e) => e is Picker || e is DatePicker;
 
         static string Describe(Element e)
         {

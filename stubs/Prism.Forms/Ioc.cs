@@ -1,5 +1,5 @@
 // Stand-in for Prism's container abstraction (IContainerRegistry / IContainerProvider) with a
-// small container: registered instances and types, pages registered for navigation by name,
+// small container: registered instances, pages registered for navigation by name,
 // and classes built through their public constructor from what is registered.
 using System;
 using System.Collections.Generic;
@@ -22,7 +22,6 @@ namespace Prism.Ioc
     public interface IContainerRegistry
     {
         IContainerRegistry RegisterInstance(Type type, object instance);
-        IContainerRegistry Register(Type from, Type to);
         IContainerRegistry RegisterForNavigation(Type view, Type viewModel, string name);
     }
 
@@ -33,13 +32,8 @@ namespace Prism.Ioc
 
     public static class ContainerExtensions
     {
-        public static IContainerRegistry RegisterInstance<T>(this IContainerRegistry registry, T instance) => registry.RegisterInstance(typeof(T), instance);
-        public static IContainerRegistry Register<TFrom, TTo>(this IContainerRegistry registry) where TTo : TFrom => registry.Register(typeof(TFrom), typeof(TTo));
-        public static IContainerRegistry RegisterForNavigation<TView>(this IContainerRegistry registry, string name = null) where TView : Page
-            => registry.RegisterForNavigation(typeof(TView), null, name ?? typeof(TView).Name);
         public static IContainerRegistry RegisterForNavigation<TView, TViewModel>(this IContainerRegistry registry, string name = null) where TView : Page
             => registry.RegisterForNavigation(typeof(TView), typeof(TViewModel), name ?? typeof(TView).Name);
-        public static T Resolve<T>(this IContainerProvider provider) => (T)provider.Resolve(typeof(T));
     }
 
     public static class ContainerLocator
@@ -50,11 +44,9 @@ namespace Prism.Ioc
     public class PrismContainer : IContainerRegistry, IContainerProvider
     {
         readonly Dictionary<Type, object> instances = new Dictionary<Type, object>();
-        readonly Dictionary<Type, Type> mappings = new Dictionary<Type, Type>();
         internal readonly Dictionary<string, Type> Pages = new Dictionary<string, Type>();
 
         public IContainerRegistry RegisterInstance(Type type, object instance) { instances[type] = instance; return this; }
-        public IContainerRegistry Register(Type from, Type to) { mappings[from] = to; return this; }
 
         public IContainerRegistry RegisterForNavigation(Type view, Type viewModel, string name)
         {
@@ -79,7 +71,6 @@ namespace Prism.Ioc
             missing = null;
             if (overrides.TryGetValue(type, out result)) return true;
             if (instances.TryGetValue(type, out result)) return true;
-            if (mappings.TryGetValue(type, out var mapped)) type = mapped;
             result = null;
             if (type.IsAbstract || type.IsInterface) { missing = type.FullName; return false; }
             foreach (var ctor in type.GetConstructors().OrderByDescending(c => c.GetParameters().Length))
@@ -88,7 +79,6 @@ namespace Prism.Ioc
                 foreach (var p in ctor.GetParameters())
                 {
                     if (overrides.TryGetValue(p.ParameterType, out var o) || instances.TryGetValue(p.ParameterType, out o)) args.Add(o);
-                    else if (mappings.ContainsKey(p.ParameterType) && TryResolve(p.ParameterType, overrides, out o, out _)) args.Add(o);
                     else if (p.HasDefaultValue) args.Add(p.DefaultValue);
                     else { missing = p.ParameterType.FullName; args = null; break; }
                 }
