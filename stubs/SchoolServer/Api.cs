@@ -519,12 +519,12 @@ internal static partial class Api
         } };
     }
 
-    /// <summary>RSS 2.0; each description is "&lt;img src='URL'/&gt;&lt;br/&gt;text" as the home pages split it (items without a picture have no image part).</summary>
+    /// <summary>RSS 2.0; each link is the item's article address as seeded; each description is "&lt;img src='URL'/&gt;&lt;br/&gt;text" as the home pages split it (items without a picture have no image part).</summary>
     public static string Rss(Store s, string baseUrl)
     {
-        var items = s.D.News.OrderByDescending(n => Store.Date(n.Date)).Select((n, i) => new XElement("item",
+        var items = s.D.News.OrderByDescending(n => Store.Date(n.Date)).Select(n => new XElement("item",
             new XElement("title", n.Title),
-            new XElement("link", baseUrl + "/rss/education/" + (i + 1)),
+            new XElement("link", n.Link),
             new XElement("description", new XCData(string.IsNullOrEmpty(n.Image) ? n.Text : "<img src='" + baseUrl + "/" + n.Image.TrimStart('/') + "'/><br/>" + n.Text)),
             new XElement("pubDate", Store.Date(n.Date).ToString("r", CultureInfo.InvariantCulture))));
         var doc = new XDocument(new XDeclaration("1.0", "utf-8", null), new XElement("rss", new XAttribute("version", "2.0"),

@@ -57,7 +57,7 @@ internal class WorryCategoryRec { public string id, TitleAr, TitleEn; }
 internal class WorryRec { public string ID, CivilID, Category, Title, Body, Date, Answer; }
 internal class Submission { public string CivilID, Date, Score, Comment; }
 internal class AssignmentRec { public string ID, Class, Subject, Teacher, Title, File, Due; public List<Submission> Submissions = new(); }
-internal class NewsRec { public string Title, Text, Image, Date; }
+internal class NewsRec { public string Title, Text, Image, Date, Link; }
 
 internal class Seed
 {

@@ -57,15 +57,21 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void A_news_link_opens_only_when_long_and_is_cut_after_2018()
+        public void On_every_roles_home_a_news_cards_details_open_its_link_cut_after_2018_and_a_short_link_opens_nothing()
         {
-            Student();
-            var home = Vm<HomePageViewModel>();
+            foreach (var (role, user, password) in new[] { ("ParentButton", "parent1", "p1-pass"), ("TeacherButton", "teacher1", "t1-pass"),
+                ("SchoolMgmtButton", "principal", "m1-pass"), ("NonTeachingStaffButton", "staff1", "n1-pass"), ("StudentButton", "student1", "s1-pass") })
+            {
+                AppDriver.LogIn(role, user, password);
+                if (role == "ParentButton") AppDriver.Do(() => Screen.Row("listViewChilds", 1));
+                lock (Phone.OutsideLog) Phone.OutsideLog.Clear();
+                AppDriver.Do(() => Screen.Row("listView3", 2));
+                AppDriver.Do(() => Screen.Tap("التفاصيل"));
+                Assert.Equal("open http://www.alanba.com.kw/ar/kuwait-news/education/800265/12-02-2018", Outside());
+            }
             lock (Phone.OutsideLog) Phone.OutsideLog.Clear();
-            AppDriver.Do(() => home.OpenExternalLinkCmd.Execute("http://127.0.0.1/rss/education/1"));
+            AppDriver.Do(() => Vm<HomePageViewModel>().OpenExternalLinkCmd.Execute("http://127.0.0.1/rss/education/1"));
             Assert.Equal("", Outside());
-            AppDriver.Do(() => home.OpenExternalLinkCmd.Execute("http://www.alanba.com.kw/ar/kuwait-news/education/2018/12/01/a-long-article-name"));
-            Assert.Equal("open http://www.alanba.com.kw/ar/kuwait-news/education/2018", Outside());
         }
 
         [Fact]
