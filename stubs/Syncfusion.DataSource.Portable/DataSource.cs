@@ -1,12 +1,14 @@
 // Stand-in for Syncfusion's DataSource (namespace Syncfusion.DataSource): wraps a list's items
-// (Source) and shows them as DisplayItems, in order. GroupDescriptors are kept as set; items are not
-// grouped. It is itself an enumerable of its DisplayItems that reports changes of the source, so it
-// can be handed to a list as ItemsSource.
+// (Source) and shows them as DisplayItems: in the source's order, or, with GroupDescriptors, grouped by
+// the first descriptor's property (each key once with its items under it, keys in the order they
+// first come). It is itself an enumerable of its DisplayItems that reports changes of the source and
+// of the descriptors, so it can be handed to a list as ItemsSource.
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 using Xamarin.Forms;
 
 namespace Syncfusion.DataSource
@@ -18,13 +20,14 @@ namespace Syncfusion.DataSource
         public DataSource()
         {
             GroupDescriptors = new ObservableCollection<GroupDescriptor>();
+            GroupDescriptors.CollectionChanged += (s, e) => OnSourceChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
         public ObservableCollection<GroupDescriptor> GroupDescriptors { get; }
 
         public bool AutoRefresh { get; set; }
 
-        /// <summary>The items shown, in the source's order.</summary>
+        /// <summary>The items shown: in the source's order, or grouped by the first group descriptor's property.</summary>
         public IList DisplayItems
         {
             get
@@ -32,7 +35,9 @@ namespace Syncfusion.DataSource
                 var items = new List<object>();
                 if (source != null)
                     foreach (var item in source) items.Add(item);
-                return items;
+                var property = GroupDescriptors.FirstOrDefault()?.PropertyName;
+                if (property == null) return items;
+                return items.GroupBy(item => item?.GetType().GetProperty(property)?.GetValue(item)).SelectMany(group => group).ToList();
             }
         }
 
@@ -57,14 +62,15 @@ namespace Syncfusion.DataSource
 
         public IEnumerator GetEnumerator() => DisplayItems.GetEnumerator();
 
+        // Grouped, a change of the source can move rows anywhere: the whole list is shown again.
         void OnSourceChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(DisplayItems)));
-            CollectionChanged?.Invoke(this, e);
+            CollectionChanged?.Invoke(this, GroupDescriptors.Count > 0 ? new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset) : e);
         }
     }
 
-    /// <summary>Stand-in for Syncfusion's GroupDescriptor: the property items are grouped by (kept only).</summary>
+    /// <summary>Stand-in for Syncfusion's GroupDescriptor: the property items are grouped by (DisplayContentTemplate kept only).</summary>
     public class GroupDescriptor
     {
         public string PropertyName { get; set; }

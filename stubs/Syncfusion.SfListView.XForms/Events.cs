@@ -56,7 +56,7 @@ namespace Syncfusion.ListView.XForms
     {
     }
 
-    /// <summary>Only named as a handler's parameter type by the app; never raised here (no groups on screen).</summary>
+    /// <summary>Only named as a handler's parameter type by the app; never raised here (groups don't expand or collapse).</summary>
     public class GroupExpandCollapseChangingEventArgs : EventArgs
     {
     }

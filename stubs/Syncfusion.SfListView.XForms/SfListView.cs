@@ -1,11 +1,12 @@
 // Stand-in for Syncfusion's SfListView (namespace Syncfusion.ListView.XForms): a StackLayout whose
-// rows come from ItemsSource through Xamarin.Forms' BindableLayout, one row per item made from
-// ItemTemplate (SelectedItemTemplate for the selected item); an ObservableCollection's changes add
-// and remove rows. DataSource wraps the same items (DisplayItems). The phone stand-in taps a row
-// through Headless.IRowList: unless SelectionMode is None the item becomes SelectedItem
+// rows come from ItemsSource through DataSource (its DisplayItems, grouped by its group descriptors)
+// and Xamarin.Forms' BindableLayout, one row per item made from ItemTemplate (SelectedItemTemplate
+// for the selected item); an ObservableCollection's changes add and remove rows. The phone stand-in
+// taps a row through Headless.IRowList: unless SelectionMode is None the item becomes SelectedItem
 // (SelectionChanged), then ItemTapped is raised with the item and TapCommand runs. QueryItemSize is
 // raised for each row made and on ForceUpdateItemSize; Loaded once the page that holds the list has
-// been built. Group headers, the header, load-more and scrolling are kept as set but not drawn.
+// been built. Group header templates, the header, load-more and scrolling are kept as set but not
+// drawn (the phone's screen prints each group's key above its rows).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -146,7 +147,7 @@ namespace Syncfusion.ListView.XForms
         /// <summary>A tap on row <paramref name="index"/>, as the user's finger would make it.</summary>
         public void TapRow(int index)
         {
-            var items = ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+            var items = ((IEnumerable)DataSource ?? ItemsSource)?.Cast<object>().ToList() ?? new List<object>();
             if (index < 0 || index >= items.Count)
                 throw new ArgumentOutOfRangeException(nameof(index), $"the list has {items.Count} rows");
             var item = items[index];
@@ -174,7 +175,7 @@ namespace Syncfusion.ListView.XForms
             for (var i = Math.Max(0, index); i < rows.Count; i++) QueryRowSize(rows[i]);
         }
 
-        /// <summary>Groups are not shown, so there is nothing to collapse.</summary>
+        /// <summary>Groups always show expanded here, so there is nothing to collapse.</summary>
         public void CollapseAll()
         {
         }
@@ -214,13 +215,17 @@ namespace Syncfusion.ListView.XForms
         void OnItemsSourceChanged(IEnumerable items)
         {
             DataSource.Source = items;
-            BindableLayout.SetItemsSource(this, items);
+            ShowRows();
         }
 
         void OnDataSourceChanged()
         {
             if (DataSource != null) DataSource.Source = ItemsSource;
+            ShowRows();
         }
+
+        // The rows are the data source's display items (the items as given when there is no data source).
+        void ShowRows() => BindableLayout.SetItemsSource(this, (IEnumerable)DataSource ?? ItemsSource);
 
         void OnSelectedItemChanged(object oldItem, object newItem)
         {

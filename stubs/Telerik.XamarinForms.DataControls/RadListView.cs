@@ -1,14 +1,18 @@
 // Stand-in for Telerik UI for Xamarin's RadListView: a list whose rows come from ItemsSource and the
-// item template (see FormsListViewControlBase). The phone stand-in taps a row through
+// item template (see FormsListViewControlBase); with GroupDescriptors the rows are grouped by the
+// first descriptor's property (each key once with its items under it, keys in the order they first
+// come) and made again when the items change. The phone stand-in taps a row through
 // Headless.IRowList (ItemTapped, ItemTapCommand and, unless SelectionMode is None, the selection:
 // SelectedItem, SelectionChanged, ItemSelected, SelectedItemChangedCommand) and pulls it to refresh
 // through Headless.IRefreshable (IsPullToRefreshActive set, PullToRefreshCommand run). With swipe
-// enabled, each row shows its swipe content under the item, as if swiped open. Group headers, the
-// header and the layout definition are kept as set but not drawn.
+// enabled, each row shows its swipe content under the item, as if swiped open. Group header
+// templates, the header and the layout definition are kept as set but not drawn (the phone's screen
+// prints each group's key above its rows).
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Windows.Input;
 using Headless;
 using Telerik.XamarinForms.DataControls.ListView;
@@ -21,7 +25,7 @@ namespace Telerik.XamarinForms.DataControls
     {
         public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(
             nameof(ItemsSource), typeof(IEnumerable), typeof(RadListView), null,
-            propertyChanged: (b, o, n) => ((RadListView)b).SetRowsSource((IEnumerable)n));
+            propertyChanged: (b, o, n) => ((RadListView)b).OnItemsSourceChanged((IEnumerable)o, (IEnumerable)n));
 
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(
             nameof(SelectedItem), typeof(object), typeof(RadListView), null, BindingMode.TwoWay,
@@ -86,6 +90,7 @@ namespace Telerik.XamarinForms.DataControls
         public RadListView()
         {
             GroupDescriptors = new ObservableCollection<PropertyGroupDescriptor>();
+            GroupDescriptors.CollectionChanged += (s, e) => ShowRows();
         }
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
@@ -120,7 +125,7 @@ namespace Telerik.XamarinForms.DataControls
         /// <summary>A tap on row <paramref name="index"/>, as the user's finger would make it.</summary>
         public void TapRow(int index)
         {
-            var item = ItemAt(ItemsSource, index);
+            var item = ItemAt(BindableLayout.GetItemsSource(this), index);
             ItemTapped?.Invoke(this, new ItemTapEventArgs(item));
             if (SelectionMode != SelectionMode.None && ItemSelectionMode != SelectionMode.None)
                 SelectedItem = item;
@@ -132,6 +137,26 @@ namespace Telerik.XamarinForms.DataControls
         {
             IsPullToRefreshActive = true;
             Run(PullToRefreshCommand, null);
+        }
+
+        void OnItemsSourceChanged(IEnumerable oldItems, IEnumerable newItems)
+        {
+            if (oldItems is INotifyCollectionChanged oldSource) oldSource.CollectionChanged -= OnItemsChanged;
+            if (newItems is INotifyCollectionChanged newSource) newSource.CollectionChanged += OnItemsChanged;
+            ShowRows();
+        }
+
+        // Ungrouped, the rows follow the items' own changes; grouped, they are made again.
+        void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (GroupDescriptors.Count > 0) ShowRows();
+        }
+
+        void ShowRows()
+        {
+            var property = GroupDescriptors.FirstOrDefault()?.PropertyName;
+            SetRowsSource(property == null || ItemsSource == null ? ItemsSource
+                : ItemsSource.Cast<object>().GroupBy(item => item?.GetType().GetProperty(property)?.GetValue(item)).SelectMany(group => group).ToList());
         }
 
         void OnSelectedItemChanged(object oldItem, object newItem)
@@ -151,8 +176,8 @@ namespace Telerik.XamarinForms.DataControls
         int IndexOf(object item)
         {
             var index = 0;
-            if (item != null && ItemsSource != null)
-                foreach (var each in ItemsSource)
+            if (item != null && BindableLayout.GetItemsSource(this) is IEnumerable rows)
+                foreach (var each in rows)
                 {
                     if (Equals(each, item)) return index;
                     index++;

@@ -153,6 +153,18 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
+        public void Attendance_shows_each_class_once_with_its_students_also_after_the_behaviour_page()
+        {
+            LogIn();
+            Tap("MenuBehaviourPage"); // caches the students sorted by name
+            Tap("MenuAttendancePage");
+            Assert.Matches(@"\[العاشر - 1\]\n\s+1\. .*أحمد خالد محمد الصالح\n\s+2\. .*فهد ناصر فهد العتيبي\n\s+\[العاشر - 2\]\n\s+3\. ", Shown);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(Shown, @"\[العاشر - 1\]"));
+            Do(() => Screen.Row("listView6", 2));
+            Assert.Contains("فهد ناصر فهد العتيبي -  الغياب", Shown);
+        }
+
+        [Fact]
         public async System.Threading.Tasks.Task Behaviour_shows_a_students_evaluations_and_adds_one_that_notifies_the_student()
         {
             LogIn();
