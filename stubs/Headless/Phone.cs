@@ -25,6 +25,9 @@ namespace Headless
     {
         IList Rows { get; }
         void TapRow(int index);
+
+        /// <summary>A view shown above the rows, not numbered with them (a list's header), or null.</summary>
+        View Header => null;
     }
 
     /// <summary>A control the user can pull to refresh (`refresh LIST`).</summary>

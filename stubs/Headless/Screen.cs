@@ -69,7 +69,7 @@ namespace Headless
 
         static IEnumerable<Element> Children(Element e)
         {
-            if (e is IRowList) return ((Element)e).LogicalChildren.Where(c => c is View);
+            if (e is IRowList rowList) return new Element[] { rowList.Header }.Where(h => h != null).Concat(e.LogicalChildren.Where(c => c is View));
             if (e is ListView list) return list.TemplatedItems.OfType<ViewCell>().Select(c => c.View).Where(c => c != null);
             if (e is ContentPage page) return page.Content == null ? new Element[0] : new Element[] { page.Content };
             if (e is ContentView cv) return cv.Content == null ? new Element[0] : new Element[] { cv.Content };
@@ -131,7 +131,10 @@ namespace Headless
             if (line != null) sb.Append(' ', depth * 2).Append(line).Append('\n');
             if (e is IRowList || e is ListView)
             {
-                var rows = Children(e).ToList();
+                // A list's header shows above its rows, not numbered.
+                var header = (e as IRowList)?.Header;
+                if (header != null) Print(header, sb, depth + 1);
+                var rows = Children(e).Where(r => r != header).ToList();
                 var group = GroupProperty(e);
                 object key = null;
                 for (int i = 0; i < rows.Count; i++)

@@ -1,12 +1,13 @@
 // Stand-in for Syncfusion's SfListView (namespace Syncfusion.ListView.XForms): a StackLayout whose
 // rows come from ItemsSource through DataSource (its DisplayItems, grouped by its group descriptors)
 // and Xamarin.Forms' BindableLayout, one row per item made from ItemTemplate (SelectedItemTemplate
-// for the selected item); an ObservableCollection's changes add and remove rows. The phone stand-in
-// taps a row through Headless.IRowList: unless SelectionMode is None the item becomes SelectedItem
-// (SelectionChanged), then ItemTapped is raised with the item and TapCommand runs. QueryItemSize is
-// raised for each row made and on ForceUpdateItemSize; Loaded once the page that holds the list has
-// been built. Group header templates, the header, load-more and scrolling are kept as set but not
-// drawn (the phone's screen prints each group's key above its rows).
+// for the selected item); an ObservableCollection's changes add and remove rows. The header made
+// from HeaderTemplate, with the list's binding context, shows above the rows (Headless.IRowList.Header).
+// The phone stand-in taps a row through Headless.IRowList: unless SelectionMode is None the item
+// becomes SelectedItem (SelectionChanged), then ItemTapped is raised with the item and TapCommand
+// runs. QueryItemSize is raised for each row made and on ForceUpdateItemSize; Loaded once the page
+// that holds the list has been built. Group header templates, load-more and scrolling are kept as
+// set but not drawn (the phone's screen prints each group's key above its rows).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,7 +41,8 @@ namespace Syncfusion.ListView.XForms
             nameof(GroupHeaderTemplate), typeof(DataTemplate), typeof(SfListView), null);
 
         public static readonly BindableProperty HeaderTemplateProperty = BindableProperty.Create(
-            nameof(HeaderTemplate), typeof(DataTemplate), typeof(SfListView), null);
+            nameof(HeaderTemplate), typeof(DataTemplate), typeof(SfListView), null,
+            propertyChanged: (b, o, n) => ((SfListView)b).OnHeaderTemplateChanged((DataTemplate)n));
 
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(
             nameof(SelectedItem), typeof(object), typeof(SfListView), null, BindingMode.TwoWay,
@@ -144,6 +146,9 @@ namespace Syncfusion.ListView.XForms
         /// <summary>The row views on screen, in the order of the items.</summary>
         public IList Rows => new List<View>(Children);
 
+        /// <summary>The header drawn from HeaderTemplate, or null.</summary>
+        public View Header { get; private set; }
+
         /// <summary>A tap on row <paramref name="index"/>, as the user's finger would make it.</summary>
         public void TapRow(int index)
         {
@@ -210,6 +215,19 @@ namespace Syncfusion.ListView.XForms
             var args = new QueryItemSizeEventArgs { Index = Children.IndexOf(row), ItemData = row.BindingContext, ItemSize = ItemSize };
             handler(this, args);
             if (args.Handled) row.HeightRequest = args.ItemSize;
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (Header != null) SetInheritedBindingContext(Header, BindingContext);
+        }
+
+        void OnHeaderTemplateChanged(DataTemplate template)
+        {
+            if (Header != null) Header.Parent = null;
+            Header = template == null ? null : RowTemplateSelector.RowView(template.CreateContent());
+            if (Header != null) Header.Parent = this; // takes the list's binding context
         }
 
         void OnItemsSourceChanged(IEnumerable items)

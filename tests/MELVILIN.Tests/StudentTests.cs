@@ -238,14 +238,7 @@ namespace MELVILIN.Tests
         {
             Student();
             Menu("MenuPersonalInfoPage");
-            Assert.Contains("خالد محمد الصالح | : | 96550000101", AppDriver.Shown);
-            var header = Phone.Run(() =>
-            {
-                var view = (View)((Syncfusion.ListView.XForms.SfListView)Content.FindByName("listView")).HeaderTemplate.CreateContent();
-                view.BindingContext = Content.BindingContext; // the stand-in list keeps its header undrawn
-                return Screen.Flatten(view);
-            });
-            Assert.Contains("الاسم : " + Master.studentSetting.stdDetails.Name + " | الرقم المدني : 310010100011", header);
+            Assert.Matches(@"list listView:\n(.*\n)*\s+الاسم : أحمد خالد محمد الصالح\n\s+الرقم المدني : 310010100011\n(.*\n)*\s+1\. خالد محمد الصالح \| : \| 96550000101", AppDriver.Shown);
             AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
             Assert.Single(Vm<PersonalInfoPageViewModel>().ParentInfoList);
 
