@@ -131,7 +131,7 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Back_closes_the_add_panels_first_then_asks_before_leaving_the_app()
+        public void Back_closes_the_add_panels_first_then_asks_No_stays_Yes_leaves_the_app()
         {
             LogIn();
             Do("القسم", "اضافة");
@@ -144,6 +144,11 @@ namespace MELVILIN.Tests
             Assert.DoesNotContain("اضافة - حائط المدرسة", AppDriver.Shown);
             Assert.Contains("الحائط", AppDriver.Shown);
 
+            AppDriver.Do(Screen.Back);
+            Shows("الوزارة");
+            AppDriver.Do(Screen.Back);
+            Assert.Contains("[alert !: هل انت متاكد من الخروج?] [Yes] [No]", AppDriver.Shown);
+            Do("No", "MenuMyWorryPage");
             AppDriver.Do(Screen.Back);
             Shows("الوزارة");
             AppDriver.Do(Screen.Back);

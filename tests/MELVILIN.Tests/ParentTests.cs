@@ -321,7 +321,7 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Back_returns_to_the_previous_page_and_on_home_asks_before_closing_the_app()
+        public void Back_returns_to_the_previous_page_and_on_home_asks_No_stays_Yes_closes_the_app()
         {
             LogIn("parent2", "p2-pass");
             Menu("ExamPage");
@@ -329,6 +329,12 @@ namespace MELVILIN.Tests
             AppDriver.Do(Screen.Back);
             Shows("إعلانات الوزارة");
 
+            AppDriver.Do(Screen.Back);
+            Assert.Contains("هل انت متاكد من الخروج?", AppDriver.Shown);
+            Tap("No");
+            Menu("CertificatePage");
+            AppDriver.Do(Screen.Back);
+            Shows("إعلانات الوزارة");
             AppDriver.Do(Screen.Back);
             Assert.Contains("هل انت متاكد من الخروج?", AppDriver.Shown);
             Tap("Yes");

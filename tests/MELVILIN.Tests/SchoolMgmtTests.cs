@@ -109,7 +109,7 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Back_leaves_a_section_for_the_one_before_and_on_home_asks_before_closing_the_app()
+        public void Back_leaves_a_section_for_the_one_before_and_on_home_asks_No_stays_Yes_closes_the_app()
         {
             LogIn("vice", "m2-pass");
             Open("PersonalInfoPage");
@@ -119,6 +119,12 @@ namespace MELVILIN.Tests
             AppDriver.Do(() => Screen.Back());
             Assert.IsType<HomePage>(Content);
 
+            AppDriver.Do(() => Screen.Back());
+            Assert.Equal("هل انت متاكد من الخروج?", Alert);
+            AppDriver.Do(() => Screen.Tap("No"));
+            Open("ClassesPage");
+            AppDriver.Do(() => Screen.Back());
+            Assert.IsType<HomePage>(Content);
             AppDriver.Do(() => Screen.Back());
             Assert.Equal("هل انت متاكد من الخروج?", Alert);
             AppDriver.Do(() => Screen.Tap("Yes"));

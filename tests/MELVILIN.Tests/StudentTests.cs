@@ -335,9 +335,15 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Back_on_the_home_page_asks_and_closes_the_app()
+        public void Back_on_the_home_page_asks_No_stays_and_Yes_closes_the_app()
         {
             Student();
+            AppDriver.Do(() => Screen.Back());
+            Assert.Contains("هل انت متاكد من الخروج?", AppDriver.Shown);
+            AppDriver.Do(() => Screen.Tap("No"));
+            Menu("الشهادة");
+            AppDriver.Do(() => Screen.Back());
+            Assert.IsType<HomePage>(Content);
             AppDriver.Do(() => Screen.Back());
             Assert.Contains("هل انت متاكد من الخروج?", AppDriver.Shown);
             Assert.False(AppDriver.Closed);

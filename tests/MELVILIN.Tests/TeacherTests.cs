@@ -74,7 +74,7 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Back_closes_an_open_panel_first_and_on_home_asks_before_leaving()
+        public void Back_closes_an_open_panel_first_and_on_home_asks_No_stays_Yes_leaves()
         {
             LogIn();
             Tap("MenuClassesPage");
@@ -84,6 +84,13 @@ namespace MELVILIN.Tests
             Assert.False(Vm<MELVILIN.Views.Teacher.Classes.ClassesPageViewModel>().IsDetailsVisible);
 
             Tap("MenuMainPage");
+            Do(Screen.Back);
+            Assert.Contains("هل انت متاكد من الخروج?", Shown);
+            Tap("No");
+            Assert.Equal("HomePage", Content.GetType().Name);
+            Tap("MenuExamsPage");
+            Do(Screen.Back);
+            Assert.Equal("HomePage", Content.GetType().Name);
             Do(Screen.Back);
             Assert.Contains("هل انت متاكد من الخروج?", Shown);
             Tap("Yes");

@@ -141,7 +141,8 @@ namespace MELVILIN.Views.NonTeachingStaff.TeacherMaster
                         else
                         {
                             // The app only closes when the user confirms; closer may be null on
-                            // platforms with no ICloseApplication registered.
+                            // platforms with no ICloseApplication registered. Either way back
+                            // stops here and the home page keeps its stack entry.
                             var result = await Application.Current.MainPage.DisplayAlert("!", "هل انت متاكد من الخروج?", "Yes", "No");
                             if (result == true)
                             {
@@ -150,6 +151,7 @@ namespace MELVILIN.Views.NonTeachingStaff.TeacherMaster
                                 closer?.closeApplication();
 
                             }
+                            return;
                         }
                     }
 

@@ -385,8 +385,8 @@ namespace MELVILIN.Views.Parent.ParentMaster
                 
             if (NavStack.Count > 0)
             {
-                // Even after the user answers "No" on the home page, or closeApplication returns,
-                // the code below still runs the pop.
+                // On the home page back only asks to close the app; after "No", or when
+                // closeApplication returns, the stack is left as it is.
                 if (CurrentPage.Page == "MainPage")
                 {
                     bool result = await Application.Current.MainPage.DisplayAlert("!", "هل انت متاكد من الخروج?", "Yes", "No");
@@ -397,6 +397,7 @@ namespace MELVILIN.Views.Parent.ParentMaster
                         // closes the app
                         closer?.closeApplication();
                     }
+                    return;
                 }
 
                 // Pop removes the current page and Peek reads the one under it without removing

@@ -192,6 +192,7 @@ namespace MELVILIN.Views.SchoolMgmt.TeacherMaster
                             ICloseApplication closer = DependencyService.Get<ICloseApplication>();
                             closer?.closeApplication();
                         }
+                        return;
                     }
 
                     else if (CurrentPage.Page == "ClassesPage")

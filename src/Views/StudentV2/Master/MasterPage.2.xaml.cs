@@ -167,13 +167,14 @@ namespace MELVILIN.Views.StudentV2.Master
                 {
                         // Exit confirmation. closeApplication is called only when the user answers
                         // Yes and a platform ICloseApplication is registered; with none, closer is
-                        // null and nothing happens.
+                        // null and nothing happens. Either way the home page stays on the stack.
                         var result = await App.Current.MainPage.DisplayAlert("!", "هل انت متاكد من الخروج?", "Yes", "No");
                         if (result)
                         {
                             ICloseApplication closer = DependencyService.Get<ICloseApplication>();
                             closer?.closeApplication();
                         }
+                        return;
                      
                 }
                 // On the timetable page, Back first hides the details panel and clears its busy

@@ -168,6 +168,7 @@ namespace MELVILIN.Views.Teacher.TeacherMaster
                                 ICloseApplication closer = DependencyService.Get<ICloseApplication>();
                                 closer?.closeApplication();
                             }
+                            return;
                         }
                     }
                     if (CurrentPage.Page == "ClassesPage")
