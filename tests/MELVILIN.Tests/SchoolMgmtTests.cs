@@ -189,11 +189,15 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Exams_show_a_class_exam_calendar()
+        public void Exams_show_the_chosen_class_exam_calendar_also_after_another_class()
         {
             LogIn("vice", "m2-pass");
             Open("ExamsPage");
+            ChooseClass(0);
+            Assert.Contains("[العاشر - 1]", AppDriver.Shown);
             ChooseClass(2);
+            Assert.Contains("[الحادي عشر علمي - 3]", AppDriver.Shown);
+            Assert.DoesNotContain("[العاشر - 1]", AppDriver.Shown);
             AppDriver.Do(() => Screen.Row("listView6", 1));
             Assert.Contains("اختبار عملي في المختبر | : | " + DateTime.Today.AddDays(4).ToString("dd/MM/yyyy"), AppDriver.Shown);
         }

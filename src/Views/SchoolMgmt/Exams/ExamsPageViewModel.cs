@@ -179,9 +179,8 @@ namespace MELVILIN.Views.SchoolMgmt.Exams
             }
         }
         /// <summary>
-        /// Runs only when ClassesList is empty. Once sections are loaded, choosing another class
-        /// keeps the old sections until the list is cleared. SelectedClass must not be null,
-        /// because its ClassLink builds the cache key.
+        /// Runs on every class chosen and replaces ClassesList with that class's sections.
+        /// SelectedClass must not be null, because its ClassLink builds the cache key.
         /// </summary>
         public async Task LoadDataForSelectedClass()
         {
@@ -190,8 +189,6 @@ namespace MELVILIN.Views.SchoolMgmt.Exams
                 IsBusy = true;
                 // IsBusy is shared with LoadAllData. While that is running, this call returns at
                 // once without loading.
-                if (!(ClassesList.Count > 0))
-                {
                     Cache cache = new Cache(MasterVM.studentSetting.userInfo.UserLoginName);
                     try
                     {
@@ -242,7 +239,6 @@ namespace MELVILIN.Views.SchoolMgmt.Exams
                         await cache.RemoveObject("ClassesList-" + SelectedClass.ClassLink);
                         await cache.Flush();
                     }
-                }
                 // This reuses the same flag as the all-classes list, so it now reflects the
                 // sections list.
                 IsThereDataForSubjects = ClassesList?.Count > 0;
