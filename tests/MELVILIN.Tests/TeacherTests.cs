@@ -243,6 +243,7 @@ namespace MELVILIN.Tests
         {
             LogIn();
             Tap("MenuExamsPage");
+            Assert.Matches(@"\[العاشر - 1\]\s+1\. [^\n]*\n\s+\[العاشر - 2\]\s+2\. ", Shown);
             Do(() => Screen.Row("ExamsListView", 1));
             Assert.Contains("اختبار قصير - الكسور والمعادلات", Shown);
 

@@ -10,6 +10,7 @@ namespace MELVILIN.Views.Teacher.Exams
         public ExamsPage()
         {
             InitializeComponent();
+            ExamsListView.GroupHeaderTemplate = CreateGroupHeaderTemplate();
             listView.ItemTemplate = CreateExamItemTemplate();
         }
 
