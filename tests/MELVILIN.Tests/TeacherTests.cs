@@ -50,6 +50,9 @@ namespace MELVILIN.Tests
             var pages = new[] { "MainPage:HomePage", "ELearningPage", "TasksAndFilesPage", "AddToDoListPage", "ClassesPage", "ExamsPage",
                 "TimeTablePage", "HomeWorkPage", "SchoolWallInfoFilesMoralPage", "DepartmentPage", "BehaviourPage", "AttendancePage",
                 "MyWorryPage", "SurveyPage", "EmailPage", "PersonalInfoPage", "SubjectPage", "AddWorryPage" };
+            // The menu offers just these (EditToDoListPage opens from a to-do's row).
+            var menu = Phone.Run(() => Screen.Visible().Select(Screen.NameOf).Where(n => n?.StartsWith("Menu") == true).ToList());
+            Assert.Equal(pages.Select(p => "Menu" + p.Split(':')[0]).OrderBy(n => n), menu.OrderBy(n => n));
             foreach (var entry in pages)
             {
                 var name = entry.Split(':');
