@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Headless;
-using MELVILIN.Models.DTO;
 using MELVILIN.Views.Login;
 using MELVILIN.Views.Parent.ParentMaster;
 using Xamarin.Forms;
@@ -274,14 +273,17 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void The_subject_files_page_lists_the_files_of_the_childs_grade_and_goes_back()
+        public void A_subjects_files_page_opens_from_the_subject_lists_the_files_of_the_childs_grade_and_goes_back()
         {
             LogIn("parent1", "p1-pass", child: 2);
-            Phone.Run(() =>
-            {
-                Master.NavParam = new SubjectItem { SubjectAr = "الرياضيات", SubjectEn = "Math", PageTitleAr = "ملفات المادة", PageTitleEn = "files" };
-                Master.NavigateCmd.Execute("SubjectFilesDetailsPage");
-            });
+            Menu("TableAndSubjectPage");
+            Tap("المواد الدراسية");
+            Shows("ملفات المادة");
+            var math = Phone.Run(() => Shown<MELVILIN.Views.Parent.TableAndSubject.TableAndSubjectPageViewModel>().StudentSubjectsList
+                .ToList().FindIndex(s => s.SubjectEn == "Math" && s.PageTitleEn == "files"));
+            AppDriver.Do(() => Screen.Row("listView6", math + 1));
+            Tap("\uF08E");
+            Assert.IsType<MELVILIN.Views.Parent.TableAndSubject.SubjectFilesDetailsPage>(Phone.Run(() => Master.MainContentView.Content));
             Shows("تمارين التفاضل");
             Assert.Contains("الرياضيات - ملفات المادة", AppDriver.Shown);
             Assert.DoesNotContain("ملخص الوحدة الثالثة", AppDriver.Shown);

@@ -218,6 +218,13 @@ namespace MELVILIN.Views.Parent.TableAndSubject
             listDisplayButton.Children.Add(listDisplayLabel);
             headerGrid.Children.Add(listDisplayButton);
 
+            // The same subject page on a page of its own (NavParam is the subject chosen).
+            var openDetailsPageButton = new Button { CommandParameter = "SubjectFilesDetailsPage", Text = "\uF08E" };
+            Grid.SetColumn(openDetailsPageButton, 4);
+            openDetailsPageButton.SetDynamicResource(Button.FontFamilyProperty, "FontAwesome");
+            openDetailsPageButton.SetBinding(Button.CommandProperty, "NavigateCmd");
+            headerGrid.Children.Add(openDetailsPageButton);
+
             var accentLine = new BoxView
             {
                 BackgroundColor = accent,

@@ -188,6 +188,8 @@ namespace MELVILIN.Views.Parent.TableAndSubject
         private async void ExecuteSelectSubjectCmd(SubjectItem parameter)
         {
             FilesTitle = parameter.SubjectAr + " - " + parameter.PageTitleAr;
+            // SubjectFilesDetailsPage reads the chosen subject page from NavParam.
+            MasterVM.NavParam = parameter;
             IsDetailsVisible = true;
             await LoadDetailsData(parameter);
         }
