@@ -132,6 +132,21 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
+        public void The_menu_colour_buttons_recolour_the_pages_and_the_menu()
+        {
+            LogIn("vice", "m2-pass");
+            AppDriver.Do(() => Screen.Tap("DrawerButton"));
+            Button Swatch(string colour) => Screen.Visible().OfType<Button>().Last(b => b.BackgroundColor == Color.FromHex(colour));
+            AppDriver.Do(() => Swatch("#0c79f3").SendClicked());
+            AppDriver.Do(() => Swatch("#55bbd2").SendClicked()); // the menu's row comes last
+            var setting = Phone.Run(() => ((TeacherMasterPageViewModel)AppDriver.Current.BindingContext).studentSetting);
+            Assert.Equal(Color.FromHex("#0c79f3"), setting.PrimaryColor);
+            Assert.Equal(Color.FromHex("#55bbd2"), setting.MenuBgColor);
+            Assert.True(Phone.Run(() => Screen.Visible().OfType<Layout>().Any(l => l.BackgroundColor == Color.FromHex("#55bbd2"))));
+            Assert.Equal(Color.FromHex("#ffffff"), Phone.Run(() => ((Label)Screen.Find("تصميم القائمة")).TextColor));
+        }
+
+        [Fact]
         public void Log_out_returns_to_the_login_page()
         {
             LogIn("vice", "m2-pass");
