@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Headless;
 using MELVILIN.Models;
 using MELVILIN.ViewModels.Login;
@@ -37,6 +38,27 @@ namespace MELVILIN.Tests
 
             AppDriver.Do(() => Screen.Tap("ShowPasswordButton"));
             Assert.Contains("[entry EntryText: ******]", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void Return_moves_from_the_user_name_to_the_password_on_screen_and_there_logs_in()
+        {
+            AppDriver.Start();
+            AppDriver.Do(() => Screen.Tap("TeacherButton"));
+            var asked = new List<string>();
+            Phone.Run(() => { foreach (var name in new[] { "Password", "EntryText", "EntryPassword" }) AppDriver.Current.FindByName<Entry>(name).FocusChangeRequested += (s, e) => asked.Add(name); });
+            AppDriver.Do(() => Screen.Type("Email", "teacher1"));
+            AppDriver.Do(() => Screen.Complete("Email"));
+            AppDriver.Do(() => Screen.Type("EntryText", "wrong"));
+            AppDriver.Do(() => Screen.Complete("EntryText"));
+            Assert.Contains("كلمة المرور غير صحيحة", AppDriver.Shown);
+
+            AppDriver.Do(() => Screen.Tap("ShowPasswordButton"));
+            AppDriver.Do(() => Screen.Complete("Email"));
+            Assert.Equal(new[] { "EntryText", "EntryPassword" }, asked);
+            AppDriver.Do(() => Screen.Type("EntryPassword", "t1-pass"));
+            AppDriver.Do(() => Screen.Complete("EntryPassword"));
+            Assert.Equal("TeacherMasterPage", AppDriver.Current.GetType().Name);
         }
 
         [Fact]

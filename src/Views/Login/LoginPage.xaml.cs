@@ -34,12 +34,14 @@ namespace MELVILIN.Views.Login
             Email.Opacity = 0;
             Password.Opacity = 0;
 
-            // The return key on the e-mail field moves focus on to the password field.
-            Email.Completed += (s, e) => { Password.Focus(); };
+            // The return key on the e-mail field moves focus on to the password entry on screen.
+            Email.Completed += (s, e) => { (EntryText.IsVisible ? EntryText : EntryPassword).Focus(); };
 
-            // The return key on the password field runs the login button's command directly, so a
+            // The return key on a password entry runs the login button's command directly, so a
             // Command must be bound to the button before the user can submit this way.
             Password.Completed += (s, e) => { LoginButton.Focus(); LoginButton.Command.Execute(null); };
+            EntryText.Completed += (s, e) => { LoginButton.Focus(); LoginButton.Command.Execute(null); };
+            EntryPassword.Completed += (s, e) => { LoginButton.Focus(); LoginButton.Command.Execute(null); };
         }
 
         protected override void OnAppearing()
