@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Headless;
-using MELVILIN.Models.DTO;
 using MELVILIN.Views.Login;
 using MELVILIN.Views.Parent.ParentMaster;
 using Xamarin.Forms;
@@ -274,14 +273,17 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void The_subject_files_page_lists_the_files_of_the_childs_grade_and_goes_back()
+        public void A_subjects_files_page_opens_from_the_subject_lists_the_files_of_the_childs_grade_and_goes_back()
         {
             LogIn("parent1", "p1-pass", child: 2);
-            Phone.Run(() =>
-            {
-                Master.NavParam = new SubjectItem { SubjectAr = "الرياضيات", SubjectEn = "Math", PageTitleAr = "ملفات المادة", PageTitleEn = "files" };
-                Master.NavigateCmd.Execute("SubjectFilesDetailsPage");
-            });
+            Menu("TableAndSubjectPage");
+            Tap("المواد الدراسية");
+            Shows("ملفات المادة");
+            var math = Phone.Run(() => Shown<MELVILIN.Views.Parent.TableAndSubject.TableAndSubjectPageViewModel>().StudentSubjectsList
+                .ToList().FindIndex(s => s.SubjectEn == "Math" && s.PageTitleEn == "files"));
+            AppDriver.Do(() => Screen.Row("listView6", math + 1));
+            Tap("\uF08E");
+            Assert.IsType<MELVILIN.Views.Parent.TableAndSubject.SubjectFilesDetailsPage>(Phone.Run(() => Master.MainContentView.Content));
             Shows("تمارين التفاضل");
             Assert.Contains("الرياضيات - ملفات المادة", AppDriver.Shown);
             Assert.DoesNotContain("ملخص الوحدة الثالثة", AppDriver.Shown);
@@ -321,7 +323,7 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Back_returns_to_the_previous_page_and_on_home_asks_before_closing_the_app()
+        public void Back_returns_to_the_previous_page_and_on_home_asks_No_stays_Yes_closes_the_app()
         {
             LogIn("parent2", "p2-pass");
             Menu("ExamPage");
@@ -331,8 +333,27 @@ namespace MELVILIN.Tests
 
             AppDriver.Do(Screen.Back);
             Assert.Contains("هل انت متاكد من الخروج?", AppDriver.Shown);
+            Tap("No");
+            Menu("CertificatePage");
+            AppDriver.Do(Screen.Back);
+            Shows("إعلانات الوزارة");
+            AppDriver.Do(Screen.Back);
+            Assert.Contains("هل انت متاكد من الخروج?", AppDriver.Shown);
             Tap("Yes");
             Assert.True(AppDriver.Closed);
+        }
+
+        [Fact]
+        public void The_menu_colour_buttons_recolour_the_pages_and_the_menu()
+        {
+            LogIn("parent2", "p2-pass");
+            Button Swatch(string colour) => Screen.Visible().OfType<Button>().Last(b => b.BackgroundColor == Color.FromHex(colour));
+            AppDriver.Do(() => Swatch("#5f1f91").SendClicked());
+            AppDriver.Do(() => Swatch("#55bbd2").SendClicked()); // the menu's row comes last
+            Assert.Equal(Color.FromHex("#5f1f91"), Master.studentSetting.PrimaryColor);
+            Assert.Equal(Color.FromHex("#55bbd2"), Master.studentSetting.MenuBgColor);
+            Assert.True(Phone.Run(() => Screen.Visible().OfType<Layout>().Any(l => l.BackgroundColor == Color.FromHex("#55bbd2"))));
+            Assert.Equal(Color.FromHex("#ffffff"), Phone.Run(() => ((Label)Screen.Find("تصميم القائمة")).TextColor));
         }
 
         [Fact]

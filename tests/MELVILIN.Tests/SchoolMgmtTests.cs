@@ -109,7 +109,7 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Back_leaves_a_section_for_the_one_before_and_on_home_asks_before_closing_the_app()
+        public void Back_leaves_a_section_for_the_one_before_and_on_home_asks_No_stays_Yes_closes_the_app()
         {
             LogIn("vice", "m2-pass");
             Open("PersonalInfoPage");
@@ -121,8 +121,29 @@ namespace MELVILIN.Tests
 
             AppDriver.Do(() => Screen.Back());
             Assert.Equal("هل انت متاكد من الخروج?", Alert);
+            AppDriver.Do(() => Screen.Tap("No"));
+            Open("ClassesPage");
+            AppDriver.Do(() => Screen.Back());
+            Assert.IsType<HomePage>(Content);
+            AppDriver.Do(() => Screen.Back());
+            Assert.Equal("هل انت متاكد من الخروج?", Alert);
             AppDriver.Do(() => Screen.Tap("Yes"));
             Assert.True(AppDriver.Closed);
+        }
+
+        [Fact]
+        public void The_menu_colour_buttons_recolour_the_pages_and_the_menu()
+        {
+            LogIn("vice", "m2-pass");
+            AppDriver.Do(() => Screen.Tap("DrawerButton"));
+            Button Swatch(string colour) => Screen.Visible().OfType<Button>().Last(b => b.BackgroundColor == Color.FromHex(colour));
+            AppDriver.Do(() => Swatch("#0c79f3").SendClicked());
+            AppDriver.Do(() => Swatch("#55bbd2").SendClicked()); // the menu's row comes last
+            var setting = Phone.Run(() => ((TeacherMasterPageViewModel)AppDriver.Current.BindingContext).studentSetting);
+            Assert.Equal(Color.FromHex("#0c79f3"), setting.PrimaryColor);
+            Assert.Equal(Color.FromHex("#55bbd2"), setting.MenuBgColor);
+            Assert.True(Phone.Run(() => Screen.Visible().OfType<Layout>().Any(l => l.BackgroundColor == Color.FromHex("#55bbd2"))));
+            Assert.Equal(Color.FromHex("#ffffff"), Phone.Run(() => ((Label)Screen.Find("تصميم القائمة")).TextColor));
         }
 
         [Fact]
@@ -183,11 +204,15 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Exams_show_a_class_exam_calendar()
+        public void Exams_show_the_chosen_class_exam_calendar_also_after_another_class()
         {
             LogIn("vice", "m2-pass");
             Open("ExamsPage");
+            ChooseClass(0);
+            Assert.Contains("[العاشر - 1]", AppDriver.Shown);
             ChooseClass(2);
+            Assert.Contains("[الحادي عشر علمي - 3]", AppDriver.Shown);
+            Assert.DoesNotContain("[العاشر - 1]", AppDriver.Shown);
             AppDriver.Do(() => Screen.Row("listView6", 1));
             Assert.Contains("اختبار عملي في المختبر | : | " + DateTime.Today.AddDays(4).ToString("dd/MM/yyyy"), AppDriver.Shown);
         }

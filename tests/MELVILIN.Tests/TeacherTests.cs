@@ -50,12 +50,28 @@ namespace MELVILIN.Tests
             var pages = new[] { "MainPage:HomePage", "ELearningPage", "TasksAndFilesPage", "AddToDoListPage", "ClassesPage", "ExamsPage",
                 "TimeTablePage", "HomeWorkPage", "SchoolWallInfoFilesMoralPage", "DepartmentPage", "BehaviourPage", "AttendancePage",
                 "MyWorryPage", "SurveyPage", "EmailPage", "PersonalInfoPage", "SubjectPage", "AddWorryPage" };
+            // The menu offers just these (EditToDoListPage opens from a to-do's row).
+            var menu = Phone.Run(() => Screen.Visible().Select(Screen.NameOf).Where(n => n?.StartsWith("Menu") == true).ToList());
+            Assert.Equal(pages.Select(p => "Menu" + p.Split(':')[0]).OrderBy(n => n), menu.OrderBy(n => n));
             foreach (var entry in pages)
             {
                 var name = entry.Split(':');
                 Tap("Menu" + name[0]);
                 Assert.Equal(name.Last(), Content.GetType().Name);
             }
+        }
+
+        [Fact]
+        public void The_menu_colour_buttons_recolour_the_pages_and_the_menu()
+        {
+            var setting = (StudentSetting)LogIn().Container.Resolve(typeof(StudentSetting));
+            Button Swatch(string colour) => Screen.Visible().OfType<Button>().Last(b => b.BackgroundColor == Color.FromHex(colour));
+            Do(() => Swatch("#5f1f91").SendClicked());
+            Do(() => Swatch("#55bbd2").SendClicked()); // the menu's row comes last
+            Assert.Equal(Color.FromHex("#5f1f91"), setting.PrimaryColor);
+            Assert.Equal(Color.FromHex("#55bbd2"), setting.MenuBgColor);
+            Assert.True(Phone.Run(() => Screen.Visible().OfType<Layout>().Any(l => l.BackgroundColor == Color.FromHex("#55bbd2"))));
+            Assert.Equal(Color.FromHex("#ffffff"), Phone.Run(() => ((Label)Screen.Find("تصميم القائمة")).TextColor));
         }
 
         [Fact]
@@ -74,7 +90,7 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Back_closes_an_open_panel_first_and_on_home_asks_before_leaving()
+        public void Back_closes_an_open_panel_first_and_on_home_asks_No_stays_Yes_leaves()
         {
             LogIn();
             Tap("MenuClassesPage");
@@ -84,6 +100,13 @@ namespace MELVILIN.Tests
             Assert.False(Vm<MELVILIN.Views.Teacher.Classes.ClassesPageViewModel>().IsDetailsVisible);
 
             Tap("MenuMainPage");
+            Do(Screen.Back);
+            Assert.Contains("هل انت متاكد من الخروج?", Shown);
+            Tap("No");
+            Assert.Equal("HomePage", Content.GetType().Name);
+            Tap("MenuExamsPage");
+            Do(Screen.Back);
+            Assert.Equal("HomePage", Content.GetType().Name);
             Do(Screen.Back);
             Assert.Contains("هل انت متاكد من الخروج?", Shown);
             Tap("Yes");
@@ -248,6 +271,7 @@ namespace MELVILIN.Tests
         {
             LogIn();
             Tap("MenuExamsPage");
+            Assert.Matches(@"\[العاشر - 1\]\s+1\. [^\n]*\n\s+\[العاشر - 2\]\s+2\. ", Shown);
             Do(() => Screen.Row("ExamsListView", 1));
             Assert.Contains("اختبار قصير - الكسور والمعادلات", Shown);
 
