@@ -1,6 +1,7 @@
 // Stand-in for the school's REST server: the school's data (seeded from seed.json) held in memory,
 // with the look-ups the routes share. Every route runs under Store.Gate, so adds, edits and deletes
-// are seen by the next call.
+// are seen by the next call. The host's services hold it, so the in-process tests (InternalsVisibleTo)
+// can change what no route changes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

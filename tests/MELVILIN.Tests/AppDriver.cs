@@ -1,8 +1,11 @@
 using System;
 using System.Linq;
+using System.Net.Http;
+using System.Reactive.Disposables;
 using Headless;
 using MELVILIN.Interfaces;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using SchoolServer;
 using Xamarin.Forms;
 using Xunit;
@@ -62,6 +65,27 @@ namespace MELVILIN.Tests
 
         public static string Shown => Phone.Run(Screen.Print);
         public static Page Current => Phone.Run(() => Screen.Current);
+
+        /// <summary>A call to the server stand-in as another user's phone makes it: form keys and values ("profile_pic": a file's name to upload).</summary>
+        public static void Post(string route, params string[] form)
+        {
+            using (var http = new HttpClient())
+            using (var content = new MultipartFormDataContent())
+            {
+                for (int i = 0; i < form.Length; i += 2)
+                    if (form[i] == "profile_pic") content.Add(new ByteArrayContent(new byte[] { 1 }), form[i], form[i + 1]);
+                    else content.Add(new StringContent(form[i + 1]), form[i]);
+                http.PostAsync(Environment.GetEnvironmentVariable("MELVILIN_SERVER") + "/" + route, content).Result.EnsureSuccessStatusCode();
+            }
+        }
+
+        /// <summary>Changes the server stand-in's data where no route makes that change; disposing undoes it.</summary>
+        internal static IDisposable Change(Action<Seed> change, Action<Seed> undo)
+        {
+            var store = server.Value.Services.GetRequiredService<Store>();
+            lock (store.Gate) change(store.D);
+            return Disposable.Create(() => { lock (store.Gate) undo(store.D); });
+        }
 
         /// <summary>Starts the app and logs in from PreLogin as the role's button and the user given.</summary>
         public static App LogIn(string roleButton, string user, string password)
