@@ -7,6 +7,7 @@ using MELVILIN.Models;
 using MELVILIN.Services;
 using MELVILIN.Views.Login;
 using MELVILIN.Views.Teacher.TeacherMaster;
+using SchoolServer;
 using Xamarin.Forms;
 using Xunit;
 
@@ -153,6 +154,24 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
+        public void Attendance_and_behaviour_pulls_reload_the_teachers_students()
+        {
+            LogIn();
+            var student = new UserRec { Login = "student9", Role = "Student", CivilID = "310090900099", NameAr = "سالم مبارك الدوسري", Class = "2" };
+            foreach (var page in new[] { "MenuAttendancePage", "MenuBehaviourPage" })
+            {
+                Tap(page);
+                using (AppDriver.Change(d => d.Users.Add(student), d => d.Users.Remove(student)))
+                {
+                    Do(() => Screen.Refresh("pullToRefreshSubjects"));
+                    Assert.Contains("سالم مبارك الدوسري", Shown);
+                }
+                Do(() => Screen.Refresh("pullToRefreshSubjects"));
+                Assert.DoesNotContain("سالم مبارك الدوسري", Shown);
+            }
+        }
+
+        [Fact]
         public async System.Threading.Tasks.Task Behaviour_shows_a_students_evaluations_and_adds_one_that_notifies_the_student()
         {
             LogIn();
@@ -204,6 +223,28 @@ namespace MELVILIN.Tests
             Tap(Trash);
             Assert.DoesNotContain(plan, Shown);
             Assert.Contains("خطة الأسبوع للعاشر 1", Shown);
+        }
+
+        [Fact]
+        public void Classes_exams_homework_and_subjects_pulls_reload_the_teachers_classes()
+        {
+            LogIn();
+            var added = new ClassRec { ClassID = "4", LevelNum = "12", NameAr = "الثاني عشر أدبي - 4" };
+            UserRec Teacher(Seed d) => d.Users.First(u => u.Login == "teacher1");
+            // The exams rows name no class: the new class is a fourth row there.
+            foreach (var (page, pull, shows) in new[] { ("MenuClassesPage", "pullToRefreshSubjects", "[الثاني عشر أدبي - 4]"), ("MenuExamsPage", "pullToRefresh", "\n    4. "),
+                ("MenuHomeWorkPage", "pullToRefreshSubjects", "[الثاني عشر أدبي - 4]"), ("MenuSubjectPage", "pullToRefreshSubjects", "العلوم") })
+            {
+                Tap(page);
+                using (AppDriver.Change(d => { d.Classes.Add(added); Teacher(d).Classes.Add("4"); Teacher(d).Dept = "Science"; },
+                    d => { d.Classes.Remove(added); Teacher(d).Classes.Remove("4"); Teacher(d).Dept = "Math"; }))
+                {
+                    Do(() => Screen.Refresh(pull));
+                    Assert.Contains(shows, Shown);
+                }
+                Do(() => Screen.Refresh(pull));
+                Assert.DoesNotContain(shows, Shown);
+            }
         }
 
         [Fact]
@@ -283,6 +324,16 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
+        public void My_worries_pull_shows_a_worry_sent_meanwhile()
+        {
+            LogIn("teacher2", "t2-pass");   // a teacher with a worry: an empty list shows no pull
+            Tap("MenuMyWorryPage");
+            AppDriver.Post("AddWorryList", "CivilID", "282020200302", "Userrole", "2", "Title", "ضعف الإنترنت في المختبر", "Body", "الشبكة تنقطع أثناء الحصة");
+            Do(() => Screen.Refresh("pullToRefresh"));
+            Assert.Contains("ضعف الإنترنت في المختبر | الشبكة تنقطع أثناء الحصة | الأخصائي الاجتماعي", Shown);
+        }
+
+        [Fact]
         public void Personal_info_shows_the_teacher_and_a_new_photo_is_posted()
         {
             LogIn();
@@ -326,6 +377,37 @@ namespace MELVILIN.Tests
             Tap(Trash);
             Assert.DoesNotContain("تذكير بموعد تسليم المشاريع", Shown);
             Assert.Contains("نرحب بالطلبة في الفترة الثانية.", Shown);
+        }
+
+        [Fact]
+        public void School_page_pulls_reload_values_files_wall_and_about()
+        {
+            LogIn("teacher2", "t2-pass");   // the pulls cache the page per user: teacher1's page test reads it fresh
+            Tap("MenuSchoolWallInfoFilesMoralPage");
+            Tap("القيم");
+            AppDriver.Post("UploadSchoolMoralValues", "CivilID", "270010100401", "profile_pic", "value-teamwork.pptx");
+            Do(() => Screen.Refresh("pullToRefreshMoral"));
+            Assert.Contains("value-teamwork", Shown);
+
+            Tap("الملفات");
+            AppDriver.Post("UploadSchoolDocument", "CivilID", "270010100401", "profile_pic", "exam-halls.pdf");
+            Do(() => Screen.Refresh("pullToRefreshFiles"));
+            Assert.Contains("exam-halls", Shown);
+
+            Tap("الحائط");
+            AppDriver.Post("AddToSchoolWall", "CivilID", "270010100401", "ClassName", "تبدأ الاختبارات النهائية يوم الأحد");
+            Do(() => Screen.Refresh("pullToRefreshWall"));
+            Assert.Contains("1. تبدأ الاختبارات النهائية يوم الأحد", Shown);
+
+            Tap("عن المدرسة");
+            var about = "";
+            using (AppDriver.Change(d => { about = d.School.AboutAr; d.School.AboutAr = "مدرسة ثانوية بنظام المقررات"; }, d => d.School.AboutAr = about))
+            {
+                Do(() => Screen.Refresh("pullToRefreshInfo"));
+                Assert.Contains("مدرسة ثانوية بنظام المقررات", Shown);
+            }
+            Do(() => Screen.Refresh("pullToRefreshInfo"));
+            Assert.Contains(about, Shown);
         }
 
         [Fact]
