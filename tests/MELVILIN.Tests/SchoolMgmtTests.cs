@@ -5,6 +5,7 @@ using Headless;
 using MELVILIN.Views.SchoolMgmt.Home;
 using MELVILIN.Views.SchoolMgmt.TeacherMaster;
 using MELVILIN.Views.SchoolMgmt.TimeTable;
+using SchoolServer;
 using Xamarin.Forms;
 using Xunit;
 
@@ -278,6 +279,17 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
+        public void School_wall_pull_shows_a_post_made_meanwhile()
+        {
+            LogIn();
+            Open("SchoolWallInfoFilesMoralPage");
+            AppDriver.Do(() => Screen.Tap("الحائط"));
+            AppDriver.Post("AddToSchoolWall", "CivilID", "286010100501", "ClassName", "تسليم الكتب المدرسية يوم الخميس");
+            AppDriver.Do(() => Screen.Refresh("listView3"));
+            Assert.Contains("1. تسليم الكتب المدرسية يوم الخميس | حمد راشد العنزي", AppDriver.Shown);
+        }
+
+        [Fact]
         public void Complaints_are_listed_and_a_reply_is_saved_but_an_empty_reply_is_refused()
         {
             LogIn("vice", "m2-pass");
@@ -294,6 +306,16 @@ namespace MELVILIN.Tests
             AppDriver.Do(() => Screen.Tap("حفظ"));
             Assert.Contains("1. ", AppDriver.Shown);
             Assert.Contains("| نعم | تـم الإجابـة | تمت متابعة الموضوع |", AppDriver.Shown.Split('\n').First(l => l.Contains("1. ")));
+        }
+
+        [Fact]
+        public void Complaints_pull_shows_one_sent_meanwhile()
+        {
+            LogIn();
+            Open("MyWorryPage");
+            AppDriver.Post("AddWorryList", "CivilID", "310030300033", "Userrole", "3", "Title", "قلق قبل الاختبارات", "Body", "أشعر بالتوتر قبل كل اختبار.");
+            AppDriver.Do(() => Screen.Refresh("listView"));
+            Assert.Contains("1. قلق قبل الاختبارات | أشعر بالتوتر قبل كل اختبار. | الأخصائي النفسي", AppDriver.Shown);
         }
 
         [Fact]
@@ -363,6 +385,20 @@ namespace MELVILIN.Tests
             Assert.Contains("تم", AppDriver.Shown);
             var setting = Phone.Run(() => ((TeacherMasterPageViewModel)AppDriver.Current.BindingContext).studentSetting);
             Assert.Contains("/files/up/", setting.stdDetails.ProfileImage);
+        }
+
+        [Fact]
+        public void Personal_info_pull_reloads_the_managers_record()
+        {
+            LogIn();
+            Open("PersonalInfoPage");
+            using (AppDriver.Change(d => d.Users.First(u => u.Login == "principal").Dept = "StudentAffairs", d => d.Users.First(u => u.Login == "principal").Dept = "Administration"))
+            {
+                AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
+                Assert.Contains("شؤون الطلبة", AppDriver.Shown);
+            }
+            AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
+            Assert.DoesNotContain("شؤون الطلبة", AppDriver.Shown);
         }
 
         [Fact]

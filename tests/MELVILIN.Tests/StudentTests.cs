@@ -14,6 +14,7 @@ using MELVILIN.Views.StudentV2.Notifacations;
 using MELVILIN.Views.StudentV2.PersonalInfo;
 using MELVILIN.Views.StudentV2.TableAndSubject;
 using MELVILIN.Views.StudentV2.TasksHomeWork;
+using SchoolServer;
 using Telerik.XamarinForms.Input;
 using Xamarin.Forms;
 using Xunit;
@@ -277,6 +278,32 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
+        public void School_page_pulls_reload_values_files_and_about()
+        {
+            Student();
+            Menu("صفحة المدرسة");
+            AppDriver.Do(() => Screen.Tap("القيم"));
+            AppDriver.Post("UploadSchoolMoralValues", "CivilID", "270010100401", "profile_pic", "value-patience.pptx");
+            AppDriver.Do(() => Screen.Refresh("pullToRefreshMoral"));
+            Assert.Contains("value-patience", AppDriver.Shown);
+
+            AppDriver.Do(() => Screen.Tap("الملفات"));
+            AppDriver.Post("UploadSchoolDocument", "CivilID", "270010100401", "profile_pic", "bus-routes.pdf");
+            AppDriver.Do(() => Screen.Refresh("pullToRefreshFiles"));
+            Assert.Contains("bus-routes", AppDriver.Shown);
+
+            AppDriver.Do(() => Screen.Tap("عن المدرسة"));
+            var about = "";
+            using (AppDriver.Change(d => { about = d.School.AboutAr; d.School.AboutAr = "مدرسة ثانوية للبنين بنظام الفصلين"; }, d => d.School.AboutAr = about))
+            {
+                AppDriver.Do(() => Screen.Refresh("pullToRefreshInfo"));
+                Assert.Contains("مدرسة ثانوية للبنين بنظام الفصلين", AppDriver.Shown);
+            }
+            AppDriver.Do(() => Screen.Refresh("pullToRefreshInfo"));
+            Assert.Contains(about, AppDriver.Shown);
+        }
+
+        [Fact]
         public void Timetable_by_day_teachers_by_mail_and_a_subjects_files_in_the_panel_and_on_their_page()
         {
             Student();
@@ -307,6 +334,26 @@ namespace MELVILIN.Tests
             Assert.Contains("اللغة العربية - الخطط الدراسية", AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("btnSubMenu"));
             Assert.IsType<TableAndSubjectPage>(Content);
+        }
+
+        [Fact]
+        public void Timetable_page_pulls_reload_the_teachers_and_the_subjects()
+        {
+            Student();
+            Menu("الجدول والمواد");
+            var english = new SubjectRec { ID = "4", En = "English", Ar = "اللغة الإنجليزية" };
+            var teacher = new UserRec { Login = "teacher4", Role = "Teacher", CivilID = "285040400304", NameAr = "سارة محمد العلي", Dept = "English", Classes = { "1" } };
+            foreach (var (tab, pull, shows) in new[] { ("المعلمين", "pullToRefreshTeachers", "اللغة الإنجليزية | سارة محمد العلي"), ("المواد الدراسية", "pullToRefreshSubjects", "[اللغة الإنجليزية]") })
+            {
+                AppDriver.Do(() => Screen.Tap(tab));
+                using (AppDriver.Change(d => { d.Subjects.Add(english); d.Users.Add(teacher); }, d => { d.Subjects.Remove(english); d.Users.Remove(teacher); }))
+                {
+                    AppDriver.Do(() => Screen.Refresh(pull));
+                    Assert.Contains(shows, AppDriver.Shown);
+                }
+                AppDriver.Do(() => Screen.Refresh(pull));
+                Assert.DoesNotContain(shows, AppDriver.Shown);
+            }
         }
 
         [Fact]
