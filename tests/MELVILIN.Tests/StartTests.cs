@@ -1,3 +1,6 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
 using Headless;
 using MELVILIN.Models;
 using MELVILIN.ViewModels.Login;
@@ -50,6 +53,12 @@ namespace MELVILIN.Tests
 
             AppDriver.Do(() => Screen.Tap("\uF00D"));
             Assert.Contains("LoginButton", AppDriver.Shown);
+
+            AppDriver.Do(() => Screen.Tap("اضغط هنا"));
+            Assert.Contains("LMS.aspx", AppDriver.Shown);
+            Assert.DoesNotContain("LoginButton", AppDriver.Shown);
+            AppDriver.Do(() => Screen.Tap("\uF00D"));
+            Assert.Contains("LoginButton", AppDriver.Shown);
         }
 
         [Fact]
@@ -70,6 +79,31 @@ namespace MELVILIN.Tests
             AppDriver.LogIn("ParentButton", "parent1", "wrong");
             Assert.IsType<LoginPage>(AppDriver.Current);
             Assert.Contains("كلمة المرور غير صحيحة", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void A_server_that_does_not_answer_shows_the_cant_reach_alert()
+        {
+            AppDriver.Start();
+            var server = Environment.GetEnvironmentVariable("MELVILIN_SERVER");
+            var listener = new TcpListener(IPAddress.Parse(new Uri(server).Host), 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();   // a free port: nothing listens there
+            try
+            {
+                Environment.SetEnvironmentVariable("MELVILIN_SERVER", new UriBuilder(server) { Port = port }.ToString());
+                AppDriver.Do(() => Screen.Tap("TeacherButton"));
+                AppDriver.Do(() => Screen.Type("Email", "teacher1"));
+                AppDriver.Do(() => Screen.Type("EntryText", "t1-pass"));
+                AppDriver.Do(() => Screen.Tap("LoginButton"));
+                Assert.Contains("lblAlert: تعذر الاتصال بالخادم", AppDriver.Shown);
+                Assert.IsType<LoginPage>(AppDriver.Current);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELVILIN_SERVER", server);
+            }
         }
 
         [Fact]
