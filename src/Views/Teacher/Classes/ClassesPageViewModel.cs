@@ -281,9 +281,6 @@ namespace MELVILIN.Views.Teacher.Classes
                 {
                     SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
                     ClassesData = await ss.GetTeacherClasses();
-                    // ClassesList is replaced with a new collection, but the property has no
-                    // change notification. A view bound to the old instance keeps showing the old
-                    // rows.
                     ClassesList = new ObservableCollection<ClassItem>();
                     foreach (var item in ClassesData)
                     {
