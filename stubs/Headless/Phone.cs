@@ -123,7 +123,7 @@ namespace Headless
             return result;
         }
 
-        /// <summary>Lets queued UI work and the app's requests run until all is quiet or the time is up.</summary>
+        /// <summary>Lets queued UI work, the app's requests and its async handlers run until all is quiet or the time is up.</summary>
         public static void Settle(int milliseconds = 10000) => ui?.Settle(milliseconds);
     }
 
@@ -132,6 +132,8 @@ namespace Headless
         readonly BlockingCollection<(SendOrPostCallback, object)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
         readonly Thread thread;
         int pending;
+        /// <summary>The app's async void methods (event handlers, commands) started on this thread and not yet done.</summary>
+        int operations;
 
         public UiThread()
         {
@@ -158,6 +160,9 @@ namespace Headless
             queue.Add((d, state));
         }
 
+        public override void OperationStarted() => Interlocked.Increment(ref operations);
+        public override void OperationCompleted() => Interlocked.Decrement(ref operations);
+
         public override void Send(SendOrPostCallback d, object state)
         {
             if (IsUiThread) { d(state); return; }
@@ -182,6 +187,11 @@ namespace Headless
             return tcs.Task;
         }
 
+        static bool AlertShown()
+        {
+            lock (Phone.Alerts) return Phone.Alerts.Count > 0;
+        }
+
         public void Settle(int milliseconds)
         {
             var end = DateTime.UtcNow.AddMilliseconds(milliseconds);
@@ -190,7 +200,11 @@ namespace Headless
             {
                 Thread.Sleep(20);
                 bool answered = DateTime.UtcNow.Ticks - Interlocked.Read(ref Phone.LastAnswerTicks) > TimeSpan.TicksPerMillisecond * 300;
-                quiet = Volatile.Read(ref pending) == 0 && Volatile.Read(ref Phone.RequestsInFlight) == 0 && answered ? quiet + 1 : 0;
+                // An answer's body is read and turned into the app's objects off this thread, and a
+                // handler may wait (Task.Delay, Task.Run) with nothing queued or in flight: what an
+                // action started is done when its handlers are, unless they wait for the user's alert.
+                bool done = Volatile.Read(ref operations) == 0 || AlertShown();
+                quiet = Volatile.Read(ref pending) == 0 && Volatile.Read(ref Phone.RequestsInFlight) == 0 && answered && done ? quiet + 1 : 0;
             }
         }
     }

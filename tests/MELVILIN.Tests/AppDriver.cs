@@ -39,7 +39,12 @@ namespace MELVILIN.Tests
             Phone.Start();
             DependencyService.RegisterSingleton<ICloseApplication>(new Closer());
             Closed = false;
-            lock (Phone.Alerts) Phone.Alerts.Clear();
+            lock (Phone.Alerts)
+            {
+                // The last app's alerts go unanswered (cancelled), so the handlers waiting on them end.
+                foreach (var alert in Phone.Alerts) alert.SetResult(false);
+                Phone.Alerts.Clear();
+            }
             var app = Phone.Launch(() => new App());
             Settle();
             return app;
