@@ -31,6 +31,8 @@ namespace Headless
     public interface IRefreshable
     {
         void Refresh();
+        /// <summary>Whether the app listens to this pull (a handler or command is set).</summary>
+        bool Heard { get; }
     }
 
     public static class Phone

@@ -1,6 +1,7 @@
 // The phone's screen, for the start program and the tests: which page shows, the page as text
-// (title, labels, entries with their x:Name, buttons, list rows numbered), and the user's
-// touches (type into an entry, tap a button or a tappable view, tap a list row, pull to
+// (title, labels, entries with their x:Name, buttons, list rows numbered, tappable views and
+// controls without a name or text numbered "#N"), and the user's touches (type into an entry,
+// tap a button or a tappable view, choose, set a date, turn a switch, tap a list row, pull to
 // refresh, the back button). Everything here runs on the UI thread (wrap calls in Phone.Run).
 using System;
 using System.Collections;
@@ -18,8 +19,13 @@ namespace Headless
         static Page shown;
         static List<View> tappables = new List<View>();
 
-        /// <summary>The views on screen that take a tap, in screen order ("#N" in the printout).</summary>
-        public static List<View> Tappables() => Visible().OfType<View>().Where(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()).ToList();
+        /// <summary>
+        /// The controls on screen that carry a number ("#N" in the printout), in screen order: every
+        /// view that takes a tap, and each button, picker, date picker, switch and pull to refresh
+        /// that has neither a name nor a text to be found by.
+        /// </summary>
+        public static List<View> Tappables() => Visible().OfType<View>().Where(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
+            || (v is Button || v is Picker || v is DatePicker || v is Switch || v is IRefreshable && !(v is IRowList)) && NameOf(v) == null && string.IsNullOrWhiteSpace(TextOf(v))).ToList();
 
         /// <summary>The page on top: the last modal page, else the main page (a navigation page's current page).</summary>
         public static Page Current
@@ -160,39 +166,61 @@ namespace Headless
             return first?.GetType().GetProperty("PropertyName")?.GetValue(first) as string;
         }
 
+        /// <summary>A numbered control's "#N" before the rest of its description.</summary>
+        static string Number(Element e, string rest)
+        {
+            var k = e is View v ? tappables.IndexOf(v) + 1 : 0;
+            return k == 0 ? rest : rest.Length == 0 ? "#" + k : "#" + k + " " + rest;
+        }
+
+        /// <summary>"[tap #N] " before a label that a numbered view around it takes taps for.</summary>
+        static string TapNumber(Label l)
+        {
+            Tappable(l, out var owner);
+            var k = owner != null ? tappables.IndexOf(owner) + 1 : 0;
+            return k > 0 ? $"[tap #{k}] " : "";
+        }
+
+        /// <summary>"[tap #N NAME]" for a view that takes a tap and has a name or no label with text showing its number.</summary>
+        static string TapView(Element e, string name)
+        {
+            if (!(e is View view) || !view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()) return null;
+            if (name == null && Visible(view).OfType<Label>().Any(l => !string.IsNullOrWhiteSpace(TextOf(l)) && Tappable(l, out var owner) != null && owner == view)) return null;
+            var number = Number(view, name ?? "");
+            return number == "" ? null : $"[tap {number}]";
+        }
+
         static string Describe(Element e)
         {
             var name = NameOf(e);
             string n = name != null ? name + ": " : "";
             switch (e)
             {
-                case Button b: return $"[button {n}{b.Text}]";
+                case Button b: return $"[button {Number(b, n + b.Text)}]";
                 case Entry en: return $"[entry {n}{(string.IsNullOrEmpty(en.Text) ? "(" + en.Placeholder + ")" : en.IsPassword ? new string('*', en.Text.Length) : en.Text)}]";
                 case Editor ed: return $"[editor {n}{(string.IsNullOrEmpty(ed.Text) ? "(" + ed.Placeholder + ")" : ed.Text)}]";
-                case Picker p: return $"[picker {n}{(p.SelectedIndex >= 0 ? p.Items.ElementAtOrDefault(p.SelectedIndex) ?? p.SelectedItem?.ToString() : "(" + p.Title + ")")}] choices: {string.Join(" / ", p.Items.Select((c, i) => i + 1 + ". " + c))}";
-                case DatePicker d: return $"[date {n}{d.Date:yyyy-MM-dd}]";
-                case Switch s: return $"[switch {n}{(s.IsToggled ? "on" : "off")}]";
+                case Picker p: return $"[picker {Number(p, n + (p.SelectedIndex >= 0 ? p.Items.ElementAtOrDefault(p.SelectedIndex) ?? p.SelectedItem?.ToString() : "(" + p.Title + ")"))}] choices: {string.Join(" / ", p.Items.Select((c, i) => i + 1 + ". " + c))}";
+                case DatePicker d: return $"[date {Number(d, n + d.Date.ToString("yyyy-MM-dd"))}]";
+                case Switch s: return $"[switch {Number(s, n + (s.IsToggled ? "on" : "off"))}]";
                 case Label l:
                     var text = TextOf(l);
-                    if (string.IsNullOrWhiteSpace(text)) return null;
-                    Tappable(l, out var owner);
-                    return (owner != null ? $"[tap #{tappables.IndexOf(owner) + 1}] " : "") + n + text.Trim().Replace("\n", " ");
+                    if (string.IsNullOrWhiteSpace(text)) return TapView(l, name);
+                    return TapNumber(l) + n + text.Trim().Replace("\n", " ");
                 case WebView w: return $"[web {n}{(w.Source as UrlWebViewSource)?.Url}]";
                 case IRowList _: return $"list {(name ?? "(no name)")}:";
                 case ListView _: return $"list {(name ?? "(no name)")}:";
             }
-            if (e is IRefreshable && name != null) return $"(pull to refresh {name})";
+            if (e is IRefreshable && Number(e, name ?? "") is string pull && pull != "") return $"(pull to refresh {pull})";
             var source = e.GetType().GetProperties().FirstOrDefault(p => p.Name == "Source");
             if (e.GetType().Name.Contains("WebView") && source != null) return $"[web {n}{source.GetValue(e)}]";
-            if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && name != null) return $"[tap #{tappables.IndexOf(view) + 1} {name}]";
-            return null;
+            return TapView(e, name);
         }
 
-        /// <summary>A row on one line: its texts joined.</summary>
+        /// <summary>A row on one line: its texts joined (a label that a numbered view takes taps for with "[tap #N] ").</summary>
         public static string Flatten(Element row)
         {
-            var texts = Visible(row).Where(x => !(x is Button)).Select(TextOf).Where(t => !string.IsNullOrWhiteSpace(t)).Select(t => t.Trim().Replace("\n", " "));
-            var buttons = Visible(row).OfType<Button>().Where(b => !string.IsNullOrWhiteSpace(b.Text)).Select(b => "[" + b.Text + "]");
+            var texts = Visible(row).Where(x => !(x is Button)).Select(x => TapView(x, null) ?? (string.IsNullOrWhiteSpace(TextOf(x)) ? null : (x is Label l ? TapNumber(l) : "") + TextOf(x).Trim().Replace("\n", " "))).Where(t => t != null);
+            var buttons = Visible(row).OfType<Button>().Select(b => Number(b, string.IsNullOrWhiteSpace(b.Text) ? "" : b.Text)).Where(b => b != "").Select(b => "[" + b + "]");
             return string.Join(" | ", texts.Concat(buttons));
         }
 
@@ -303,15 +331,24 @@ namespace Headless
             }
         }
 
+        /// <summary>
+        /// Pulls to refresh at the named or numbered element: of the pulls it is or sits in (a list
+        /// in a pull-to-refresh), the nearest that someone listens to, else the nearest.
+        /// </summary>
         public static void Refresh(string name)
         {
             var all = Visible().ToList();
-            var e = all.OfType<IRefreshable>().Cast<Element>().FirstOrDefault(x => NameOf(x) == name)
-                ?? (Element)all.OfType<ListView>().FirstOrDefault(x => NameOf(x) == name)
-                ?? all.OfType<IRefreshable>().Cast<Element>().FirstOrDefault(x => Visible(x).Any(c => NameOf(c) == name))
-                ?? throw new InvalidOperationException($"nothing to pull to refresh at \"{name}\"");
-            if (e is IRefreshable r) r.Refresh();
-            else ((ListView)e).BeginRefresh();
+            var e = name.StartsWith("#") ? Find(name)
+                : all.FirstOrDefault(x => NameOf(x) == name && (x is IRefreshable || x is ListView)) ?? all.FirstOrDefault(x => NameOf(x) == name);
+            if (e is ListView list)
+            {
+                list.BeginRefresh();
+                return;
+            }
+            var pulls = new List<IRefreshable>();
+            for (var x = e; x != null; x = x.Parent)
+                if (x is IRefreshable pull) pulls.Add(pull);
+            (pulls.FirstOrDefault(p => p.Heard) ?? pulls.FirstOrDefault() ?? throw new InvalidOperationException($"nothing to pull to refresh at \"{name}\"")).Refresh();
         }
 
         /// <summary>The phone's back button; at the first page the phone leaves the app.</summary>

@@ -87,6 +87,8 @@ namespace Syncfusion.SfPullToRefresh.XForms
             Run(Command);
         }
 
+        bool IRefreshable.Heard => Refreshing != null || RefreshCommand != null || Command != null;
+
         static void Run(ICommand command)
         {
             if (command != null && command.CanExecute(null))

@@ -134,6 +134,8 @@ namespace Telerik.XamarinForms.DataControls
             Run(PullToRefreshCommand, null);
         }
 
+        bool IRefreshable.Heard => PullToRefreshCommand != null;
+
         void OnSelectedItemChanged(object oldItem, object newItem)
         {
             NotifyCollectionChangedEventArgs change;

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Headless;
 using MELVILIN.Interfaces;
 using Microsoft.AspNetCore.Builder;
@@ -66,6 +67,13 @@ namespace MELVILIN.Tests
         }
 
         public static string Shown => Phone.Run(Screen.Print);
+
+        /// <summary>The numbers ("#N") the screen shows for a kind of control ("date", "switch", "picker", "pull to refresh"), in screen order.</summary>
+        public static string[] Numbers(string kind) => Regex.Matches(Shown, @"[\[(]" + kind + @" (#\d+)").Select(m => m.Groups[1].Value).ToArray();
+
+        /// <summary>The number a list row showing <paramref name="row"/> shows before <paramref name="label"/> (an icon), else its first.</summary>
+        public static string NumberInRow(string row, string label = "") =>
+            Regex.Match(Shown.Split('\n').First(l => Regex.IsMatch(l, @"^\s*\d+\. ") && l.Contains(row)), @"\[tap (#\d+)\] ?" + Regex.Escape(label)).Groups[1].Value;
         public static Page Current => Phone.Run(() => Screen.Current);
 
         /// <summary>Starts the app and logs in from PreLogin as the role's button and the user given.</summary>

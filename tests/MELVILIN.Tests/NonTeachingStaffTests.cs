@@ -70,7 +70,7 @@ namespace MELVILIN.Tests
             Assert.DoesNotContain("انطلق الفصل الدراسي الثاني وفق الخطة", AppDriver.Shown);
 
             AppDriver.Do(() => Screen.Row("listView3", 1));
-            Assert.Contains("انطلق الفصل الدراسي الثاني وفق الخطة. | التفاصيل", AppDriver.Shown);
+            Assert.Matches(@"انطلق الفصل الدراسي الثاني وفق الخطة\. \| \[tap #\d+\] التفاصيل", AppDriver.Shown);
 
             Do("المدرسة");
             Assert.Contains("بدء الاختبارات القصيرة للفترة الثانية", Shows("list listViewschool:"));
@@ -92,7 +92,7 @@ namespace MELVILIN.Tests
             Assert.DoesNotContain("اضافة اعلانات القسم", Shows(title));
 
             AppDriver.Do(() => Screen.Row("listViewdepartment", 1));
-            Assert.Contains(title + " | يوم الأحد في المكتبة | حذف الاعلان", AppDriver.Shown);
+            Assert.Matches(title + @" \| يوم الأحد في المكتبة \| \[tap #\d+\] حذف الاعلان", AppDriver.Shown);
             Do("حذف الاعلان");
             Assert.DoesNotContain(title, AppDriver.Shown);
             Assert.Contains("متابعة غياب الطلبة", AppDriver.Shown);
@@ -222,21 +222,18 @@ namespace MELVILIN.Tests
             Do("حفـظ");
             Assert.Contains(title + " | " , Shows("list listView:"));
 
-            // Edit and delete sit in the row's swipe content, which the list stand-in does not draw.
-            var tasks = Content<TasksAndFilesPageViewModel>(master);
-            var id = tasks.MyWorkListList.Single(t => t.Title == title).ID;
-            AppDriver.Do(() => tasks.EditTaskCMD.Execute(id));
+            // Edit and delete sit in the row's swipe content, shown under it as if swiped open.
+            Do(AppDriver.NumberInRow(title, "\uF044"));
             Assert.Contains("[entry TaskTitle: " + title + "]", Shows("تعديل عمل"));
             Type("TaskTitle", title + " معدل");
-            Phone.Run(() => Screen.Visible().OfType<Switch>().Single().IsToggled = true);
+            var done = AppDriver.Numbers("switch").Single();
+            AppDriver.Do(() => Screen.Toggle(done));
             Do("حفـظ");
             Assert.Contains(title + " معدل | ", Shows("list listView:"));
             Assert.DoesNotContain(title + " | ", AppDriver.Shown);
             Assert.Equal("نعم", Content<TasksAndFilesPageViewModel>(master).MyWorkListList.Single(t => t.Title == title + " معدل").Finished);
 
-            tasks = Content<TasksAndFilesPageViewModel>(master);
-            id = tasks.MyWorkListList.Single(t => t.Title == title + " معدل").ID;
-            AppDriver.Do(() => tasks.DeleteCMD.Execute(id));
+            Do(AppDriver.NumberInRow(title + " معدل", "\uF1F8"));
             Assert.DoesNotContain(title, AppDriver.Shown);
             Do("MenuTasksAndFilesPage");
             Assert.DoesNotContain(title, Shows("list listView:"));

@@ -29,11 +29,11 @@ namespace MELVILIN.Tests
         static T Vm<T>() => (T)Phone.Run(() => Content.BindingContext);
         static MasterPageViewModel Master => (MasterPageViewModel)Phone.Run(() => AppDriver.Current.BindingContext);
         static string Outside() { lock (Phone.OutsideLog) return string.Join("\n", Phone.OutsideLog); }
-        static void TapIcon(Func<object, bool> row, string icon) => AppDriver.Do(() =>
+        static void TapIcon(string row, string icon)
         {
-            var label = Screen.Visible().OfType<Label>().First(l => l.Text == icon && row(l.BindingContext));
-            Screen.Tap("#" + (Screen.Tappables().FindLastIndex(v => Screen.Visible(v).Contains(label)) + 1));
-        });
+            var number = AppDriver.NumberInRow(row, icon);
+            AppDriver.Do(() => Screen.Tap(number));
+        }
 
         [Fact]
         public void Home_shows_the_feed_with_pictures_and_the_school_announcements_a_tap_expands_a_card()
@@ -161,7 +161,7 @@ namespace MELVILIN.Tests
             var added = Vm<TasksHomeWorkPageViewModel>().MyWorkListList.Single(t => t.Title == "قراءة الفصل الخامس");
             Assert.Equal(Color.FromHex("#FF0000"), added.TaskColor); // not finished: red
 
-            TapIcon(t => t is MyToDoList todo && todo.Title == "قراءة الفصل الخامس", "\uF044");
+            TapIcon("قراءة الفصل الخامس", "\uF044");
             Assert.IsType<EditToDoListPage>(Content);
             Assert.Contains("[entry TaskTitle: قراءة الفصل الخامس]", AppDriver.Shown);
             AppDriver.Do(() => Screen.Type("TaskTitle", "قراءة الفصل السادس"));
@@ -169,7 +169,7 @@ namespace MELVILIN.Tests
             Assert.Contains("قراءة الفصل السادس", AppDriver.Shown);
             Assert.DoesNotContain("قراءة الفصل الخامس", AppDriver.Shown);
 
-            TapIcon(t => t is MyToDoList todo && todo.Title == "قراءة الفصل السادس", "\uF1F8");
+            TapIcon("قراءة الفصل السادس", "\uF1F8");
             Assert.DoesNotContain("قراءة الفصل السادس", AppDriver.Shown);
             AppDriver.Do(() => Screen.Refresh("pullToRefreshTasks"));
             Assert.Contains("حل تمارين التفاضل", AppDriver.Shown);
@@ -289,7 +289,7 @@ namespace MELVILIN.Tests
             Assert.Contains("1. اللغة العربية", AppDriver.Shown); // the day stays
 
             AppDriver.Do(() => Screen.Tap("المعلمين"));
-            TapIcon(t => t is MyTeacher teacher && teacher.TeacherName == "علي حسن الكندري", "\uF003");
+            TapIcon("علي حسن الكندري", "\uF003");
             Assert.Matches(@"^open mailto:\S+@", Outside());
 
             AppDriver.Do(() => Screen.Tap("المواد الدراسية"));

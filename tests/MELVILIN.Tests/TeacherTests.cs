@@ -36,6 +36,12 @@ namespace MELVILIN.Tests
             return Path.GetFileNameWithoutExtension(name);
         }
 
+        static void TapInRow(string row, string icon = "")
+        {
+            var number = AppDriver.NumberInRow(row, icon);
+            Do(() => Screen.Tap(number));
+        }
+
         static string Browsed => string.Join("\n", Phone.OutsideLog);
 
         const string Trash = "\uF014";
@@ -200,7 +206,7 @@ namespace MELVILIN.Tests
 
             var plan = Pick("plan-week5.pdf");
             Tap("اضافة");
-            Assert.Matches(@"1\. [^\n]*\| " + plan + @" \|", Shown);
+            Assert.Matches(@"1\. [^\n]*\| \[tap #\d+\] " + plan + @" \|", Shown);
             Tap(Trash);
             Assert.DoesNotContain(plan, Shown);
             Assert.Contains("خطة الأسبوع للعاشر 1", Shown);
@@ -313,8 +319,8 @@ namespace MELVILIN.Tests
             Tap("الملفات");
             Tap("لائحة الانضباط المدرسي");
             Assert.Contains("/files/school/", Browsed);
-            Assert.Contains("1. old-timetable", Shown);
-            Do(() => Screen.Tap("#10"));   // the first row's delete area
+            Assert.Matches(@"1\. \[tap #\d+\] \| \[tap #\d+\] old-timetable", Shown);
+            TapInRow("old-timetable");   // the row's first number: its delete area
             Assert.DoesNotContain("old-timetable", Shown);
             Assert.Contains("لائحة الانضباط المدرسي", Shown);
 
@@ -337,7 +343,7 @@ namespace MELVILIN.Tests
             Assert.Contains("الرياضيات - ملفات المادة", Shown);
             var name = Pick("formulas-sheet.pdf");
             Tap("اضافة");
-            Assert.Matches(@"1\. [^\n]*\| " + name + @" \|", Shown);
+            Assert.Matches(@"1\. [^\n]*\| \[tap #\d+\] " + name + @" \|", Shown);
             Tap("تمارين التفاضل");
             Assert.Contains("/files/", Browsed);
         }
@@ -383,16 +389,14 @@ namespace MELVILIN.Tests
             Assert.Equal("TasksAndFilesPage", Content.GetType().Name);
             Assert.Contains("تجهيز أوراق العمل | ", Shown);
 
-            // Edit and delete sit in the rows' swipe content, which the screen stand-in does not draw.
-            var vm = Vm<MELVILIN.Views.Teacher.TasksAndFiles.TasksAndFilesPageViewModel>();
-            Do(() => vm.EditTaskCMD.Execute(vm.MyWorkListList.First(t => t.Title == "تجهيز أوراق العمل").ID));
+            // Edit and delete sit in the row's swipe content, shown under it as if swiped open.
+            TapInRow("تجهيز أوراق العمل", "\uF044");
             Assert.Contains("[entry TaskTitle: تجهيز أوراق العمل]", Shown);
             Do(() => Screen.Type("TaskTitle", "تجهيز أوراق العمل للوحدة الرابعة"));
             Tap("حفـظ");
             Assert.Contains("تجهيز أوراق العمل للوحدة الرابعة | ", Shown);
 
-            vm = Vm<MELVILIN.Views.Teacher.TasksAndFiles.TasksAndFilesPageViewModel>();
-            Do(() => vm.DeleteCMD.Execute(vm.MyWorkListList.First(t => t.Title.StartsWith("تجهيز أوراق العمل")).ID));
+            TapInRow("تجهيز أوراق العمل", "\uF1F8");
             Tap("MenuTasksAndFilesPage");
             Assert.DoesNotContain("تجهيز أوراق العمل", Shown);
             Assert.Contains("تصحيح اختبار العاشر 1", Shown);
@@ -409,7 +413,7 @@ namespace MELVILIN.Tests
 
             var name = Pick("attendance-sheet.xlsx");
             Tap("إضافة");
-            Assert.Matches(@"1\. [^\n]*\| " + name + @" \|", Shown);
+            Assert.Matches(@"1\. [^\n]*\| \[tap #\d+\] " + name + @" \|", Shown);
             Tap(Trash);
             Assert.DoesNotContain(name, Shown);
             Assert.Contains("كشف درجات العاشر 1", Shown);
