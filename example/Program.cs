@@ -16,7 +16,7 @@ namespace MELVILIN.Example
 
     static class Program
     {
-        const string Help = "actions: type NAME TEXT | tap NAME-or-text | enter NAME | choose PICKER N | date PICKER yyyy-MM-dd | toggle SWITCH | row LIST N | refresh LIST | back | pick PATH | sleep | resume | link URL | show | quit";
+        const string Help = "actions: type NAME TEXT | tap NAME-or-text | enter NAME | choose PICKER N | date PICKER yyyy-MM-dd | toggle SWITCH | row LIST N | refresh LIST | back | pick PATH | sleep | resume | offline | online | link URL | show | quit";
 
         static int Main()
         {
@@ -67,6 +67,8 @@ namespace MELVILIN.Example
                         case "pick": Phone.PickedFile = rest; Console.WriteLine("the next picker answers " + rest); continue;
                         case "sleep": Phone.Run(() => app.SendSleep()); break;
                         case "resume": Phone.Run(() => app.SendResume()); break;
+                        case "offline": Phone.Online = false; break;
+                        case "online": Phone.Online = true; break;
                         case "link": Phone.Run(() => app.SendOnAppLinkRequestReceived(new Uri(rest))); break;
                         default: Console.WriteLine(Help); continue;
                     }

@@ -1,7 +1,8 @@
 // The phone stand-in: Xamarin.Forms' platform services (one UI thread, timers, a ticker for
 // animations, named sizes) so the real App and its pages run without a phone; what the phone
 // would do outside the app (open a link, a file, a mail) is recorded and printed as one line;
-// pickers answer with the file named by the start program's `pick PATH`.
+// pickers answer with the file named by the start program's `pick PATH`; its network goes off
+// and on (`offline` / `online`).
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -63,6 +64,9 @@ namespace Headless
         public static bool Quit { get; private set; }
 
         public static void RequestQuit() => Quit = true;
+
+        /// <summary>The phone's network: off (the start program's `offline`), the connectivity plugin reports none.</summary>
+        public static bool Online { get; set; } = true;
 
         /// <summary>Installs the platform services once; later calls do nothing.</summary>
         public static void Start()

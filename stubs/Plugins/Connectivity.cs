@@ -1,7 +1,10 @@
-// Stand-in for Plugin.Connectivity: reports this machine's real network state. The school
-// server may be on this machine, so an interface that is up, loopback included, counts.
+// Stand-in for Plugin.Connectivity: reports this machine's real network state while the phone's
+// network is on (Headless.Phone.Online, which the start program's `offline` and `online` turn off
+// and on), none while it is off. The school server may be on this machine, so an interface that
+// is up, loopback included, counts.
 using System.Linq;
 using System.Net.NetworkInformation;
+using Headless;
 
 namespace Plugin.Connectivity.Abstractions
 {
@@ -25,6 +28,6 @@ namespace Plugin.Connectivity
 
     class MachineConnectivity : IConnectivity
     {
-        public bool IsConnected => NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up || n.NetworkInterfaceType == NetworkInterfaceType.Loopback);
+        public bool IsConnected => Phone.Online && NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up || n.NetworkInterfaceType == NetworkInterfaceType.Loopback);
     }
 }

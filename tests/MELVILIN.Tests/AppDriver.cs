@@ -46,6 +46,7 @@ namespace MELVILIN.Tests
                 foreach (var alert in Phone.Alerts) alert.SetResult(false);
                 Phone.Alerts.Clear();
             }
+            Phone.Online = true;
             var app = Phone.Launch(() => new App());
             Settle();
             return app;

@@ -23,7 +23,7 @@ namespace MELVILIN.Tests
     /// <summary>The student's master page and every StudentV2 screen, through the start's own pages.</summary>
     public class StudentTests
     {
-        static App Student(string user = "student1") => AppDriver.LogIn("StudentButton", user, user == "student1" ? "s1-pass" : "s2-pass");
+        static App Student(string user = "student1") => AppDriver.LogIn("StudentButton", user, "s" + user.Substring("student".Length) + "-pass");
         static void Menu(string item) { AppDriver.Do(() => Screen.Tap("hamburgerButton")); AppDriver.Do(() => Screen.Tap(item)); }
         static View Content => Phone.Run(() => ((ContentView)AppDriver.Current.FindByName("MainContentView")).Content);
         static T Vm<T>() => (T)Phone.Run(() => Content.BindingContext);
@@ -174,6 +174,37 @@ namespace MELVILIN.Tests
             AppDriver.Do(() => Screen.Refresh("pullToRefreshTasks"));
             Assert.Contains("حل تمارين التفاضل", AppDriver.Shown);
             Assert.DoesNotContain("قراءة الفصل", AppDriver.Shown);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task Offline_a_visited_page_shows_its_cache_one_never_visited_is_empty_and_online_a_pull_loads_again()
+        {
+            Student("student3"); // no other test logs in as student3: nothing of theirs is cached yet
+            AppDriver.Do(() => Screen.Tap("الاقتراحات والشكاوى"));
+            Assert.Contains("صعوبة في التركيز", AppDriver.Shown);
+            var info = Master.studentSetting.userInfo;
+            await MELVILIN.InfraStructure.SchoolServiceFactory.GetSchoolService(Master.studentSetting).AddWorryList(new SiteLinkObjectWorry
+            {
+                CivilID = info.CivilID, UserLoginName = info.UserLoginName, UserPassword = info.UserPassword, SiteUrl = info.SiteUrl, LinkUrl = info.LinkUrl,
+                Class = info.ClassName, Title = "ازدحام المقصف", Body = "الطابور طويل في الفسحة", Userrole = "1",
+            });
+            try
+            {
+                Phone.Online = false;
+                Menu("الشهادة");
+                Assert.Contains("لا يوجد بيانات", AppDriver.Shown);
+                Assert.DoesNotContain("المجموع", AppDriver.Shown);
+                AppDriver.Do(() => Screen.Tap("الاقتراحات والشكاوى"));
+                AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
+                Assert.Contains("صعوبة في التركيز", AppDriver.Shown);
+                Assert.DoesNotContain("ازدحام المقصف", AppDriver.Shown);
+            }
+            finally
+            {
+                Phone.Online = true;
+            }
+            AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
+            Assert.Contains("ازدحام المقصف", AppDriver.Shown);
         }
 
         [Fact]
