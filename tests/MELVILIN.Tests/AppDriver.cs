@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using Headless;
 using MELVILIN.Interfaces;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using SchoolServer;
 using Xamarin.Forms;
 using Xunit;
@@ -25,6 +26,9 @@ namespace MELVILIN.Tests
             Environment.SetEnvironmentVariable("MELVILIN_SERVER", app.Urls.First());
             return app;
         });
+
+        /// <summary>The server stand-in's data, held in memory (change it under its Gate).</summary>
+        internal static Store Store => server.Value.Services.GetRequiredService<Store>();
 
         public static bool Closed;
 

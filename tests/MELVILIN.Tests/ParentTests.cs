@@ -114,13 +114,13 @@ namespace MELVILIN.Tests
         {
             LogIn("parent1", "p1-pass", child: 2);
             Menu("AttendanceReportPage");
-            var vm = Shown<MELVILIN.Views.Parent.AttendanceReport.AttendanceReportPageViewModel>();
-            Phone.Run(() => vm.StartDate = DateTime.Today.AddDays(-30));
+            var start = AppDriver.Numbers("date")[0];
+            AppDriver.Do(() => Screen.Date(start, DateTime.Today.AddDays(-30)));
             Tap("SearchBtn");
             Shows(DateTime.Today.AddDays(-7).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
             Assert.Contains(DateTime.Today.AddDays(-25).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), AppDriver.Shown);
 
-            Phone.Run(() => vm.StartDate = DateTime.Today.AddDays(1));
+            AppDriver.Do(() => Screen.Date(start, DateTime.Today.AddDays(1)));
             Tap("SearchBtn");
             Assert.Contains("التاريخ من - لابد ان يكون اقل من التاريخ الى", AppDriver.Shown);
         }

@@ -19,8 +19,8 @@ namespace MELVILIN.Tests
             AppDriver.Do(() => Screen.Tap("DrawerButton"));
             AppDriver.Do(() => Screen.Tap("Menu" + page));
         }
-        // The screen stand-in has no way to choose in a Picker: the user's choice is made on the page's picker itself.
-        static void ChooseClass(int index) => AppDriver.Do(() => Screen.Visible().OfType<Picker>().First().SelectedIndex = index);
+        // The class picker, by the title it shows ("الفصل"); index counts from 0.
+        static void ChooseClass(int index) => AppDriver.Do(() => Screen.Choose("الفصل", index + 1));
         static object Content => Phone.Run(() => ((TeacherMasterPageViewModel)AppDriver.Current.BindingContext).MainContentView.Content);
         static string Alert => Phone.Run(() => { lock (Phone.Alerts) return Phone.Alerts.LastOrDefault()?.Message; });
         static string Outside => Phone.Run(() => { lock (Phone.OutsideLog) return Phone.OutsideLog.LastOrDefault(); });
@@ -247,6 +247,49 @@ namespace MELVILIN.Tests
             Assert.Contains(value, AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("\uF014"));
             Assert.DoesNotContain(value, AppDriver.Shown);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task School_page_tabs_about_values_and_files_reload_on_a_pull()
+        {
+            LogIn("vice", "m2-pass");
+            Open("SchoolWallInfoFilesMoralPage");
+            var school = AppDriver.Store.D.School;
+            var about = school.AboutAr;
+            try
+            {
+                lock (AppDriver.Store.Gate) school.AboutAr = about + " وتفتح باب التسجيل للعام القادم";
+                Assert.DoesNotContain("باب التسجيل", AppDriver.Shown);
+                var pull = AppDriver.Numbers("pull to refresh").Single(); // the about tab's pull has no name
+                AppDriver.Do(() => Screen.Refresh(pull));
+                Assert.Contains("وتفتح باب التسجيل للعام القادم", AppDriver.Shown);
+            }
+            finally
+            {
+                lock (AppDriver.Store.Gate) school.AboutAr = about;
+            }
+
+            // Added meanwhile, as another manager's phone uploads them.
+            async System.Threading.Tasks.Task Upload(string route, string file)
+            {
+                using (var http = new System.Net.Http.HttpClient())
+                using (var form = new System.Net.Http.MultipartFormDataContent { { new System.Net.Http.StringContent("270010100401"), "CivilID" }, { new System.Net.Http.ByteArrayContent(new byte[] { 1 }), "profile_pic", file } })
+                    (await http.PostAsync(Environment.GetEnvironmentVariable("MELVILIN_SERVER") + "/api/SchoolDetail/" + route, form)).EnsureSuccessStatusCode();
+            }
+            var value = "value-" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            AppDriver.Do(() => Screen.Tap("القيم"));
+            await Upload("UploadSchoolMoralValues", value + ".pdf");
+            Assert.DoesNotContain(value, AppDriver.Shown);
+            AppDriver.Do(() => Screen.Refresh("listView1")); // the list's name reaches the pull-to-refresh around it
+            Assert.Contains(value, AppDriver.Shown);
+
+            var doc = "doc-" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            AppDriver.Do(() => Screen.Tap("الملفات"));
+            await Upload("UploadSchoolDocument", doc + ".pdf");
+            Assert.DoesNotContain(doc, AppDriver.Shown);
+            var files = AppDriver.Numbers("pull to refresh").Single();
+            AppDriver.Do(() => Screen.Refresh(files));
+            Assert.Contains(doc, AppDriver.Shown);
         }
 
         [Fact]

@@ -14,7 +14,6 @@ using MELVILIN.Views.StudentV2.Notifacations;
 using MELVILIN.Views.StudentV2.PersonalInfo;
 using MELVILIN.Views.StudentV2.TableAndSubject;
 using MELVILIN.Views.StudentV2.TasksHomeWork;
-using Telerik.XamarinForms.Input;
 using Xamarin.Forms;
 using Xunit;
 
@@ -73,23 +72,30 @@ namespace MELVILIN.Tests
         {
             Student();
             Menu("الغياب");
-            AppDriver.Do(() => Screen.Tap("SearchBtn"));
-            Assert.NotEmpty(Vm<AttendanceReportPageViewModel>().AttendaceList);
-            Assert.Contains("list listView:", AppDriver.Shown);
+            var dates = AppDriver.Numbers("date");
+            void Search(DateTime from, DateTime to)
+            {
+                AppDriver.Do(() => Screen.Date(dates[0], from));
+                AppDriver.Do(() => Screen.Date(dates[1], to));
+                AppDriver.Do(() => Screen.Tap("SearchBtn"));
+            }
+            static string Day(int days) => DateTime.Today.AddDays(days).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
-            var vm = Vm<AttendanceReportPageViewModel>();
-            AppDriver.Do(() => { vm.StartDate = DateTime.Today.AddDays(-1); vm.EndDate = DateTime.Today.AddDays(-2); });
-            AppDriver.Do(() => Screen.Tap("SearchBtn"));
+            Search(DateTime.Today.AddDays(-20), DateTime.Today.AddDays(-10)); // student1 was absent 4, 18 and 40 days ago
+            var shown = AppDriver.Shown;
+            Assert.Contains("1. " + Day(-18), shown);
+            Assert.DoesNotContain(Day(-4), shown);
+            Assert.DoesNotContain(Day(-40), shown);
+
+            Search(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(-2));
             Assert.Contains("التاريخ من - لابد ان يكون اقل من التاريخ الى", AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("OK"));
-            AppDriver.Do(() => { vm.StartDate = DateTime.Today; vm.EndDate = DateTime.Today.AddDays(1); });
-            AppDriver.Do(() => Screen.Tap("SearchBtn"));
+            Search(DateTime.Today, DateTime.Today.AddDays(1));
             Assert.Contains("التاريخ الى - لابد ان يكون اقل من اليوم", AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("OK"));
 
-            AppDriver.Do(() => { vm.StartDate = DateTime.Today.AddYears(-2); vm.EndDate = DateTime.Today.AddYears(-1); });
-            AppDriver.Do(() => Screen.Tap("SearchBtn"));
-            Assert.Empty(vm.AttendaceList);
+            Search(DateTime.Today.AddYears(-2), DateTime.Today.AddYears(-1));
+            Assert.Empty(Vm<AttendanceReportPageViewModel>().AttendaceList);
             Assert.Contains("لا يوجد بيانات", AppDriver.Shown);
         }
 
@@ -154,10 +160,12 @@ namespace MELVILIN.Tests
             Assert.Contains("يجب كتابة عنوان", AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("OK"));
 
+            var due = DateTime.Today.AddDays(5);
             AppDriver.Do(() => Screen.Type("TaskTitle", "قراءة الفصل الخامس"));
+            AppDriver.Do(() => Screen.Date(AppDriver.Numbers("date").Single(), due));
             AppDriver.Do(() => Screen.Tap("حفـظ"));
             Assert.IsType<TasksHomeWorkPage>(Content);
-            Assert.Contains("قراءة الفصل الخامس | " + DateTime.Today.Day, AppDriver.Shown);
+            Assert.Contains("قراءة الفصل الخامس | " + due.Day + " ", AppDriver.Shown);
             var added = Vm<TasksHomeWorkPageViewModel>().MyWorkListList.Single(t => t.Title == "قراءة الفصل الخامس");
             Assert.Equal(Color.FromHex("#FF0000"), added.TaskColor); // not finished: red
 
@@ -165,8 +173,9 @@ namespace MELVILIN.Tests
             Assert.IsType<EditToDoListPage>(Content);
             Assert.Contains("[entry TaskTitle: قراءة الفصل الخامس]", AppDriver.Shown);
             AppDriver.Do(() => Screen.Type("TaskTitle", "قراءة الفصل السادس"));
+            AppDriver.Do(() => Screen.Toggle(AppDriver.Numbers("switch").Single()));
             AppDriver.Do(() => Screen.Tap("حفـظ"));
-            Assert.Contains("قراءة الفصل السادس", AppDriver.Shown);
+            Assert.Matches("قراءة الفصل السادس \\| " + due.Day + " [^|]*\\| نعم \\|", AppDriver.Shown);
             Assert.DoesNotContain("قراءة الفصل الخامس", AppDriver.Shown);
 
             TapIcon("قراءة الفصل السادس", "\uF1F8");
@@ -234,8 +243,9 @@ namespace MELVILIN.Tests
 
             AppDriver.Do(() => Screen.Type("WorryTitle", "إضاءة الصف"));
             AppDriver.Do(() => Screen.Type("WorryBody", "المصابيح لا تعمل"));
+            AppDriver.Do(() => Screen.Choose(AppDriver.Numbers("picker").Single(), 2));
             AppDriver.Do(() => Screen.Tap("ارسال الاقتراح"));
-            Assert.Contains("إضاءة الصف | المصابيح لا تعمل | الإدارة المدرسية", AppDriver.Shown);
+            Assert.Contains("إضاءة الصف | المصابيح لا تعمل | الأخصائي الاجتماعي", AppDriver.Shown);
             AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
             Assert.Contains("إضاءة الصف | المصابيح لا تعمل", AppDriver.Shown);
         }
@@ -437,12 +447,17 @@ namespace MELVILIN.Tests
             AppDriver.Do(() => Screen.Tap("MenuEmail"));
             Assert.Equal("open mailto:contact@school.example", Outside());
 
-            RadButton Swatch(string colour) => Screen.Visible().OfType<RadButton>().Last(b => (string)b.CommandParameter == colour);
-            AppDriver.Do(() => Swatch("#d30474").SendClicked());
-            AppDriver.Do(() => Swatch("#55bbd2").SendClicked()); // the menu's row comes last
+            // The swatches: the pages' #d30474, #5f1f91, #55bbd2, #0c79f3, then the menu's #ffffff, #55bbd2.
+            void Swatch(int k)
+            {
+                var number = AppDriver.Numbers("button")[k];
+                AppDriver.Do(() => Screen.Tap(number));
+            }
+            Swatch(0);
+            Swatch(5);
             Assert.Equal(Color.FromHex("#d30474"), Master.studentSetting.PrimaryColor);
             Assert.Equal(Color.FromHex("#ffffff"), Master.studentSetting.MenuForeGroundColor);
-            AppDriver.Do(() => Swatch("#ffffff").SendClicked());
+            Swatch(4);
             Assert.Equal(Color.FromHex("#111111"), Master.studentSetting.MenuForeGroundColor);
         }
     }

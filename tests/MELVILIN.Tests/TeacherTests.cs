@@ -173,7 +173,7 @@ namespace MELVILIN.Tests
             Tap("OK");
 
             Do(() => Screen.Row("MonthsList", 10));   // June
-            Do(() => ((Switch)Screen.Find("EvalCrieria3")).IsToggled = false);
+            Do(() => Screen.Toggle("EvalCrieria3"));
             Tap("AddBehaviourButton");
             Assert.Contains("يحتاج إلى تحسين | المشاركة الفعالة في الحصة | يونيو", Shown);
             Assert.Contains("إيجابي | الالتزام بالزي المدرسي | يونيو", Shown);
@@ -251,7 +251,7 @@ namespace MELVILIN.Tests
             Tap("OK");
 
             Do(() => Screen.Type("TestTitle", "اختبار الوحدة الرابعة"));
-            Do(() => ((DatePicker)Screen.Find("StartDate")).Date = DateTime.Today.AddDays(3));
+            Do(() => Screen.Date("StartDate", DateTime.Today.AddDays(3)));
             Tap("SaveExamButton");
             Do(() => Screen.Row("ExamsListView", 1));
             Assert.Contains("اختبار الوحدة الرابعة | : | " + DateTime.Today.AddDays(3).ToString("dd/MM/yyyy"), Shown);
