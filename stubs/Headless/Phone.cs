@@ -1,7 +1,8 @@
 // The phone stand-in: Xamarin.Forms' platform services (one UI thread, timers, a ticker for
 // animations, named sizes) so the real App and its pages run without a phone; what the phone
 // would do outside the app (open a link, a file, a mail) is recorded and printed as one line;
-// pickers answer with the file named by the start program's `pick PATH`.
+// pickers answer with the file named by the start program's `pick PATH`; its network goes off
+// and on (`offline` / `online`).
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -34,6 +35,8 @@ namespace Headless
     public interface IRefreshable
     {
         void Refresh();
+        /// <summary>Whether the app listens to this pull (a handler or command is set).</summary>
+        bool Heard { get; }
     }
 
     public static class Phone
@@ -64,6 +67,9 @@ namespace Headless
         public static bool Quit { get; private set; }
 
         public static void RequestQuit() => Quit = true;
+
+        /// <summary>The phone's network: off (the start program's `offline`), the connectivity plugin reports none.</summary>
+        public static bool Online { get; set; } = true;
 
         /// <summary>Installs the platform services once; later calls do nothing.</summary>
         public static void Start()
@@ -126,7 +132,7 @@ namespace Headless
             return result;
         }
 
-        /// <summary>Lets queued UI work and the app's requests run until all is quiet or the time is up.</summary>
+        /// <summary>Lets queued UI work, the app's requests and its async handlers run until all is quiet or the time is up.</summary>
         public static void Settle(int milliseconds = 10000) => ui?.Settle(milliseconds);
     }
 
@@ -135,6 +141,8 @@ namespace Headless
         readonly BlockingCollection<(SendOrPostCallback, object)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
         readonly Thread thread;
         int pending;
+        /// <summary>The app's async void methods (event handlers, commands) started on this thread and not yet done.</summary>
+        int operations;
 
         public UiThread()
         {
@@ -161,6 +169,9 @@ namespace Headless
             queue.Add((d, state));
         }
 
+        public override void OperationStarted() => Interlocked.Increment(ref operations);
+        public override void OperationCompleted() => Interlocked.Decrement(ref operations);
+
         public override void Send(SendOrPostCallback d, object state)
         {
             if (IsUiThread) { d(state); return; }
@@ -185,6 +196,11 @@ namespace Headless
             return tcs.Task;
         }
 
+        static bool AlertShown()
+        {
+            lock (Phone.Alerts) return Phone.Alerts.Count > 0;
+        }
+
         public void Settle(int milliseconds)
         {
             var end = DateTime.UtcNow.AddMilliseconds(milliseconds);
@@ -193,7 +209,11 @@ namespace Headless
             {
                 Thread.Sleep(20);
                 bool answered = DateTime.UtcNow.Ticks - Interlocked.Read(ref Phone.LastAnswerTicks) > TimeSpan.TicksPerMillisecond * 300;
-                quiet = Volatile.Read(ref pending) == 0 && Volatile.Read(ref Phone.RequestsInFlight) == 0 && answered ? quiet + 1 : 0;
+                // An answer's body is read and turned into the app's objects off this thread, and a
+                // handler may wait (Task.Delay, Task.Run) with nothing queued or in flight: what an
+                // action started is done when its handlers are, unless they wait for the user's alert.
+                bool done = Volatile.Read(ref operations) == 0 || AlertShown();
+                quiet = Volatile.Read(ref pending) == 0 && Volatile.Read(ref Phone.RequestsInFlight) == 0 && answered && done ? quiet + 1 : 0;
             }
         }
     }

@@ -159,6 +159,8 @@ namespace Telerik.XamarinForms.DataControls
                 : ItemsSource.Cast<object>().GroupBy(item => item?.GetType().GetProperty(property)?.GetValue(item)).SelectMany(group => group).ToList());
         }
 
+        bool IRefreshable.Heard => PullToRefreshCommand != null;
+
         void OnSelectedItemChanged(object oldItem, object newItem)
         {
             NotifyCollectionChangedEventArgs change;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.Reactive.Disposables;
+using System.Text.RegularExpressions;
 using Headless;
 using MELVILIN.Interfaces;
 using Microsoft.AspNetCore.Builder;
@@ -28,6 +29,9 @@ namespace MELVILIN.Tests
             return app;
         });
 
+        /// <summary>The server stand-in's data, held in memory (change it under its Gate).</summary>
+        internal static Store Store => server.Value.Services.GetRequiredService<Store>();
+
         public static bool Closed;
 
         class Closer : ICloseApplication
@@ -42,7 +46,13 @@ namespace MELVILIN.Tests
             Phone.Start();
             DependencyService.RegisterSingleton<ICloseApplication>(new Closer());
             Closed = false;
-            lock (Phone.Alerts) Phone.Alerts.Clear();
+            lock (Phone.Alerts)
+            {
+                // The last app's alerts go unanswered (cancelled), so the handlers waiting on them end.
+                foreach (var alert in Phone.Alerts) alert.SetResult(false);
+                Phone.Alerts.Clear();
+            }
+            Phone.Online = true;
             var app = Phone.Launch(() => new App());
             Settle();
             return app;
@@ -64,6 +74,13 @@ namespace MELVILIN.Tests
         }
 
         public static string Shown => Phone.Run(Screen.Print);
+
+        /// <summary>The numbers ("#N") the screen shows for a kind of control ("date", "switch", "picker", "pull to refresh"), in screen order.</summary>
+        public static string[] Numbers(string kind) => Regex.Matches(Shown, @"[\[(]" + kind + @" (#\d+)").Select(m => m.Groups[1].Value).ToArray();
+
+        /// <summary>The number a list row showing <paramref name="row"/> shows before <paramref name="label"/> (an icon), else its first.</summary>
+        public static string NumberInRow(string row, string label = "") =>
+            Regex.Match(Shown.Split('\n').First(l => Regex.IsMatch(l, @"^\s*\d+\. ") && l.Contains(row)), @"\[tap (#\d+)\] ?" + Regex.Escape(label)).Groups[1].Value;
         public static Page Current => Phone.Run(() => Screen.Current);
 
         /// <summary>A call to the server stand-in as another user's phone makes it: form keys and values ("profile_pic": a file's name to upload).</summary>

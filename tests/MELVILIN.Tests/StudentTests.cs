@@ -24,17 +24,17 @@ namespace MELVILIN.Tests
     /// <summary>The student's master page and every StudentV2 screen, through the start's own pages.</summary>
     public class StudentTests
     {
-        static App Student(string user = "student1") => AppDriver.LogIn("StudentButton", user, user == "student1" ? "s1-pass" : "s2-pass");
+        static App Student(string user = "student1") => AppDriver.LogIn("StudentButton", user, "s" + user.Substring("student".Length) + "-pass");
         static void Menu(string item) { AppDriver.Do(() => Screen.Tap("hamburgerButton")); AppDriver.Do(() => Screen.Tap(item)); }
         static View Content => Phone.Run(() => ((ContentView)AppDriver.Current.FindByName("MainContentView")).Content);
         static T Vm<T>() => (T)Phone.Run(() => Content.BindingContext);
         static MasterPageViewModel Master => (MasterPageViewModel)Phone.Run(() => AppDriver.Current.BindingContext);
         static string Outside() { lock (Phone.OutsideLog) return string.Join("\n", Phone.OutsideLog); }
-        static void TapIcon(Func<object, bool> row, string icon) => AppDriver.Do(() =>
+        static void TapIcon(string row, string icon)
         {
-            var label = Screen.Visible().OfType<Label>().First(l => l.Text == icon && row(l.BindingContext));
-            Screen.Tap("#" + (Screen.Tappables().FindLastIndex(v => Screen.Visible(v).Contains(label)) + 1));
-        });
+            var number = AppDriver.NumberInRow(row, icon);
+            AppDriver.Do(() => Screen.Tap(number));
+        }
 
         [Fact]
         public void Home_shows_the_feed_with_pictures_and_the_school_announcements_a_tap_expands_a_card()
@@ -80,23 +80,30 @@ namespace MELVILIN.Tests
         {
             Student();
             Menu("الغياب");
-            AppDriver.Do(() => Screen.Tap("SearchBtn"));
-            Assert.NotEmpty(Vm<AttendanceReportPageViewModel>().AttendaceList);
-            Assert.Contains("list listView:", AppDriver.Shown);
+            var dates = AppDriver.Numbers("date");
+            void Search(DateTime from, DateTime to)
+            {
+                AppDriver.Do(() => Screen.Date(dates[0], from));
+                AppDriver.Do(() => Screen.Date(dates[1], to));
+                AppDriver.Do(() => Screen.Tap("SearchBtn"));
+            }
+            static string Day(int days) => DateTime.Today.AddDays(days).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
-            var vm = Vm<AttendanceReportPageViewModel>();
-            AppDriver.Do(() => { vm.StartDate = DateTime.Today.AddDays(-1); vm.EndDate = DateTime.Today.AddDays(-2); });
-            AppDriver.Do(() => Screen.Tap("SearchBtn"));
+            Search(DateTime.Today.AddDays(-20), DateTime.Today.AddDays(-10)); // student1 was absent 4, 18 and 40 days ago
+            var shown = AppDriver.Shown;
+            Assert.Contains("1. " + Day(-18), shown);
+            Assert.DoesNotContain(Day(-4), shown);
+            Assert.DoesNotContain(Day(-40), shown);
+
+            Search(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(-2));
             Assert.Contains("التاريخ من - لابد ان يكون اقل من التاريخ الى", AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("OK"));
-            AppDriver.Do(() => { vm.StartDate = DateTime.Today; vm.EndDate = DateTime.Today.AddDays(1); });
-            AppDriver.Do(() => Screen.Tap("SearchBtn"));
+            Search(DateTime.Today, DateTime.Today.AddDays(1));
             Assert.Contains("التاريخ الى - لابد ان يكون اقل من اليوم", AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("OK"));
 
-            AppDriver.Do(() => { vm.StartDate = DateTime.Today.AddYears(-2); vm.EndDate = DateTime.Today.AddYears(-1); });
-            AppDriver.Do(() => Screen.Tap("SearchBtn"));
-            Assert.Empty(vm.AttendaceList);
+            Search(DateTime.Today.AddYears(-2), DateTime.Today.AddYears(-1));
+            Assert.Empty(Vm<AttendanceReportPageViewModel>().AttendaceList);
             Assert.Contains("لا يوجد بيانات", AppDriver.Shown);
         }
 
@@ -161,26 +168,60 @@ namespace MELVILIN.Tests
             Assert.Contains("يجب كتابة عنوان", AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("OK"));
 
+            var due = DateTime.Today.AddDays(5);
             AppDriver.Do(() => Screen.Type("TaskTitle", "قراءة الفصل الخامس"));
+            AppDriver.Do(() => Screen.Date(AppDriver.Numbers("date").Single(), due));
             AppDriver.Do(() => Screen.Tap("حفـظ"));
             Assert.IsType<TasksHomeWorkPage>(Content);
-            Assert.Contains("قراءة الفصل الخامس | " + DateTime.Today.Day, AppDriver.Shown);
+            Assert.Contains("قراءة الفصل الخامس | " + due.Day + " ", AppDriver.Shown);
             var added = Vm<TasksHomeWorkPageViewModel>().MyWorkListList.Single(t => t.Title == "قراءة الفصل الخامس");
             Assert.Equal(Color.FromHex("#FF0000"), added.TaskColor); // not finished: red
 
-            TapIcon(t => t is MyToDoList todo && todo.Title == "قراءة الفصل الخامس", "\uF044");
+            TapIcon("قراءة الفصل الخامس", "\uF044");
             Assert.IsType<EditToDoListPage>(Content);
             Assert.Contains("[entry TaskTitle: قراءة الفصل الخامس]", AppDriver.Shown);
             AppDriver.Do(() => Screen.Type("TaskTitle", "قراءة الفصل السادس"));
+            AppDriver.Do(() => Screen.Toggle(AppDriver.Numbers("switch").Single()));
             AppDriver.Do(() => Screen.Tap("حفـظ"));
-            Assert.Contains("قراءة الفصل السادس", AppDriver.Shown);
+            Assert.Matches("قراءة الفصل السادس \\| " + due.Day + " [^|]*\\| نعم \\|", AppDriver.Shown);
             Assert.DoesNotContain("قراءة الفصل الخامس", AppDriver.Shown);
 
-            TapIcon(t => t is MyToDoList todo && todo.Title == "قراءة الفصل السادس", "\uF1F8");
+            TapIcon("قراءة الفصل السادس", "\uF1F8");
             Assert.DoesNotContain("قراءة الفصل السادس", AppDriver.Shown);
             AppDriver.Do(() => Screen.Refresh("pullToRefreshTasks"));
             Assert.Contains("حل تمارين التفاضل", AppDriver.Shown);
             Assert.DoesNotContain("قراءة الفصل", AppDriver.Shown);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task Offline_a_visited_page_shows_its_cache_one_never_visited_is_empty_and_online_a_pull_loads_again()
+        {
+            Student("student3"); // no other test logs in as student3: nothing of theirs is cached yet
+            AppDriver.Do(() => Screen.Tap("الاقتراحات والشكاوى"));
+            Assert.Contains("صعوبة في التركيز", AppDriver.Shown);
+            var info = Master.studentSetting.userInfo;
+            await MELVILIN.InfraStructure.SchoolServiceFactory.GetSchoolService(Master.studentSetting).AddWorryList(new SiteLinkObjectWorry
+            {
+                CivilID = info.CivilID, UserLoginName = info.UserLoginName, UserPassword = info.UserPassword, SiteUrl = info.SiteUrl, LinkUrl = info.LinkUrl,
+                Class = info.ClassName, Title = "ازدحام المقصف", Body = "الطابور طويل في الفسحة", Userrole = "1",
+            });
+            try
+            {
+                Phone.Online = false;
+                Menu("الشهادة");
+                Assert.Contains("لا يوجد بيانات", AppDriver.Shown);
+                Assert.DoesNotContain("المجموع", AppDriver.Shown);
+                AppDriver.Do(() => Screen.Tap("الاقتراحات والشكاوى"));
+                AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
+                Assert.Contains("صعوبة في التركيز", AppDriver.Shown);
+                Assert.DoesNotContain("ازدحام المقصف", AppDriver.Shown);
+            }
+            finally
+            {
+                Phone.Online = true;
+            }
+            AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
+            Assert.Contains("ازدحام المقصف", AppDriver.Shown);
         }
 
         [Fact]
@@ -210,8 +251,9 @@ namespace MELVILIN.Tests
 
             AppDriver.Do(() => Screen.Type("WorryTitle", "إضاءة الصف"));
             AppDriver.Do(() => Screen.Type("WorryBody", "المصابيح لا تعمل"));
+            AppDriver.Do(() => Screen.Choose(AppDriver.Numbers("picker").Single(), 2));
             AppDriver.Do(() => Screen.Tap("ارسال الاقتراح"));
-            Assert.Contains("إضاءة الصف | المصابيح لا تعمل | الإدارة المدرسية", AppDriver.Shown);
+            Assert.Contains("إضاءة الصف | المصابيح لا تعمل | الأخصائي الاجتماعي", AppDriver.Shown);
             AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
             Assert.Contains("إضاءة الصف | المصابيح لا تعمل", AppDriver.Shown);
         }
@@ -315,7 +357,7 @@ namespace MELVILIN.Tests
             Assert.Contains("1. اللغة العربية", AppDriver.Shown); // the day stays
 
             AppDriver.Do(() => Screen.Tap("المعلمين"));
-            TapIcon(t => t is MyTeacher teacher && teacher.TeacherName == "علي حسن الكندري", "\uF003");
+            TapIcon("علي حسن الكندري", "\uF003");
             Assert.Matches(@"^open mailto:\S+@", Outside());
 
             AppDriver.Do(() => Screen.Tap("المواد الدراسية"));
@@ -458,12 +500,17 @@ namespace MELVILIN.Tests
             AppDriver.Do(() => Screen.Tap("MenuEmail"));
             Assert.Equal("open mailto:contact@school.example", Outside());
 
-            RadButton Swatch(string colour) => Screen.Visible().OfType<RadButton>().Last(b => (string)b.CommandParameter == colour);
-            AppDriver.Do(() => Swatch("#d30474").SendClicked());
-            AppDriver.Do(() => Swatch("#55bbd2").SendClicked()); // the menu's row comes last
+            // The swatches: the pages' #d30474, #5f1f91, #55bbd2, #0c79f3, then the menu's #ffffff, #55bbd2.
+            void Swatch(int k)
+            {
+                var number = AppDriver.Numbers("button")[k];
+                AppDriver.Do(() => Screen.Tap(number));
+            }
+            Swatch(0);
+            Swatch(5);
             Assert.Equal(Color.FromHex("#d30474"), Master.studentSetting.PrimaryColor);
             Assert.Equal(Color.FromHex("#ffffff"), Master.studentSetting.MenuForeGroundColor);
-            AppDriver.Do(() => Swatch("#ffffff").SendClicked());
+            Swatch(4);
             Assert.Equal(Color.FromHex("#111111"), Master.studentSetting.MenuForeGroundColor);
         }
     }

@@ -37,6 +37,12 @@ namespace MELVILIN.Tests
             return Path.GetFileNameWithoutExtension(name);
         }
 
+        static void TapInRow(string row, string icon = "")
+        {
+            var number = AppDriver.NumberInRow(row, icon);
+            Do(() => Screen.Tap(number));
+        }
+
         static string Browsed => string.Join("\n", Phone.OutsideLog);
 
         const string Trash = "\uF014";
@@ -221,7 +227,7 @@ namespace MELVILIN.Tests
             Tap("OK");
 
             Do(() => Screen.Row("MonthsList", 10));   // June
-            Do(() => ((Switch)Screen.Find("EvalCrieria3")).IsToggled = false);
+            Do(() => Screen.Toggle("EvalCrieria3"));
             Tap("AddBehaviourButton");
             Assert.Contains("يحتاج إلى تحسين | المشاركة الفعالة في الحصة | يونيو", Shown);
             Assert.Contains("إيجابي | الالتزام بالزي المدرسي | يونيو", Shown);
@@ -254,7 +260,7 @@ namespace MELVILIN.Tests
 
             var plan = Pick("plan-week5.pdf");
             Tap("اضافة");
-            Assert.Matches(@"1\. [^\n]*\| " + plan + @" \|", Shown);
+            Assert.Matches(@"1\. [^\n]*\| \[tap #\d+\] " + plan + @" \|", Shown);
             Tap(Trash);
             Assert.DoesNotContain(plan, Shown);
             Assert.Contains("خطة الأسبوع للعاشر 1", Shown);
@@ -322,7 +328,7 @@ namespace MELVILIN.Tests
             Tap("OK");
 
             Do(() => Screen.Type("TestTitle", "اختبار الوحدة الرابعة"));
-            Do(() => ((DatePicker)Screen.Find("StartDate")).Date = DateTime.Today.AddDays(3));
+            Do(() => Screen.Date("StartDate", DateTime.Today.AddDays(3)));
             Tap("SaveExamButton");
             Do(() => Screen.Row("ExamsListView", 1));
             Assert.Contains("اختبار الوحدة الرابعة | : | " + DateTime.Today.AddDays(3).ToString("dd/MM/yyyy"), Shown);
@@ -400,8 +406,8 @@ namespace MELVILIN.Tests
             Tap("الملفات");
             Tap("لائحة الانضباط المدرسي");
             Assert.Contains("/files/school/", Browsed);
-            Assert.Contains("1. old-timetable", Shown);
-            Do(() => Screen.Tap("#10"));   // the first row's delete area
+            Assert.Matches(@"1\. \[tap #\d+\] \| \[tap #\d+\] old-timetable", Shown);
+            TapInRow("old-timetable");   // the row's first number: its delete area
             Assert.DoesNotContain("old-timetable", Shown);
             Assert.Contains("لائحة الانضباط المدرسي", Shown);
 
@@ -455,7 +461,7 @@ namespace MELVILIN.Tests
             Assert.Contains("الرياضيات - ملفات المادة", Shown);
             var name = Pick("formulas-sheet.pdf");
             Tap("اضافة");
-            Assert.Matches(@"1\. [^\n]*\| " + name + @" \|", Shown);
+            Assert.Matches(@"1\. [^\n]*\| \[tap #\d+\] " + name + @" \|", Shown);
             Tap("تمارين التفاضل");
             Assert.Contains("/files/", Browsed);
         }
@@ -501,16 +507,14 @@ namespace MELVILIN.Tests
             Assert.Equal("TasksAndFilesPage", Content.GetType().Name);
             Assert.Contains("تجهيز أوراق العمل | ", Shown);
 
-            // Edit and delete sit in the rows' swipe content, which the screen stand-in does not draw.
-            var vm = Vm<MELVILIN.Views.Teacher.TasksAndFiles.TasksAndFilesPageViewModel>();
-            Do(() => vm.EditTaskCMD.Execute(vm.MyWorkListList.First(t => t.Title == "تجهيز أوراق العمل").ID));
+            // Edit and delete sit in the row's swipe content, shown under it as if swiped open.
+            TapInRow("تجهيز أوراق العمل", "\uF044");
             Assert.Contains("[entry TaskTitle: تجهيز أوراق العمل]", Shown);
             Do(() => Screen.Type("TaskTitle", "تجهيز أوراق العمل للوحدة الرابعة"));
             Tap("حفـظ");
             Assert.Contains("تجهيز أوراق العمل للوحدة الرابعة | ", Shown);
 
-            vm = Vm<MELVILIN.Views.Teacher.TasksAndFiles.TasksAndFilesPageViewModel>();
-            Do(() => vm.DeleteCMD.Execute(vm.MyWorkListList.First(t => t.Title.StartsWith("تجهيز أوراق العمل")).ID));
+            TapInRow("تجهيز أوراق العمل", "\uF1F8");
             Tap("MenuTasksAndFilesPage");
             Assert.DoesNotContain("تجهيز أوراق العمل", Shown);
             Assert.Contains("تصحيح اختبار العاشر 1", Shown);
@@ -527,7 +531,7 @@ namespace MELVILIN.Tests
 
             var name = Pick("attendance-sheet.xlsx");
             Tap("إضافة");
-            Assert.Matches(@"1\. [^\n]*\| " + name + @" \|", Shown);
+            Assert.Matches(@"1\. [^\n]*\| \[tap #\d+\] " + name + @" \|", Shown);
             Tap(Trash);
             Assert.DoesNotContain(name, Shown);
             Assert.Contains("كشف درجات العاشر 1", Shown);
