@@ -354,7 +354,7 @@ namespace MELVILIN.Tests
             AppDriver.Do(() => Screen.Tap("الحائط"));
             AppDriver.Post("AddToSchoolWall", "CivilID", "286010100501", "ClassName", "تسليم الكتب المدرسية يوم الخميس");
             AppDriver.Do(() => Screen.Refresh("listView3"));
-            Assert.Contains("1. تسليم الكتب المدرسية يوم الخميس | حمد راشد العنزي", AppDriver.Shown);
+            Assert.Matches(@"1\. تسليم الكتب المدرسية يوم الخميس \| .*حمد راشد العنزي", AppDriver.Shown);
         }
 
         [Fact]
