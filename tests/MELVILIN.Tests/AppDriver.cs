@@ -29,9 +29,6 @@ namespace MELVILIN.Tests
             return app;
         });
 
-        /// <summary>The server stand-in's data, held in memory (change it under its Gate).</summary>
-        internal static Store Store => server.Value.Services.GetRequiredService<Store>();
-
         public static bool Closed;
 
         class Closer : ICloseApplication
@@ -53,6 +50,7 @@ namespace MELVILIN.Tests
                 Phone.Alerts.Clear();
             }
             Phone.Online = true;
+            (Application.Current as App)?.Timer.Stop(); // the last app ends: its polling stops
             var app = Phone.Launch(() => new App());
             Settle();
             return app;
@@ -102,6 +100,21 @@ namespace MELVILIN.Tests
             var store = server.Value.Services.GetRequiredService<Store>();
             lock (store.Gate) change(store.D);
             return Disposable.Create(() => { lock (store.Gate) undo(store.D); });
+        }
+
+        /// <summary>
+        /// Taps a page colour and then the menu's second colour (#55bbd2) among the master's colour
+        /// buttons, and checks the setting the pages bind to, the menu's background and its labels.
+        /// </summary>
+        public static void Recolour(Func<MELVILIN.Models.StudentSetting> setting, string pageColour)
+        {
+            Button Swatch(string colour) => Screen.Visible().OfType<Button>().Last(b => b.BackgroundColor == Color.FromHex(colour));
+            Do(() => Swatch(pageColour).SendClicked());
+            Do(() => Swatch("#55bbd2").SendClicked()); // the menu's row comes last
+            Assert.Equal(Color.FromHex(pageColour), setting().PrimaryColor);
+            Assert.Equal(Color.FromHex("#55bbd2"), setting().MenuBgColor);
+            Assert.True(Phone.Run(() => Screen.Visible().OfType<Layout>().Any(l => l.BackgroundColor == Color.FromHex("#55bbd2"))));
+            Assert.Equal(Color.FromHex("#ffffff"), Phone.Run(() => ((Label)Screen.Find("تصميم القائمة")).TextColor));
         }
 
         /// <summary>Starts the app and logs in from PreLogin as the role's button and the user given.</summary>

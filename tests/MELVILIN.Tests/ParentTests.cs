@@ -347,13 +347,7 @@ namespace MELVILIN.Tests
         public void The_menu_colour_buttons_recolour_the_pages_and_the_menu()
         {
             LogIn("parent2", "p2-pass");
-            Button Swatch(string colour) => Screen.Visible().OfType<Button>().Last(b => b.BackgroundColor == Color.FromHex(colour));
-            AppDriver.Do(() => Swatch("#5f1f91").SendClicked());
-            AppDriver.Do(() => Swatch("#55bbd2").SendClicked()); // the menu's row comes last
-            Assert.Equal(Color.FromHex("#5f1f91"), Master.studentSetting.PrimaryColor);
-            Assert.Equal(Color.FromHex("#55bbd2"), Master.studentSetting.MenuBgColor);
-            Assert.True(Phone.Run(() => Screen.Visible().OfType<Layout>().Any(l => l.BackgroundColor == Color.FromHex("#55bbd2"))));
-            Assert.Equal(Color.FromHex("#ffffff"), Phone.Run(() => ((Label)Screen.Find("تصميم القائمة")).TextColor));
+            AppDriver.Recolour(() => Master.studentSetting, "#5f1f91");
         }
 
         [Fact]

@@ -137,14 +137,7 @@ namespace MELVILIN.Tests
         {
             LogIn("vice", "m2-pass");
             AppDriver.Do(() => Screen.Tap("DrawerButton"));
-            Button Swatch(string colour) => Screen.Visible().OfType<Button>().Last(b => b.BackgroundColor == Color.FromHex(colour));
-            AppDriver.Do(() => Swatch("#0c79f3").SendClicked());
-            AppDriver.Do(() => Swatch("#55bbd2").SendClicked()); // the menu's row comes last
-            var setting = Phone.Run(() => ((TeacherMasterPageViewModel)AppDriver.Current.BindingContext).studentSetting);
-            Assert.Equal(Color.FromHex("#0c79f3"), setting.PrimaryColor);
-            Assert.Equal(Color.FromHex("#55bbd2"), setting.MenuBgColor);
-            Assert.True(Phone.Run(() => Screen.Visible().OfType<Layout>().Any(l => l.BackgroundColor == Color.FromHex("#55bbd2"))));
-            Assert.Equal(Color.FromHex("#ffffff"), Phone.Run(() => ((Label)Screen.Find("تصميم القائمة")).TextColor));
+            AppDriver.Recolour(() => Phone.Run(() => ((TeacherMasterPageViewModel)AppDriver.Current.BindingContext).studentSetting), "#0c79f3");
         }
 
         [Fact]
@@ -276,42 +269,30 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public async System.Threading.Tasks.Task School_page_tabs_about_values_and_files_reload_on_a_pull()
+        public void School_page_tabs_about_values_and_files_reload_on_a_pull()
         {
             LogIn("vice", "m2-pass");
             Open("SchoolWallInfoFilesMoralPage");
-            var school = AppDriver.Store.D.School;
-            var about = school.AboutAr;
-            try
+            string about = null;
+            using (AppDriver.Change(d => { about = d.School.AboutAr; d.School.AboutAr += " وتفتح باب التسجيل للعام القادم"; }, d => d.School.AboutAr = about))
             {
-                lock (AppDriver.Store.Gate) school.AboutAr = about + " وتفتح باب التسجيل للعام القادم";
                 Assert.DoesNotContain("باب التسجيل", AppDriver.Shown);
                 var pull = AppDriver.Numbers("pull to refresh").Single(); // the about tab's pull has no name
                 AppDriver.Do(() => Screen.Refresh(pull));
                 Assert.Contains("وتفتح باب التسجيل للعام القادم", AppDriver.Shown);
             }
-            finally
-            {
-                lock (AppDriver.Store.Gate) school.AboutAr = about;
-            }
 
             // Added meanwhile, as another manager's phone uploads them.
-            async System.Threading.Tasks.Task Upload(string route, string file)
-            {
-                using (var http = new System.Net.Http.HttpClient())
-                using (var form = new System.Net.Http.MultipartFormDataContent { { new System.Net.Http.StringContent("270010100401"), "CivilID" }, { new System.Net.Http.ByteArrayContent(new byte[] { 1 }), "profile_pic", file } })
-                    (await http.PostAsync(Environment.GetEnvironmentVariable("MELVILIN_SERVER") + "/api/SchoolDetail/" + route, form)).EnsureSuccessStatusCode();
-            }
             var value = "value-" + Guid.NewGuid().ToString("N").Substring(0, 6);
             AppDriver.Do(() => Screen.Tap("القيم"));
-            await Upload("UploadSchoolMoralValues", value + ".pdf");
+            AppDriver.Post("UploadSchoolMoralValues", "CivilID", "270010100401", "profile_pic", value + ".pdf");
             Assert.DoesNotContain(value, AppDriver.Shown);
             AppDriver.Do(() => Screen.Refresh("listView1")); // the list's name reaches the pull-to-refresh around it
             Assert.Contains(value, AppDriver.Shown);
 
             var doc = "doc-" + Guid.NewGuid().ToString("N").Substring(0, 6);
             AppDriver.Do(() => Screen.Tap("الملفات"));
-            await Upload("UploadSchoolDocument", doc + ".pdf");
+            AppDriver.Post("UploadSchoolDocument", "CivilID", "270010100401", "profile_pic", doc + ".pdf");
             Assert.DoesNotContain(doc, AppDriver.Shown);
             var files = AppDriver.Numbers("pull to refresh").Single();
             AppDriver.Do(() => Screen.Refresh(files));

@@ -72,13 +72,7 @@ namespace MELVILIN.Tests
         public void The_menu_colour_buttons_recolour_the_pages_and_the_menu()
         {
             var setting = (StudentSetting)LogIn().Container.Resolve(typeof(StudentSetting));
-            Button Swatch(string colour) => Screen.Visible().OfType<Button>().Last(b => b.BackgroundColor == Color.FromHex(colour));
-            Do(() => Swatch("#5f1f91").SendClicked());
-            Do(() => Swatch("#55bbd2").SendClicked()); // the menu's row comes last
-            Assert.Equal(Color.FromHex("#5f1f91"), setting.PrimaryColor);
-            Assert.Equal(Color.FromHex("#55bbd2"), setting.MenuBgColor);
-            Assert.True(Phone.Run(() => Screen.Visible().OfType<Layout>().Any(l => l.BackgroundColor == Color.FromHex("#55bbd2"))));
-            Assert.Equal(Color.FromHex("#ffffff"), Phone.Run(() => ((Label)Screen.Find("تصميم القائمة")).TextColor));
+            AppDriver.Recolour(() => setting, "#5f1f91");
         }
 
         [Fact]
