@@ -375,9 +375,8 @@ namespace MELVILIN.Services
         }
         public async Task<IEnumerable<MyWorryList>> GetMyWorryList()
         {
-            // Sends an empty dictionary, so no credentials or CivilID reach the service for this
-            // call. Unlike the other worry calls, the result does not depend on UserInfobj.
-            var obj = new Dictionary<string, object>();
+            // Sends the dictionary built from UserInfobj, like the other read calls.
+            var obj = UserInfobj.GetUserInfoAsDictionaryForCallingApi();
             MyWorryListResponse MyWorryListResponseObj = await SchoolApi.GetMyWorryList(obj);
             // Declared as IEnumerable but returns an ObservableCollection, so callers that cast
             // can bind it directly.
@@ -798,8 +797,8 @@ namespace MELVILIN.Services
         }
 
         /// <summary>
-        /// Only NotificationType is taken from the argument. No ID or CivilID is sent, so the
-        /// request is not narrowed to one user or one notification by this client.
+        /// NotificationType, CivilID and ID are taken from the argument, so the request is
+        /// narrowed to one user and one notification.
         /// </summary>
         public async Task<IEnumerable<Notificationslist>> SetStudentNotificationLocalPushed(SiteLinkObjectNotification siteLinkObjectNotification)
         {
@@ -811,12 +810,13 @@ namespace MELVILIN.Services
                     {"UserLoginName", "" },
                     {"UserPassword","" },
                     {"SiteUrl","" },
-                    {"CivilID","" },
+                    {"CivilID",siteLinkObjectNotification.CivilID },
                     {"Class","" },
                     {"Title","" },
                     {"Body","" },
                     {"Userrole","" },
-                    {"NotificationType",siteLinkObjectNotification.NotificationType}
+                    {"NotificationType",siteLinkObjectNotification.NotificationType},
+                    {"ID",siteLinkObjectNotification.ID}
 
                   };
             NotificationListResponse NotificationListResponseObj = await SchoolApi.SetStudentNotificationLocalPushed(obj);
@@ -826,7 +826,7 @@ namespace MELVILIN.Services
         }
 
         /// <summary>
-        /// Unlike the student version, this also sends CivilID and ID alongside NotificationType.
+        /// Like the student version, this sends CivilID and ID alongside NotificationType.
         /// </summary>
         public async Task<IEnumerable<Notificationslist>> SetParentNotificationLocalPushed(SiteLinkObjectNotification siteLinkObjectNotification)
         {
