@@ -515,13 +515,11 @@ namespace MELVILIN.Views.NonTeachingStaff.Home
         private async void ExecuteOpenExternalLinkCmd(string link)
         {
             // Links of 67 characters or less are ignored. Longer links are cut just after the
-            // first "2018".
+            // first "2018", or opened whole when they have none.
             if (link.Length > 67)
             {
-                // If "2018" is missing, IndexOf returns -1, so this keeps the first 3 characters.
-                // The Uri constructor then throws, and the exception is lost because this is async
-                // void.
-                string nlink = link.Substring(0, link.IndexOf("2018") + 4);
+                int yearIndex = link.IndexOf("2018");
+                string nlink = yearIndex >= 0 ? link.Substring(0, yearIndex + 4) : link;
                 Device.OpenUri(new Uri(nlink));
             }
         }
