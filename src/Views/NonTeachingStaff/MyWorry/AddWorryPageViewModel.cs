@@ -74,6 +74,8 @@ namespace MELVILIN.Views.NonTeachingStaff.MyWorry
             if (!IsBusy)
             {
                 IsBusy = true;
+                try
+                {
                 SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
                 ObservableCollection<WorryCategory> WorryCat = await ss.GetWorryCategory();
                 // Items are added one by one into the existing collection so the bound picker sees
@@ -92,7 +94,14 @@ namespace MELVILIN.Views.NonTeachingStaff.MyWorry
 
                     }
                 }
-                IsBusy = false;
+                }
+                catch (Exception)
+                {
+                }
+                finally
+                {
+                    IsBusy = false;
+                }
             }
         }
 
@@ -147,10 +156,17 @@ namespace MELVILIN.Views.NonTeachingStaff.MyWorry
                 WorryObj.Userrole = SelectedCategory?.id;
 
                 SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
-                // The reply is not checked, so the screen navigates back whether or not the send
-                // succeeded.
-                string LL = await ss.AddWorryListForStaff(WorryObj);
-                MasterVM.NavigateCmd.Execute("MyWorryPage");
+                // The reply is not checked, so the screen navigates back whatever it says; a failed
+                // call shows an alert instead.
+                try
+                {
+                    string LL = await ss.AddWorryListForStaff(WorryObj);
+                    MasterVM.NavigateCmd.Execute("MyWorryPage");
+                }
+                catch (Exception ex)
+                {
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
+                }
                 IsBusy = false;
             }
         }
