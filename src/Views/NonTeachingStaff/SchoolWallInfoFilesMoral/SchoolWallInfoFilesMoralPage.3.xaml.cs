@@ -58,6 +58,7 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
                 Label openLabel = new Label
                 {
                     IsVisible = true,
+                    Text = "\uf1f8",
                     FontSize = 18,
                     HorizontalTextAlignment = TextAlignment.Center,
                     TextColor = Color.Red,
