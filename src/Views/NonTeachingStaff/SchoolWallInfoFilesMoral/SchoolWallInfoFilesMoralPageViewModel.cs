@@ -130,12 +130,25 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
             // The role sent to the service is always "staff" on this screen.
             WallObj.Userrole = "staff";
 
-            SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
-            // The service returns the wall as it stands after the delete. LoadData then rebuilds
-            // the list from SchoolWallData without refetching, provided the list is not empty, and
-            // it is not awaited.
-            SchoolWallData = await ss.DeleteSchoolWall(WallObj);
-            LoadData();
+            try
+            {
+                SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
+                // The service returns the wall as it stands after the delete. LoadData then rebuilds
+                // the list from SchoolWallData without refetching, provided the list is not empty.
+                SchoolWallData = await ss.DeleteSchoolWall(WallObj);
+                await LoadData();
+                if (MasterObject != null)
+                {
+                    MasterObject.SchoolWallList = SchoolWallList;
+                    var cache = new Cache(MasterVM.studentSetting.userInfo.UserLoginName);
+                    await cache.InsertObject<SchoolPageData>("TeacherSchoolWallInfoFilesMoral", MasterObject);
+                    await cache.Flush();
+                }
+            }
+            catch (Exception)
+            {
+                IsBusy = false;
+            }
         }
 
 
@@ -151,8 +164,8 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
                 // result is the remaining document list.
                 ss.UserInfobj.ClassName = docTitle;
                 var SubjectDocumentsData = await ss.DeleteSchoolDocuments();
-                // On a null result the document list is left empty, and IsThereDataForFiles is not
-                // updated here.
+                // On a null result the document list is left empty. IsThereDataForFiles is updated,
+                // then a full refresh reloads the page data and its cache.
                 SchoolDocumentList = new ObservableCollection<SchoolDocument>();
                 if (SubjectDocumentsData != null)
                     foreach (var item in SubjectDocumentsData)
@@ -182,6 +195,8 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
                 // The list was created above and only added to, so it is never null at this point.
                 if (SchoolDocumentList == null)
                     SchoolDocumentList = new ObservableCollection<SchoolDocument>();
+                IsThereDataForFiles = SchoolDocumentList.Count > 0;
+                RefreshFilesCmd.Execute();
             }
             catch (Exception)
             {
@@ -192,8 +207,8 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
         async void ExecuteAddToWallCmd()
         {
             // AddToWallIsBusy guards against a second tap while the post is in flight. It and the
-            // panel are reset after the try block, so both are cleared on success, on failure and
-            // when the device is offline.
+            // panel are reset after the try block, so both are cleared on success and when the
+            // device is offline; on failure the panel stays open and an alert is shown.
             if (!AddToWallIsBusy)
             {
                 AddToWallIsBusy = true;
@@ -250,8 +265,8 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
                 catch (Exception ex)
                 {
                     AddToWallIsBusy = false;
-                    IsThereDataForWall = false;
-                    IsAddToWallPnlVisible = false;
+                    await Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
+                    return;
                 }
                 AddToWallIsBusy = false;
                 IsAddToWallPnlVisible = false;
