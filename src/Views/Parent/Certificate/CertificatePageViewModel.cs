@@ -349,11 +349,11 @@ namespace MELVILIN.Views.Parent.Certificate
                                         }
                                     }
                                 }
-                                catch (Exception ex)
+                                catch (Exception ex) when (!(ex is HttpRequestException || ex is TaskCanceledException || ex is System.IO.IOException))
                                 {
                                   
-                                    // A failure clears the view and the cache, so the next
-                                    // LoadData will fetch again.
+                                    // A failure other than a network error clears the view and
+                                    // the cache, so the next LoadData will fetch again.
                                     SubjectsResultList = new ObservableCollection<TermResultSubject>();
                                     await PHHcache.RemoveObject("Certificate" + MasterVM.SelectedStudnet.Student_Civil_ID);
                                     await PHHcache.Flush();
