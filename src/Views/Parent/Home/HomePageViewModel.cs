@@ -251,14 +251,14 @@ namespace MELVILIN.Views.Parent.Home
 
         /// <summary>
         /// Links of 67 characters or fewer are ignored. Longer links are cut just after the first
-        /// "2018". When "2018" is absent, IndexOf gives -1, so the cut keeps the first 3
-        /// characters, which is not a usable URI.
+        /// "2018". When "2018" is absent, the whole link is used.
         /// </summary>
         async void ExecuteOpenExternalLinkCmd(string link)
         {
             if (link.Length > 67)
             {
-                string nlink = link.Substring(0, link.IndexOf("2018") + 4);
+                int yearIndex = link.IndexOf("2018");
+                string nlink = yearIndex >= 0 ? link.Substring(0, yearIndex + 4) : link;
                 Device.OpenUri(new Uri(nlink));
             }
         }
