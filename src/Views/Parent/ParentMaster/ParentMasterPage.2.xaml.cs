@@ -287,14 +287,16 @@ namespace MELVILIN.Views.Parent.ParentMaster
             catch (HttpRequestException exc)
             {
                 // Network failures from the Refit call go to a separate server error page; every
-                // other exception is swallowed and only the busy indicator is reset.
+                // other exception shows a toast and turns the button back on.
                 await NavigationService.NavigateAsync("/ServerErrorView");
             }
             catch (Exception ex)
             {
+                DisplayToastMessage(Translate.SomthingWentWrong);
+                LoginButton.IsEnabled = true;
             }
 
-            // Reached on success, after a handled navigation or save error, and after a swallowed
+            // Reached on success, after a handled navigation or save error, and after any other
             // exception, but not after the early returns, which reset the indicator themselves.
             BusyIndicator5.IsBusy = false;
         }
