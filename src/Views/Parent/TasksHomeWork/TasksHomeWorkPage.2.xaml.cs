@@ -308,9 +308,9 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
             {
                 object obj;
                 (Application.Current as App).Properties.TryGetValue((string)value, out obj);
-                // Unboxing to Color throws when the key is missing (obj is null) or when the
-                // stored value is not a Color.
-                return (Color)obj;
+                // A missing key (obj is null) yields Transparent; unboxing to Color throws when
+                // the stored value is not a Color.
+                return obj == null ? Color.Transparent : (Color)obj;
             }
             return Color.Transparent;
         }
