@@ -291,9 +291,7 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
                     }
                 }
 
-                // SubjectList was just assigned a new instance, so it is never null here and the
-                // else branch cannot run.
-                if (SubjectList != null)
+                if (SubjectList != null && SubjectList.Count > 0)
                 {
                     if (SubjectList.Count > 0)
                     {
@@ -318,6 +316,7 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
                 else
                 {
                     IsThereDataForMyHomeWork = false;
+                    MyHomeWorkListList = new ObservableCollection<HomeWorkItemsList>();
                 }
 
             }
@@ -441,11 +440,11 @@ namespace MELVILIN.Views.Parent.TasksHomeWork
 
                 SchoolServices ss = SchoolServiceFactory.GetSchoolService(parentSettings);
                 SiteLinkObjectTodo ob = new SiteLinkObjectTodo();
-                // Unlike the load request, these credentials and site fields come from the
-                // signed-in user's settings and not from the selected child.
-                ob.CivilID = MasterVM.studentSetting.userInfo.CivilID;
-                ob.LinkUrl = MasterVM.studentSetting.userInfo.LinkUrl;
-                ob.SiteUrl = MasterVM.studentSetting.userInfo.SiteUrl;
+                // As in the load request, the civil ID and links come from the selected child and
+                // the credentials from the signed-in user's settings.
+                ob.CivilID = parentSettings.userInfo.CivilID;
+                ob.LinkUrl = parentSettings.userInfo.LinkUrl;
+                ob.SiteUrl = parentSettings.userInfo.SiteUrl;
                 ob.Title = "";
                 ob.UserLoginName = MasterVM.studentSetting.userInfo.UserLoginName;
                 ob.UserPassword = MasterVM.studentSetting.userInfo.UserPassword;
