@@ -225,6 +225,7 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
                 }
                 catch (Exception x)
                 {
+                    ClassesList = new ObservableCollection<ClassItem>();
                     await cache.RemoveObject("ClassesStudents" + SelectedClass.ClassLink);
                     await cache.Flush();
                 }
@@ -245,9 +246,8 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
             Cache cache = new Cache(MasterVM.studentSetting.userInfo.UserLoginName);
             try
             {
-                // This removes "MgmtClassesList", while LoadAllData reads and writes
-                // "MgmtAllClassesList".
-                await cache.RemoveObject("MgmtClassesList");
+                // This removes "MgmtAllClassesList", the entry LoadAllData reads and writes.
+                await cache.RemoveObject("MgmtAllClassesList");
                 await cache.Flush();
                 // Without a selected class there is no student cache key to clear.
                 if (SelectedClass != null)
@@ -352,6 +352,8 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
         DelegateCommand _GoBackCmd;
         public DelegateCommand GoBackCmd => _GoBackCmd ?? (_GoBackCmd = new DelegateCommand(ExecuteGoBackCmd));
 
+        int _detailsLoadVersion;
+
         void ExecuteGoBackCmd()
         {
             // The details busy flag is reset too, so a load that is still running does not block
@@ -367,6 +369,7 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
             if (!IsDetailsBusy)
             {
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
                 try
                 {
                     var ss = SchoolServiceFactory.GetSchoolService( MasterVM.studentSetting);
@@ -377,6 +380,8 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
                     attendaceInput.FromDate = DateTime.Now.AddYears(-1).ToString("yyyy-MM-dd");
                     attendaceInput.ToDate = DateTime.Now.ToString("yyyy-MM-dd");
                     var StudentsAttendanceData = await ss.GetStudentAttendance(attendaceInput);
+                    if (version != _detailsLoadVersion)
+                        return;
                     FilesList = new ObservableCollection<FileDetail>();
                     // Each absence becomes a row with a fixed icon glyph and the date as its
                     // title; there is no file behind it, so the details icon is hidden.
@@ -404,6 +409,8 @@ namespace MELVILIN.Views.SchoolMgmt.Attendance
                 }
                 catch (Exception x)
                 {
+                    if (version != _detailsLoadVersion)
+                        return;
                     IsThereFilesData = false;
                 }
                 IsDetailsBusy = false;
