@@ -43,6 +43,7 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
         DelegateCommand<ClassItem> _SelectSubjectCmd;
         DelegateCommand<string> _OpenFileCmd;
         DelegateCommand _GoBackCmd;
+        int _detailsLoadVersion;
 
         #endregion
 
@@ -234,6 +235,7 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
                 }
                 catch (Exception)
                 {
+                    ClassesList = new ObservableCollection<ClassItem>();
                     await cache.RemoveObject("ClassesStudents" + SelectedClass.ClassLink);
                     await cache.Flush();
                 }
@@ -256,9 +258,8 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
             Cache cache = new Cache(((TeacherMasterPageViewModel)MasterVM).studentSetting.userInfo.UserLoginName);
             try
             {
-                // This removes "MgmtClassesList", a different key from the "MgmtAllClassesList"
-                // written by LoadAllData.
-                await cache.RemoveObject("MgmtClassesList");
+                // This removes "MgmtAllClassesList", the key written by LoadAllData.
+                await cache.RemoveObject("MgmtAllClassesList");
                 await cache.Flush();
                 // The student entry can only be cleared when a class is selected, because its key
                 // is built from that class's link.
@@ -344,6 +345,7 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
             if (!IsDetailsBusy)
             {
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
                 try
                 {
                     // A copy of the tapped item is kept as the selection, so the detail view does
@@ -380,6 +382,7 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
                     ss.UserInfobj.SubjectName ="";
 
                     IEnumerable<BehaviorListTeacher> StudentsBehaviourData = await ss.GetTeacherBehaviorByStudentCivilID();
+                    if (version != _detailsLoadVersion) return;
                     BehaviorList = new ObservableCollection<BehaviorListTeacher>();
                     foreach (var item in StudentsBehaviourData)
                     {
@@ -394,6 +397,7 @@ namespace MELVILIN.Views.SchoolMgmt.Behaviour
                 }
                 catch (Exception x)
                 {
+                    if (version != _detailsLoadVersion) return;
                     IsThereFilesData = false;
                 }
                 finally
