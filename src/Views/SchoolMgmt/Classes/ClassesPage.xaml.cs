@@ -52,7 +52,7 @@ namespace MELVILIN.Views.SchoolMgmt.Classes
 		{
             string serviceURL = "";
 			// The title text decides the endpoint; if it contains neither Arabic word, serviceURL
-			// stays empty and the later PostAsync throws, which the catch swallows.
+			// stays empty and the later PostAsync throws, which the catch reports to the user.
 			if (lblTitle.Text.Contains("ملفات"))
             {
                 serviceURL = MELVILIN.InfraStructure.Utilities.ServerAddress("https://mobapp.schoolportal.example/api/SchoolDetail/UploadClassDocument");
@@ -111,9 +111,10 @@ namespace MELVILIN.Views.SchoolMgmt.Classes
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 LoadingImageBusyIndicator.IsBusy = false;
+                await Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
             }
             // Repeated so the indicator is cleared on every path, including a cancelled pick.
             LoadingImageBusyIndicator.IsBusy = false;		
