@@ -337,7 +337,7 @@ namespace MELVILIN.Views.SchoolMgmt.Classes
             Cache cache = new Cache(MasterVM.studentSetting.userInfo.UserLoginName);
             try
             {
-                await cache.RemoveObject("MgmtClassesList");
+                await cache.RemoveObject("MgmtAllClassesList");
                 await cache.Flush();
                 // The per-class key is removed only when a class is selected, because the key is
                 // built from its ClassLink.
