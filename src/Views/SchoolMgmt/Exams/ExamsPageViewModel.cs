@@ -264,7 +264,7 @@ namespace MELVILIN.Views.SchoolMgmt.Exams
             Cache cache = new Cache(MasterVM.studentSetting.userInfo.UserLoginName);
             try
             {
-                await cache.RemoveObject("MgmtClassesList");
+                await cache.RemoveObject("MgmtAllClassesList");
                 await cache.Flush();
                 // The per-class entry can only be cleared when a class is selected, because its
                 // key needs ClassLink.
@@ -356,6 +356,8 @@ namespace MELVILIN.Views.SchoolMgmt.Exams
 
         public DelegateCommand GoBackCmd => _GoBackCmd ?? (_GoBackCmd = new DelegateCommand(ExecuteGoBackCmd));
 
+        private int _detailsLoadVersion;
+
         /// <summary>
         /// Clearing IsDetailsBusy lets the next selection start a new load.
         /// </summary>
@@ -375,6 +377,7 @@ namespace MELVILIN.Views.SchoolMgmt.Exams
             if (!IsDetailsBusy)
             {
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
                 try
                 {
                     #region create userInfo obj
@@ -418,6 +421,8 @@ namespace MELVILIN.Views.SchoolMgmt.Exams
                         // for example "3-12". This replaces the ClassName values set above.
                         ss.UserInfobj.ClassName = subItem.LevelNum + "-" + subItem.ClassID;
                         IEnumerable<ClassExamCalendar> ExamData = await ss.GetAllExamCalendarForTopMang();
+                        if (version != _detailsLoadVersion)
+                            return;
                         FilesList = new ObservableCollection<ClassExamCalendar>();
                         foreach (ClassExamCalendar item in ExamData)
                         {
@@ -463,6 +468,8 @@ namespace MELVILIN.Views.SchoolMgmt.Exams
                 }
                 catch (Exception)
                 {
+                    if (version != _detailsLoadVersion)
+                        return;
                     IsThereFilesData = false;
                 }
                 finally
