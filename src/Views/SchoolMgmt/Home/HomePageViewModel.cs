@@ -563,7 +563,8 @@ namespace MELVILIN.Views.SchoolMgmt.Home
             {
                 // The link is cut just after the first "2018" in it. For example, ".../2018/abc"
                 // becomes ".../2018".
-                string nlink = link.Substring(0, link.IndexOf("2018") + 4);
+                int yearIndex = link.IndexOf("2018");
+                string nlink = yearIndex >= 0 ? link.Substring(0, yearIndex + 4) : link;
                 Device.OpenUri(new Uri(nlink));
             }
         }
