@@ -196,7 +196,7 @@ namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
 
         /// <summary>
         /// The server replies to a delete with the updated wall list, which replaces
-        /// SchoolWallData. LoadData is not awaited, and it only rebuilds from that data when the
+        /// SchoolWallData. LoadData is awaited, and it only rebuilds from that data when the
         /// wall list is non-empty.
         /// </summary>
         private async void ExecuteDeleteSchoolWall(string ID)
@@ -218,10 +218,25 @@ namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
             WallObj.ID = ID;
             WallObj.Userrole = "staff";
 
-            SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
+            try
+            {
+                SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
 
-            SchoolWallData = await ss.DeleteSchoolWall(WallObj);
-            LoadData();
+                SchoolWallData = await ss.DeleteSchoolWall(WallObj);
+                await LoadData();
+
+                if (MasterObject != null)
+                {
+                    MasterObject.SchoolWallList = new ObservableCollection<SchoolWall>(SchoolWallData);
+                    Cache cache = new Cache(MasterVM.studentSetting.userInfo.UserLoginName);
+                    await cache.InsertObject<SchoolPageData>("TeacherSchoolWallInfoFilesMoral", MasterObject);
+                    await cache.Flush();
+                }
+            }
+            catch (Exception mes)
+            {
+                IsBusy = false;
+            }
 
         }
 
@@ -288,11 +303,11 @@ namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
                 }
                 catch (Exception mes)
                 {
-                    // On failure the panel is closed and the wall is marked empty. Busy is also
-                    // cleared after the catch, so the command can be used again.
+                    // On failure the panel stays open, the wall keeps its posts and an alert is
+                    // shown. Busy is cleared, so the command can be used again.
                     AddToWallIsBusy = false;
-                    IsThereDataForWall = false;
-                    IsAddToWallPnlVisible = false;
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("خطأ", mes.Message, "OK");
+                    return;
                 }
                 AddToWallIsBusy = false;
                 IsAddToWallPnlVisible = false;
@@ -393,11 +408,13 @@ namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
                     }
                 }
                 // SchoolDocumentList was just assigned, so it is never null here.
-                // IsThereDataForFiles is not updated by this delete.
+                // IsThereDataForFiles is updated, then a full refresh reloads the page data and cache.
                 if (SchoolDocumentList == null)
                     SchoolDocumentList = new ObservableCollection<SchoolDocument>();
                 else
                     IsBusy = false;
+                IsThereDataForFiles = SchoolDocumentList.Count > 0;
+                RefreshFilesCmd.Execute();
             }
             catch (Exception mess)
             {
@@ -453,7 +470,7 @@ namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
         private async Task LoadData()
         {
             // Returns without work while another operation holds IsBusy. IsFilesBusy is set here
-            // but never cleared in this method.
+            // and cleared at the end of this method.
             if (IsBusy) return;
 
             IsFilesBusy = true;
@@ -521,6 +538,7 @@ namespace MELVILIN.Views.SchoolMgmt.SchoolWallInfoFilesMoral
                 IsThereData = false;
 
             RaisePropertyChanged("SchoolWallList");
+            IsFilesBusy = false;
             IsBusy = false;
         }
 
