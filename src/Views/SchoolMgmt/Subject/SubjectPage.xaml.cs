@@ -93,6 +93,7 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
             {
                 LoadingImageBusyIndicator.IsBusy = false;
                 var s = ex;
+                await Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
             }
             LoadingImageBusyIndicator.IsBusy = false;
         }
