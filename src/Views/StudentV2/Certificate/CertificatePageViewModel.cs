@@ -346,7 +346,7 @@ namespace MELVILIN.Views.StudentV2.Certificate
                                 }
                             }
                         }
-                        catch (Exception ex)
+                        catch (Exception ex) when (!(ex is HttpRequestException || ex is TaskCanceledException || ex is System.IO.IOException))
                         {
                             SubjectsResultList = new ObservableCollection<TermResultSubject>();
                             await cache.RemoveObject("Certificate");
