@@ -283,14 +283,14 @@ namespace MELVILIN.Views.StudentV2.Home
 
         /// <summary>
         /// Only links longer than 67 characters are opened. The link is cut just after the first
-        /// "2018". If that text is absent, IndexOf returns -1 and the cut keeps only the first 3
-        /// characters.
+        /// "2018". If that text is absent, the whole link is opened.
         /// </summary>
         async void ExecuteOpenExternalLinkCmd(string link)
         {
             if (link.Length > 67)
             {
-                string nlink = link.Substring(0, link.IndexOf("2018") + 4);
+                int yearIndex = link.IndexOf("2018");
+                string nlink = yearIndex >= 0 ? link.Substring(0, yearIndex + 4) : link;
                 Xamarin.Forms.Device.OpenUri(new Uri(nlink));
             }
             
