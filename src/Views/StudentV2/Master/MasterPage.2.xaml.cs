@@ -196,8 +196,10 @@ namespace MELVILIN.Views.StudentV2.Master
 
                     // The top of NavStack is the page now showing, so it is popped and the entry
                     // under it is peeked, not popped, so that it stays as the new current page.
-                    // With one entry left, Peek throws after the Pop and the catch leaves the view
-                    // as it was.
+                    // With one entry left, Back returns here and leaves the view and the stack as
+                    // they were.
+                    if (NavStack.Count < 2)
+                        return;
                     NavigationItem prevPage = NavStack.Pop();
                     prevPage = NavStack.Peek();
                     prevPage.Direction = "Back";
