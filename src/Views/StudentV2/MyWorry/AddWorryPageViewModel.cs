@@ -105,7 +105,9 @@ namespace MELVILIN.Views.StudentV2.MyWorry
                 SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
 
                 // The result of the add is not checked; the list is reloaded and the page leaves
-                // whatever the outcome.
+                // whatever it says. A failed call shows an alert and stays on the page.
+                try
+                {
                 var LL = await ss.AddWorryList(WorryObj);
 
                 // The list is fetched again after the add so the cache below holds the new entry
@@ -126,6 +128,11 @@ namespace MELVILIN.Views.StudentV2.MyWorry
                 await cache.Flush();
 
                 MasterVM.NavigateCmd.Execute("MyWorryPage");
+                }
+                catch (Exception ex)
+                {
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
+                }
                 IsBusy = false;
             }
         }
@@ -172,11 +179,17 @@ namespace MELVILIN.Views.StudentV2.MyWorry
                 IsBusy = true;
 
                 SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
+                try
+                {
                 var WorryCat = await ss.GetWorryCategory();
 
                 foreach (var item in WorryCat)
                 {
                     WorryCatList.Add(item);
+                }
+                }
+                catch (Exception)
+                {
                 }
 
                 if (WorryCatList != null)
