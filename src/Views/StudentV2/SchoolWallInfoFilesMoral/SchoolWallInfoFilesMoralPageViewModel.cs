@@ -117,6 +117,7 @@ namespace MELVILIN.Views.StudentV2.SchoolWallInfoFilesMoral
                         SchoolWallList.Add(item);
                     }
                 }
+                RaisePropertyChanged("SchoolWallList");
                 // Drives IsThereData, not IsThereDataForWall, which HandleMasterObject sets.
                 if (SchoolWallList?.Count > 0)
                     IsThereData = true;
