@@ -221,7 +221,7 @@ namespace MELVILIN.Views.StudentV2.TasksHomeWork
                         SubjectList.Add(new SubjectItem() { SubjectAr = item.SubjectAr, SubjectEn = item.SubjectEn });
                     }
                 }
-                if (SubjectList != null)
+                if (SubjectList != null && SubjectList.Count > 0)
                 {
                     if (SubjectList.Count > 0)
                     {
@@ -255,6 +255,7 @@ namespace MELVILIN.Views.StudentV2.TasksHomeWork
                 else
                 {
                     IsThereDataForMyHomeWork = false;
+                    MyHomeWorkListList = new ObservableCollection<HomeWorkItemsList>();
                 }
             }
             catch (Exception ex)
