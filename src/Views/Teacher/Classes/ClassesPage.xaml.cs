@@ -49,7 +49,7 @@ namespace MELVILIN.Views.Teacher.Classes
             string serviceURL = "";
             // The upload endpoint is chosen from the page title; if neither marker is in the
             // title, the URL stays empty, the post throws, and the catch below ends the upload
-            // silently.
+            // with an error alert.
             if (lblTitle.Text.Contains("ملفات"))
             {
                 serviceURL = Utilities.ServerAddress(" https://mobapp.school-portal.example/api/SchoolDetail/UploadClassDocument");
@@ -116,6 +116,7 @@ namespace MELVILIN.Views.Teacher.Classes
             catch (Exception s)
             {
                 LoadingImageBusyIndicator.IsBusy = false;
+                await Application.Current.MainPage.DisplayAlert("خطأ", s.Message, "OK");
             }
             LoadingImageBusyIndicator.IsBusy = false;
         }
