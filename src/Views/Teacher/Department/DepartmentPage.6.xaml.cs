@@ -27,10 +27,10 @@ namespace MELVILIN.Views.Teacher.Department
                          RowSpacing = 0,
                          ColumnDefinitions =
                              {
-                                 new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("0") },
-                                 new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("*") },
-                                 new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("35") },
-                                 new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("4") },
+                                 new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("0") },
+                                 new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("*") },
+                                 new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("35") },
+                                 new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("4") },
                              }
                      },
                      layoutContainer = new Grid
