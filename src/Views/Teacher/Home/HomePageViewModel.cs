@@ -503,9 +503,10 @@ namespace MELVILIN.Views.Teacher.Home
         {
             if (link.Length > 67)
             {
-                // Keeps the link up to and including the first "2018" in it. Links of 67
-                // characters or fewer are never opened.
-                var nlink = link.Substring(0, link.IndexOf("2018") + 4);
+                // Keeps the link up to and including the first "2018" in it, or the whole link
+                // when it has none. Links of 67 characters or fewer are never opened.
+                var yearIndex = link.IndexOf("2018");
+                var nlink = yearIndex >= 0 ? link.Substring(0, yearIndex + 4) : link;
                 Xamarin.Forms.Device.OpenUri(new Uri(nlink));
             }
         }
