@@ -53,7 +53,8 @@ namespace MELVILIN.Views.Teacher.MyWorry
             if(IsBusy == false)
             {
                 IsBusy = true;
-
+                try
+                {
                 Services.SchoolServices ss = InfraStructure.SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
                 System.Collections.ObjectModel.ObservableCollection<WorryCategory> WorryCat = await ss.GetWorryCategory();
                 foreach (var item in WorryCat)
@@ -69,8 +70,15 @@ namespace MELVILIN.Views.Teacher.MyWorry
                         SelectedCategory = WorryCatList[0];
                     }
                 }
-
-                IsBusy = false;
+                }
+                catch (Exception)
+                {
+                    // Leaves the category list as loaded so far.
+                }
+                finally
+                {
+                    IsBusy = false;
+                }
             }
         }
          #region GoBackCmd Command
@@ -128,11 +136,18 @@ namespace MELVILIN.Views.Teacher.MyWorry
                 WorryObj.Userrole = SelectedCategory?.id;
                 Services.SchoolServices ss = InfraStructure.SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
 
+                try
+                {
                 string LL = await ss.AddWorryListForStaff(WorryObj);
 
                 // Returns to the concern list once the send call completes; the returned string is
                 // not inspected.
                 MasterVM.NavigateCmd.Execute("MyWorryPage");
+                }
+                catch (Exception ex)
+                {
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
+                }
 
                 IsBusy = false;
             }
