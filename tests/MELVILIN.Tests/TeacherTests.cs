@@ -400,7 +400,7 @@ namespace MELVILIN.Tests
             Tap("الملفات");
             Tap("لائحة الانضباط المدرسي");
             Assert.Contains("/files/school/", Browsed);
-            Assert.Matches(@"1\. \[tap #\d+\] \| \[tap #\d+\] old-timetable", Shown);
+            Assert.Matches(@"1\. \[tap #\d+\] \uf1f8 \| \[tap #\d+\] old-timetable", Shown);   // the delete icon shows
             TapInRow("old-timetable");   // the row's first number: its delete area
             Assert.DoesNotContain("old-timetable", Shown);
             Assert.Contains("لائحة الانضباط المدرسي", Shown);

@@ -30,6 +30,7 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
             var deleteIconLabel = new Label
             {
                 IsVisible = true,
+                Text = "\uf1f8",
                 FontSize = 18,
                 HorizontalTextAlignment = TextAlignment.Center,
                 TextColor = Color.FromRgb(255, 0, 0),
