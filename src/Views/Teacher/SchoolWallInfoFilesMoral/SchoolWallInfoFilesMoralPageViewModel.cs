@@ -130,12 +130,26 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
             // The role is fixed to "staff" because this screen is used only by teachers.
             WallObj.Userrole = "staff";
             
-            SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
-            SchoolWallData = await ss.DeleteSchoolWall(WallObj);
-            // LoadData is not awaited. When SchoolWallList already has items, it rebuilds the list
-            // from the SchoolWallData assigned just above. When the list is empty, it fetches the
-            // wall again.
-            LoadData();
+            try
+            {
+                SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
+                SchoolWallData = await ss.DeleteSchoolWall(WallObj);
+                // LoadData is not awaited. When SchoolWallList already has items, it rebuilds the list
+                // from the SchoolWallData assigned just above. When the list is empty, it fetches the
+                // wall again.
+                LoadData();
+                if (MasterObject != null)
+                {
+                    MasterObject.SchoolWallList = new ObservableCollection<SchoolWall>(SchoolWallData);
+                    Cache cache = new Cache(MasterVM.studentSetting.userInfo.UserLoginName);
+                    await cache.InsertObject<SchoolPageData>("TeacherSchoolWallInfoFilesMoral", MasterObject);
+                    await cache.Flush();
+                }
+            }
+            catch (Exception ex)
+            {
+
+            }
         }
 
 
@@ -148,7 +162,7 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
 
         /// <summary>
         /// Deletes a school document and rebuilds SchoolDocumentList from the documents the service
-        /// returns. MasterObject and the cache are not updated here.
+        /// returns, then a full refresh reloads MasterObject and the cache.
         /// </summary>
         async void ExecuteDeleteDocument(string docTitle)
         {
@@ -188,6 +202,8 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
 
                 if (SchoolDocumentList == null)
                     SchoolDocumentList = new ObservableCollection<SchoolDocument>();
+                IsThereDataForFiles = SchoolDocumentList.Count > 0;
+                RefreshFilesCmd.Execute();
             }
             catch (Exception ex)
             {
@@ -270,11 +286,11 @@ namespace MELVILIN.Views.Teacher.SchoolWallInfoFilesMoral
                 catch (Exception ex)
                 {
                     AddToWallIsBusy = false;
-                    IsThereDataForWall = false;
-                    IsAddToWallPnlVisible = false;
+                    await Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
+                    return;
                 }
-                // The busy flag and the panel are reset after both success and failure. On failure
-                // the catch has already set them.
+                // The busy flag and the panel are reset after success. On failure the panel stays
+                // open and an alert is shown.
                 AddToWallIsBusy = false;
                 IsAddToWallPnlVisible = false;
             }
