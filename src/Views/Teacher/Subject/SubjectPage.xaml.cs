@@ -89,7 +89,7 @@ namespace MELVILIN.Views.Teacher.Subject
                     form.Add(new ByteArrayContent(data, 0, data.Length), "profile_pic", name);
                     HttpResponseMessage response = await httpClient.PostAsync(serviceURL, form);
                     // A non-success status throws here, skipping the reload and falling to the
-                    // catch, which only clears the busy indicator.
+                    // catch, which clears the busy indicator and reports the failure.
                     response.EnsureSuccessStatusCode();
                     httpClient.Dispose();
                     LoadingImageBusyIndicator.IsBusy = false;
@@ -109,6 +109,7 @@ namespace MELVILIN.Views.Teacher.Subject
             catch (Exception s)
             {
                 LoadingImageBusyIndicator.IsBusy = false;
+                await Application.Current.MainPage.DisplayAlert("خطأ", s.Message, "OK");
             }
             // Clearing busy here covers every path that reaches the end, including the catch.
             LoadingImageBusyIndicator.IsBusy = false;
