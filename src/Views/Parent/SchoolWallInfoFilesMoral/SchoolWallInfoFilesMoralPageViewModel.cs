@@ -141,6 +141,7 @@ namespace MELVILIN.Views.Parent.SchoolWallInfoFilesMoral
                         SchoolWallList.Add(c);
                     }
                 }
+                RaisePropertyChanged("SchoolWallList");
 
                 if (SchoolWallList?.Count > 0) IsThereData = true;
                 else IsThereData = false;
