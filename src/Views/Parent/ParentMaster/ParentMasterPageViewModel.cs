@@ -401,8 +401,10 @@ namespace MELVILIN.Views.Parent.ParentMaster
                 }
 
                 // Pop removes the current page and Peek reads the one under it without removing
-                // it, so that page stays as the new top. When the stack held only one page, Peek
-                // throws; the catch swallows the error and the view does not change.
+                // it, so that page stays as the new top. With only one page, Back returns here and
+                // leaves the view and the stack as they were.
+                if (NavStack.Count < 2)
+                    return;
                 var prevPage = NavStack.Pop();
                 prevPage = NavStack.Peek();
                 // This changes the stored stack entry itself, so its Direction stays "Back" if it
