@@ -256,8 +256,10 @@ namespace MELVILIN.Views.Teacher.TeacherMaster
                     }
                     // Pop removes the section being left and Peek reads the one beneath it without
                     // removing it. That keeps the top of the stack equal to the section on screen.
-                    // With only one entry, Peek throws on the empty stack, and the catch below
-                    // absorbs it.
+                    // With only one entry, Back returns here and leaves the view and the stack as
+                    // they were.
+                    if (NavStack.Count < 2)
+                        return;
                     NavigationItem prevPage = NavStack.Pop();
                     prevPage = NavStack.Peek();
                     // This sets Direction on the object still held in the stack, so that entry
