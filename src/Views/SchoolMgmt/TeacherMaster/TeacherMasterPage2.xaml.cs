@@ -252,7 +252,10 @@ namespace MELVILIN.Views.SchoolMgmt.TeacherMaster
                     // Pop drops the entry for the screen being left, and Peek reads the one below
                     // it without removing it, so that screen stays on top as the new current
                     // entry. For example, with a stack of MainPage then ClassesPage, Pop removes
-                    // ClassesPage and Peek returns MainPage, which remains on the stack.
+                    // ClassesPage and Peek returns MainPage, which remains on the stack. With only
+                    // one entry, Back returns here and leaves the view and the stack as they were.
+                    if (NavStack.Count < 2)
+                        return;
                     NavigationItem prevPage = NavStack.Pop();
                     prevPage = NavStack.Peek();
                     prevPage.Direction = "Back";
