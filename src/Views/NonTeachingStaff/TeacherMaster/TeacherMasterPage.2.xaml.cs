@@ -168,9 +168,10 @@ namespace MELVILIN.Views.NonTeachingStaff.TeacherMaster
                         }
                     }
                     // Drop the entry for the page being left, then peek (not pop) so the page
-                    // shown next stays on the stack as the new top. With only one entry, Peek
-                    // throws on the empty stack and the catch below swallows it, so back does
-                    // nothing.
+                    // shown next stays on the stack as the new top. With only one entry, Back
+                    // returns here and leaves the view and the stack as they were.
+                    if (NavStack.Count < 2)
+                        return;
                     var prevPage = NavStack.Pop();
                     prevPage = NavStack.Peek();
 
