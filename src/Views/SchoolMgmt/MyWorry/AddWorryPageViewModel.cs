@@ -68,11 +68,17 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
             {
                 IsBusy = true;
                 var ss = SchoolServiceFactory.GetSchoolService(this.MasterVM.studentSetting);
+                try
+                {
                 var WorryCat = await ss.GetWorryCategory();
 
                 foreach (var item in WorryCat)
                 {
                     WorryCatList.Add(item);
+                }
+                }
+                catch (Exception)
+                {
                 }
                 if (WorryCatList != null)
                 {
@@ -142,10 +148,17 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
 
                 var ss = SchoolServiceFactory.GetSchoolService(this.MasterVM.studentSetting);
 
-                // The result is not inspected, so the page returns to the concerns list whether or
-                // not the service accepted the concern.
+                // The result is not inspected, so the page returns to the concerns list whatever it
+                // says; a failed call shows an alert instead.
+                try
+                {
                 var LL = await ss.AddWorryListForStaff(WorryObj);
                 this.MasterVM.NavigateCmd.Execute("MyWorryPage");
+                }
+                catch (Exception ex)
+                {
+                    await Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
+                }
 
                 IsBusy = false;
             }
