@@ -444,6 +444,7 @@ namespace MELVILIN.Views.SchoolMgmt.Classes
             }
         }
 
+        int _detailsLoadVersion;
         private DelegateCommand _GoBackCmd;
         public DelegateCommand GoBackCmd => _GoBackCmd ?? (_GoBackCmd = new DelegateCommand(ExecuteGoBackCmd));
 
@@ -612,6 +613,7 @@ namespace MELVILIN.Views.SchoolMgmt.Classes
                 // pages, so the roster never shows it.
                 IsAddCommandVisible = false;
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
                 try
                 {
 
@@ -647,6 +649,7 @@ namespace MELVILIN.Views.SchoolMgmt.Classes
                     {
                         IsAddCommandVisible = true;
                         DocumentsData = await ss.GetClassDocuments();
+                        if (version != _detailsLoadVersion) return;
 
                         FilesList = new ObservableCollection<FileDetail>();
                         foreach (var item in DocumentsData)
@@ -670,6 +673,7 @@ namespace MELVILIN.Views.SchoolMgmt.Classes
                     else if (subItem.PageID == "1")
                     {
                         var ClassStudentsData = await ss.GetMyClassStudents();
+                        if (version != _detailsLoadVersion) return;
                         // The roster is shown in order of student name.
                         ClassStudentsData = ClassStudentsData.OrderBy(x => x.StudentName);
 
@@ -698,6 +702,7 @@ namespace MELVILIN.Views.SchoolMgmt.Classes
                     {
                         IsAddCommandVisible = true;
                         var StudyPlanData = await ss.GetClassStudyPlan();
+                        if (version != _detailsLoadVersion) return;
                         FilesList = new ObservableCollection<FileDetail>();
                         foreach (var item in StudyPlanData)
                         {
@@ -725,6 +730,7 @@ namespace MELVILIN.Views.SchoolMgmt.Classes
                 }
                 catch (Exception ex)
                 {
+                    if (version != _detailsLoadVersion) return;
                     // On any failure the empty-state view is shown, and FilesList keeps whatever
                     // it held before.
                     IsThereFilesData = false;
