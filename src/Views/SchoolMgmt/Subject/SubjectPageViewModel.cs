@@ -282,6 +282,7 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
             }
         }
 
+        int _detailsLoadVersion;
         private DelegateCommand _GoBackCmd;
         public DelegateCommand GoBackCmd => _GoBackCmd ?? (_GoBackCmd = new DelegateCommand(ExecuteGoBackCmd));
 
@@ -302,6 +303,7 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
             if (!IsDetailsBusy)
             {
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
                 try
                 {
                     SchoolServices ss = new SchoolServices();
@@ -337,6 +339,7 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
                     if (subItem.PageID == "1")
                     {
                         IEnumerable<SubjectDocument> SubjectDocumentsData = await ss.GetSubjectDocuments();
+                        if (version != _detailsLoadVersion) return;
                         FilesList = new ObservableCollection<FileDetail>();
                         foreach (SubjectDocument item in SubjectDocumentsData)
                         {
@@ -378,6 +381,7 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
                     else if (subItem.PageID == "2")
                     {
                         ObservableCollection<SubjectImages> SubjectDocumentsData = await ss.GetSubjectImages();
+                        if (version != _detailsLoadVersion) return;
                         FilesList = new ObservableCollection<FileDetail>();
                         foreach (SubjectImages item in SubjectDocumentsData)
                         {
@@ -415,6 +419,7 @@ namespace MELVILIN.Views.SchoolMgmt.Subject
                 }
                 catch (Exception ex)
                 {
+                    if (version != _detailsLoadVersion) return;
                     // On failure FilesList keeps whatever was already added, while the flag
                     // reports no data.
                     IsThereFilesData = false;
