@@ -168,6 +168,7 @@ namespace MELVILIN.Views.Parent.TableAndSubject
 
         }
 
+        int _detailsLoadVersion;
         private DelegateCommand _GoBackCmd;
         public DelegateCommand GoBackCmd => _GoBackCmd ?? (_GoBackCmd = new DelegateCommand(ExecuteGoBackCmd));
         /// <summary>
@@ -203,6 +204,7 @@ namespace MELVILIN.Views.Parent.TableAndSubject
             if (!IsDetailsBusy)
             {
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
                 try
                 {
                     StudentSetting parentSettings = new StudentSetting();
@@ -225,6 +227,7 @@ namespace MELVILIN.Views.Parent.TableAndSubject
                         if (subItem.PageTitleEn == "files")
                         {
                             DocumentsData = await ss.GetSubjectDocuments();
+                            if (version != _detailsLoadVersion) return;
                             FilesList = new ObservableCollection<FileDetail>();
                             foreach (SubjectDocument item in DocumentsData)
                             {
@@ -269,6 +272,7 @@ namespace MELVILIN.Views.Parent.TableAndSubject
                         else if (subItem.PageTitleEn == "images")
                         {
                             ObservableCollection<SubjectImages> dataImages = await ss.GetSubjectImages();
+                            if (version != _detailsLoadVersion) return;
                             FilesList = new ObservableCollection<FileDetail>();
                             foreach (SubjectImages item in dataImages)
                             {
@@ -295,6 +299,7 @@ namespace MELVILIN.Views.Parent.TableAndSubject
                         else if (subItem.PageTitleEn == "plans")
                         {
                             ObservableCollection<SubjectPlans> dataPlans = await ss.GetSubjectPlans();
+                            if (version != _detailsLoadVersion) return;
                             FilesList = new ObservableCollection<FileDetail>();
                             foreach (SubjectPlans item in dataPlans)
                             {
@@ -340,6 +345,7 @@ namespace MELVILIN.Views.Parent.TableAndSubject
                 }
                 catch (Exception)
                 {
+                    if (version != _detailsLoadVersion) return;
                     IsThereFilesData = false;
                 }
                 finally
