@@ -204,6 +204,7 @@ namespace MELVILIN.Views.StudentV2.TableAndSubject
                 }
         }
 
+        int _detailsLoadVersion;
         private DelegateCommand _GoBackCmd;
         public DelegateCommand GoBackCmd =>
             _GoBackCmd ?? (_GoBackCmd = new DelegateCommand(ExecuteGoBackCmd));
@@ -247,6 +248,7 @@ namespace MELVILIN.Views.StudentV2.TableAndSubject
             if (!IsDetailsBusy)
             {
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
                 try
                 {
                     // A fresh service object gets a copy of the stored user fields, plus the
@@ -266,6 +268,7 @@ namespace MELVILIN.Views.StudentV2.TableAndSubject
                     if (subItem.PageTitleEn == "files")
                     {
                         DocumentsData = await ss.GetSubjectDocuments();
+                        if (version != _detailsLoadVersion) return;
 
                         FilesList = new ObservableCollection<FileDetail>();
                         
@@ -306,6 +309,7 @@ namespace MELVILIN.Views.StudentV2.TableAndSubject
                     else if (subItem.PageTitleEn == "images")
                     {
                         var dataImages = await ss.GetSubjectImages();
+                        if (version != _detailsLoadVersion) return;
                         FilesList = new ObservableCollection<FileDetail>();
                         foreach (SubjectImages item in dataImages)
                         {
@@ -329,6 +333,7 @@ namespace MELVILIN.Views.StudentV2.TableAndSubject
                     else if (subItem.PageTitleEn == "plans")
                     {
                         var dataPlans = await ss.GetSubjectPlans();
+                        if (version != _detailsLoadVersion) return;
                         FilesList = new ObservableCollection<FileDetail>();
                         foreach (SubjectPlans item in dataPlans)
                         {
@@ -368,6 +373,7 @@ namespace MELVILIN.Views.StudentV2.TableAndSubject
                 }
                 catch (Exception ex)
                 {
+                    if (version != _detailsLoadVersion) return;
                     IsThereFilesData = false;
                 }
                 finally { }
