@@ -352,6 +352,7 @@ namespace MELVILIN.Views.Teacher.Subject
 
 
 
+        int _detailsLoadVersion;
         private DelegateCommand _GoBackCmd;
         public DelegateCommand GoBackCmd =>
             _GoBackCmd ?? (_GoBackCmd = new DelegateCommand(ExecuteGoBackCmd));
@@ -386,6 +387,7 @@ namespace MELVILIN.Views.Teacher.Subject
             if (!IsDetailsBusy)
             {
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
                 try
                 {
                     SchoolServices ss = new SchoolServices();
@@ -418,6 +420,7 @@ namespace MELVILIN.Views.Teacher.Subject
                     if (subItem.PageID == "1")
                     {
                         var SubjectDocumentsData = await ss.GetSubjectDocuments();
+                        if (version != _detailsLoadVersion) return;
                         FilesList = new ObservableCollection<FileDetail>();
                         foreach (var item in SubjectDocumentsData)
                         {
@@ -454,6 +457,7 @@ namespace MELVILIN.Views.Teacher.Subject
                     else if (subItem.PageID == "2")
                     {
                         var SubjectDocumentsData = await ss.GetSubjectImages();
+                        if (version != _detailsLoadVersion) return;
                         FilesList = new ObservableCollection<FileDetail>();
                         foreach (var item in SubjectDocumentsData)
                         {
@@ -485,6 +489,7 @@ namespace MELVILIN.Views.Teacher.Subject
                 }
                 catch (Exception)
                 {
+                    if (version != _detailsLoadVersion) return;
                     // On failure FilesList keeps whatever it held, but the empty-data flag is set
                     // so the view shows the no-files state.
                     IsThereFilesData = false;
