@@ -241,7 +241,7 @@ namespace MELVILIN.Views.Teacher.HomeWork
 
         /// <summary>
         /// Resetting IsDetailsBusy lets a new selection load even if an earlier request has not
-        /// finished; that request still finishes, sets FilesList and clears the flag itself.
+        /// finished; that request still finishes and clears the flag itself, but drops its result.
         /// </summary>
         private void ExecuteGoBackCmd()
         {
@@ -258,6 +258,7 @@ namespace MELVILIN.Views.Teacher.HomeWork
             if (!IsDetailsBusy)
             {
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
                 try
                 {
                     
@@ -293,6 +294,7 @@ namespace MELVILIN.Views.Teacher.HomeWork
                     if (subItem.PageID == "2")
                     {
                         IEnumerable<HomeWorkTeacher> retData = await ss.GetStaffHomeWorkByClassName();
+                        if (version != _detailsLoadVersion) return;
                         FilesList = new ObservableCollection<HomeWorkTeacher>();
                         foreach (var item in retData)
                         {
@@ -308,6 +310,7 @@ namespace MELVILIN.Views.Teacher.HomeWork
                 }
                 catch (Exception ex)
                 {
+                    if (version != _detailsLoadVersion) return;
                     // On failure FilesList keeps whatever it held before, but the empty state is
                     // shown.
                     IsThereFilesData = false;
@@ -332,6 +335,7 @@ namespace MELVILIN.Views.Teacher.HomeWork
         private ObservableCollection<HomeWorkTeacher> _FilesList;
         private DelegateCommand<ClassItem> _SelectSubjectCmd;
         private DelegateCommand _GoBackCmd;
+        int _detailsLoadVersion;
         #endregion
     }
 }
