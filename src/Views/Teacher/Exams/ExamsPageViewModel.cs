@@ -30,6 +30,7 @@ namespace MELVILIN.Views.Teacher.Exams
         bool _IsDetailsVisible; bool _IsDetailsBusy; bool _IsThereFilesData; ObservableCollection<ClassExamCalendar> _FilesList;
         DelegateCommand<ClassItem> _SelectSubjectCmd;
         DelegateCommand _GoBackCmd; DelegateCommand _GoStepBackCmd; DelegateCommand<string> _DeleteCalendar;
+        int _detailsLoadVersion;
         DelegateCommand _ClickCmd;string _myHour; string _myMin;
 
 
@@ -602,6 +603,7 @@ public List<Min> MinutesList { get; set; }
             if (IsDetailsBusy == false)
             {
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
 
                 try
                 {
@@ -639,6 +641,7 @@ public List<Min> MinutesList { get; set; }
                     if (subItem.PageID == "2")
                     {
                         var ExamData = await ss.GetAllExamCalendarForTeacher();
+                        if (version != _detailsLoadVersion) return;
 
                         FilesList = new ObservableCollection<ClassExamCalendar>();
 
@@ -678,6 +681,7 @@ public List<Min> MinutesList { get; set; }
                 }
                 catch (Exception ex)
                 {
+                    if (version != _detailsLoadVersion) return;
                     // On failure the empty state is shown, but FilesList keeps whatever it held
                     // before.
                     IsThereFilesData = false;
