@@ -41,6 +41,7 @@ namespace MELVILIN.Views.Teacher.Attendance
         DelegateCommand<ClassItem> _SelectSubjectCmd;
         DelegateCommand<string> _OpenFileCmd;
         DelegateCommand _GoBackCmd;
+        int _detailsLoadVersion;
         #endregion
         #region Constructor
 
@@ -327,6 +328,7 @@ namespace MELVILIN.Views.Teacher.Attendance
             if (!IsDetailsBusy)
             {
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
 
                 try
                 {
@@ -342,6 +344,7 @@ namespace MELVILIN.Views.Teacher.Attendance
                         ToDate = DateTime.Now.ToString("yyyy-MM-dd"),
                     };
                     IEnumerable<StudentAttendance> StudentsAttendanceData = await ss.GetStudentAttendance(attendaceInput);
+                    if (version != _detailsLoadVersion) return;
 
                     // Each absence date becomes one list row with a fixed icon and no link or
                     // details icon, so OpenFileCmd gets an empty location for these rows.
@@ -364,6 +367,7 @@ namespace MELVILIN.Views.Teacher.Attendance
                 }
                 catch (Exception e)
                 {
+                    if (version != _detailsLoadVersion) return;
                     // On failure the previous rows stay in FilesList and only the empty-state flag
                     // is cleared.
                     IsThereFilesData = false;
