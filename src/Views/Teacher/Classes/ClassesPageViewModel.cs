@@ -423,6 +423,7 @@ namespace MELVILIN.Views.Teacher.Classes
         #endregion
 
         #region GoBackCmd
+        int _detailsLoadVersion;
         DelegateCommand _GoBackCmd;
         public DelegateCommand GoBackCmd => _GoBackCmd ?? (_GoBackCmd = new DelegateCommand(ExecuteGoBackCmd));
         /// <summary>
@@ -606,6 +607,7 @@ namespace MELVILIN.Views.Teacher.Classes
                 // sections. The student list has no add action.
                 IsAddCommandVisible = false;
                 IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
                 try
                 {
                     SchoolServices ss = new SchoolServices();
@@ -642,6 +644,7 @@ namespace MELVILIN.Views.Teacher.Classes
                         // checked for null here. A null throws, and the catch shows the
                         // empty-state.
                         DocumentsData = await ss.GetClassDocuments();
+                        if (version != _detailsLoadVersion) return;
                         FilesList = new ObservableCollection<FileDetail>();
 
                         foreach (var item in DocumentsData)
@@ -668,6 +671,7 @@ namespace MELVILIN.Views.Teacher.Classes
                     else if (subItem.PageID == "1")
                     {
                         var ClassStudentsData = await ss.GetMyClassStudents();
+                        if (version != _detailsLoadVersion) return;
                         // Students are sorted by name before being trimmed, so the order follows
                         // the full names, not the shortened ones.
                         ClassStudentsData = ClassStudentsData.OrderBy(x => x.StudentName);
@@ -702,6 +706,7 @@ namespace MELVILIN.Views.Teacher.Classes
                     {
                         IsAddCommandVisible = true;
                         var StudyPlanData = await ss.GetClassStudyPlan();
+                        if (version != _detailsLoadVersion) return;
                         // Plan titles are shown in full here, while the delete path shortens them
                         // to 40 characters.
                         FilesList = new ObservableCollection<FileDetail>();
@@ -740,6 +745,7 @@ namespace MELVILIN.Views.Teacher.Classes
                 }
                 catch (Exception)
                 {
+                    if (version != _detailsLoadVersion) return;
                     IsThereFilesData = false;
                 }
 
