@@ -394,6 +394,7 @@ namespace MELVILIN.Views.Teacher.Department
                 if (!IsDetailsBusy)
                 {
                     IsDetailsBusy = true;
+                    int version = ++_detailsLoadVersion;
 
 
 
@@ -423,6 +424,7 @@ namespace MELVILIN.Views.Teacher.Department
 
                         ss.UserInfobj.SubjectName = subItem.DepartmentEn;
                         IEnumerable<ClassDocument> SubjectDocumentsData = await ss.GetSubjectDepartmentDocuments();
+                        if (version != _detailsLoadVersion) return;
                         FilesList = new ObservableCollection<FileDetail>();
                         foreach (var item in SubjectDocumentsData)
                         {
@@ -476,6 +478,7 @@ namespace MELVILIN.Views.Teacher.Department
                     }
                     catch (Exception ex)
                     {
+                        if (version != _detailsLoadVersion) return;
                         // On failure the panel shows the no-data state. FilesList keeps whatever
                         // rows were added before the error.
                         IsThereFilesData = false;
@@ -552,13 +555,15 @@ namespace MELVILIN.Views.Teacher.Department
         }
 
 
+        int _detailsLoadVersion;
         private DelegateCommand _GoBackCmd;
         public DelegateCommand GoBackCmd =>
             _GoBackCmd ?? (_GoBackCmd = new DelegateCommand(ExecuteGoBackCmd));
 
         /// <summary>
-        /// This clears the busy flags as well as hiding the panels. A fetch still running can
-        /// finish later and write to its list while a new one for the same panel starts.
+        /// This clears the busy flags as well as hiding the panels. A wall fetch still running
+        /// can finish later and write to its list while a new one starts; a stale files fetch is
+        /// dropped.
         /// </summary>
         private void ExecuteGoBackCmd()
         {
