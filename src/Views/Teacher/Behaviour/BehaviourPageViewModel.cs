@@ -581,6 +581,7 @@ namespace MELVILIN.Views.Teacher.Behaviour
         }
 
 
+        int _detailsLoadVersion;
         private DelegateCommand _GoBackCmd;
 
         public DelegateCommand GoBackCmd =>
@@ -617,6 +618,7 @@ namespace MELVILIN.Views.Teacher.Behaviour
             if (!this.IsDetailsBusy)
             {
                 this.IsDetailsBusy = true;
+                int version = ++_detailsLoadVersion;
                 try
                 {
                     // A copy is stored so that later changes to SelectedClassItem do not alter the
@@ -650,6 +652,7 @@ namespace MELVILIN.Views.Teacher.Behaviour
                     ss.UserInfobj.ClassName = subItem.ClassID;
                     ss.UserInfobj.SubjectName = "";
                     IEnumerable<BehaviorListTeacher> StudentsBehaviourData = await ss.GetTeacherBehaviorByStudentCivilID();
+                    if (version != _detailsLoadVersion) return;
 
                     // BehaviorList is a new collection instance, so the binding is notified
                     // through SetProperty rather than by item changes.
@@ -666,6 +669,7 @@ namespace MELVILIN.Views.Teacher.Behaviour
                 }
                 catch (Exception e)
                 {
+                    if (version != _detailsLoadVersion) return;
                     IsThereFilesData = false;
                 }
                 finally
