@@ -58,8 +58,9 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void On_every_roles_home_a_news_cards_details_open_its_link_cut_after_2018_and_a_short_link_opens_nothing()
+        public void On_every_roles_home_a_news_cards_details_open_its_link_cut_after_2018_or_whole_without_it_and_a_short_link_opens_nothing()
         {
+            const string later = "http://www.alanba.com.kw/ar/kuwait-news/education/912345/05-03-2019-second-term-starts";
             foreach (var (role, user, password) in new[] { ("ParentButton", "parent1", "p1-pass"), ("TeacherButton", "teacher1", "t1-pass"),
                 ("SchoolMgmtButton", "principal", "m1-pass"), ("NonTeachingStaffButton", "staff1", "n1-pass"), ("StudentButton", "student1", "s1-pass") })
             {
@@ -69,6 +70,11 @@ namespace MELVILIN.Tests
                 AppDriver.Do(() => Screen.Row("listView3", 2));
                 AppDriver.Do(() => Screen.Tap("التفاصيل"));
                 Assert.Equal("open http://www.alanba.com.kw/ar/kuwait-news/education/800265/12-02-2018", Outside());
+
+                lock (Phone.OutsideLog) Phone.OutsideLog.Clear();
+                dynamic home = Phone.Run(() => Content.BindingContext);
+                AppDriver.Do(() => home.OpenExternalLinkCmd.Execute(later));
+                Assert.Equal("open " + later, Outside());
             }
             lock (Phone.OutsideLog) Phone.OutsideLog.Clear();
             AppDriver.Do(() => Vm<HomePageViewModel>().OpenExternalLinkCmd.Execute("http://127.0.0.1/rss/education/1"));
