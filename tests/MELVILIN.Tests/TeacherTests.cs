@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using Headless;
 using MELVILIN.Models;
 using MELVILIN.Services;
@@ -44,6 +46,25 @@ namespace MELVILIN.Tests
         }
 
         static string Browsed => string.Join("\n", Phone.OutsideLog);
+
+        /// <summary>Does the action while the app's server address points at a port nothing listens on.</summary>
+        static void ServerDown(Action action)
+        {
+            var server = Environment.GetEnvironmentVariable("MELVILIN_SERVER");
+            var listener = new TcpListener(IPAddress.Parse(new Uri(server).Host), 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            try
+            {
+                Environment.SetEnvironmentVariable("MELVILIN_SERVER", new UriBuilder(server) { Port = port }.ToString());
+                action();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELVILIN_SERVER", server);
+            }
+        }
 
         const string Trash = "\uF014";
 
@@ -354,6 +375,10 @@ namespace MELVILIN.Tests
             Tap("اضافة");
             Do(() => Screen.Type("WorryTitle", "تعطل جهاز العرض"));
             Do(() => Screen.Type("WorryBody", "جهاز العرض في الحادي عشر لا يعمل"));
+            ServerDown(() => Tap("ارسال الاقتراح"));
+            Assert.Contains("[alert خطأ:", Shown);
+            Tap("OK");
+            Assert.Equal("AddWorryPage", Content.GetType().Name);
             Tap("ارسال الاقتراح");
             Assert.Equal("MyWorryPage", Content.GetType().Name);
             Assert.Contains("تعطل جهاز العرض | جهاز العرض في الحادي عشر لا يعمل | الإدارة المدرسية", Shown);
@@ -404,6 +429,11 @@ namespace MELVILIN.Tests
             TapInRow("old-timetable");   // the row's first number: its delete area
             Assert.DoesNotContain("old-timetable", Shown);
             Assert.Contains("لائحة الانضباط المدرسي", Shown);
+            Tap("MenuMainPage");
+            Tap("MenuSchoolWallInfoFilesMoralPage");   // the page opens from its cache
+            Tap("الملفات");
+            Assert.Contains("لائحة الانضباط المدرسي", Shown);
+            Assert.DoesNotContain("old-timetable", Shown);
 
             Tap("الحائط");
             Tap("اضافة");
@@ -412,6 +442,26 @@ namespace MELVILIN.Tests
             Assert.Contains("1. تذكير بموعد تسليم المشاريع", Shown);
             Tap(Trash);
             Assert.DoesNotContain("تذكير بموعد تسليم المشاريع", Shown);
+            Assert.Contains("نرحب بالطلبة في الفترة الثانية.", Shown);
+            Tap("MenuMainPage");
+            Tap("MenuSchoolWallInfoFilesMoralPage");
+            Tap("الحائط");
+            Assert.Contains("نرحب بالطلبة في الفترة الثانية.", Shown);
+            Assert.DoesNotContain("تذكير بموعد تسليم المشاريع", Shown);
+        }
+
+        [Fact]
+        public void School_wall_post_without_the_server_shows_an_error_and_keeps_the_panel_and_the_posts()
+        {
+            LogIn("teacher2", "t2-pass");
+            Tap("MenuSchoolWallInfoFilesMoralPage");
+            Tap("الحائط");
+            Tap("اضافة");
+            Do(() => Screen.Type("AddToWallText", "الرحلة المدرسية يوم الخميس"));
+            ServerDown(() => Tap("حفظ"));
+            Assert.Contains("[alert خطأ:", Shown);
+            Tap("OK");
+            Assert.Contains("AddToWallText: الرحلة المدرسية يوم الخميس", Shown);
             Assert.Contains("نرحب بالطلبة في الفترة الثانية.", Shown);
         }
 
@@ -456,6 +506,10 @@ namespace MELVILIN.Tests
             var name = Pick("formulas-sheet.pdf");
             Tap("اضافة");
             Assert.Matches(@"1\. [^\n]*\| \[tap #\d+\] " + name + @" \|", Shown);
+            Pick("formulas-sheet-2.pdf");
+            ServerDown(() => Tap("اضافة"));
+            Assert.Contains("[alert خطأ:", Shown);
+            Tap("OK");
             Tap("تمارين التفاضل");
             Assert.Contains("/files/", Browsed);
         }
