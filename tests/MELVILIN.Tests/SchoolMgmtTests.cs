@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using Headless;
 using MELVILIN.Views.SchoolMgmt.Home;
 using MELVILIN.Views.SchoolMgmt.TeacherMaster;
@@ -175,6 +177,23 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
+        public void Classes_pull_then_reopen_shows_a_class_added_meanwhile()
+        {
+            LogIn();
+            Open("ClassesPage");
+            var added = new ClassRec { ClassID = "4", LevelNum = "12", NameAr = "الثاني عشر أدبي - 4" };
+            using (AppDriver.Change(d => d.Classes.Add(added), d => d.Classes.Remove(added)))
+            {
+                AppDriver.Do(() => Screen.Refresh("pullToRefreshSubjects"));
+                Open("ClassesPage");
+                Assert.Contains("/ 4. 12-4", AppDriver.Shown);
+            }
+            AppDriver.Do(() => Screen.Refresh("pullToRefreshSubjects"));
+            Open("ClassesPage");
+            Assert.DoesNotContain("4. 12-4", AppDriver.Shown);
+        }
+
+        [Fact]
         public void Classes_show_a_class_students_files_and_plans_and_a_plan_opens_and_is_deleted()
         {
             LogIn();
@@ -258,6 +277,10 @@ namespace MELVILIN.Tests
             Assert.Contains("/files/up/", Outside);
             AppDriver.Do(() => Screen.Tap("\uF014"));
             Assert.DoesNotContain(doc, AppDriver.Shown);
+            Open("MainPage");
+            Open("SchoolWallInfoFilesMoralPage");
+            AppDriver.Do(() => Screen.Tap("الملفات"));
+            Assert.DoesNotContain(doc, AppDriver.Shown);
 
             AppDriver.Do(() => Screen.Tap("القيم"));
             var value = Picked("value-kindness.docx", "kindness");
@@ -325,6 +348,38 @@ namespace MELVILIN.Tests
 
             AppDriver.Do(() => Screen.Tap("\uF014"));
             Assert.DoesNotContain("تذكير بموعد مجلس الآباء", AppDriver.Shown);
+            Open("MainPage");
+            Open("SchoolWallInfoFilesMoralPage");
+            AppDriver.Do(() => Screen.Tap("الحائط"));
+            Assert.DoesNotContain("تذكير بموعد مجلس الآباء", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void School_wall_post_without_the_server_shows_an_error_and_keeps_the_panel_and_the_posts()
+        {
+            LogIn("vice", "m2-pass");
+            Open("SchoolWallInfoFilesMoralPage");
+            AppDriver.Do(() => Screen.Tap("الحائط"));
+            AppDriver.Do(() => Screen.Tap("OpenAddToWallButton"));
+            AppDriver.Do(() => Screen.Type("AddToWallEditor", "موعد الرحلة المدرسية"));
+            var server = Environment.GetEnvironmentVariable("MELVILIN_SERVER");
+            var listener = new TcpListener(IPAddress.Parse(new Uri(server).Host), 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            try
+            {
+                Environment.SetEnvironmentVariable("MELVILIN_SERVER", new UriBuilder(server) { Port = port }.ToString());
+                AppDriver.Do(() => Screen.Tap("AddToWallButton"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELVILIN_SERVER", server);
+            }
+            Assert.Contains("[alert خطأ: ", AppDriver.Shown);
+            AppDriver.Do(() => Screen.Tap("OK"));
+            Assert.Contains("[editor AddToWallEditor: موعد الرحلة المدرسية]", AppDriver.Shown);
+            Assert.Contains("نرحب بالطلبة في الفترة الثانية.", AppDriver.Shown);
         }
 
         [Fact]
