@@ -310,13 +310,20 @@ namespace MELVILIN.Views.Parent.ParentMaster
 
         /// <summary>
         /// Polls the unread notification count for SelectedStudnet. A null, empty or "0" count
-        /// turns the indicator white, and any other value turns it red. Exceptions in this async
-        /// void handler are not caught here.
+        /// turns the indicator white, and any other value turns it red. A failed poll leaves the
+        /// last count and colour; the next tick asks again.
         /// </summary>
         async void Timer_elapsed(object sender, ElapsedEventArgs e)
         {
             SchoolServices ss = new SchoolServices();
-            studentSetting.NotificationCount = await ss.GetParentNotificationNewCount(SelectedStudnet);
+            try
+            {
+                studentSetting.NotificationCount = await ss.GetParentNotificationNewCount(SelectedStudnet);
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if (studentSetting.NotificationCount != null && studentSetting.NotificationCount != "" && studentSetting.NotificationCount != "0")
             {
                 studentSetting.NotificationColor = "red";
