@@ -215,6 +215,8 @@ namespace MELVILIN.Tests
 
             Do("\uF014");
             Assert.DoesNotContain(post, AppDriver.Shown);
+            Do("MenuMainPage", "MenuSchoolWallInfoFilesMoralPage", "الحائط");
+            Assert.DoesNotContain(post, Shows("نرحب بالطلبة في الفترة الثانية"));
 
             AppDriver.Do(() => Screen.Refresh("pullToRefreshWall"));
             Assert.DoesNotContain(post, AppDriver.Shown);
@@ -311,6 +313,35 @@ namespace MELVILIN.Tests
             AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
             Assert.Contains(title, AppDriver.Shown);
             Assert.Contains("نقص في الطابعات", AppDriver.Shown);
+        }
+
+        [Fact]
+        public void A_suggestion_sent_while_the_server_cannot_be_reached_shows_an_alert_and_can_be_sent_again()
+        {
+            LogIn();
+            Do("MenuAddWorryPage");
+            var title = Unique("تعطل المكيف");
+            Type("WorryTitle", title);
+            Type("WorryBody", "المكيف لا يعمل في غرفة المعلمين");
+            var server = Environment.GetEnvironmentVariable("MELVILIN_SERVER");
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            try
+            {
+                Environment.SetEnvironmentVariable("MELVILIN_SERVER", new UriBuilder(server) { Port = port }.ToString());
+                Do("ارسال الاقتراح");
+                Shows("[alert خطأ:");
+                Do("OK");
+                Assert.Contains("[entry WorryTitle: " + title + "]", AppDriver.Shown);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELVILIN_SERVER", server);
+            }
+            Do("ارسال الاقتراح");
+            Shows(title + " | المكيف لا يعمل في غرفة المعلمين");
         }
 
         [Fact]
