@@ -306,6 +306,15 @@ namespace MELVILIN.Tests
             Assert.Contains("8/10", AppDriver.Shown);
             Refresh("pullToRefreshHomeWork");
             Assert.Contains("أحسنت، أضف الاستنتاج", AppDriver.Shown);
+            Assert.DoesNotContain("لا يوجد بيانات", AppDriver.Shown);
+
+            var assignments = new System.Collections.Generic.List<SchoolServer.AssignmentRec>();
+            using (AppDriver.Change(d => { assignments.AddRange(d.Assignments); d.Assignments.RemoveAll(a => a.Class == "3"); }, d => { d.Assignments.Clear(); d.Assignments.AddRange(assignments); }))
+            {
+                Refresh("pullToRefreshHomeWork");
+                Assert.DoesNotContain("تقرير تجربة الكثافة", AppDriver.Shown);
+                Assert.Contains("لا يوجد بيانات", AppDriver.Shown);
+            }
         }
 
         [Fact]
