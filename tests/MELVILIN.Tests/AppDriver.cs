@@ -81,6 +81,25 @@ namespace MELVILIN.Tests
             Regex.Match(Shown.Split('\n').First(l => Regex.IsMatch(l, @"^\s*\d+\. ") && l.Contains(row)), @"\[tap (#\d+)\] ?" + Regex.Escape(label)).Groups[1].Value;
         public static Page Current => Phone.Run(() => Screen.Current);
 
+        /// <summary>Does the action while the app's server address points at a free port where nothing listens.</summary>
+        public static void ServerDown(Action action)
+        {
+            var server = Environment.GetEnvironmentVariable("MELVILIN_SERVER");
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            try
+            {
+                Environment.SetEnvironmentVariable("MELVILIN_SERVER", new UriBuilder(server) { Port = port }.ToString());
+                action();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELVILIN_SERVER", server);
+            }
+        }
+
         /// <summary>A call to the server stand-in as another user's phone makes it: form keys and values ("profile_pic": a file's name to upload).</summary>
         public static void Post(string route, params string[] form)
         {

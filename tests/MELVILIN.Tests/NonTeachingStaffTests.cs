@@ -323,23 +323,13 @@ namespace MELVILIN.Tests
             var title = Unique("تعطل المكيف");
             Type("WorryTitle", title);
             Type("WorryBody", "المكيف لا يعمل في غرفة المعلمين");
-            var server = Environment.GetEnvironmentVariable("MELVILIN_SERVER");
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            try
+            AppDriver.ServerDown(() =>
             {
-                Environment.SetEnvironmentVariable("MELVILIN_SERVER", new UriBuilder(server) { Port = port }.ToString());
                 Do("ارسال الاقتراح");
                 Shows("[alert خطأ:");
                 Do("OK");
                 Assert.Contains("[entry WorryTitle: " + title + "]", AppDriver.Shown);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("MELVILIN_SERVER", server);
-            }
+            });
             Do("ارسال الاقتراح");
             Shows(title + " | المكيف لا يعمل في غرفة المعلمين");
         }

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Headless;
 using MELVILIN.Views.SchoolMgmt.Home;
 using MELVILIN.Views.SchoolMgmt.TeacherMaster;
@@ -362,20 +360,7 @@ namespace MELVILIN.Tests
             AppDriver.Do(() => Screen.Tap("الحائط"));
             AppDriver.Do(() => Screen.Tap("OpenAddToWallButton"));
             AppDriver.Do(() => Screen.Type("AddToWallEditor", "موعد الرحلة المدرسية"));
-            var server = Environment.GetEnvironmentVariable("MELVILIN_SERVER");
-            var listener = new TcpListener(IPAddress.Parse(new Uri(server).Host), 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            try
-            {
-                Environment.SetEnvironmentVariable("MELVILIN_SERVER", new UriBuilder(server) { Port = port }.ToString());
-                AppDriver.Do(() => Screen.Tap("AddToWallButton"));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("MELVILIN_SERVER", server);
-            }
+            AppDriver.ServerDown(() => AppDriver.Do(() => Screen.Tap("AddToWallButton")));
             Assert.Contains("[alert خطأ: ", AppDriver.Shown);
             AppDriver.Do(() => Screen.Tap("OK"));
             Assert.Contains("[editor AddToWallEditor: موعد الرحلة المدرسية]", AppDriver.Shown);

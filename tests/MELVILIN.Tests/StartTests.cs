@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using Headless;
 using MELVILIN.Models;
 using MELVILIN.ViewModels.Login;
@@ -107,25 +105,15 @@ namespace MELVILIN.Tests
         public void A_server_that_does_not_answer_shows_the_cant_reach_alert()
         {
             AppDriver.Start();
-            var server = Environment.GetEnvironmentVariable("MELVILIN_SERVER");
-            var listener = new TcpListener(IPAddress.Parse(new Uri(server).Host), 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();   // a free port: nothing listens there
-            try
+            AppDriver.ServerDown(() =>
             {
-                Environment.SetEnvironmentVariable("MELVILIN_SERVER", new UriBuilder(server) { Port = port }.ToString());
                 AppDriver.Do(() => Screen.Tap("TeacherButton"));
                 AppDriver.Do(() => Screen.Type("Email", "teacher1"));
                 AppDriver.Do(() => Screen.Type("EntryText", "t1-pass"));
                 AppDriver.Do(() => Screen.Tap("LoginButton"));
                 Assert.Contains("lblAlert: تعذر الاتصال بالخادم", AppDriver.Shown);
                 Assert.IsType<LoginPage>(AppDriver.Current);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("MELVILIN_SERVER", server);
-            }
+            });
         }
 
         [Fact]

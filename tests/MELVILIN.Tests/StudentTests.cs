@@ -36,18 +36,6 @@ namespace MELVILIN.Tests
             AppDriver.Do(() => Screen.Tap(number));
         }
 
-        /// <summary>Points the app at a free port where nothing listens until disposed.</summary>
-        static IDisposable Unreachable()
-        {
-            var server = Environment.GetEnvironmentVariable("MELVILIN_SERVER");
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            Environment.SetEnvironmentVariable("MELVILIN_SERVER", new UriBuilder(server) { Port = port }.ToString());
-            return System.Reactive.Disposables.Disposable.Create(() => Environment.SetEnvironmentVariable("MELVILIN_SERVER", server));
-        }
-
         [Fact]
         public void Home_shows_the_feed_with_pictures_and_the_school_announcements_a_tap_expands_a_card()
         {
@@ -159,14 +147,14 @@ namespace MELVILIN.Tests
             Assert.Contains("89.41% | النسبة المئوية", shown);
             AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
             Assert.Contains("152 | المجموع", AppDriver.Shown);
-            using (Unreachable())
+            AppDriver.ServerDown(() =>
             {
                 AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
                 Assert.Contains("152 | المجموع", AppDriver.Shown);
                 Menu("الاختبارات");
                 Menu("الشهادة");
                 Assert.Contains("152 | المجموع", AppDriver.Shown);
-            }
+            });
         }
 
         [Fact]

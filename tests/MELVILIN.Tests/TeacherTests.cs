@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using Headless;
 using MELVILIN.Models;
 using MELVILIN.Services;
@@ -46,25 +44,6 @@ namespace MELVILIN.Tests
         }
 
         static string Browsed => string.Join("\n", Phone.OutsideLog);
-
-        /// <summary>Does the action while the app's server address points at a port nothing listens on.</summary>
-        static void ServerDown(Action action)
-        {
-            var server = Environment.GetEnvironmentVariable("MELVILIN_SERVER");
-            var listener = new TcpListener(IPAddress.Parse(new Uri(server).Host), 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            try
-            {
-                Environment.SetEnvironmentVariable("MELVILIN_SERVER", new UriBuilder(server) { Port = port }.ToString());
-                action();
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("MELVILIN_SERVER", server);
-            }
-        }
 
         const string Trash = "\uF014";
 
@@ -375,7 +354,7 @@ namespace MELVILIN.Tests
             Tap("اضافة");
             Do(() => Screen.Type("WorryTitle", "تعطل جهاز العرض"));
             Do(() => Screen.Type("WorryBody", "جهاز العرض في الحادي عشر لا يعمل"));
-            ServerDown(() => Tap("ارسال الاقتراح"));
+            AppDriver.ServerDown(() => Tap("ارسال الاقتراح"));
             Assert.Contains("[alert خطأ:", Shown);
             Tap("OK");
             Assert.Equal("AddWorryPage", Content.GetType().Name);
@@ -458,7 +437,7 @@ namespace MELVILIN.Tests
             Tap("الحائط");
             Tap("اضافة");
             Do(() => Screen.Type("AddToWallText", "الرحلة المدرسية يوم الخميس"));
-            ServerDown(() => Tap("حفظ"));
+            AppDriver.ServerDown(() => Tap("حفظ"));
             Assert.Contains("[alert خطأ:", Shown);
             Tap("OK");
             Assert.Contains("AddToWallText: الرحلة المدرسية يوم الخميس", Shown);
@@ -507,7 +486,7 @@ namespace MELVILIN.Tests
             Tap("اضافة");
             Assert.Matches(@"1\. [^\n]*\| \[tap #\d+\] " + name + @" \|", Shown);
             Pick("formulas-sheet-2.pdf");
-            ServerDown(() => Tap("اضافة"));
+            AppDriver.ServerDown(() => Tap("اضافة"));
             Assert.Contains("[alert خطأ:", Shown);
             Tap("OK");
             Tap("تمارين التفاضل");
