@@ -146,6 +146,14 @@ namespace MELVILIN.Tests
             Shows("82% | النسبة المئوية");
             Refresh("pullToRefresh");
             Shows("123 | المجموع");
+            AppDriver.ServerDown(() =>
+            {
+                Refresh("pullToRefresh");
+                Shows("123 | المجموع");
+                Menu("ExamPage");
+                Menu("CertificatePage");
+                Shows("123 | المجموع");
+            });
 
             Tap("SelectChildButton");
             AppDriver.Do(() => Screen.Row("listViewChilds", 1));
