@@ -139,7 +139,7 @@ namespace MELVILIN.Views.NonTeachingStaff.SchoolWallInfoFilesMoral
                 await LoadData();
                 if (MasterObject != null)
                 {
-                    MasterObject.SchoolWallList = SchoolWallList;
+                    MasterObject.SchoolWallList = new ObservableCollection<SchoolWall>(SchoolWallData);
                     var cache = new Cache(MasterVM.studentSetting.userInfo.UserLoginName);
                     await cache.InsertObject<SchoolPageData>("TeacherSchoolWallInfoFilesMoral", MasterObject);
                     await cache.Flush();
