@@ -1279,7 +1279,7 @@ namespace MELVILIN.Services
         }
 
         /// <summary>
-        /// Posts the behaviour grade through the AddNewSuveryAnswer endpoint. The student's name is
+        /// Posts the behaviour grade through the AddStudentBehaviorGrade endpoint. The student's name is
         /// sent under the "Title" key.
         /// </summary>
         public async Task<string> AddStudentBehaviorGrade(SiteLinkObjectBehavior BehaviorObj)
@@ -1301,7 +1301,7 @@ namespace MELVILIN.Services
                     {"Title",BehaviorObj.StudentName}
 
                   };
-            APIResponse Res = await SchoolApi.AddNewSuveryAnswer(obj);
+            APIResponse Res = await SchoolApi.AddStudentBehaviorGrade(obj);
 
             return Res.Status;
         }
