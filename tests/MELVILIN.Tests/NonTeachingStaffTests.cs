@@ -228,7 +228,11 @@ namespace MELVILIN.Tests
         public void A_to_do_is_added_then_edited_then_deleted()
         {
             var master = LogIn();
-            Do("MenuTasksAndFilesPage", "إضافة", "حفـظ");
+            // Back from the add screen shows again the work list that opened it.
+            Do("MenuTasksAndFilesPage", "إضافة");
+            AppDriver.Do(Screen.Back);
+            Assert.IsType<TasksAndFilesPage>(Phone.Run(() => master.MainContentView.Content));
+            Do("إضافة", "حفـظ");
             Assert.Contains("[alert خطأ: يجب كتابة عنوان]", AppDriver.Shown);
             Do("OK");
             var title = Unique("تجهيز القاعة");

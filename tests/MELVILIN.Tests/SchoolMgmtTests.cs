@@ -426,6 +426,10 @@ namespace MELVILIN.Tests
             LogIn("vice", "m2-pass");
             Open("TasksAndFilesPage");
             Assert.Contains("متابعة المناوبات", AppDriver.Shown);
+            // Back from the add screen shows again the work list that opened it.
+            AppDriver.Do(() => Screen.Tap("اضافة"));
+            AppDriver.Do(Screen.Back);
+            Assert.IsType<MELVILIN.Views.SchoolMgmt.TasksAndFiles.TasksAndFilesPage>(Content);
             AppDriver.Do(() => Screen.Tap("اضافة"));
             AppDriver.Do(() => Screen.Type("TaskTitle", "إعداد جدول المراقبة"));
             AppDriver.Do(() => Screen.Tap("حفـظ"));

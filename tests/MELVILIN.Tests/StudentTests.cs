@@ -176,6 +176,10 @@ namespace MELVILIN.Tests
         {
             Student("student2");
             Menu("واجباتي المدرسية");
+            // Back from the add screen shows again the page that opened it.
+            AppDriver.Do(() => Screen.Tap("اضافة"));
+            AppDriver.Do(Screen.Back);
+            Assert.IsType<TasksHomeWorkPage>(Content);
             AppDriver.Do(() => Screen.Tap("اضافة"));
             Assert.IsType<AddToDoListPage>(Content);
             AppDriver.Do(() => Screen.Tap("حفـظ"));

@@ -525,6 +525,10 @@ namespace MELVILIN.Tests
         {
             LogIn();
             Tap("MenuTasksAndFilesPage");
+            // Back from the add screen shows again the work list that opened it.
+            Tap("إضافة");
+            Do(Screen.Back);
+            Assert.IsType<MELVILIN.Views.Teacher.TasksAndFiles.TasksAndFilesPage>(Content);
             Tap("إضافة");
             Tap("حفـظ");
             Assert.Contains("عنوان", Shown);

@@ -125,6 +125,13 @@ namespace MELVILIN.Views.NonTeachingStaff.TeacherMaster
                 // An empty history means nothing has been navigated to yet, so back is ignored.
                 if (NavStack.Count > 0)
                 {
+                    // An add or edit to-do screen is shown but never pushed, so back shows again the
+                    // page that opened it, which is still CurrentPage and the top of the stack.
+                    if (MainContentView.Content is AddToDoListPage || MainContentView.Content is EditToDoListPage)
+                    {
+                        await NavigateToPage(CurrentPage);
+                        return;
+                    }
                     // On the home page back first closes an open add-announcement panel; only when
                     // no panel is open does it ask whether to close the app. The cast assumes the
                     // shown content is bound to a HomePageViewModel.

@@ -169,6 +169,13 @@ namespace MELVILIN.Views.SchoolMgmt.TeacherMaster
                 // Nothing happens until ExecuteNavigateCmd has pushed at least one screen.
                 if (NavStack.Count>0)
                 {
+                    // An add or edit to-do screen is shown but never pushed, so back shows again the
+                    // page that opened it, which is still CurrentPage and the top of the stack.
+                    if (MainContentView.Content is AddToDoListPage || MainContentView.Content is EditToDoListPage)
+                    {
+                        await NavigateToPage(CurrentPage);
+                        return;
+                    }
                     // Each screen with an inner panel closes that panel first and returns, so one
                     // back press hides the panel and only the next press leaves the screen.
                     // Screens without a branch here go straight to the stack step below.

@@ -163,6 +163,13 @@ namespace MELVILIN.Views.StudentV2.Master
            
             if (this.NavStack.Count > 0)
             {
+                // An add or edit to-do screen is shown but never pushed, so back shows again the
+                // page that opened it, which is still CurrentPage and the top of the stack.
+                if (MainContentView.Content is AddToDoListPage || MainContentView.Content is EditToDoListPage)
+                {
+                    await NavigateToPage(CurrentPage);
+                    return;
+                }
                 if (this.CurrentPage.Page == "MainPage")
                 {
                         // Exit confirmation. closeApplication is called only when the user answers
@@ -280,8 +287,7 @@ namespace MELVILIN.Views.StudentV2.Master
                 NavigationItem forwardPage = new NavigationItem() { Page = page,PageType = "Main", Direction = "Forward"};
                   await  NavigateToPage(forwardPage);
                  // The to-do add and edit screens are shown but not recorded: NavStack and
-                 // CurrentPage keep the page that opened them, so Back leaves from that page's
-                 // entry.
+                 // CurrentPage keep the page that opened them, so Back shows that page again.
                  if(page != "AddToDoListPage" && page != "EditToDoListPage")
                 {
                     CurrentPage = new NavigationItem() { Page = page, PageType = "Main", Direction = "Forward" };

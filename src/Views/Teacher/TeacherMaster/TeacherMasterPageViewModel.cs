@@ -140,6 +140,13 @@ namespace MELVILIN.Views.Teacher.TeacherMaster
                 // pages are pushed only by ExecuteNavigateCmd.
                 if (NavStack.Count > 0)
                 {
+                    // An add or edit to-do screen is shown but never pushed, so back shows again the
+                    // page that opened it, which is still CurrentPage and the top of the stack.
+                    if (MainContentView.Content is TasksAndFiles.AddToDoListPage || MainContentView.Content is TasksAndFiles.EditToDoListPage)
+                    {
+                        await NavigateToPage(CurrentPage);
+                        return;
+                    }
                     // Each check below casts the current content's BindingContext to the view
                     // model type of the section named in CurrentPage. If the two ever disagree,
                     // the cast throws and the catch swallows it, so the back press is ignored.
@@ -310,8 +317,7 @@ namespace MELVILIN.Views.Teacher.TeacherMaster
                 NavigationItem forwardPage = new NavigationItem { Page = page, PageType = "Main", Direction = "Forward" };
                 await NavigateToPage(forwardPage);
                 // The to-do add and edit screens are shown but never pushed or made current. Back
-                // from them returns to the section below them on the stack, not to the one that
-                // opened them.
+                // from them returns to the section that opened them.
                 if (page != "AddToDoListPage" && page != "EditToDoListPage")
                 {
                     // Pushing happens after NavigateToPage completes. If building the view throws,
