@@ -183,11 +183,21 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Notifications_show_the_selected_childs_list_also_after_a_refresh()
+        public void Notifications_show_the_selected_childs_list_also_after_a_refresh_and_offline()
         {
             LogIn("parent1", "p1-pass", child: 2);
             Menu("NotificationsParentPage");
             Shows("تقييم سلوكي جديد في العلوم");
+            try
+            {
+                Phone.Online = false;
+                Menu("NotificationsParentPage");
+                Assert.Contains("تقييم سلوكي جديد في العلوم", AppDriver.Shown);
+            }
+            finally
+            {
+                Phone.Online = true;
+            }
 
             Refresh("pullToRefresh");
             Assert.Contains("تقييم سلوكي جديد في العلوم", AppDriver.Shown);

@@ -97,9 +97,8 @@ namespace MELVILIN.Views.Parent.NotifacationsParent
                     Cache cache = new Cache(MasterVM.studentSetting.userInfo.UserLoginName);
                     try
                     {
-                        // The cached value is read but never assigned to the list, so offline the
-                        // page stays empty; it is a separate key per student civil ID inside the
-                        // per-login cache.
+                        // Offline the cached list is shown; it is a separate key per student civil
+                        // ID inside the per-login cache.
                         ObservableCollection<Notificationslist> cacheItems = await cache.GetObject<ObservableCollection<Notificationslist>>($"NotifacationsParent{MasterVM.SelectedStudnet.Student_Civil_ID}");
                         if (Utilities.DoIHaveInternet())
                         {
@@ -128,6 +127,8 @@ namespace MELVILIN.Views.Parent.NotifacationsParent
                                 Notificationslist.Add(item);
                             }
                         }
+                        else if (cacheItems != null)
+                            Notificationslist = cacheItems;
                         // A non-empty result overwrites the cached copy for this student; an empty
                         // result removes it, so a stale list never survives an empty answer.
                         if (Notificationslist.Count > 0)
