@@ -391,6 +391,13 @@ namespace MELVILIN.Tests
             Assert.Equal("يجب كتابة الرد", Alert);
             AppDriver.Do(() => Screen.Tap("OK"));
 
+            // A save the server cannot take shows an alert and keeps the reply open to be saved again.
+            AppDriver.Do(() => Screen.Type("Answer", "تمت متابعة الموضوع"));
+            AppDriver.ServerDown(() => AppDriver.Do(() => Screen.Tap("حفظ")));
+            Assert.Contains("[alert خطأ", AppDriver.Shown);
+            AppDriver.Do(() => Screen.Tap("OK"));
+            Assert.Contains("الرد على الأقتراح", AppDriver.Shown);
+
             AppDriver.Do(() => Screen.Type("Answer", "تمت متابعة الموضوع"));
             AppDriver.Do(() => Screen.Tap("حفظ"));
             Assert.Contains("1. ", AppDriver.Shown);

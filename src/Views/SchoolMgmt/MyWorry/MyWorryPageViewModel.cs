@@ -269,15 +269,23 @@ namespace MELVILIN.Views.SchoolMgmt.MyWorry
                 WorryObj.Answer = selectedWorry.Answer;
                 WorryObj.Userrole = "Staff";                
                 SchoolServices ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
+                try
+                {
                 string LL = await ss.EditWorryList(WorryObj);
                 // Navigating back to this page rebuilds the screen rather than patching the list
                 // in place.
                 MasterVM.NavigateCmd.Execute("MyWorryPage");
+                }
+                catch (Exception ex)
+                {
+                    // A failed save shows why and keeps the reply open to be saved again.
+                    await Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
+                    IsBusy = false;
+                    return;
+                }
                 
                 
 
-                // Not reached if EditWorryList throws, since there is no try here, leaving IsBusy
-                // set.
                 IsBusy = false;
                 EditMode = false;
                 
