@@ -203,6 +203,14 @@ namespace MELVILIN.Tests
                 }
                 Do(() => Screen.Refresh("pullToRefreshSubjects"));
                 Assert.DoesNotContain("سالم مبارك الدوسري", Shown);
+                // A pull that finds no student any more shows the no-data message.
+                var had = new System.Collections.Generic.List<string>();
+                using (AppDriver.Change(d => { var t = d.Users.First(u => u.Login == "teacher1"); had.AddRange(t.Classes); t.Classes.Clear(); },
+                    d => d.Users.First(u => u.Login == "teacher1").Classes.AddRange(had)))
+                {
+                    Do(() => Screen.Refresh("pullToRefreshSubjects"));
+                    Assert.Contains("لا يوجد بيانات", Shown);
+                }
             }
         }
 
@@ -261,14 +269,15 @@ namespace MELVILIN.Tests
         }
 
         [Fact]
-        public void Classes_exams_homework_and_subjects_pulls_reload_the_teachers_classes()
+        public void Classes_exams_homework_subjects_and_department_pulls_reload_the_teachers_classes()
         {
             LogIn();
             var added = new ClassRec { ClassID = "4", LevelNum = "12", NameAr = "الثاني عشر أدبي - 4" };
             UserRec Teacher(Seed d) => d.Users.First(u => u.Login == "teacher1");
             // The exams rows name no class: the new class is a fourth row there.
             foreach (var (page, pull, shows) in new[] { ("MenuClassesPage", "pullToRefreshSubjects", "[الثاني عشر أدبي - 4]"), ("MenuExamsPage", "pullToRefresh", "\n    4. "),
-                ("MenuHomeWorkPage", "pullToRefreshSubjects", "[الثاني عشر أدبي - 4]"), ("MenuSubjectPage", "pullToRefreshSubjects", "العلوم") })
+                ("MenuHomeWorkPage", "pullToRefreshSubjects", "[الثاني عشر أدبي - 4]"), ("MenuSubjectPage", "pullToRefreshSubjects", "العلوم"),
+                ("MenuDepartmentPage", "pullToRefreshSubjects", "العلوم") })
             {
                 Tap(page);
                 using (AppDriver.Change(d => { d.Classes.Add(added); Teacher(d).Classes.Add("4"); Teacher(d).Dept = "Science"; },
@@ -279,6 +288,14 @@ namespace MELVILIN.Tests
                 }
                 Do(() => Screen.Refresh(pull));
                 Assert.DoesNotContain(shows, Shown);
+                // A pull that finds no class any more shows the no-data message.
+                var had = new System.Collections.Generic.List<string>();
+                using (AppDriver.Change(d => { had.AddRange(Teacher(d).Classes); Teacher(d).Classes.Clear(); }, d => Teacher(d).Classes.AddRange(had)))
+                {
+                    Do(() => Screen.Refresh(pull));
+                    Assert.Contains("لا يوجد بيانات", Shown);
+                }
+                Tap(page); // a visit drops the empty list that pull cached
             }
         }
 

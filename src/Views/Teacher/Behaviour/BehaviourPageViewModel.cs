@@ -467,6 +467,8 @@ namespace MELVILIN.Views.Teacher.Behaviour
                     await cache.RemoveObject("TeacherClassesStudents");
                     await cache.Flush();
                 }
+                // A pull that empties the list, or fills an empty one, switches the no-data message too.
+                if (ClassesList?.Count > 0) IsThereDataForSubjects = true; else IsThereDataForSubjects = false;
                 IsSubjectsRefreshing = false;
             }
             catch (Exception x)

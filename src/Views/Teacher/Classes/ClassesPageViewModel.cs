@@ -320,6 +320,8 @@ namespace MELVILIN.Views.Teacher.Classes
                     }
                 }
 
+                // A pull that empties the list, or fills an empty one, switches the no-data message too.
+                if (ClassesList?.Count > 0) IsThereDataForSubjects = true; else IsThereDataForSubjects = false;
                 IsSubjectsRefreshing = false;
             }
             catch (Exception)

@@ -302,6 +302,8 @@ public List<Min> MinutesList { get; set; }
                     await cache.Flush();
                 }
 
+                // A pull that empties the list, or fills an empty one, switches the no-data message too.
+                if (ClassesList?.Count > 0) IsThereDataForSubjects = true; else IsThereDataForSubjects = false;
                 IsSubjectsRefreshing = false;
             }
             catch (Exception x)

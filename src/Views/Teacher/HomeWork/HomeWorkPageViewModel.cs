@@ -200,6 +200,8 @@ namespace MELVILIN.Views.Teacher.HomeWork
                     await cache.InsertObject("TeacherClassesList", ClassesData);
                     await cache.Flush();
                 }
+                // A pull that empties the list, or fills an empty one, switches the no-data message too.
+                if (ClassesList?.Count > 0) IsThereDataForSubjects = true; else IsThereDataForSubjects = false;
                IsSubjectsRefreshing = false;
             }
             catch (Exception ex)

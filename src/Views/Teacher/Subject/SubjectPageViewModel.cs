@@ -216,8 +216,6 @@ namespace MELVILIN.Views.Teacher.Subject
                 {
                     var ss = SchoolServiceFactory.GetSchoolService(MasterVM.studentSetting);
                     ClassesData = await ss.GetTeacherClasses();
-                    // IsThereDataForSubjects is not updated here, so an empty-state view keeps its
-                    // earlier state after a refresh.
                     ClassesList = new ObservableCollection<ClassItem>();
                     foreach (var item in ClassesData)
                     {
@@ -239,6 +237,8 @@ namespace MELVILIN.Views.Teacher.Subject
                     await cache.InsertObject("TeacherClassesList", ClassesData);
                     await cache.Flush();
                 }
+                // A pull that empties the list, or fills an empty one, switches the no-data message too.
+                if (ClassesList?.Count > 0) IsThereDataForSubjects = true; else IsThereDataForSubjects = false;
                 IsSubjectsRefreshing = false;
             }
             catch (Exception)
