@@ -47,6 +47,14 @@ namespace MELVILIN.Tests
 
         const string Trash = "\uF014";
 
+        /// <summary>Takes teacher1's classes away on the server until disposed.</summary>
+        static IDisposable WithoutClasses()
+        {
+            var had = new System.Collections.Generic.List<string>();
+            UserRec Teacher(Seed d) => d.Users.First(u => u.Login == "teacher1");
+            return AppDriver.Change(d => { had.AddRange(Teacher(d).Classes); Teacher(d).Classes.Clear(); }, d => Teacher(d).Classes.AddRange(had));
+        }
+
         [Fact]
         public void A_teacher_lands_on_the_master_home_and_every_menu_item_opens_its_page()
         {
@@ -204,9 +212,7 @@ namespace MELVILIN.Tests
                 Do(() => Screen.Refresh("pullToRefreshSubjects"));
                 Assert.DoesNotContain("سالم مبارك الدوسري", Shown);
                 // A pull that finds no student any more shows the no-data message.
-                var had = new System.Collections.Generic.List<string>();
-                using (AppDriver.Change(d => { var t = d.Users.First(u => u.Login == "teacher1"); had.AddRange(t.Classes); t.Classes.Clear(); },
-                    d => d.Users.First(u => u.Login == "teacher1").Classes.AddRange(had)))
+                using (WithoutClasses())
                 {
                     Do(() => Screen.Refresh("pullToRefreshSubjects"));
                     Assert.Contains("لا يوجد بيانات", Shown);
@@ -289,8 +295,7 @@ namespace MELVILIN.Tests
                 Do(() => Screen.Refresh(pull));
                 Assert.DoesNotContain(shows, Shown);
                 // A pull that finds no class any more shows the no-data message.
-                var had = new System.Collections.Generic.List<string>();
-                using (AppDriver.Change(d => { had.AddRange(Teacher(d).Classes); Teacher(d).Classes.Clear(); }, d => Teacher(d).Classes.AddRange(had)))
+                using (WithoutClasses())
                 {
                     Do(() => Screen.Refresh(pull));
                     Assert.Contains("لا يوجد بيانات", Shown);
