@@ -202,6 +202,9 @@ namespace MELVILIN.Tests
             Refresh("pullToRefresh");
             Assert.Contains("تقييم سلوكي جديد في العلوم", AppDriver.Shown);
             Assert.DoesNotContain("صدرت نتيجة الفترة الأولى", AppDriver.Shown);
+            // Unread rows stay highlighted after the pull.
+            var rows = Shown<MELVILIN.Views.Parent.NotifacationsParent.NotificationsParentPageViewModel>().Notificationslist;
+            Assert.Equal(rows.Count(n => !n.IsRead), Phone.Run(() => Screen.Visible().OfType<Grid>().Count(g => g.BackgroundColor == Color.LightGray)));
         }
 
         [Fact]
@@ -213,6 +216,10 @@ namespace MELVILIN.Tests
             var rows = Shown<MELVILIN.Views.Parent.NotifacationsParent.NotificationsParentPageViewModel>().Notificationslist.ToList();
             int unread = rows.Count(n => !n.IsRead);
 
+            AppDriver.ServerDown(() => AppDriver.Do(() => Screen.Row("listView", rows.FindIndex(n => n.NotificationType == "1" && !n.IsRead) + 1)));
+            Shows("[alert خطأ");
+            Tap("OK");
+            Assert.DoesNotContain("التقييم السلوكي", AppDriver.Shown);
             AppDriver.Do(() => Screen.Row("listView", rows.FindIndex(n => n.NotificationType == "1" && !n.IsRead) + 1));
             Shows("التقييم السلوكي");
             Assert.Equal((unread - 1).ToString(), Master.studentSetting.NotificationCount);

@@ -291,8 +291,15 @@ namespace MELVILIN.Tests
             Student("student2");
             Menu("MenuNotificationsPage");
             const string title = "تقييم سلوكي جديد في العلوم";
+            // The unread row stays highlighted after a pull.
+            AppDriver.Do(() => Screen.Refresh("pullToRefresh"));
+            Assert.Equal(1, Phone.Run(() => Screen.Visible().OfType<Grid>().Count(g => g.BackgroundColor == Color.LightGray)));
             var list = Vm<NotificationsPageViewModel>().Notificationslist.ToList();
             Assert.False(list.Single(n => n.NotificationTitle == title).IsRead);
+            AppDriver.ServerDown(() => AppDriver.Do(() => Screen.Row("listView", list.FindIndex(n => n.NotificationTitle == title) + 1)));
+            Assert.Contains("[alert خطأ", AppDriver.Shown);
+            AppDriver.Do(() => Screen.Tap("OK"));
+            Assert.IsType<NotificationsPage>(Content);
             AppDriver.Do(() => Screen.Row("listView", list.FindIndex(n => n.NotificationTitle == title) + 1));
             Assert.IsType<BehaviourReportPage>(Content);
             Assert.NotNull(Master.studentSetting.NotificationCount);

@@ -113,9 +113,8 @@ namespace MELVILIN.Views.Parent.NotifacationsParent
                                 // Each item carries the page template name, so the view can choose
                                 // its layout per item.
                                 item.ItemTemplate = ItemTemplate; //item(s) data bind.
-                                // Unread items are drawn darker than read ones; this colour is set
-                                // only on this path, and refresh leaves whatever colour the
-                                // service returned.
+                                // Unread items are drawn darker than read ones; refresh colours
+                                // them the same way.
                                 if (!item.IsRead)
                                 {
                                     item.color = "LightGray";
@@ -190,8 +189,16 @@ namespace MELVILIN.Views.Parent.NotifacationsParent
                 NotificationItemlinkObject.Userrole = MasterVM.studentSetting.userInfo.UserRole;
                 // The item is marked read before the count is fetched, so the badge already
                 // reflects this tap.
-                await ss.SetParentNotificationRead(NotificationItemlinkObject);
-                MasterVM.studentSetting.NotificationCount = await ss.GetParentNotificationNewCount(MasterVM.SelectedStudnet);
+                try
+                {
+                    await ss.SetParentNotificationRead(NotificationItemlinkObject);
+                    MasterVM.studentSetting.NotificationCount = await ss.GetParentNotificationNewCount(MasterVM.SelectedStudnet);
+                }
+                catch (Exception ex)
+                {
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
+                    return;
+                }
                 // The badge is red for any count other than null, empty or "0"; the count is text,
                 // so "00" would still show red.
                 if (MasterVM.studentSetting.NotificationCount != null && MasterVM.studentSetting.NotificationCount!="" && MasterVM.studentSetting.NotificationCount != "0")
@@ -203,7 +210,7 @@ namespace MELVILIN.Views.Parent.NotifacationsParent
                     MasterVM.studentSetting.NotificationColor = "white";
                 }
                 // Navigation happens after the awaits, so a slow service delays the page change,
-                // and a failing call skips it.
+                // and a failing call shows the error and skips it.
                 MasterVM.NavigateCmd.Execute("BehaviourReportPage");
             }
             //here if it the post type is 3 it is about certificates
@@ -221,10 +228,18 @@ namespace MELVILIN.Views.Parent.NotifacationsParent
                 NotificationItemlinkObject.UserLoginName = MasterVM.studentSetting.userInfo.UserLoginName;
                 NotificationItemlinkObject.UserPassword = MasterVM.studentSetting.userInfo.UserPassword;
                 NotificationItemlinkObject.Userrole = MasterVM.studentSetting.userInfo.UserRole;
-                await ss.SetParentNotificationRead(NotificationItemlinkObject);
-                // Same sequence as the behaviour branch: mark read, refresh the count, recolour,
-                // then open the certificate page.
-                MasterVM.studentSetting.NotificationCount = await ss.GetParentNotificationNewCount(MasterVM.SelectedStudnet);
+                try
+                {
+                    await ss.SetParentNotificationRead(NotificationItemlinkObject);
+                    // Same sequence as the behaviour branch: mark read, refresh the count, recolour,
+                    // then open the certificate page.
+                    MasterVM.studentSetting.NotificationCount = await ss.GetParentNotificationNewCount(MasterVM.SelectedStudnet);
+                }
+                catch (Exception ex)
+                {
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
+                    return;
+                }
                 if (MasterVM.studentSetting.NotificationCount != null && MasterVM.studentSetting.NotificationCount != "" && MasterVM.studentSetting.NotificationCount != "0")
                 {
                     MasterVM.studentSetting.NotificationColor = "red";
@@ -268,6 +283,7 @@ namespace MELVILIN.Views.Parent.NotifacationsParent
                     foreach (var item in NotificationslistData)
                     {
                         item.ItemTemplate = ItemTemplate; //item(s) data bind.
+                        item.color = !item.IsRead ? "LightGray" : "#f5f5f5";
                         Notificationslist.Add(item);
                     }
                     await cache.InsertObject($"NotifacationsParent{MasterVM.SelectedStudnet.Student_Civil_ID}", Notificationslist);

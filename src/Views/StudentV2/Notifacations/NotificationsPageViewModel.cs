@@ -98,8 +98,7 @@ namespace MELVILIN.Views.StudentV2.Notifacations
                             {
                                 item.ItemTemplate = ItemTemplate;
                                     // Unread items get the darker grey and read items the lighter
-                                    // shade; the refresh path below sets no colour, so refreshed
-                                    // items keep whatever colour the service returned.
+                                    // shade; the refresh path below colours them the same way.
                                     if (item.IsRead == false)
                                     {
                                         item.color = "LightGray";
@@ -170,8 +169,16 @@ namespace MELVILIN.Views.StudentV2.Notifacations
                 NotificationItemlinkObject.Userrole = MasterVM.studentSetting.userInfo.UserRole;
                 // Marks the item read first, then asks for the new unread count, so the badge
                 // reflects this item being read.
-                await ss.SetStudentNotificationRead(NotificationItemlinkObject);
-                MasterVM.studentSetting.NotificationCount = await ss.GetStudentNotificationNewCount(NotificationItemlinkObject);
+                try
+                {
+                    await ss.SetStudentNotificationRead(NotificationItemlinkObject);
+                    MasterVM.studentSetting.NotificationCount = await ss.GetStudentNotificationNewCount(NotificationItemlinkObject);
+                }
+                catch (Exception ex)
+                {
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
+                    return;
+                }
                 // A null, empty or "0" count shows the badge white; any other string, e.g. "2",
                 // shows it red.
                 if (MasterVM.studentSetting.NotificationCount != null && MasterVM.studentSetting.NotificationCount != "" && MasterVM.studentSetting.NotificationCount != "0")
@@ -184,7 +191,7 @@ namespace MELVILIN.Views.StudentV2.Notifacations
                 }
 
                 // Navigation happens only after both service calls finish; if either throws, the
-                // exception escapes this async void handler and no page opens.
+                // error is shown and no page opens.
                 MasterVM.NavigateCmd.Execute("BehaviourReportPage");
 
                
@@ -205,8 +212,16 @@ namespace MELVILIN.Views.StudentV2.Notifacations
                 NotificationItemlinkObject.UserLoginName = MasterVM.studentSetting.userInfo.UserLoginName;
                 NotificationItemlinkObject.UserPassword = MasterVM.studentSetting.userInfo.UserPassword;
                 NotificationItemlinkObject.Userrole = MasterVM.studentSetting.userInfo.UserRole;
-                await ss.SetStudentNotificationRead(NotificationItemlinkObject);
-                MasterVM.studentSetting.NotificationCount = await ss.GetStudentNotificationNewCount(NotificationItemlinkObject);
+                try
+                {
+                    await ss.SetStudentNotificationRead(NotificationItemlinkObject);
+                    MasterVM.studentSetting.NotificationCount = await ss.GetStudentNotificationNewCount(NotificationItemlinkObject);
+                }
+                catch (Exception ex)
+                {
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("خطأ", ex.Message, "OK");
+                    return;
+                }
                 if (MasterVM.studentSetting.NotificationCount != null && MasterVM.studentSetting.NotificationCount != "" && MasterVM.studentSetting.NotificationCount != "0")
                 {
                     MasterVM.studentSetting.NotificationColor = "red";
@@ -251,6 +266,7 @@ namespace MELVILIN.Views.StudentV2.Notifacations
                     foreach (var item in NotificationslistData)
                     {
                         item.ItemTemplate = ItemTemplate;
+                        item.color = item.IsRead == false ? "LightGray" : "#f5f5f5";
                         Notificationslist.Add(item);
                     }
                     // The list is cached even when the service returns no items, unlike LoadData
